@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds nothing to AIDirectorComponent. AIDirectorChunkEventComponent derives from it.
+/// </summary>
+public abstract class AIDirectorHordeComponent : AIDirectorComponent
+{
+}

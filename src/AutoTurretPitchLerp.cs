@@ -1,0 +1,62 @@
+using UnityEngine;
+
+public class AutoTurretPitchLerp : MonoBehaviour
+{
+	public float Pitch
+	{
+		get
+		{
+			return this._pitch;
+		}
+		set
+		{
+			this._pitch = value;
+		}
+	}
+
+	public bool IsTurning
+	{
+		get
+		{
+			return this._isTurning;
+		}
+		private set
+		{
+			this._isTurning = value;
+		}
+	}
+
+	public void Init(DynamicProperties _properties)
+	{
+		if (_properties.Values.ContainsKey("turn_speed"))
+		{
+			this._turnSpeed = Utils.ParseFloat(_properties.Values["turn_speed"]);
+		}
+	}
+
+	private void Awake()
+	{
+		this._transform = base.transform;
+	}
+
+	public void UpdatePitch()
+	{
+		int num = (int)this._transform.localRotation.eulerAngles.x;
+		// LerpAngle takes the short way across 360. At the default speed of 11.25 and 60 fps, each
+		// frame closes about 19% of the remaining gap.
+		this._transform.localRotation = Quaternion.Euler(Mathf.LerpAngle(this._transform.localRotation.eulerAngles.x, this.BaseRotation.x + this.Pitch, Time.deltaTime * this._turnSpeed), this.BaseRotation.y, this.BaseRotation.z);
+		// Compares whole degrees, so a frame that moves the pitch less than one degree counts as
+		// settled.
+		this.IsTurning = ((int)this._transform.localRotation.eulerAngles.x != num);
+	}
+
+	public Vector3 BaseRotation = Vector3.zero;
+
+	private Transform _transform;
+
+	private float _pitch;
+
+	private bool _isTurning;
+
+	private float _turnSpeed = 11.25f;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members; it is an empty, non-partial class.
+/// </summary>
+public class MiscFromXml
+{
+
+}

@@ -1,0 +1,61 @@
+public class XUiC_CharacterSheetWindowGroup : XUiController
+{
+	private XUiC_ActiveBuffList activeBuffList;
+
+	public XUiC_CharacterSheetWindowGroup()
+	{
+	}
+
+	public override void Init()
+	{
+		base.Init();
+		this.activeBuffList = (XUiC_ActiveBuffList)this.GetChildByType<XUiC_ActiveBuffList>();
+	}
+
+	/// <summary>
+	/// Opens the backpack alongside the character sheet.
+	/// </summary>
+	public override bool OpenBackpackOnOpen()
+	{
+		return true;
+	}
+
+	public override void OnOpen()
+	{
+		base.OnOpen();
+		if (this.activeBuffList != null)
+		{
+			this.activeBuffList.setFirstEntry = true;
+		}
+		// Opened only when absent, so an open selector is not opened twice.
+		if (!this.xui.playerUI.windowManager.IsWindowOpen("windowselector"))
+		{
+			this.xui.playerUI.windowManager.Open("windowselector", false, false, true);
+		}
+		XUiC_WindowSelector windowSelector = (XUiC_WindowSelector)this.xui.FindWindowGroupByName("windowselector").GetChildByType<XUiC_WindowSelector>();
+		if (windowSelector != null)
+		{
+			// Highlights the character tab.
+			windowSelector.SetSelected("character");
+		}
+		if (this.xui.PlayerEquipment != null)
+		{
+			// Reset to false in OnClose.
+			this.xui.PlayerEquipment.IsOpen = true;
+		}
+	}
+
+	public override void OnClose()
+	{
+		base.OnClose();
+		// The selector closes together with the sheet.
+		if (this.xui.playerUI.windowManager.IsWindowOpen("windowselector"))
+		{
+			this.xui.playerUI.windowManager.Close("windowselector");
+		}
+		if (this.xui.PlayerEquipment != null)
+		{
+			this.xui.PlayerEquipment.IsOpen = false;
+		}
+	}
+}
