@@ -15,5 +15,6 @@ public class MainMenuMonoDedi : MonoBehaviour
 		gameStartup.Init();
 		string[] commandLine = Environment.GetCommandLineArgs();
 		gameStartup.ParseCommandLine(commandLine);
+		GameManager.Instance.gameStartup = gameStartup;
 	}
 }

@@ -1,0 +1,78 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class StartTests
+{
+    [Fact]
+    public void DedicatedServerReadsItsSettingsFileAtStart()
+    {
+        string config = TestWorld.TempFile("serverconfig.xml",
+            "<ServerSettings><property name=\"ServerPort\" value=\"27015\" /><property name=\"TelnetPassword\" value=\"s3cret\" />" +
+            "<property name=\"NoSuchSetting\" value=\"1\" /><property name=\"ServerMaxPlayerCount\" value=\"many\" /></ServerSettings>");
+        GamePrefs.Set(EnumGamePrefs.ServerMaxPlayerCount, 8);
+        TestWorld.StartDedicated(config);
+        Assert.Equal(27015, GamePrefs.GetInt(EnumGamePrefs.ServerPort));
+        Assert.Equal("s3cret", GamePrefs.GetString(EnumGamePrefs.TelnetPassword));
+        Assert.Equal(8, GamePrefs.GetInt(EnumGamePrefs.ServerMaxPlayerCount));
+        TestWorld.Stop();
+    }
+
+    [Fact]
+    public void StartCommandRunsFramesUntilInterruptedThenExitsCleanly()
+    {
+        string host = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Host.exe");
+        string config = Path.Combine(TestWorld.RepoRoot, "serverconfig.xml");
+        ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + host + "\" -dedicated -configfile=\"" + config + "\"")
+        {
+            UseShellExecute = false,
+            RedirectStandardOutput = true,
+            WorkingDirectory = TestWorld.RepoRoot
+        };
+        using (Process process = Process.Start(info))
+        {
+            string line;
+            while ((line = process.StandardOutput.ReadLine()) != null && !line.Contains("Settings file read"))
+            {
+            }
+            Assert.NotNull(line);
+            Assert.False(process.HasExited);
+            Process.Start("kill", "-INT " + process.Id).WaitForExit();
+            process.StandardOutput.ReadToEnd();
+            Assert.True(process.WaitForExit(20000));
+            Assert.Equal(0, process.ExitCode);
+        }
+    }
+
+    [Fact]
+    public void ClientOptionsSurviveSaveAndLoadButServerSettingsAreNotWritten()
+    {
+        TestWorld.UseTempDataPath();
+        GamePrefs.Set(EnumGamePrefs.OptionsTempCelsius, true);
+        GamePrefs.Set(EnumGamePrefs.ServerPort, 30000);
+        GamePrefs.Instance.SaveUserIni();
+        GamePrefs.Set(EnumGamePrefs.OptionsTempCelsius, false);
+        GamePrefs.Instance.LoadUserIni();
+        Assert.True(GamePrefs.GetBool(EnumGamePrefs.OptionsTempCelsius));
+        Assert.DoesNotContain("ServerPort", File.ReadAllText(GamePrefs.UserIniPath));
+    }
+
+    private class Probe : SingletonMonoBehaviour<Probe>
+    {
+    }
+
+    [Fact]
+    public void SingletonIsCreatedOnFirstUseAndASecondCopyRemovesItself()
+    {
+        Probe first = Probe.Instance;
+        Probe second = new GameObject("copy").AddComponent<Probe>();
+        EngineLoop.RunFrame();
+        Assert.Same(first, Probe.Instance);
+        Assert.True(second == null);
+        TestWorld.Stop();
+    }
+}
