@@ -24,10 +24,22 @@ public class GameManager : MonoBehaviour
     /// <summary>What the start is loading now, shown while static data loads.</summary>
     public string CurrentLoadAction = string.Empty;
 
+    /// <summary>The console's command permissions and the whitelist.</summary>
+    public AdminTools adminTools;
+
+    /// <summary>Holds the frame rate to its target.</summary>
+    public WaitForTargetFPS waitForTargetFPS;
+
+    private TelnetConsole telnetConsole;
+
     protected void Awake()
     {
         Instance = this;
         ThreadManager.MainThreadRef = Thread.CurrentThread;
+        this.adminTools = new AdminTools(Path.Combine(Application.persistentDataPath, "serveradmin.xml"));
+        this.waitForTargetFPS = this.gameObject.AddComponent<WaitForTargetFPS>();
+        this.waitForTargetFPS.TargetFPS = IsDedicatedServer ? 20 : 0;
+        SdtdConsole.Instance.RegisterCommands();
     }
 
     protected void Start()
@@ -40,7 +52,23 @@ public class GameManager : MonoBehaviour
             {
                 this.LoadServerConfig(this.gameStartup.sConfigFile);
             }
+            if (GamePrefs.GetBool(EnumGamePrefs.TelnetEnabled))
+            {
+                this.telnetConsole = new TelnetConsole();
+            }
         }
+    }
+
+    /// <summary>The telnet console of a dedicated server, or null.</summary>
+    public TelnetConsole TelnetConsole
+    {
+        get { return this.telnetConsole; }
+    }
+
+    protected void OnApplicationQuit()
+    {
+        Log.Out("Shutting down");
+        SdtdConsole.Instance.Cleanup();
     }
 
     protected void Update()

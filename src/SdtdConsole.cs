@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Reflection;
 using System.Threading;
 
 /// <summary>
@@ -83,7 +84,8 @@ public class SdtdConsole : SingletonMonoBehaviour<SdtdConsole>
                 // At most one queued command runs per frame. It runs on the Update thread, even
                 // though ExecuteAsync is called from connection threads.
                 List<string> _output = this.ExecuteCommand(this.storedCommands[0].Command, commandSenderInfo);
-                this.storedCommands[0].Sender.SendLines(_output);
+                if (_output != null)
+                    this.storedCommands[0].Sender.SendLines(_output);
             }
             catch (Exception ex)
             {
@@ -129,6 +131,40 @@ public class SdtdConsole : SingletonMonoBehaviour<SdtdConsole>
                 return;
             Log.Out("Added unregistered console cmd {0}. Defaulting to permission level {1}.", key, _command.DefaultPermissionLevel);
             GameManager.Instance.adminTools.AddCommandPermission(key, _command.DefaultPermissionLevel, false);
+        }
+    }
+
+    /// <summary>
+    /// Registers every console command class of the game's assembly. Each of a command's names
+    /// finds it.
+    /// </summary>
+    public void RegisterCommands()
+    {
+        SortedList<string, IConsoleCommand> dictionary = new SortedList<string, IConsoleCommand>();
+        this.RegisterCommandsFrom(Assembly.GetExecutingAssembly(), "game", dictionary);
+        foreach (IConsoleCommand command in dictionary.Values)
+        {
+            this.commands.Add(command);
+            foreach (string name in command.GetCommands())
+                this.registeredCommands.Add(new SdtdConsole.CommandEntry(name, command));
+        }
+    }
+
+    private void RegisterCommandsFrom(Assembly _assembly, string _source, SortedList<string, IConsoleCommand> _dictionary)
+    {
+        foreach (Type type in _assembly.GetTypes())
+        {
+            if (!typeof(IConsoleCommand).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface)
+                continue;
+            try
+            {
+                this.RegisterCommand(_dictionary, _source, (IConsoleCommand)Activator.CreateInstance(type));
+            }
+            catch (Exception ex)
+            {
+                Log.Error("Console command " + type.Name + " from " + _source + " could not be created:");
+                Log.Exception(ex);
+            }
         }
     }
 
@@ -208,12 +244,12 @@ public class SdtdConsole : SingletonMonoBehaviour<SdtdConsole>
 
     private List<string> ExecuteCommand(string _command, CommandSenderInfo _senderinfo)
     {
-        // Returns null rather than an empty list here, so callers must handle null.
+        // Returns null rather than an empty list here; Update skips a null result.
         if (string.IsNullOrEmpty(_command))
             return null;
         this.output.Clear();
         List<string> _params = this.TokenizeCommand(_command);
-        if (_params != null)
+        if (_params != null && _params.Count > 0)
         {
             // A leading quoted empty string such as "" yields an empty first token.
             if (_params[0] == string.Empty)

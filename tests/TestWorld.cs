@@ -36,13 +36,32 @@ public static class TestWorld
         return data;
     }
 
+    /// <summary>A settings file with the given name/value pairs.</summary>
+    public static string Config(params string[] _nameValues)
+    {
+        string xml = "<ServerSettings>";
+        for (int i = 0; i < _nameValues.Length; i += 2)
+        {
+            xml += "<property name=\"" + _nameValues[i] + "\" value=\"" + _nameValues[i + 1] + "\" />";
+        }
+        return TempFile("serverconfig.xml", xml + "</ServerSettings>");
+    }
+
+    /// <summary>Runs a console command as the local game does and returns its output.</summary>
+    public static string Run(string _command)
+    {
+        return string.Join("\n", SdtdConsole.Instance.ExecuteSync(_command, null) ?? new System.Collections.Generic.List<string>());
+    }
+
     /// <summary>The dedicated server's scene, as the start lays it out, started with the given settings file.</summary>
     public static void StartDedicated(string _configFile)
     {
         GameManager.IsDedicatedServer = true;
+        UseTempDataPath();
         Scene.LayOutDedicated();
         GameManager.Instance.gameStartup.ParseCommandLine(new[] { "-configfile=" + _configFile });
         EngineLoop.RunFrame();
+        GameManager.Instance.waitForTargetFPS.TargetFPS = 0;
     }
 
     public static void Stop()

@@ -58,6 +58,7 @@ namespace UnityEngine
             StepCoroutines(Coroutine.WakeReason.Frame);
             Each("LateUpdate");
             StepCoroutines(Coroutine.WakeReason.EndOfFrame);
+            Profiler.RecordFrame();
             float now = Time.time;
             List<Object> due;
             lock (pendingDestroys)

@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+public class TelnetTests
+{
+    private sealed class Client : IDisposable
+    {
+        private readonly TcpClient tcp;
+        private readonly NetworkStream stream;
+        private readonly StringBuilder received = new StringBuilder();
+
+        public Client(int _port)
+        {
+            this.tcp = new TcpClient("127.0.0.1", _port);
+            this.stream = this.tcp.GetStream();
+        }
+
+        public void Send(string _line)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(_line + "\r\n");
+            this.stream.Write(bytes, 0, bytes.Length);
+        }
+
+        /// <summary>Runs frames until the text has arrived; false when the server closed first.</summary>
+        public bool WaitFor(string _text)
+        {
+            DateTime until = DateTime.Now.AddSeconds(20);
+            byte[] buffer = new byte[4096];
+            while (!this.received.ToString().Contains(_text) && DateTime.Now < until)
+            {
+                EngineLoop.RunFrame();
+                if (this.stream.DataAvailable)
+                {
+                    int count = this.stream.Read(buffer, 0, buffer.Length);
+                    this.received.Append(Encoding.UTF8.GetString(buffer, 0, count));
+                }
+            }
+            return this.received.ToString().Contains(_text);
+        }
+
+        public bool IsClosedByServer()
+        {
+            this.tcp.ReceiveTimeout = 10000;
+            try
+            {
+                while (this.stream.Read(new byte[256], 0, 256) > 0)
+                {
+                }
+                return true;
+            }
+            catch (IOException)
+            {
+                return true;
+            }
+        }
+
+        public void Dispose()
+        {
+            this.tcp.Close();
+        }
+    }
+
+    private static int StartServer()
+    {
+        TestWorld.StartDedicated(TestWorld.Config("ServerIP", "127.0.0.1", "TelnetEnabled", "true", "TelnetPort", "0", "TelnetPassword", "pw"));
+        return GameManager.Instance.TelnetConsole.Port;
+    }
+
+    [Fact]
+    public void SessionAsksForThePasswordRunsCommandsAndEndsOnExit()
+    {
+        using (Client client = new Client(StartServer()))
+        {
+            Assert.True(client.WaitFor("Telnet server password:"));
+            client.Send("wrong");
+            Assert.True(client.WaitFor("Wrong password. Try again:"));
+            client.Send("pw");
+            Assert.True(client.WaitFor("Press 'help' to get a list of all commands."));
+            client.Send("sgp ServerMaxPlayerCount 5");
+            Assert.True(client.WaitFor("Set ServerMaxPlayerCount to 5\r\n"));
+            client.Send("\"\"");
+            client.Send("sa");
+            Assert.True(client.WaitFor("Albedo "));
+            client.Send("exit");
+            Assert.True(client.IsClosedByServer());
+        }
+        TestWorld.Stop();
+    }
+
+    [Fact]
+    public void TooManyWrongPasswordsCloseTheConnection()
+    {
+        using (Client client = new Client(StartServer()))
+        {
+            client.Send("a");
+            client.Send("b");
+            client.Send("c");
+            Assert.True(client.WaitFor("Too many attempts.  Closing connection."));
+            Assert.True(client.IsClosedByServer());
+        }
+        TestWorld.Stop();
+    }
+}
