@@ -24,6 +24,17 @@ public class GameManager : MonoBehaviour
     /// <summary>What the start is loading now, shown while static data loads.</summary>
     public string CurrentLoadAction = string.Empty;
 
+    /// <summary>The running world; null until a game starts.</summary>
+    public World World;
+
+    public GameStateManager gameStateManager = new GameStateManager();
+
+    /// <summary>
+    /// Starts the server's game. The main-menu object (MainMenuMono) calls Steam.Network.StartServers
+    /// once Steam and the menu build; until then the dedicated start calls this server side itself.
+    /// </summary>
+    private NetworkCommon network = new NetworkCommon();
+
     protected void Awake()
     {
         Instance = this;
@@ -33,6 +44,7 @@ public class GameManager : MonoBehaviour
     protected void Start()
     {
         Log.Out("Version: " + Constants.cVersion + " Compatibility Version: " + Constants.cCompatibilityVersion);
+        this.LoadStaticData();
         if (IsDedicatedServer)
         {
             Log.Out("Starting dedicated server");
@@ -40,11 +52,65 @@ public class GameManager : MonoBehaviour
             {
                 this.LoadServerConfig(this.gameStartup.sConfigFile);
             }
+            NetworkConnectionError code = this.network.StartServers(GamePrefs.GetString(EnumGamePrefs.ServerPassword));
+            if (code != NetworkConnectionError.NoError)
+            {
+                Log.Out("Error serverstartup: " + code);
+                Application.Quit();
+            }
         }
     }
 
     protected void Update()
     {
+        if (this.World != null)
+        {
+            this.World.Tick(Time.deltaTime);
+        }
+    }
+
+    protected void OnApplicationQuit()
+    {
+        if (this.World != null)
+        {
+            this.SaveWorld();
+            this.World.Cleanup();
+            this.World = null;
+        }
+    }
+
+    /// <summary>Reads the config files the game needs before a world starts (Data/Config).</summary>
+    private void LoadStaticData()
+    {
+        try
+        {
+            this.CurrentLoadAction = "blocks";
+            this.bStaticDataLoaded = BlocksFromXml.CreateBlocks(new XmlFile(Path.Combine(Application.dataPath, "Config"), "blocks"), true);
+        }
+        catch (Exception e)
+        {
+            Log.Error("Loading static data failed: " + e.Message);
+        }
+    }
+
+    public ChunkManager.ChunkObserver AddChunkObserver(Vector3 _pos, bool _bBuildVisualMeshAround, int _viewDim, int _entityIdToSendChunksTo)
+    {
+        return this.World.m_ChunkManager.AddChunkObserver(_pos, _bBuildVisualMeshAround, _viewDim, _entityIdToSendChunksTo);
+    }
+
+    public void RemoveChunkObserver(ChunkManager.ChunkObserver _observer)
+    {
+        this.World.m_ChunkManager.RemoveChunkObserver(_observer);
+    }
+
+    /// <summary>Saves the data of the players playing on this machine; a dedicated server has none.</summary>
+    public void SaveLocalPlayerData()
+    {
+    }
+
+    public void SaveWorld()
+    {
+        this.World.SaveWorld();
     }
 
     /// <summary>

@@ -173,7 +173,7 @@ public class RegionFile {
 	/// <param name="_data">chunk data.</param>
 	public void WriteData(int _cX, int _cZ, int _dataLength, byte _compression, byte[] _data, bool _saveHeaderToFile) {
 		byte[] auxBytes = new byte[4];
-		short sectorOffset = 3; // default offset for the first chunk
+		short sectorOffset = 0;
 		byte sectorLength = 0;
 		int chunkTimestamp = DateToTimestamp (DateTime.Now);
 
@@ -181,15 +181,17 @@ public class RegionFile {
 			int i = (int)this.m_fileStream.Seek(0, SeekOrigin.Begin);
 			int numOfBytes = this.m_fileStream.ReadByte();
 			GetLocationInfo(_cX, _cZ, out sectorOffset, out sectorLength);
+			// Sector k starts at byte k * 4096 + 4 (past the 4-byte prefix), so the tables fill
+			// sectors 0 and 1 and the first free sector of a fresh 8196-byte file is 2.
+			short endSector = (short)Math.Ceiling((this.m_fileStream.Length - 4) / (double)kSectorSize);
 			// if no sector offset is available, create one
 			if (sectorOffset == 0) {
-				// Offset 0 means the chunk is absent, so it is appended. With a fresh 8196-byte
-				// file this gives ceil(8196 / 4096) = sector 3.
-				sectorOffset = (short)Math.Ceiling(this.m_fileStream.Length / (double)kSectorSize);
+				// Offset 0 means the chunk is absent, so it is appended.
+				sectorOffset = endSector;
 			}
-			// For example, 5000 bytes needs 2 sectors. The count is stored in a single byte of the
-			// location entry.
-			byte sectorsNeeded = (byte)Math.Ceiling(_dataLength / (decimal)kSectorSize);
+			// The record is the 4-byte length, the compression byte and the data: 5000 bytes of
+			// data need 2 sectors. The count is stored in a single byte of the location entry.
+			byte sectorsNeeded = (byte)Math.Ceiling((_dataLength + 5) / (decimal)kSectorSize);
 
 			// The chunk stays in its old sectors, and the recorded length shrinks to what is
 			// needed now.
@@ -198,15 +200,15 @@ public class RegionFile {
 				SetTimestampInfo(_cX, _cZ, chunkTimestamp);
 				i = (int)this.m_fileStream.Seek(sectorOffset * kSectorSize + 4, SeekOrigin.Begin);
 			}
-			else if (sectorOffset == (short)Math.Ceiling(this.m_fileStream.Length / (double)kSectorSize) - sectorsNeeded) { // if the chunk is the last chunk of the file, we can overwrite the file with the larger file, no need to set new location
+			else if (sectorOffset + sectorLength == endSector) { // if the chunk is the last chunk of the file, we can overwrite the file with the larger file, no need to set new location
 				SetLocationInfo(_cX, _cZ, sectorOffset, sectorsNeeded);
 				SetTimestampInfo(_cX, _cZ, chunkTimestamp);
 				i = (int)this.m_fileStream.Seek(sectorOffset * kSectorSize + 4, SeekOrigin.Begin);
 			} 
 			else { // if the chunk is in the middle, it needs to get deleted and rewritten at the end of the file
-				SetLocationInfo(_cX, _cZ, (short)Math.Ceiling(this.m_fileStream.Length / (double)kSectorSize), sectorsNeeded); // set new sector offset to end of file, overwrite wasted space
+				SetLocationInfo(_cX, _cZ, endSector, sectorsNeeded); // set new sector offset to end of file, overwrite wasted space
 				SetTimestampInfo(_cX, _cZ, chunkTimestamp);
-				i = (int)this.m_fileStream.Seek(((short)Math.Ceiling(this.m_fileStream.Length / (double)kSectorSize)) * kSectorSize + kTimestampSize, SeekOrigin.Begin); // seek to last sector
+				i = (int)this.m_fileStream.Seek(endSector * kSectorSize + 4, SeekOrigin.Begin); // seek to last sector
 			}
 			// write the chunk content bytes
 			auxBytes = BitConverter.GetBytes(_dataLength);
@@ -215,7 +217,7 @@ public class RegionFile {
 			this.m_fileStream.Write(_data, 0, _dataLength);
 
 			// fill the chunk with zeroes
-			for(int j = _dataLength; j < (sectorsNeeded * kSectorSize); j++) {
+			for(int j = _dataLength + 5; j < (sectorsNeeded * kSectorSize); j++) {
 				this.m_fileStream.WriteByte(0);
 			}
 		}

@@ -1,4 +1,6 @@
+using System;
 using System.Globalization;
+using System.IO;
 
 /// <summary>
 /// Small helpers shared by the game's code.
@@ -8,5 +10,38 @@ public static class Utils
     public static string ToCultureInvariantString(this float _value)
     {
         return _value.ToString(CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>Copies _length bytes from the source's position to the target through _buffer.</summary>
+    public static void StreamCopy(Stream _source, Stream _target, int _length, byte[] _buffer, bool _bFlush)
+    {
+        while (_length > 0)
+        {
+            int read = _source.Read(_buffer, 0, Math.Min(_length, _buffer.Length));
+            if (read <= 0)
+            {
+                throw new EndOfStreamException();
+            }
+            _target.Write(_buffer, 0, read);
+            _length -= read;
+        }
+        if (_bFlush)
+        {
+            _target.Flush();
+        }
+    }
+
+    /// <summary>The file opened for reading, or null when it does not exist.</summary>
+    public static Stream OpenFile(string _path)
+    {
+        return File.Exists(_path) ? new FileStream(_path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite) : null;
+    }
+
+    public static void FileDelete(string _path)
+    {
+        if (File.Exists(_path))
+        {
+            File.Delete(_path);
+        }
     }
 }

@@ -94,11 +94,11 @@ public class RegionFileAccessMultipleChunks : RegionFileAccessSingleChunks
                 int regionX = Convert.ToInt32(fileNameWithoutExtension.Split(new char[]
 				{
 					'.'
-				})[0]);
+				})[1]);
                 int regionZ = Convert.ToInt32(fileNameWithoutExtension.Split(new char[]
 				{
 					'.'
-				})[1]);
+				})[2]);
                 RegionFile regionFile = this.GetRegionFile(regionX, regionZ, _dir);
                 // This walks all 32x32 chunks of the region. A chunk counts as present only if
                 // both its offset and its sector count are nonzero; RemoveChunk sets both to zero.
@@ -207,7 +207,7 @@ public class RegionFileAccessMultipleChunks : RegionFileAccessSingleChunks
     public static bool NeedsConversation(string _dir)
     {
         DirectoryInfo directoryInfo = new DirectoryInfo(_dir);
-        FileInfo[] files = directoryInfo.GetFiles("?.*.7rg");
+        FileInfo[] files = directoryInfo.GetFiles("c.*.7rg");
         return files.Length > 0;
     }
     public static void ConvertChunkFilesToRegionFile(ConversionCallback _callback, string _dir)
@@ -218,12 +218,12 @@ public class RegionFileAccessMultipleChunks : RegionFileAccessSingleChunks
         {
             return;
         }
-        FileInfo[] files = directoryInfo.GetFiles("?.*.7rg");
+        FileInfo[] files = directoryInfo.GetFiles("c.*.7rg");
         int fileCount = files.Length;
-        int convertedCount = -1;
+        int convertedCount = 0;
         foreach (FileInfo fileInfo in files)
         {
-            string name = fileInfo.Name.Replace("7dt2d_", string.Empty).Replace("r.", string.Empty);
+            string name = fileInfo.Name.Replace("7dt2d_", string.Empty).Replace("c.", string.Empty);
             int chunkX = Convert.ToInt32(name.Split(new char[]
 			{
 				'.'
@@ -327,7 +327,7 @@ public class RegionFileAccessSingleChunks : RegionFileAccessAbstract
                 return;
             }
             DirectoryInfo dirInfo = new DirectoryInfo(_dir);
-            foreach (FileInfo fileInfo in dirInfo.GetFiles("?.*.7rg"))
+            foreach (FileInfo fileInfo in dirInfo.GetFiles("c.*.7rg"))
             {
                 long item;
                 if (RegionFileAccessAbstract.ExtractKey(fileInfo.Name, out item))
@@ -379,4 +379,51 @@ public class PooledMemoryStream : MemoryStream, IMemoryPoolableObject
 	public void Cleanup()
 	{
 	}
+}
+/// <summary>
+/// The loaded chunks of one cluster, by chunk key.
+/// </summary>
+public class WorldChunkCache
+{
+    protected Dictionary<long, Chunk> chunks = new Dictionary<long, Chunk>();
+
+    /// <summary>The key of the chunk at chunk position x, z: z in the high 32 bits, x in the low.</summary>
+    public static long MakeChunkKey(int _x, int _z)
+    {
+        return ((long)_z << 32) | (uint)_x;
+    }
+
+    public Chunk GetChunkSync(int _x, int _z)
+    {
+        Chunk chunk;
+        lock (this.chunks)
+        {
+            this.chunks.TryGetValue(MakeChunkKey(_x, _z), out chunk);
+        }
+        return chunk;
+    }
+
+    public void AddChunkSync(Chunk _chunk)
+    {
+        lock (this.chunks)
+        {
+            this.chunks[MakeChunkKey(_chunk.X, _chunk.Z)] = _chunk;
+        }
+    }
+
+    public void RemoveChunkSync(long _key)
+    {
+        lock (this.chunks)
+        {
+            this.chunks.Remove(_key);
+        }
+    }
+
+    public List<Chunk> GetChunkArrayCopySync()
+    {
+        lock (this.chunks)
+        {
+            return new List<Chunk>(this.chunks.Values);
+        }
+    }
 }

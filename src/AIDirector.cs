@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using System.IO;
+
+/// <summary>
+/// The world's director: it holds the director components, ticks them with the world and keeps
+/// their data in the world state.
+/// </summary>
+public class AIDirector
+{
+    /// <summary>Save version: from 4 on, the wandering horde component keeps its own feral horde time.</summary>
+    private const int kVersion = 4;
+
+    public World World;
+
+    private List<AIDirectorComponent> components = new List<AIDirectorComponent>();
+
+    public AIDirector(World _world)
+    {
+        this.World = _world;
+        this.add(new AIDirectorWanderingHordeComponent());
+        this.add(new AIDirectorFeralHordeTimeFixupComponent());
+        foreach (AIDirectorComponent component in this.components)
+        {
+            component.Connect();
+        }
+    }
+
+    private void add(AIDirectorComponent _component)
+    {
+        _component.Director = this;
+        this.components.Add(_component);
+    }
+
+    public T GetComponent<T>() where T : AIDirectorComponent
+    {
+        foreach (AIDirectorComponent component in this.components)
+        {
+            if (component is T)
+            {
+                return (T)component;
+            }
+        }
+        return null;
+    }
+
+    public void InitNewGame()
+    {
+        foreach (AIDirectorComponent component in this.components)
+        {
+            component.InitNewGame();
+        }
+    }
+
+    public void Tick(double _dt)
+    {
+        foreach (AIDirectorComponent component in this.components)
+        {
+            component.Tick(_dt);
+        }
+        foreach (AIDirectorComponent component in this.components)
+        {
+            component.PostTick();
+        }
+    }
+
+    public void Write(BinaryWriter _bw)
+    {
+        _bw.Write(kVersion);
+        foreach (AIDirectorComponent component in this.components)
+        {
+            component.Write(_bw);
+        }
+    }
+
+    /// <summary>Each component reads its part, in the order Write wrote them, knowing the save's version.</summary>
+    public void Read(BinaryReader _br)
+    {
+        int version = _br.ReadInt32();
+        foreach (AIDirectorComponent component in this.components)
+        {
+            component.Read(_br, version);
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A block type as blocks.xml declares it. Block.list holds them by id; id 0 is air.
+/// </summary>
+public class Block
+{
+    /// <summary>As many entries as a BlockValue's type can address.</summary>
+    public static Block[] list = new Block[32768];
+
+    private static Dictionary<string, Block> nameToBlock = new Dictionary<string, Block>();
+
+    public int blockID;
+
+    public DynamicProperties Properties = new DynamicProperties();
+
+    private string blockName;
+
+    /// <summary>Registers the block under its id and name, after its properties are read.</summary>
+    public virtual void Init(int _id, string _name)
+    {
+        this.blockID = _id;
+        this.blockName = _name;
+        Block.list[_id] = this;
+        Block.nameToBlock[_name] = this;
+    }
+
+    public string GetBlockName()
+    {
+        return this.blockName;
+    }
+
+    /// <summary>Terrain blocks (Shape "Terrain") are the ones drawn from the chunk's densities.</summary>
+    public bool IsTerrain()
+    {
+        string shape;
+        return this.Properties.Values.TryGetValue("Shape", out shape) && shape == "Terrain";
+    }
+
+    /// <summary>The plain value of the named block, or air when no block has that name.</summary>
+    public static BlockValue GetBlockValue(string _blockName)
+    {
+        Block block;
+        BlockValue value = BlockValue.Air;
+        if (Block.nameToBlock.TryGetValue(_blockName, out block))
+        {
+            value.type = block.blockID;
+        }
+        return value;
+    }
+}

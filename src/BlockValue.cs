@@ -1,0 +1,59 @@
+/// <summary>
+/// A block cell's value, packed in one uint as it is stored in chunks: bits 0-14 the block type,
+/// bits 15-19 the rotation, bits 20-23 the meta value.
+/// </summary>
+public struct BlockValue
+{
+    private const uint TypeMask = 0x7FFF;
+    private const int RotationShift = 15;
+    private const uint RotationMask = 0x1F;
+    private const int MetaShift = 20;
+    private const uint MetaMask = 0xF;
+
+    public static readonly BlockValue Air = new BlockValue(0u);
+
+    public uint rawData;
+
+    public BlockValue(uint _rawData)
+    {
+        this.rawData = _rawData;
+    }
+
+    public int type
+    {
+        get { return (int)(this.rawData & TypeMask); }
+        set { this.rawData = (this.rawData & ~TypeMask) | ((uint)value & TypeMask); }
+    }
+
+    public byte rotation
+    {
+        get { return (byte)((this.rawData >> RotationShift) & RotationMask); }
+        set { this.rawData = (this.rawData & ~(RotationMask << RotationShift)) | (((uint)value & RotationMask) << RotationShift); }
+    }
+
+    public byte meta
+    {
+        get { return (byte)((this.rawData >> MetaShift) & MetaMask); }
+        set { this.rawData = (this.rawData & ~(MetaMask << MetaShift)) | (((uint)value & MetaMask) << MetaShift); }
+    }
+
+    public bool isair
+    {
+        get { return this.type == 0; }
+    }
+
+    public Block Block
+    {
+        get { return Block.list[this.type]; }
+    }
+
+    public bool Equals(BlockValue _other)
+    {
+        return this.rawData == _other.rawData;
+    }
+
+    public override string ToString()
+    {
+        return "type=" + this.type + " rotation=" + this.rotation + " meta=" + this.meta;
+    }
+}

@@ -1,0 +1,170 @@
+using System.Collections.Generic;
+using System.IO;
+
+/// <summary>
+/// A 16 x 256 x 16 column of the world: a block value, a density and, per x/z column, the height
+/// of the topmost block. isModified marks a chunk that needs saving.
+/// </summary>
+public class Chunk
+{
+    public const int kSize = 16;
+    public const int kHeight = 256;
+    private const int kVersion = 1;
+
+    /// <summary>A terrain cell whose density says air, or an air cell whose density says terrain.</summary>
+    public struct DensityMismatchInformation
+    {
+        public int x;
+        public int y;
+        public int z;
+        public sbyte density;
+        public int type;
+
+        public override string ToString()
+        {
+            return string.Format("pos {0} {1} {2} density {3} block type {4}", this.x, this.y, this.z, this.density, this.type);
+        }
+    }
+
+    public int X;
+    public int Z;
+    public bool isModified;
+
+    private uint[] blocks = new uint[kSize * kHeight * kSize];
+    private sbyte[] densities = new sbyte[kSize * kHeight * kSize];
+    private byte[] heights = new byte[kSize * kSize];
+
+    public Chunk(int _x, int _z)
+    {
+        this.X = _x;
+        this.Z = _z;
+        for (int i = 0; i < this.densities.Length; i++)
+        {
+            this.densities[i] = MarchingCubes.DensityAir;
+        }
+    }
+
+    private static int index(int _x, int _y, int _z)
+    {
+        return (_y * kSize + _z) * kSize + _x;
+    }
+
+    public int GetBlockWorldPosX(int _x)
+    {
+        return this.X * kSize + _x;
+    }
+
+    public int GetBlockWorldPosZ(int _z)
+    {
+        return this.Z * kSize + _z;
+    }
+
+    public BlockValue GetBlock(int _x, int _y, int _z)
+    {
+        return new BlockValue(this.blocks[index(_x, _y, _z)]);
+    }
+
+    /// <summary>Sets the cell and keeps the column's height; marks nothing.</summary>
+    public void SetBlockRaw(int _x, int _y, int _z, BlockValue _bv)
+    {
+        this.blocks[index(_x, _y, _z)] = _bv.rawData;
+        int h = this.heights[_x + _z * kSize];
+        if (!_bv.isair && _y > h)
+        {
+            this.heights[_x + _z * kSize] = (byte)_y;
+        }
+        else if (_bv.isair && _y == h)
+        {
+            while (h > 0 && this.GetBlock(_x, h, _z).isair)
+            {
+                h--;
+            }
+            this.heights[_x + _z * kSize] = (byte)h;
+        }
+    }
+
+    public sbyte GetDensity(int _x, int _y, int _z)
+    {
+        return this.densities[index(_x, _y, _z)];
+    }
+
+    public void SetDensity(int _x, int _y, int _z, sbyte _density)
+    {
+        this.densities[index(_x, _y, _z)] = _density;
+    }
+
+    /// <summary>The y of the column's topmost block.</summary>
+    public byte GetHeight(int _x, int _z)
+    {
+        return this.heights[_x + _z * kSize];
+    }
+
+    private static bool isTerrain(BlockValue _bv)
+    {
+        Block block = Block.list[_bv.type];
+        return block != null && block.IsTerrain();
+    }
+
+    /// <summary>The cells whose density sign disagrees with their block: terrain must be dense, anything else not.</summary>
+    public List<DensityMismatchInformation> CheckDensities(bool _bLogMismatches)
+    {
+        List<DensityMismatchInformation> list = new List<DensityMismatchInformation>();
+        for (int i = 0; i < this.blocks.Length; i++)
+        {
+            BlockValue bv = new BlockValue(this.blocks[i]);
+            if (isTerrain(bv) != this.densities[i] < 0)
+            {
+                DensityMismatchInformation info = new DensityMismatchInformation { x = i % kSize, y = i / (kSize * kSize), z = i / kSize % kSize, density = this.densities[i], type = bv.type };
+                list.Add(info);
+                if (_bLogMismatches)
+                {
+                    Log.Out("Chunk " + this.X + "/" + this.Z + " density mismatch at " + info);
+                }
+            }
+        }
+        return list;
+    }
+
+    /// <summary>Sets each mismatched density to solid terrain or air. False when a cell's block type is unknown.</summary>
+    public bool RepairDensities()
+    {
+        bool ok = true;
+        foreach (DensityMismatchInformation info in this.CheckDensities(true))
+        {
+            if (Block.list[info.type] == null)
+            {
+                Log.Warning("Chunk {0}/{1}: unknown block type {2} at {3} {4} {5}", this.X, this.Z, info.type, info.x, info.y, info.z);
+                ok = false;
+                continue;
+            }
+            this.SetDensity(info.x, info.y, info.z, isTerrain(new BlockValue((uint)info.type)) ? MarchingCubes.DensityTerrain : MarchingCubes.DensityAir);
+        }
+        return ok;
+    }
+
+    public void save(BinaryWriter _bw)
+    {
+        _bw.Write(kVersion);
+        _bw.Write(this.X);
+        _bw.Write(this.Z);
+        foreach (uint raw in this.blocks)
+        {
+            _bw.Write(raw);
+        }
+        _bw.Write((byte[])(System.Array)this.densities);
+        _bw.Write(this.heights);
+    }
+
+    public void load(BinaryReader _br)
+    {
+        _br.ReadInt32();
+        this.X = _br.ReadInt32();
+        this.Z = _br.ReadInt32();
+        for (int i = 0; i < this.blocks.Length; i++)
+        {
+            this.blocks[i] = _br.ReadUInt32();
+        }
+        System.Buffer.BlockCopy(_br.ReadBytes(this.densities.Length), 0, this.densities, 0, this.densities.Length);
+        this.heights = _br.ReadBytes(this.heights.Length);
+    }
+}

@@ -1,0 +1,17 @@
+/// <summary>
+/// Whether a game session runs: set once the server's world is up.
+/// </summary>
+public class GameStateManager
+{
+    private bool bGameStarted;
+
+    public void StartGame()
+    {
+        this.bGameStarted = true;
+    }
+
+    public bool IsGameStarted()
+    {
+        return this.bGameStarted;
+    }
+}

@@ -1,0 +1,49 @@
+using System.IO;
+
+/// <summary>
+/// Game-wide helpers: world time in days, hours and minutes, and making worlds.
+/// </summary>
+public static class GameUtils
+{
+    /// <summary>World time ticks in one in-game day: 1000 per hour.</summary>
+    public const ulong TicksPerDay = 24000;
+
+    /// <summary>Day 1 starts at world time 0.</summary>
+    public static int WorldTimeToDays(ulong _worldTime)
+    {
+        return (int)(_worldTime / TicksPerDay) + 1;
+    }
+
+    public static int WorldTimeToHours(ulong _worldTime)
+    {
+        return (int)(_worldTime / 1000 % 24);
+    }
+
+    public static int WorldTimeToMinutes(ulong _worldTime)
+    {
+        return (int)(_worldTime % 1000 * 60 / 1000);
+    }
+
+    /// <summary>The first tick of the given minute (a minute is 16.7 ticks, rounded up so it reads back the same).</summary>
+    public static ulong DayTimeToWorldTime(int _day, int _hour, int _min)
+    {
+        return (ulong)(_day - 1) * TicksPerDay + (ulong)_hour * 1000 + ((ulong)_min * 1000 + 59) / 60;
+    }
+
+    /// <summary>
+    /// Writes a flat world of _size x _size blocks under Data/Worlds/_name: bedrock, stone, dirt and
+    /// a grass top, as map_info.xml lists them for the chunk provider.
+    /// </summary>
+    public static void CreateEmptyFlatLevel(string _name, int _size)
+    {
+        string dir = GameIO.GetWorldDir(_name);
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "map_info.xml"),
+            "<MapInfo name=\"" + System.Security.SecurityElement.Escape(_name) + "\" size=\"" + _size + "\">\n" +
+            "  <layer block=\"terrBedrock\" height=\"1\" />\n" +
+            "  <layer block=\"terrStone\" height=\"50\" />\n" +
+            "  <layer block=\"terrDirt\" height=\"8\" />\n" +
+            "  <layer block=\"terrGrass\" height=\"1\" />\n" +
+            "</MapInfo>\n");
+    }
+}

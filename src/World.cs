@@ -1,0 +1,162 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The running world: its chunks (from the save game's region files or the world's terrain), the
+/// world time, which advances while the game runs, and the AI director. SaveWorld writes the
+/// modified chunks and the world state (time and director data) into the save game.
+/// </summary>
+public class World : WorldBase
+{
+    /// <summary>Real seconds one in-game day lasts.</summary>
+    private const double kRealSecondsPerDay = 3600.0;
+    private const int kStateVersion = 1;
+
+    public ulong worldTime;
+    public AIDirector aiDirector;
+    public List<ChunkCluster> ChunkClusters = new List<ChunkCluster>();
+    public ChunkManager m_ChunkManager;
+
+    private string saveDir;
+    private double worldTimeFraction;
+    private bool bRemote;
+
+    /// <summary>
+    /// Opens the named world with the save game of _gameName; a save game that has no world state
+    /// starts a new game. _bRemote: a client's copy of a server's world.
+    /// </summary>
+    public World(string _worldName, string _gameName, bool _bRemote)
+    {
+        this.bRemote = _bRemote;
+        string worldDir = GameIO.GetWorldDir(_worldName);
+        this.saveDir = GameIO.GetSaveGameDir(_worldName, _gameName);
+        this.ChunkClusters.Add(new ChunkCluster(new ChunkProvider(worldDir, Path.Combine(this.saveDir, "Region"))));
+        this.m_ChunkManager = new ChunkManager(this.ChunkCache);
+        this.aiDirector = new AIDirector(this);
+        string stateFile = Path.Combine(this.saveDir, "main.ttw");
+        if (File.Exists(stateFile))
+        {
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(stateFile)))
+            {
+                reader.ReadInt32();
+                this.worldTime = reader.ReadUInt64();
+                this.aiDirector.Read(reader);
+            }
+            Log.Out("World '{0}' loaded from {1}, day {2} {3:00}:{4:00}", _worldName, this.saveDir, GameUtils.WorldTimeToDays(this.worldTime), GameUtils.WorldTimeToHours(this.worldTime), GameUtils.WorldTimeToMinutes(this.worldTime));
+        }
+        else
+        {
+            this.aiDirector.InitNewGame();
+            Log.Out("World '{0}' created, save game {1}", _worldName, this.saveDir);
+        }
+    }
+
+    public ChunkCluster ChunkCache
+    {
+        get { return this.ChunkClusters[0]; }
+    }
+
+    public static int toChunkXZ(int _v)
+    {
+        return _v >> 4;
+    }
+
+    public static int toBlockXZ(int _v)
+    {
+        return _v & 15;
+    }
+
+    public override BlockValue GetBlock(int _x, int _y, int _z)
+    {
+        return this.ChunkCache.GetBlock(new Vector3i(_x, _y, _z));
+    }
+
+    public override BlockValue GetBlock(Vector3i _pos)
+    {
+        return this.ChunkCache.GetBlock(_pos);
+    }
+
+    public override Chunk GetChunkFromWorldPos(Vector3i _pos)
+    {
+        return this.ChunkCache.GetChunkSync(toChunkXZ(_pos.x), toChunkXZ(_pos.z));
+    }
+
+    public Chunk GetChunkFromWorldPos(int _x, int _y, int _z)
+    {
+        return this.GetChunkFromWorldPos(new Vector3i(_x, _y, _z));
+    }
+
+    /// <summary>Sets the block and its density, marks the chunk modified and returns the old value; nothing happens where no chunk is loaded.</summary>
+    public BlockValue SetBlock(int _clrIdx, Vector3i _pos, BlockValue _bv, bool _bNotify, bool _bUpdateLight)
+    {
+        Chunk chunk = this.ChunkClusters[_clrIdx].GetChunkSync(toChunkXZ(_pos.x), toChunkXZ(_pos.z));
+        if (chunk == null || _pos.y < 0 || _pos.y >= Chunk.kHeight)
+        {
+            return BlockValue.Air;
+        }
+        int x = toBlockXZ(_pos.x);
+        int z = toBlockXZ(_pos.z);
+        BlockValue old = chunk.GetBlock(x, _pos.y, z);
+        chunk.SetBlockRaw(x, _pos.y, z, _bv);
+        Block block = Block.list[_bv.type];
+        chunk.SetDensity(x, _pos.y, z, block != null && block.IsTerrain() ? MarchingCubes.DensityTerrain : MarchingCubes.DensityAir);
+        chunk.isModified = true;
+        return old;
+    }
+
+    /// <summary>A block change made by game logic; the server applies it to its world.</summary>
+    public void SetBlockRPC(Vector3i _pos, BlockValue _bv)
+    {
+        this.SetBlock(0, _pos, _bv, true, true);
+    }
+
+    /// <summary>True for a client's copy of a server's world.</summary>
+    public override bool IsRemote()
+    {
+        return this.bRemote;
+    }
+
+    public override GameManager GetGameManager()
+    {
+        return GameManager.Instance;
+    }
+
+    /// <summary>Advances world time by the real seconds passed, ticks the director and keeps the observed chunks loaded.</summary>
+    public void Tick(float _dt)
+    {
+        this.worldTimeFraction += _dt * GameUtils.TicksPerDay / kRealSecondsPerDay;
+        ulong ticks = (ulong)this.worldTimeFraction;
+        this.worldTimeFraction -= ticks;
+        this.worldTime += ticks;
+        this.aiDirector.Tick(_dt);
+        this.m_ChunkManager.Update();
+    }
+
+    /// <summary>Writes the modified chunks and the world state (time and director data) into the save game.</summary>
+    public void SaveWorld()
+    {
+        foreach (ChunkCluster cluster in this.ChunkClusters)
+        {
+            cluster.SaveModifiedChunks();
+            cluster.ChunkProvider.ClearCache();
+        }
+        Directory.CreateDirectory(this.saveDir);
+        using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(this.saveDir, "main.ttw"))))
+        {
+            writer.Write(kStateVersion);
+            writer.Write(this.worldTime);
+            this.aiDirector.Write(writer);
+        }
+        Log.Out("World saved to " + this.saveDir);
+    }
+
+    /// <summary>Closes the save game's region files.</summary>
+    public void Cleanup()
+    {
+        foreach (ChunkCluster cluster in this.ChunkClusters)
+        {
+            cluster.ChunkProvider.ClearCache();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// What blocks and tile entities see of the world they sit in.
+/// </summary>
+public abstract class WorldBase
+{
+    public abstract BlockValue GetBlock(int _x, int _y, int _z);
+
+    public abstract BlockValue GetBlock(Vector3i _pos);
+
+    public abstract Chunk GetChunkFromWorldPos(Vector3i _pos);
+
+    public abstract bool IsRemote();
+
+    public abstract GameManager GetGameManager();
+}
