@@ -67,6 +67,8 @@ public class ChunkProvider
                 }
             }
         }
+        // A chunk made from the terrain is not in the save game yet.
+        chunk.isModified = true;
         return chunk;
     }
 
