@@ -32,6 +32,17 @@ public class GameManager : MonoBehaviour
 
     private TelnetConsole telnetConsole;
 
+    /// <summary>The running world; null until a game starts.</summary>
+    public World World;
+
+    public GameStateManager gameStateManager = new GameStateManager();
+
+    /// <summary>
+    /// Starts the server's game. The main-menu object (MainMenuMono) calls Steam.Network.StartServers
+    /// once Steam and the menu build; until then the dedicated start calls this server side itself.
+    /// </summary>
+    private NetworkCommon network = new NetworkCommon();
+
     protected void Awake()
     {
         Instance = this;
@@ -39,23 +50,34 @@ public class GameManager : MonoBehaviour
         this.adminTools = new AdminTools(Path.Combine(Application.persistentDataPath, "serveradmin.xml"));
         this.waitForTargetFPS = this.gameObject.AddComponent<WaitForTargetFPS>();
         this.waitForTargetFPS.TargetFPS = IsDedicatedServer ? 20 : 0;
+        ModManager.LoadMods();
         SdtdConsole.Instance.RegisterCommands();
+        ModManager.GameAwake();
     }
 
     protected void Start()
     {
         Log.Out("Version: " + Constants.cVersion + " Compatibility Version: " + Constants.cCompatibilityVersion);
+        if (IsDedicatedServer && this.gameStartup.sConfigFile != null)
+        {
+            this.LoadServerConfig(this.gameStartup.sConfigFile);
+        }
+        this.LoadStaticData();
         if (IsDedicatedServer)
         {
             Log.Out("Starting dedicated server");
-            if (this.gameStartup.sConfigFile != null)
+            NetworkConnectionError code = this.network.StartServers(GamePrefs.GetString(EnumGamePrefs.ServerPassword));
+            if (code != NetworkConnectionError.NoError)
             {
-                this.LoadServerConfig(this.gameStartup.sConfigFile);
+                Log.Out("Error serverstartup: " + code);
+                Application.Quit();
+                return;
             }
             if (GamePrefs.GetBool(EnumGamePrefs.TelnetEnabled))
             {
                 this.telnetConsole = new TelnetConsole();
             }
+            ModManager.GameStartDone();
         }
     }
 
@@ -65,14 +87,61 @@ public class GameManager : MonoBehaviour
         get { return this.telnetConsole; }
     }
 
+    protected void Update()
+    {
+        if (this.World != null)
+        {
+            this.World.Tick(Time.deltaTime);
+        }
+        ModManager.GameUpdate();
+    }
+
+    /// <summary>At quit the mods are told, the world is saved, and the console servers close.</summary>
     protected void OnApplicationQuit()
     {
         Log.Out("Shutting down");
+        ModManager.GameShutdown();
+        if (this.World != null)
+        {
+            this.SaveWorld();
+            this.World.Cleanup();
+            this.World = null;
+        }
         SdtdConsole.Instance.Cleanup();
     }
 
-    protected void Update()
+    /// <summary>Reads the config files the game needs before a world starts (Data/Config).</summary>
+    private void LoadStaticData()
     {
+        try
+        {
+            this.CurrentLoadAction = "blocks";
+            this.bStaticDataLoaded = BlocksFromXml.CreateBlocks(new XmlFile(Path.Combine(Application.dataPath, "Config"), "blocks"), true);
+        }
+        catch (Exception e)
+        {
+            Log.Error("Loading static data failed: " + e.Message);
+        }
+    }
+
+    public ChunkManager.ChunkObserver AddChunkObserver(Vector3 _pos, bool _bBuildVisualMeshAround, int _viewDim, int _entityIdToSendChunksTo)
+    {
+        return this.World.m_ChunkManager.AddChunkObserver(_pos, _bBuildVisualMeshAround, _viewDim, _entityIdToSendChunksTo);
+    }
+
+    public void RemoveChunkObserver(ChunkManager.ChunkObserver _observer)
+    {
+        this.World.m_ChunkManager.RemoveChunkObserver(_observer);
+    }
+
+    /// <summary>Saves the data of the players playing on this machine; a dedicated server has none.</summary>
+    public void SaveLocalPlayerData()
+    {
+    }
+
+    public void SaveWorld()
+    {
+        this.World.SaveWorld();
     }
 
     /// <summary>

@@ -31,6 +31,24 @@ public class Mod
             Log.Warning("    No dll found! NArcane modlet, you should update this to the new format.");
             return true;
         }
+        foreach (string file in files)
+        {
+            try
+            {
+                Assembly loaded = Assembly.LoadFrom(file);
+                Type apiType = Array.Find(loaded.GetTypes(), _t => typeof(IModApi).IsAssignableFrom(_t) && !_t.IsAbstract && !_t.IsInterface);
+                if (Assembly == null || apiType != null)
+                    Assembly = loaded;
+                if (apiType != null)
+                    ApiInstance = (IModApi)Activator.CreateInstance(apiType);
+            }
+            catch (Exception e)
+            {
+                Log.Error("    Failed loading DLL " + file);
+                Log.Exception(e);
+                return false;
+            }
+        }
         return true;
     }
 

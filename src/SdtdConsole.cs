@@ -135,13 +135,16 @@ public class SdtdConsole : SingletonMonoBehaviour<SdtdConsole>
     }
 
     /// <summary>
-    /// Registers every console command class of the game's assembly. Each of a command's names
+    /// Registers every console command class of the game's assembly and of the loaded mods'
+    /// assemblies. Each of a command's names
     /// finds it.
     /// </summary>
     public void RegisterCommands()
     {
         SortedList<string, IConsoleCommand> dictionary = new SortedList<string, IConsoleCommand>();
         this.RegisterCommandsFrom(Assembly.GetExecutingAssembly(), "game", dictionary);
+        foreach (Assembly assembly in ModManager.GetLoadedAssemblies())
+            this.RegisterCommandsFrom(assembly, "mod " + assembly.GetName().Name, dictionary);
         foreach (IConsoleCommand command in dictionary.Values)
         {
             this.commands.Add(command);

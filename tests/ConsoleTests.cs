@@ -7,6 +7,7 @@ public class ConsoleTests
 {
     private static void Start()
     {
+        TestWorld.UseTempDataPath();
         TestWorld.StartDedicated(TestWorld.Config("TelnetEnabled", "false"));
     }
 

@@ -11,6 +11,7 @@ public class StartTests
     [Fact]
     public void DedicatedServerReadsItsSettingsFileAtStart()
     {
+        TestWorld.UseTempDataPath();
         string config = TestWorld.TempFile("serverconfig.xml",
             "<ServerSettings><property name=\"ServerPort\" value=\"27015\" /><property name=\"TelnetPassword\" value=\"s3cret\" />" +
             "<property name=\"NoSuchSetting\" value=\"1\" /><property name=\"ServerMaxPlayerCount\" value=\"many\" /></ServerSettings>");

@@ -66,6 +66,7 @@ public class TelnetTests
 
     private static int StartServer()
     {
+        TestWorld.UseTempDataPath();
         TestWorld.StartDedicated(TestWorld.Config("ServerIP", "127.0.0.1", "TelnetEnabled", "true", "TelnetPort", "0", "TelnetPassword", "pw"));
         return GameManager.Instance.TelnetConsole.Port;
     }

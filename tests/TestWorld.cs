@@ -27,11 +27,17 @@ public static class TestWorld
         return path;
     }
 
-    /// <summary>A fresh, empty data folder (and user folder beside it).</summary>
+    /// <summary>A fresh data folder holding the shipped configs and worlds (and a user folder beside it).</summary>
     public static string UseTempDataPath()
     {
         string data = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"), "Data");
-        Directory.CreateDirectory(data);
+        string shipped = Path.Combine(RepoRoot, "Data");
+        foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+        {
+            string target = data + file.Substring(shipped.Length);
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(file, target);
+        }
         Application.SetDataPath(data);
         return data;
     }
@@ -57,7 +63,6 @@ public static class TestWorld
     public static void StartDedicated(string _configFile)
     {
         GameManager.IsDedicatedServer = true;
-        UseTempDataPath();
         Scene.LayOutDedicated();
         GameManager.Instance.gameStartup.ParseCommandLine(new[] { "-configfile=" + _configFile });
         EngineLoop.RunFrame();
