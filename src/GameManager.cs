@@ -113,15 +113,8 @@ public class GameManager : MonoBehaviour
     /// <summary>Reads the config files the game needs before a world starts (Data/Config).</summary>
     private void LoadStaticData()
     {
-        try
-        {
-            this.CurrentLoadAction = "blocks";
-            this.bStaticDataLoaded = BlocksFromXml.CreateBlocks(new XmlFile(Path.Combine(Application.dataPath, "Config"), "blocks"), true);
-        }
-        catch (Exception e)
-        {
-            Log.Error("Loading static data failed: " + e.Message);
-        }
+        StaticDataLoader.LoadAll(Path.Combine(Application.dataPath, "Config"));
+        this.bStaticDataLoaded = true;
     }
 
     public ChunkManager.ChunkObserver AddChunkObserver(Vector3 _pos, bool _bBuildVisualMeshAround, int _viewDim, int _entityIdToSendChunksTo)

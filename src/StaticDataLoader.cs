@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Reads the game's config files from Data/Config at start, in the order their dependencies need,
+/// showing each in GameManager.CurrentLoadAction. A file that fails is logged with its name and
+/// the rest still load.
+/// </summary>
+public static class StaticDataLoader
+{
+    /// <summary>Each config file, by name without .xml, with the loader that reads it, in load order.</summary>
+    private static readonly List<KeyValuePair<string, Func<XmlFile, bool>>> loaders = new List<KeyValuePair<string, Func<XmlFile, bool>>>
+    {
+        Entry("blocks", _xml => BlocksFromXml.CreateBlocks(_xml, true)),
+    };
+
+    private static KeyValuePair<string, Func<XmlFile, bool>> Entry(string _name, Func<XmlFile, bool> _loader)
+    {
+        return new KeyValuePair<string, Func<XmlFile, bool>>(_name, _loader);
+    }
+
+    /// <summary>Loads every config file from the folder; false when any of them failed.</summary>
+    public static bool LoadAll(string _configDir)
+    {
+        bool allLoaded = true;
+        foreach (KeyValuePair<string, Func<XmlFile, bool>> loader in loaders)
+        {
+            GameManager.Instance.CurrentLoadAction = loader.Key;
+            Log.Out("Loading " + loader.Key + ".xml");
+            bool loaded;
+            try
+            {
+                loaded = loader.Value(new XmlFile(_configDir, loader.Key));
+            }
+            catch (Exception e)
+            {
+                Log.Error("Loading " + loader.Key + ".xml failed: " + e.Message);
+                loaded = false;
+            }
+            if (!loaded)
+            {
+                Log.Error("Config file " + loader.Key + ".xml could not be loaded");
+                allLoaded = false;
+            }
+        }
+        GameManager.Instance.CurrentLoadAction = string.Empty;
+        return allLoaded;
+    }
+}
