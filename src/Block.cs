@@ -8,11 +8,23 @@ public class Block
     /// <summary>As many entries as a BlockValue's type can address.</summary>
     public static Block[] list = new Block[32768];
 
+    /// <summary>Item ids start here; the ids below are the blocks' (and their items').</summary>
+    public static int ItemsStartHere = 4096;
+
     private static Dictionary<string, Block> nameToBlock = new Dictionary<string, Block>();
 
     public int blockID;
 
     public DynamicProperties Properties = new DynamicProperties();
+
+    public MaterialBlock blockMaterial;
+
+    public int Stacknumber = 500;
+
+    /// <summary>The skills used with and for crafting this block; "" for none (they are hashed unchecked).</summary>
+    public string ActionSkillGroup = string.Empty;
+
+    public string CraftingSkillGroup = string.Empty;
 
     private string blockName;
 
@@ -21,6 +33,23 @@ public class Block
     {
         this.blockID = _id;
         this.blockName = _name;
+        string value;
+        if (this.Properties.Values.TryGetValue("Material", out value))
+        {
+            this.blockMaterial = MaterialBlock.fromString(value);
+            if (this.blockMaterial == null)
+            {
+                throw new System.Exception("Block " + _name + ": unknown material " + value);
+            }
+        }
+        if (this.Properties.Values.TryGetValue("Stacknumber", out value))
+        {
+            this.Stacknumber = int.Parse(value);
+        }
+        this.Properties.Values.TryGetValue("ActionSkillGroup", out value);
+        this.ActionSkillGroup = value ?? string.Empty;
+        this.Properties.Values.TryGetValue("CraftingSkillGroup", out value);
+        this.CraftingSkillGroup = value ?? string.Empty;
         Block.list[_id] = this;
         Block.nameToBlock[_name] = this;
     }

@@ -69,9 +69,9 @@ public class EntityGroupSpawnState
 		public SSTateData(SEntityClassAndProb _state)
 		{
 			this.entityClassId = _state.entityClassId;
-			// Integer Random.Range excludes the max, so reqMin 2 and reqMax 5 give 2 to 4. A
-			// result of 0 makes this a weighted entry.
-			this.reqMax = UnityEngine.Random.Range(_state.reqMin, _state.reqMax);
+			// Integer Random.Range excludes the max, so the +1 makes reqMax reachable: reqMin 2 and
+			// reqMax 5 give 2 to 5. A result of 0 makes this a weighted entry.
+			this.reqMax = UnityEngine.Random.Range(_state.reqMin, _state.reqMax + 1);
 			this.prob = _state.prob;
 			this.didSpawn = 0;
 		}

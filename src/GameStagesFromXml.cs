@@ -7,6 +7,67 @@ public class GameStagesFromXml
     public GameStagesFromXml() { }
 
     /// <summary>
+    /// Reads the spawners (&lt;spawner name&gt; with &lt;gamestage stage&gt; children holding
+    /// &lt;spawn&gt;s) into GameStageDefinition.definitions, the sleeper groups (&lt;group name
+    /// emptyChance decoyChance decoy1hpChance&gt; with &lt;bundle spawner count="min,max"&gt;) into
+    /// GameStageGroup.groups, the &lt;adjust name value&gt;s, and the root's default_group.
+    /// </summary>
+    public static bool Load(XmlFile _xmlFile)
+    {
+        try
+        {
+            GameStageDefinition.definitions.Clear();
+            GameStageGroup.groups.Clear();
+            GameStageGroup.adjust.Clear();
+            XmlElement root = _xmlFile.XmlDoc.DocumentElement;
+            foreach (XmlElement spawner in root.GetElementsByTagName("spawner"))
+            {
+                GameStageDefinition definition = new GameStageDefinition(spawner.GetAttribute("name"));
+                foreach (XmlElement gameStage in spawner.GetElementsByTagName("gamestage"))
+                {
+                    GameStageDefinition.Stage stage = new GameStageDefinition.Stage(int.Parse(gameStage.GetAttribute("stage")));
+                    foreach (XmlElement spawn in gameStage.GetElementsByTagName("spawn"))
+                    {
+                        parseSpawn(stage, spawn);
+                    }
+                    definition.AddStage(stage);
+                }
+                GameStageDefinition.definitions[definition.name] = definition;
+            }
+            foreach (XmlElement element in root.GetElementsByTagName("group"))
+            {
+                GameStageGroup group = new GameStageGroup();
+                group.emptyChance = element.HasAttribute("emptyChance") ? Utils.ParseFloat(element.GetAttribute("emptyChance")) : 0f;
+                group.decoyChance = element.HasAttribute("decoyChance") ? Utils.ParseFloat(element.GetAttribute("decoyChance")) : 0f;
+                group.decoy1hpChance = element.HasAttribute("decoy1hpChance") ? Utils.ParseFloat(element.GetAttribute("decoy1hpChance")) : 0f;
+                foreach (XmlElement bundleElement in element.GetElementsByTagName("bundle"))
+                {
+                    GameStageGroup.SpawnBundle bundle = new GameStageGroup.SpawnBundle();
+                    if (!GameStageDefinition.definitions.TryGetValue(bundleElement.GetAttribute("spawner"), out bundle.stage))
+                    {
+                        throw new System.Exception("Group " + element.GetAttribute("name") + ": unknown spawner " + bundleElement.GetAttribute("spawner"));
+                    }
+                    string[] count = bundleElement.GetAttribute("count").Split(',');
+                    bundle.count = new Vector2i(int.Parse(count[0]), int.Parse(count[count.Length - 1]));
+                    group.bundles.Add(bundle);
+                }
+                GameStageGroup.groups[element.GetAttribute("name")] = group;
+            }
+            foreach (XmlElement element in root.GetElementsByTagName("adjust"))
+            {
+                GameStageGroup.adjust[element.GetAttribute("name")] = int.Parse(element.GetAttribute("value"));
+            }
+            GameStageGroup.defaultGroupName = root.GetAttribute("default_group");
+            return true;
+        }
+        catch (System.Exception ex)
+        {
+            Log.Error("Loading XML: " + _xmlFile.Filename + " -> " + ex.Message + ".");
+            return false;
+        }
+    }
+
+    /// <summary>
     /// Parses a single stage definition from a GameStageDefinition xml file.
     /// </summary>
     /// <param name="_stage">The stage to apply thedefinitions to.</param>

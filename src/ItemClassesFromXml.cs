@@ -1,8 +1,37 @@
+using System;
+using System.Xml;
 using UnityEngine;
 
 public class ItemClassesFromXml
 {
     public ItemClassesFromXml() { }
+
+    /// <summary>
+    /// Creates an ItemClass for each &lt;item id name&gt; element, under id Block.ItemsStartHere + id,
+    /// then the items of the blocks.
+    /// </summary>
+    public static bool CreateItems(XmlFile _xmlFile)
+    {
+        try
+        {
+            foreach (XmlElement element in _xmlFile.XmlDoc.DocumentElement.GetElementsByTagName("item"))
+            {
+                ItemClass itemClass = new ItemClass();
+                itemClass.SetId(Block.ItemsStartHere + int.Parse(element.GetAttribute("id")));
+                itemClass.SetName(element.GetAttribute("name"));
+                itemClass.Properties.Parse(element);
+                ItemClass.list[itemClass.Id] = itemClass;
+                itemClass.Init();
+            }
+            CreateItemsFromBlocks();
+            return true;
+        }
+        catch (Exception ex)
+        {
+            Log.Error("Loading XML: " + _xmlFile.Filename + " -> " + ex.Message + ".");
+            return false;
+        }
+    }
 
     // For all blocks that have no items, create items with the same name as the block names.
     public static void CreateItemsFromBlocks()

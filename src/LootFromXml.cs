@@ -1,9 +1,52 @@
+using System;
+using System.Xml;
 using UnityEngine;
 
 /// <summary>
-/// Only a public parameterless constructor; the class holds no state.
+/// Reads loot.xml into LootContainer.lootList.
 /// </summary>
 public class LootFromXml
 {
     public LootFromXml() { }
+
+    /// <summary>
+    /// One LootContainer per &lt;lootcontainer id size="cols,rows" sound_open sound_close&gt;, with an
+    /// entry per &lt;item name count="min-max" prob&gt; child (count 1 and prob 1 when left out).
+    /// </summary>
+    public static bool LoadLootContainers(XmlFile _xmlFile)
+    {
+        try
+        {
+            foreach (XmlElement element in _xmlFile.XmlDoc.DocumentElement.GetElementsByTagName("lootcontainer"))
+            {
+                LootContainer container = new LootContainer();
+                container.Id = int.Parse(element.GetAttribute("id"));
+                string[] size = element.GetAttribute("size").Split(',');
+                container.size = new Vector2i(int.Parse(size[0]), int.Parse(size[1]));
+                container.soundOpen = element.HasAttribute("sound_open") ? element.GetAttribute("sound_open") : null;
+                container.soundClose = element.HasAttribute("sound_close") ? element.GetAttribute("sound_close") : null;
+                foreach (XmlElement item in element.GetElementsByTagName("item"))
+                {
+                    LootContainer.Entry entry = new LootContainer.Entry();
+                    entry.itemValue = ItemClass.GetItem(item.GetAttribute("name"));
+                    if (entry.itemValue.IsEmpty())
+                    {
+                        throw new Exception("Unknown item " + item.GetAttribute("name"));
+                    }
+                    string[] count = (item.HasAttribute("count") ? item.GetAttribute("count") : "1").Split('-');
+                    entry.minCount = int.Parse(count[0]);
+                    entry.maxCount = int.Parse(count[count.Length - 1]);
+                    entry.prob = item.HasAttribute("prob") ? Utils.ParseFloat(item.GetAttribute("prob")) : 1f;
+                    container.items.Add(entry);
+                }
+                LootContainer.lootList[container.Id] = container;
+            }
+            return true;
+        }
+        catch (Exception ex)
+        {
+            Log.Error("Loading XML: " + _xmlFile.Filename + " -> " + ex.Message + ".");
+            return false;
+        }
+    }
 }

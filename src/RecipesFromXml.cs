@@ -1,7 +1,65 @@
+using System;
 using System.IO;
+using System.Xml;
 
 public class RecipesFromXml
 {
+	/// <summary>
+	/// Replaces the recipes with the file's: one per &lt;recipe name&gt; (the item crafted), with the
+	/// attributes and &lt;ingredient name count&gt; children that SaveRecipes writes. Every item named
+	/// must exist.
+	/// </summary>
+	public static bool LoadRecipies(XmlFile _xmlFile)
+	{
+		try
+		{
+			CraftingManager.ClearAllRecipes();
+			foreach (XmlElement element in _xmlFile.XmlDoc.DocumentElement.GetElementsByTagName("recipe"))
+			{
+				Recipe recipe = new Recipe();
+				recipe.itemValueType = RecipesFromXml.getItemId(element.GetAttribute("name"));
+				if (element.HasAttribute("count"))
+				{
+					recipe.count = int.Parse(element.GetAttribute("count"));
+				}
+				recipe.scrapable = element.HasAttribute("scrapable") && bool.Parse(element.GetAttribute("scrapable"));
+				recipe.tooltip = element.HasAttribute("tooltip") ? element.GetAttribute("tooltip") : null;
+				recipe.craftingArea = element.HasAttribute("workstation") ? element.GetAttribute("workstation") : null;
+				if (element.HasAttribute("craft_tool"))
+				{
+					recipe.craftingToolType = RecipesFromXml.getItemId(element.GetAttribute("craft_tool"));
+				}
+				foreach (XmlElement ingredient in element.GetElementsByTagName("ingredient"))
+				{
+					string name = ingredient.GetAttribute("name");
+					if (name == "[Wildcard]")
+					{
+						recipe.wildcardForgeCategory = true;
+						continue;
+					}
+					recipe.AddIngredient(new ItemValue(RecipesFromXml.getItemId(name)), int.Parse(ingredient.GetAttribute("count")));
+				}
+				CraftingManager.AddRecipe(recipe);
+			}
+			return true;
+		}
+		catch (Exception ex)
+		{
+			Log.Error("Loading XML: " + _xmlFile.Filename + " -> " + ex.Message + ".");
+			return false;
+		}
+	}
+
+	private static int getItemId(string _itemName)
+	{
+		ItemClass itemClass = ItemClass.GetItemClass(_itemName);
+		if (itemClass == null)
+		{
+			throw new Exception("Unknown item " + _itemName);
+		}
+		return itemClass.Id;
+	}
+
 	public static bool SaveRecipes(string _filename)
 	{
 		// The file is overwritten. The method returns true whenever it reaches the end.

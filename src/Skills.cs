@@ -217,7 +217,7 @@ public class Skills
 			binaryWriter.Write(array[i]);
 			this.skillNameList[array[i]].Write(binaryWriter);
 		}
-		_writer.Write(memoryStream.GetBuffer());
+		_writer.Write(memoryStream.ToArray());
 	}
 
     public static int BaseExpToLevel = 100;

@@ -11,7 +11,16 @@ public static class StaticDataLoader
     /// <summary>Each config file, by name without .xml, with the loader that reads it, in load order.</summary>
     private static readonly List<KeyValuePair<string, Func<XmlFile, bool>>> loaders = new List<KeyValuePair<string, Func<XmlFile, bool>>>
     {
+        Entry("materials", MaterialsFromXml.CreateMaterials),
         Entry("blocks", _xml => BlocksFromXml.CreateBlocks(_xml, true)),
+        Entry("items", ItemClassesFromXml.CreateItems),
+        Entry("recipes", RecipesFromXml.LoadRecipies),
+        Entry("loot", LootFromXml.LoadLootContainers),
+        Entry("entityclasses", EntityClassesFromXml.LoadEntityClasses),
+        Entry("entitygroups", EntityGroupsFromXml.LoadEntityGroups),
+        Entry("spawning", BiomeSpawningFromXml.LoadSpawnEntityGroups),
+        Entry("gamestages", GameStagesFromXml.Load),
+        Entry("skills", SkillsFromXml.LoadSkills),
     };
 
     private static KeyValuePair<string, Func<XmlFile, bool>> Entry(string _name, Func<XmlFile, bool> _loader)
@@ -25,7 +34,7 @@ public static class StaticDataLoader
         bool allLoaded = true;
         foreach (KeyValuePair<string, Func<XmlFile, bool>> loader in loaders)
         {
-            GameManager.Instance.CurrentLoadAction = loader.Key;
+            StaticDataLoader.setLoadAction(loader.Key);
             Log.Out("Loading " + loader.Key + ".xml");
             bool loaded;
             try
@@ -43,7 +52,16 @@ public static class StaticDataLoader
                 allLoaded = false;
             }
         }
-        GameManager.Instance.CurrentLoadAction = string.Empty;
+        StaticDataLoader.setLoadAction(string.Empty);
         return allLoaded;
+    }
+
+    /// <summary>Shows what loads in the game manager, when there is one (tools and tests load without).</summary>
+    private static void setLoadAction(string _action)
+    {
+        if (GameManager.Instance != null)
+        {
+            GameManager.Instance.CurrentLoadAction = _action;
+        }
     }
 }

@@ -14,6 +14,11 @@ public static class Utils
         return Path.GetDirectoryName(Application.dataPath);
     }
 
+    public static float ParseFloat(string _s)
+    {
+        return float.Parse(_s, CultureInfo.InvariantCulture);
+    }
+
     public static string ToCultureInvariantString(this float _value)
     {
         return _value.ToString(CultureInfo.InvariantCulture);

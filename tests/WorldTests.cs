@@ -7,11 +7,11 @@ using Xunit;
 
 public class WorldTests
 {
-    /// <summary>A fresh data folder holding the shipped configs and worlds, with the blocks loaded.</summary>
+    /// <summary>A fresh data folder holding the shipped configs and worlds, with the static data loaded.</summary>
     private static string UseTempGameData()
     {
         string data = TestWorld.UseTempDataPath();
-        BlocksFromXml.CreateBlocks(new XmlFile(Path.Combine(data, "Config"), "blocks"), false);
+        StaticDataLoader.LoadAll(Path.Combine(data, "Config"));
         return data;
     }
 

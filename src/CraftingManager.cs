@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The recipes the game knows, as recipes.xml declares them.
+/// </summary>
+public class CraftingManager
+{
+    private static List<Recipe> recipes = new List<Recipe>();
+
+    private static HashSet<string> lockedRecipes = new HashSet<string>();
+
+    public static void ClearAllRecipes()
+    {
+        CraftingManager.recipes.Clear();
+    }
+
+    public static void AddRecipe(Recipe _recipe)
+    {
+        CraftingManager.recipes.Add(_recipe);
+    }
+
+    public static Recipe[] GetAllRecipes()
+    {
+        return CraftingManager.recipes.ToArray();
+    }
+
+    /// <summary>Locks or unlocks the recipe for the named item.</summary>
+    public static void LockRecipe(string _itemName, bool _locked)
+    {
+        if (_locked)
+        {
+            CraftingManager.lockedRecipes.Add(_itemName);
+        }
+        else
+        {
+            CraftingManager.lockedRecipes.Remove(_itemName);
+        }
+    }
+
+    public static int GetLockedRecipeCount()
+    {
+        return CraftingManager.lockedRecipes.Count;
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The game's texts by key, in the loaded language. A key with no text stands for itself.
+/// </summary>
+public class Localization
+{
+    public static Dictionary<string, string> dictionary = new Dictionary<string, string>();
+
+    public static string Get(string _key, bool _caseInsensitive)
+    {
+        string text;
+        if (Localization.dictionary.TryGetValue(_key, out text))
+        {
+            return text;
+        }
+        if (_caseInsensitive)
+        {
+            foreach (KeyValuePair<string, string> pair in Localization.dictionary)
+            {
+                if (string.Equals(pair.Key, _key, System.StringComparison.OrdinalIgnoreCase))
+                {
+                    return pair.Value;
+                }
+            }
+        }
+        return _key;
+    }
+}

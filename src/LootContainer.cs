@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A kind of loot container from loot.xml: its slots and the items it may hold. LootContainer.lootList
+/// holds them by id; blocks and tile entities store that id.
+/// </summary>
+public class LootContainer
+{
+    public static LootContainer[] lootList = new LootContainer[ushort.MaxValue + 1];
+
+    public int Id;
+
+    /// <summary>Columns and rows of the container's slots.</summary>
+    public Vector2i size;
+
+    public string soundOpen;
+
+    public string soundClose;
+
+    public List<LootContainer.Entry> items = new List<LootContainer.Entry>();
+
+    /// <summary>An item the container may hold: from minCount to maxCount of it, with chance prob.</summary>
+    public class Entry
+    {
+        public ItemValue itemValue;
+
+        public int minCount;
+
+        public int maxCount;
+
+        public float prob;
+    }
+}

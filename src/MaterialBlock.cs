@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A block material from materials.xml, which blocks name in their "Material" property.
+/// </summary>
+public class MaterialBlock
+{
+    public static Dictionary<string, MaterialBlock> materials = new Dictionary<string, MaterialBlock>();
+
+    public string id;
+
+    public DynamicProperties Properties = new DynamicProperties();
+
+    /// <summary>The group damage bonuses are given for (DamageMultiplier).</summary>
+    public string DamageCategory;
+
+    /// <summary>What the forge melts the material into, or null.</summary>
+    public string ForgeCategory;
+
+    public bool IsLiquid;
+
+    public int StabilityGlue;
+
+    public DataItem<int> Mass = new DataItem<int>(1);
+
+    public MaterialBlock(string _id)
+    {
+        this.id = _id;
+        MaterialBlock.materials[_id] = this;
+    }
+
+    /// <summary>Takes the material's values from its properties.</summary>
+    public void Init()
+    {
+        string value;
+        this.Properties.Values.TryGetValue("DamageCategory", out this.DamageCategory);
+        this.Properties.Values.TryGetValue("ForgeCategory", out this.ForgeCategory);
+        this.IsLiquid = this.Properties.Values.TryGetValue("IsLiquid", out value) && bool.Parse(value);
+        if (this.Properties.Values.TryGetValue("StabilityGlue", out value))
+        {
+            this.StabilityGlue = int.Parse(value);
+        }
+        if (this.Properties.Values.TryGetValue("Mass", out value))
+        {
+            this.Mass = new DataItem<int>(int.Parse(value));
+        }
+    }
+
+    /// <summary>The material with this id, or null.</summary>
+    public static MaterialBlock fromString(string _id)
+    {
+        MaterialBlock material;
+        MaterialBlock.materials.TryGetValue(_id, out material);
+        return material;
+    }
+}

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// How to craft count of an item: its ingredients, and the workstation and tool it needs.
+/// </summary>
+public class Recipe
+{
+    /// <summary>The id of the item crafted.</summary>
+    public int itemValueType;
+
+    public int count = 1;
+
+    public bool scrapable;
+
+    public string tooltip;
+
+    /// <summary>The id of the tool needed; 0 for none.</summary>
+    public int craftingToolType;
+
+    /// <summary>The workstation needed; null or "" for none.</summary>
+    public string craftingArea;
+
+    public List<ItemStack> ingredients = new List<ItemStack>();
+
+    /// <summary>Any material of the forge's category serves as one more ingredient.</summary>
+    public bool wildcardForgeCategory;
+
+    public string GetName()
+    {
+        return ItemClass.GetForId(this.itemValueType).GetItemName();
+    }
+
+    public void AddIngredient(ItemValue _itemValue, int _count)
+    {
+        this.ingredients.Add(new ItemStack(_itemValue, _count));
+    }
+}
