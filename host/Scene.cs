@@ -9,5 +9,6 @@ public static class Scene
         new GameObject("GameManager").AddComponent<GameManager>();
         GameObject mainMenu = new GameObject("MainMenu");
         mainMenu.AddComponent<MainMenuMonoDedi>();
+        mainMenu.AddComponent<MainMenuMono>();
     }
 }

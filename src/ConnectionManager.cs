@@ -9,4 +9,13 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>
     {
         return this.Clients.ByPlayerId(_playerId);
     }
+
+    /// <summary>
+    /// Joins the game server the info names. Joining over the network comes with the networking
+    /// issue; until then the attempt is only logged.
+    /// </summary>
+    public void Connect(GameServerInfo _gameServerInfo)
+    {
+        Log.Out("Connecting to server " + _gameServerInfo.GetValue(GameInfoString.IP) + ":" + _gameServerInfo.GetValue(GameInfoInt.Port));
+    }
 }

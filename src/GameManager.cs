@@ -37,11 +37,8 @@ public class GameManager : MonoBehaviour
 
     public GameStateManager gameStateManager = new GameStateManager();
 
-    /// <summary>
-    /// Starts the server's game. The main-menu object (MainMenuMono) calls Steam.Network.StartServers
-    /// once Steam and the menu build; until then the dedicated start calls this server side itself.
-    /// </summary>
-    private NetworkCommon network = new NetworkCommon();
+    /// <summary>Set once the frame loop has seen the game started and the console and mods were told.</summary>
+    private bool bGameStartDone;
 
     protected void Awake()
     {
@@ -50,6 +47,8 @@ public class GameManager : MonoBehaviour
         this.adminTools = new AdminTools(Path.Combine(Application.persistentDataPath, "serveradmin.xml"));
         this.waitForTargetFPS = this.gameObject.AddComponent<WaitForTargetFPS>();
         this.waitForTargetFPS.TargetFPS = IsDedicatedServer ? 20 : 0;
+        // The platform singleton and its subsystems (Steam.Network starts the server's game).
+        Steam steam = Steam.Instance;
         ModManager.LoadMods();
         SdtdConsole.Instance.RegisterCommands();
         ModManager.GameAwake();
@@ -65,19 +64,8 @@ public class GameManager : MonoBehaviour
         this.LoadStaticData();
         if (IsDedicatedServer)
         {
+            // MainMenuMono.Start starts the server's game; Update then finishes the start.
             Log.Out("Starting dedicated server");
-            NetworkConnectionError code = this.network.StartServers(GamePrefs.GetString(EnumGamePrefs.ServerPassword));
-            if (code != NetworkConnectionError.NoError)
-            {
-                Log.Out("Error serverstartup: " + code);
-                Application.Quit();
-                return;
-            }
-            if (GamePrefs.GetBool(EnumGamePrefs.TelnetEnabled))
-            {
-                this.telnetConsole = new TelnetConsole();
-            }
-            ModManager.GameStartDone();
         }
     }
 
@@ -89,6 +77,15 @@ public class GameManager : MonoBehaviour
 
     protected void Update()
     {
+        if (!this.bGameStartDone && this.gameStateManager.IsGameStarted())
+        {
+            this.bGameStartDone = true;
+            if (IsDedicatedServer && GamePrefs.GetBool(EnumGamePrefs.TelnetEnabled))
+            {
+                this.telnetConsole = new TelnetConsole();
+            }
+            ModManager.GameStartDone();
+        }
         if (this.World != null)
         {
             this.World.Tick(Time.deltaTime);

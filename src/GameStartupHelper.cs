@@ -18,7 +18,8 @@ public class GameStartupHelper
 
     public void Init()
     {
-        this.bOpenMainMenuAfterAwake = true;
+        // A dedicated server has no main menu to open.
+        this.bOpenMainMenuAfterAwake = !GameManager.IsDedicatedServer;
         this.bJoinLobby = false;
         this.bConnectToIP = false;
         this.sPasswordToConnect = null;

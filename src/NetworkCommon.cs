@@ -27,7 +27,7 @@ public class NetworkCommon
         World world;
         try
         {
-            world = new World(GamePrefs.GetString(EnumGamePrefs.GameWorld), GamePrefs.GetString(EnumGamePrefs.GameName), false);
+            world = new World(GamePrefs.GetString(EnumGamePrefs.GameWorld), GamePrefs.GetString(EnumGamePrefs.GameName));
         }
         catch (Exception e)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 /// <summary>
@@ -50,5 +51,15 @@ public static class Utils
         {
             File.Delete(_path);
         }
+    }
+
+    /// <summary>
+    /// The text without its BB codes ([b], [/url], [url=...] ...); with _bKeepColors the colour codes
+    /// ([ff0000], [-]) stay.
+    /// </summary>
+    public static string FilterBbCode(string _text, bool _bKeepColors)
+    {
+        string codes = @"\[/?(b|i|u|s|c|sub|sup|url(=[^\]]*)?)\]";
+        return Regex.Replace(_text, _bKeepColors ? codes : codes + @"|\[([0-9a-fA-F]{6}([0-9a-fA-F]{2})?|-)\]", string.Empty);
     }
 }

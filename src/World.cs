@@ -20,15 +20,13 @@ public class World : WorldBase
 
     private string saveDir;
     private double worldTimeFraction;
-    private bool bRemote;
 
     /// <summary>
     /// Opens the named world with the save game of _gameName; a save game that has no world state
-    /// starts a new game. _bRemote: a client's copy of a server's world.
+    /// starts a new game.
     /// </summary>
-    public World(string _worldName, string _gameName, bool _bRemote)
+    public World(string _worldName, string _gameName)
     {
-        this.bRemote = _bRemote;
         string worldDir = GameIO.GetWorldDir(_worldName);
         this.saveDir = GameIO.GetSaveGameDir(_worldName, _gameName);
         this.ChunkClusters.Add(new ChunkCluster(new ChunkProvider(worldDir, Path.Combine(this.saveDir, "Region"))));
@@ -111,10 +109,10 @@ public class World : WorldBase
         this.SetBlock(0, _pos, _bv, true, true);
     }
 
-    /// <summary>True for a client's copy of a server's world.</summary>
+    /// <summary>True for a client's copy of a server's world: this process runs no server.</summary>
     public override bool IsRemote()
     {
-        return this.bRemote;
+        return !Steam.Network.IsServer;
     }
 
     public override GameManager GetGameManager()

@@ -24,6 +24,23 @@ public class StartTests
     }
 
     [Fact]
+    public void DedicatedSceneStartsTheWorldThroughTheMainMenuAndQuitsWhenItCannot()
+    {
+        TestWorld.UseTempDataPath();
+        TestWorld.StartDedicated(TestWorld.Config("GameWorld", "Flatland", "GameName", "Menu"));
+        Assert.NotNull(GameManager.Instance.World);
+        Assert.True(GameManager.Instance.gameStateManager.IsGameStarted());
+        Assert.False(GameManager.Instance.World.IsRemote());
+        Assert.False(EngineLoop.IsQuitRequested);
+        TestWorld.Stop();
+
+        TestWorld.StartDedicated(TestWorld.Config("GameWorld", "NoSuchWorld", "GameName", "Menu"));
+        Assert.Null(GameManager.Instance.World);
+        Assert.True(EngineLoop.IsQuitRequested);
+        TestWorld.Stop();
+    }
+
+    [Fact]
     public void StartCommandRunsFramesUntilInterruptedThenExitsCleanly()
     {
         string host = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Host.exe");

@@ -145,4 +145,22 @@ public class WorldTests
         Assert.True(File.Exists(Path.Combine(GameIO.GetSaveGameRegionDir(), "r.-1.0.7rg")));
         TestWorld.Stop();
     }
+
+    [Fact]
+    public void SaveWorldCommandWritesTheLoadedChunksIntoRegionFiles()
+    {
+        UseTempGameData();
+        StartServer("Saved");
+        string dir = GameIO.GetSaveGameRegionDir();
+        Assert.False(Directory.Exists(dir) && Directory.GetFiles(dir).Length > 0);
+        Assert.Contains("World Saved.", TestWorld.Run("sw"));
+        HashSet<long> keys = new HashSet<long>();
+        RegionFileAccessMultipleChunks reader = new RegionFileAccessMultipleChunks();
+        reader.ReadDirectory(dir, keys);
+        reader.Close();
+        IEnumerable<long> loaded = GameManager.Instance.World.ChunkCache.GetChunkArrayCopySync().Select(c => WorldChunkCache.MakeChunkKey(c.X, c.Z));
+        Assert.NotEmpty(keys);
+        Assert.Equal(loaded.OrderBy(k => k), keys.OrderBy(k => k));
+        TestWorld.Stop();
+    }
 }

@@ -1,0 +1,4 @@
+/// <summary>A window of the immediate-mode GUI that a GUIWindowManager shows.</summary>
+public class GUIWindow
+{
+}

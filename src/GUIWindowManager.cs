@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Keeps which windows of the immediate-mode GUI are open, by name, the last opened on top.
+/// </summary>
+public class GUIWindowManager : MonoBehaviour
+{
+    private readonly List<string> openWindows = new List<string>();
+
+    /// <summary>Opens the named window on top; _bCloseAllOpenWindows closes the others first.</summary>
+    public void Open(string _windowName, bool _bModal, bool _bIsNotEscClosable, bool _bCloseAllOpenWindows)
+    {
+        if (_bCloseAllOpenWindows)
+        {
+            this.openWindows.Clear();
+        }
+        this.openWindows.Remove(_windowName);
+        this.openWindows.Add(_windowName);
+    }
+}

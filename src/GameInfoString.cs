@@ -1,0 +1,5 @@
+/// <summary>The text values a GameServerInfo holds.</summary>
+public enum GameInfoString
+{
+    IP
+}

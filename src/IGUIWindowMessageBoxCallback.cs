@@ -1,0 +1,5 @@
+/// <summary>Told when the user acknowledges a message box.</summary>
+public interface IGUIWindowMessageBoxCallback
+{
+    void GUIWindowMessageBox_OnOkPressed();
+}

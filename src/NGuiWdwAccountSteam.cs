@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>The menu window that tells the player why the platform login failed.</summary>
+public class NGuiWdwAccountSteam : MonoBehaviour
+{
+    /// <summary>The last login's message, which the window shows.</summary>
+    public static string sLoginResult;
+}
