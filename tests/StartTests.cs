@@ -27,16 +27,16 @@ public class StartTests
     public void DedicatedSceneStartsTheWorldThroughTheMainMenuAndQuitsWhenItCannot()
     {
         TestWorld.UseTempDataPath();
+        TestWorld.StartDedicated(TestWorld.Config("GameWorld", "NoSuchWorld", "GameName", "Menu"));
+        Assert.Null(GameManager.Instance.World);
+        Assert.True(EngineLoop.IsQuitRequested);
+        TestWorld.Stop();
+
         TestWorld.StartDedicated(TestWorld.Config("GameWorld", "Flatland", "GameName", "Menu"));
         Assert.NotNull(GameManager.Instance.World);
         Assert.True(GameManager.Instance.gameStateManager.IsGameStarted());
         Assert.False(GameManager.Instance.World.IsRemote());
         Assert.False(EngineLoop.IsQuitRequested);
-        TestWorld.Stop();
-
-        TestWorld.StartDedicated(TestWorld.Config("GameWorld", "NoSuchWorld", "GameName", "Menu"));
-        Assert.Null(GameManager.Instance.World);
-        Assert.True(EngineLoop.IsQuitRequested);
         TestWorld.Stop();
     }
 
