@@ -26,4 +26,9 @@ public class Localization
         }
         return _key;
     }
+
+    public static string Get(string _key, string _category)
+    {
+        return Localization.Get(_key, false);
+    }
 }
