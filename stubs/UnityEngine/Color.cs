@@ -166,22 +166,13 @@ namespace UnityEngine
 
         public static bool operator ==(Color lhs, Color rhs)
         {
-            return (Vector4)lhs == (Vector4)rhs;
+            Color d = lhs - rhs;
+            return d.r * d.r + d.g * d.g + d.b * d.b + d.a * d.a < 9.99999944E-11f;
         }
 
         public static bool operator !=(Color lhs, Color rhs)
         {
             return !(lhs == rhs);
-        }
-
-        public static implicit operator Vector4(Color c)
-        {
-            return new Vector4(c.r, c.g, c.b, c.a);
-        }
-
-        public static implicit operator Color(Vector4 v)
-        {
-            return new Color(v.x, v.y, v.z, v.w);
         }
 
         public override bool Equals(object other)
