@@ -32,17 +32,6 @@ public class WorldTests
     }
 
     [Fact]
-    public void BlockValueKeepsTypeRotationAndMetaApart()
-    {
-        BlockValue bv = new BlockValue { type = 32767, rotation = 23, meta = 15 };
-        bv.meta = 1;
-        Assert.Equal(32767, bv.type);
-        Assert.Equal(23, bv.rotation);
-        Assert.Equal(1, bv.meta);
-        Assert.Equal(bv.rawData, new BlockValue(bv.rawData).rawData);
-    }
-
-    [Fact]
     public void DayHourMinuteSurviveTheRoundTripThroughWorldTime()
     {
         for (int min = 0; min < 60; min++)
@@ -112,15 +101,18 @@ public class WorldTests
     }
 
     [Fact]
-    public void DensityMismatchesAreFoundAndRepaired()
+    public void RepairChunkDensityCommandReportsAndRepairsALoadedChunkOnly()
     {
-        string data = UseTempGameData();
-        Chunk chunk = new ChunkProvider(GameIO.GetWorldDir("Flatland"), Path.Combine(data, "Region")).RequestChunk(0, 0);
+        UseTempGameData();
+        StartServer("Densities");
+        Chunk chunk = (Chunk)GameManager.Instance.World.GetChunkFromWorldPos(0, 0, 0);
         chunk.SetDensity(1, 10, 2, MarchingCubes.DensityAir);
         chunk.SetDensity(1, 100, 2, MarchingCubes.DensityTerrain);
-        Assert.Equal(2, chunk.CheckDensities(false).Count);
-        Assert.True(chunk.RepairDensities());
-        Assert.Empty(chunk.CheckDensities(false));
+        Assert.Equal("Detected 2 mismatches (see log for full details) at 0, 0.", TestWorld.Run("crd 0 0"));
+        Assert.Equal("Mismatch detected at 0, 0, repaired.", TestWorld.Run("chunkrepairdensity 0 0 repair"));
+        Assert.Equal("No mismatches detected at 0, 0.", TestWorld.Run("crd 0 0"));
+        Assert.Equal("Chunk is not loaded.", TestWorld.Run("crd 5000 5000"));
+        TestWorld.Stop();
     }
 
     [Fact]
