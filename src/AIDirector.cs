@@ -12,6 +12,8 @@ public class AIDirector
 
     public World World;
 
+    public AIDirectorBloodMoonComponent BloodMoonComponent { get; private set; }
+
     private List<AIDirectorComponent> components = new List<AIDirectorComponent>();
 
     public AIDirector(World _world)
@@ -19,6 +21,8 @@ public class AIDirector
         this.World = _world;
         this.add(new AIDirectorWanderingHordeComponent());
         this.add(new AIDirectorFeralHordeTimeFixupComponent());
+        this.BloodMoonComponent = new AIDirectorBloodMoonComponent();
+        this.add(this.BloodMoonComponent);
         foreach (AIDirectorComponent component in this.components)
         {
             component.Connect();

@@ -65,19 +65,19 @@ public class ConsoleCmdSetTime : ConsoleCmdAbstract
                 SdtdConsole.Instance.Output("'" + _params[2] + "' is not a valid number.");
                 return;
             }
-            // Day must be at least 1, hour at most 23, and minute at most 59. The checks run only
+            // Day must be at least 1, hour 0 to 23, and minute 0 to 59. The checks run only
             // after all three parsed.
             if (result1 < 1)
             {
                 SdtdConsole.Instance.Output("I don't think we have a Day 0... the first day would be day 1.");
                 return;
             }
-            if (result2 > 23)
+            if (result2 < 0 || result2 > 23)
             {
                 SdtdConsole.Instance.Output("For simplicity sake, we only have 24-hour clocks, so providing an hour greater than 23 is invalid.");
                 return;
             }
-            if (result3 > 59)
+            if (result3 < 0 || result3 > 59)
             {
                 SdtdConsole.Instance.Output("To keep in line with the game's time rules, you mcan't provide a 'minutes' value greater than 59.");
                 return;

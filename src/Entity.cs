@@ -9,4 +9,27 @@ public class Entity : MonoBehaviour
 
     /// <summary>The id of its EntityClass.</summary>
     public int entityClass;
+
+    public Vector3 position;
+
+    /// <summary>Set when the world takes the entity in (World.SpawnEntityInWorld).</summary>
+    public bool Spawned;
+
+    public bool IsDespawned;
+
+    public Vector3 GetPosition()
+    {
+        return this.position;
+    }
+
+    public bool IsSpawned()
+    {
+        return this.Spawned;
+    }
+
+    /// <summary>Only living entities die; see EntityAlive.</summary>
+    public virtual bool IsDead()
+    {
+        return false;
+    }
 }

@@ -58,6 +58,11 @@ public class GameStageDefinition
             this.spawns.Add(_spawn);
         }
 
+        public int SpawnCount
+        {
+            get { return this.spawns.Count; }
+        }
+
         public GameStageDefinition.Spawn GetSpawn(int _index)
         {
             return this.spawns[_index];

@@ -17,9 +17,11 @@ public class World : WorldBase
     public AIDirector aiDirector;
     public List<ChunkCluster> ChunkClusters = new List<ChunkCluster>();
     public ChunkManager m_ChunkManager;
+    public DictionaryList<int, Entity> Entities = new DictionaryList<int, Entity>();
 
     private string saveDir;
     private double worldTimeFraction;
+    private int lastEntityId;
 
     /// <summary>
     /// Opens the named world with the save game of _gameName; a save game that has no world state
@@ -118,6 +120,37 @@ public class World : WorldBase
     public override GameManager GetGameManager()
     {
         return GameManager.Instance;
+    }
+
+    /// <summary>
+    /// A point on the ground _minRange to _maxRange blocks (horizontally) from _pos, where a chunk is
+    /// loaded; false when no such point is found in a few tries.
+    /// </summary>
+    public bool GetRandomSpawnPositionMinMaxToPosition(Vector3 _pos, int _minRange, int _maxRange, bool _randomizeSpawnHeight, out Vector3 _position)
+    {
+        for (int i = 0; i < 8; i++)
+        {
+            float angle = Random.value * 2f * Mathf.PI;
+            float distance = Random.Range((float)_minRange, (float)_maxRange);
+            int x = Mathf.FloorToInt(_pos.x + Mathf.Cos(angle) * distance);
+            int z = Mathf.FloorToInt(_pos.z + Mathf.Sin(angle) * distance);
+            Chunk chunk = this.GetChunkFromWorldPos(x, 0, z);
+            if (chunk != null)
+            {
+                _position = new Vector3(x + 0.5f, chunk.GetHeight(toBlockXZ(x), toBlockXZ(z)) + 1, z + 0.5f);
+                return true;
+            }
+        }
+        _position = Vector3.zero;
+        return false;
+    }
+
+    /// <summary>Takes the entity into the world under a new id.</summary>
+    public void SpawnEntityInWorld(Entity _entity)
+    {
+        _entity.entityId = ++this.lastEntityId;
+        this.Entities.Add(_entity.entityId, _entity);
+        _entity.Spawned = true;
     }
 
     /// <summary>Advances world time by the real seconds passed, ticks the director and keeps the observed chunks loaded.</summary>

@@ -1,0 +1,8 @@
+/// <summary>
+/// What spawned an entity.
+/// </summary>
+public enum EnumSpawnerSource
+{
+    Unknown,
+    Dynamic
+}
