@@ -37,13 +37,13 @@ public partial class BuffsFromXml
     }
 
     /// <summary>
-    /// Splits on runs of one or two of the characters &lt; &gt; = !. Fewer than three pieces is
-    /// rejected, and each piece is trimmed before use. The third piece is parsed with
-    /// Utils.ParseFloat.
+    /// Splits around the operator, a run of one or two of the characters &lt; &gt; = !, which is kept
+    /// as the middle piece. Fewer than three pieces is rejected, and each piece is trimmed before
+    /// use. The third piece is parsed with Utils.ParseFloat.
     /// </summary>
     private static MultiBuffClassCondition parseCondition(string _condition)
     {
-        string[] array = Regex.Split(_condition, "[<>=!]{1,2}");
+        string[] array = Regex.Split(_condition, "([<>=!]{1,2})");
         if (array.Length < 3)
         {
             throw new Exception("Invalid condition in MultiBuff");
@@ -61,6 +61,7 @@ public partial class BuffsFromXml
             case "=>":
                 multiBuffClassCondition.ConditionType = EnumMultiBuffClassConditionType.Counter_Greater;
                 break;
+            case ">=":
             case "gte":
             case "ge":
                 multiBuffClassCondition.ConditionType = EnumMultiBuffClassConditionType.Counter_GreaterOrEqual;
@@ -69,6 +70,7 @@ public partial class BuffsFromXml
             case "=<":
                 multiBuffClassCondition.ConditionType = EnumMultiBuffClassConditionType.Counter_Less;
                 break;
+            case "<=":
             case "lte":
             case "le":
                 multiBuffClassCondition.ConditionType = EnumMultiBuffClassConditionType.Counter_LessOrEqual;
@@ -287,6 +289,33 @@ public partial class BuffsFromXml
         {
             float seconds = Utils.ParseFloat(_duration);
             _fDuration = seconds;
+        }
+    }
+
+    /// <summary>
+    /// Reads each &lt;buff id name conditions&gt; of the root with its &lt;modifier&gt; children into
+    /// MultiBuffClass.s_classes, replacing the buffs loaded before.
+    /// </summary>
+    private static void QZ(XmlElement _root)
+    {
+        MultiBuffClass.s_classes.Clear();
+        foreach (XmlElement element in _root.GetElementsByTagName("buff"))
+        {
+            string id = element.GetAttribute("id");
+            if (id.EmptyOrNull() || MultiBuffClass.s_classes.ContainsKey(id))
+            {
+                throw new Exception("Buff without id or with a duplicate id '" + id + "'");
+            }
+            MultiBuffClass buff = new MultiBuffClass(id, element.HasAttribute("name") ? element.GetAttribute("name") : id);
+            if (element.HasAttribute("conditions"))
+            {
+                buff.Conditions = parseConditions(element.GetAttribute("conditions"));
+            }
+            foreach (XmlElement modifier in element.GetElementsByTagName("modifier"))
+            {
+                parseModifier(buff, modifier);
+            }
+            MultiBuffClass.s_classes[id] = buff;
         }
     }
 }

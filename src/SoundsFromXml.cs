@@ -26,4 +26,35 @@ public partial class SoundsFromXml
 		}
 		return true;
 	}
+
+	/// <summary>
+	/// Reads each &lt;SoundDataNode name&gt; into Audio.Manager.audioData, with its &lt;AudioClip
+	/// ClipName&gt; and &lt;Noise range&gt; children filling the sound it belongs to.
+	/// </summary>
+	private static void processMainSounds(Audio.XmlData _sound, XmlElement _element)
+	{
+		foreach (XmlNode node in _element.ChildNodes)
+		{
+			XmlElement child = node as XmlElement;
+			if (child == null)
+			{
+				continue;
+			}
+			if (child.Name == "SoundDataNode")
+			{
+				Audio.XmlData sound = new Audio.XmlData();
+				Audio.Manager.audioData[child.GetAttribute("name")] = sound;
+				SoundsFromXml.processMainSounds(sound, child);
+			}
+			else if (child.Name == "AudioClip" && _sound != null)
+			{
+				_sound.clips.Add(child.GetAttribute("ClipName"));
+			}
+			else if (child.Name == "Noise" && _sound != null)
+			{
+				_sound.noiseData = new Audio.NoiseData();
+				_sound.noiseData.range = Utils.ParseFloat(child.GetAttribute("range"));
+			}
+		}
+	}
 }

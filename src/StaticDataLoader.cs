@@ -12,6 +12,10 @@ public static class StaticDataLoader
     private static readonly List<KeyValuePair<string, Func<XmlFile, bool>>> loaders = new List<KeyValuePair<string, Func<XmlFile, bool>>>
     {
         Entry("blocks", _xml => BlocksFromXml.CreateBlocks(_xml, true)),
+        Entry("buffs", BuffsFromXml.CreateBuffs),
+        Entry("sounds", SoundsFromXml.CreateSounds),
+        Entry("vehicles", VehiclesFromXml.CreateVehicles),
+        Entry("weathersurvival", _xml => WeatherSurvivalParametersFromXml.ProcessMainDefinitions(_xml.XmlDoc)),
     };
 
     private static KeyValuePair<string, Func<XmlFile, bool>> Entry(string _name, Func<XmlFile, bool> _loader)

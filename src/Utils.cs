@@ -51,4 +51,23 @@ public static class Utils
             File.Delete(_path);
         }
     }
+
+    /// <summary>Parses a float written with '.' as the decimal point, whatever the machine's culture.</summary>
+    public static float ParseFloat(string _s)
+    {
+        return float.Parse(_s, NumberStyles.Float, CultureInfo.InvariantCulture);
+    }
+
+    public static bool TryParseFloat(string _s, out float _result)
+    {
+        return float.TryParse(_s, NumberStyles.Float, CultureInfo.InvariantCulture, out _result);
+    }
+
+    /// <summary>"2-5" gives 2 and 5, "3" gives 3 and 3; a leading '-' is the sign of the first number.</summary>
+    public static void ParseMinMaxCount<T>(string _s, out T _min, out T _max)
+    {
+        int dash = _s.IndexOf('-', 1);
+        _min = (T)Convert.ChangeType(dash < 0 ? _s.Trim() : _s.Substring(0, dash).Trim(), typeof(T), CultureInfo.InvariantCulture);
+        _max = dash < 0 ? _min : (T)Convert.ChangeType(_s.Substring(dash + 1).Trim(), typeof(T), CultureInfo.InvariantCulture);
+    }
 }

@@ -27,4 +27,29 @@ public partial class WeatherSurvivalParametersFromXml
 		}
 		return true;
 	}
+
+	/// <summary>
+	/// Stores each &lt;property name value&gt; under "group.name", the group being the element it
+	/// stands in; other elements are groups and are read the same way.
+	/// </summary>
+	private static void processDefinition(string _group, XmlElement _element)
+	{
+		foreach (XmlNode node in _element.ChildNodes)
+		{
+			XmlElement child = node as XmlElement;
+			if (child == null)
+			{
+				continue;
+			}
+			if (child.Name == "property")
+			{
+				string name = (_group == null ? "" : _group + ".") + child.GetAttribute("name");
+				WeatherSurvivalParameters.Values[name] = Utils.ParseFloat(child.GetAttribute("value"));
+			}
+			else
+			{
+				WeatherSurvivalParametersFromXml.processDefinition((_group == null ? "" : _group + ".") + child.Name, child);
+			}
+		}
+	}
 }
