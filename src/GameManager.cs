@@ -110,6 +110,19 @@ public class GameManager : MonoBehaviour
         SdtdConsole.Instance.Cleanup();
     }
 
+    /// <summary>
+    /// Shows a tooltip to the local player. The headless game has no screen to hold it: the text
+    /// goes to the log and the tooltip closes at once, calling its event.
+    /// </summary>
+    public static void ShowTooltipWithEvent(EntityPlayerLocal _player, string _text, string _sound, ToolTipEvent _event)
+    {
+        Log.Out(_text);
+        if (_event != null && _event.EventHandler != null)
+        {
+            _event.EventHandler(_event.Parameter);
+        }
+    }
+
     /// <summary>Reads the config files the game needs before a world starts (Data/Config).</summary>
     private void LoadStaticData()
     {

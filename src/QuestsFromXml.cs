@@ -39,10 +39,10 @@ public partial class QuestsFromXml
 			throw new Exception("Quests must have a type to define what type of quest they are!");
 		}
 		BaseQuestAction baseQuestAction = null;
-		// The class name is built from the attribute, e.g. type="Goto" gives
-		// "Quests.Actions.QuestActionGoto". Type.GetType without an assembly name searches only
-		// the calling assembly and mscorlib.
-		string arg = string.Format("Quests.Actions.QuestAction{0}", _questNode.GetAttribute("type"));
+		// The class name is built from the attribute, e.g. type="ShowTip" gives
+		// "QuestActionShowTip". Type.GetType without an assembly name searches only the calling
+		// assembly and mscorlib.
+		string arg = string.Format("QuestAction{0}", _questNode.GetAttribute("type"));
 		// An unknown type (null), a class that is not a BaseQuestAction, or a throw from AddAction
 		// are all reported as a missing class.
 		try
@@ -73,9 +73,8 @@ public partial class QuestsFromXml
 			throw new Exception("Objective must have a type!");
 		}
 		BaseObjective baseObjective = null;
-		// This follows the same lookup rule as actions, with the prefix
-		// "Quests.Objectives.Objective".
-		string arg = string.Format("Quests.Objectives.Objective{0}", _questNode.GetAttribute("type"));
+		// This follows the same lookup rule as actions, with the prefix "Objective".
+		string arg = string.Format("Objective{0}", _questNode.GetAttribute("type"));
 		try
 		{
 			Type type = Type.GetType(arg);
@@ -120,8 +119,8 @@ public partial class QuestsFromXml
 			throw new Exception("Rewards must have a type to define the type of reward this is!");
 		}
 		BaseReward baseReward = null;
-		// This follows the same lookup rule, with the prefix "Quests.Rewards.Reward".
-		string arg = string.Format("Quests.Rewards.Reward{0}", _questNode.GetAttribute("type"));
+		// This follows the same lookup rule, with the prefix "Reward".
+		string arg = string.Format("Reward{0}", _questNode.GetAttribute("type"));
 		try
 		{
 			Type type = Type.GetType(arg);
@@ -170,5 +169,66 @@ public partial class QuestsFromXml
 		}
 		// This runs after every attribute has been applied to the reward.
 		baseReward.SetupGlobalRewardSettings();
+	}
+
+	/// <summary>
+	/// Reads each &lt;quest id name&gt; of the root into QuestClass.s_Quests, with its &lt;action&gt;,
+	/// &lt;objective&gt;, &lt;reward&gt; and &lt;requirement&gt; children in file order.
+	/// </summary>
+	private static void processQuests(XmlElement _root)
+	{
+		foreach (XmlNode node in _root.ChildNodes)
+		{
+			XmlElement questNode = node as XmlElement;
+			if (questNode == null || questNode.Name != "quest")
+			{
+				continue;
+			}
+			string id = questNode.GetAttribute("id");
+			if (id.EmptyOrNull() || QuestClass.s_Quests.ContainsKey(id))
+			{
+				throw new Exception("Quest without id or with a duplicate id '" + id + "'");
+			}
+			QuestClass questClass = new QuestClass(id);
+			questClass.Name = questNode.GetAttribute("name");
+			foreach (XmlNode childNode in questNode.ChildNodes)
+			{
+				XmlElement child = childNode as XmlElement;
+				if (child == null)
+				{
+					continue;
+				}
+				switch (child.Name)
+				{
+				case "action":
+					QuestsFromXml.loadAction(questClass, child);
+					break;
+				case "objective":
+					QuestsFromXml.loadObjective(questClass, child);
+					break;
+				case "reward":
+					QuestsFromXml.loadReward(questClass, child);
+					break;
+				case "requirement":
+					QuestsFromXml.loadRequirement(questClass, child);
+					break;
+				}
+			}
+			QuestClass.s_Quests[id] = questClass;
+		}
+	}
+
+	/// <summary>Creates the class "Requirement" + type, e.g. RequirementBuff, with its id and value.</summary>
+	private static void loadRequirement(QuestClass _questClass, XmlElement _questNode)
+	{
+		Type type = Type.GetType("Requirement" + _questNode.GetAttribute("type"));
+		if (type == null || !typeof(BaseRequirement).IsAssignableFrom(type))
+		{
+			throw new Exception("Can't find Requirement with Class Name Requirement" + _questNode.GetAttribute("type") + " in Code!");
+		}
+		BaseRequirement requirement = (BaseRequirement)Activator.CreateInstance(type);
+		requirement.ID = _questNode.GetAttribute("id");
+		requirement.Value = _questNode.GetAttribute("value");
+		_questClass.AddRequirement(requirement);
 	}
 }

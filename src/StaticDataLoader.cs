@@ -16,6 +16,7 @@ public static class StaticDataLoader
         Entry("sounds", SoundsFromXml.CreateSounds),
         Entry("vehicles", VehiclesFromXml.CreateVehicles),
         Entry("weathersurvival", _xml => WeatherSurvivalParametersFromXml.ProcessMainDefinitions(_xml.XmlDoc)),
+        Entry("quests", QuestsFromXml.CreateQuests),
     };
 
     private static KeyValuePair<string, Func<XmlFile, bool>> Entry(string _name, Func<XmlFile, bool> _loader)

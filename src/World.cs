@@ -111,6 +111,24 @@ public class World : WorldBase
         this.SetBlock(0, _pos, _bv, true, true);
     }
 
+    /// <summary>The same, with the density the block's cell gets.</summary>
+    public void SetBlockRPC(Vector3i _pos, BlockValue _bv, int _density)
+    {
+        this.SetBlockRPC(_pos, _bv);
+        Chunk chunk = this.GetChunkFromWorldPos(_pos);
+        if (chunk != null)
+        {
+            chunk.SetDensity(toBlockXZ(_pos.x), _pos.y, toBlockXZ(_pos.z), (sbyte)_density);
+        }
+    }
+
+    /// <summary>The terrain height at the column, 0 where its chunk is not loaded.</summary>
+    public int GetHeight(int _x, int _z)
+    {
+        Chunk chunk = this.GetChunkFromWorldPos(_x, 0, _z);
+        return chunk == null ? 0 : chunk.GetHeight(toBlockXZ(_x), toBlockXZ(_z));
+    }
+
     /// <summary>True for a client's copy of a server's world.</summary>
     public override bool IsRemote()
     {

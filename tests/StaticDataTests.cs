@@ -48,4 +48,17 @@ public class StaticDataTests
         Assert.Equal("9", VehicleManager.vehicleProperties["minibike"].Values["maxSpeed"]);
         Assert.Equal(45f, WeatherSurvivalParameters.Values["temperature.cold"]);
     }
+
+    [Fact]
+    public void ShippedQuestsLoadWithTheCheckedInActionsAndTheBuffRequirement()
+    {
+        LoadShippedStaticData();
+        QuestClass quest = QuestClass.s_Quests["quest_cureInfection"];
+        Assert.IsType<QuestActionTrackQuest>(quest.Actions[0]);
+        Assert.Equal("infection", Assert.IsType<QuestActionShowTip>(quest.Actions[1]).Value);
+        Assert.IsType<RequirementBuff>(quest.Requirements[0]);
+        Assert.Equal(1, quest.HighestPhase);
+        Assert.Equal("quest_treasure", Assert.IsType<RewardQuest>(quest.Rewards[0]).ID);
+        Assert.IsType<QuestActionTreasureChest>(QuestClass.s_Quests["quest_treasure"].Actions[0]);
+    }
 }

@@ -1,0 +1,27 @@
+/// <summary>
+/// One reward of a quest, and when the player is told of it.
+/// </summary>
+public class BaseReward
+{
+	public enum ReceiveStages
+	{
+		QuestCompletion,
+		QuestStart,
+		AfterCompleteNotification
+	}
+
+	public string ID;
+
+	public string Value;
+
+	public bool HiddenReward;
+
+	public bool Optional;
+
+	public ReceiveStages ReceiveStage = ReceiveStages.QuestCompletion;
+
+	/// <summary>Applies the settings shared by every reward of its kind, once its attributes are read.</summary>
+	public virtual void SetupGlobalRewardSettings()
+	{
+	}
+}

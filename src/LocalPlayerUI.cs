@@ -1,0 +1,26 @@
+/// <summary>
+/// The UI of a player that plays on this machine; a dedicated server has none.
+/// </summary>
+public class LocalPlayerUI
+{
+	private static LocalPlayerUI primaryUI;
+
+	public XUi xui = new XUi();
+
+	public EntityPlayerLocal entityPlayer;
+
+	public LocalPlayerUI(EntityPlayerLocal _player)
+	{
+		this.entityPlayer = _player;
+		if (primaryUI == null)
+		{
+			primaryUI = this;
+		}
+	}
+
+	/// <summary>The UI of the first local player, or null when nobody plays on this machine.</summary>
+	public static LocalPlayerUI GetUIForPrimaryPlayer()
+	{
+		return primaryUI;
+	}
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// A buff active on an entity, made from its buff class.
+/// </summary>
+public class MultiBuff
+{
+	public MultiBuffClass MultiBuffClass;
+
+	public MultiBuff(MultiBuffClass _class)
+	{
+		this.MultiBuffClass = _class;
+	}
+}

@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A quest as quests.xml defines it: its actions, objectives, rewards and requirements.
+/// </summary>
+public class QuestClass
+{
+	public static Dictionary<string, QuestClass> s_Quests = new Dictionary<string, QuestClass>();
+
+	public string ID;
+
+	public string Name;
+
+	/// <summary>The largest objective phase.</summary>
+	public byte HighestPhase;
+
+	public List<BaseQuestAction> Actions = new List<BaseQuestAction>();
+
+	public List<BaseObjective> Objectives = new List<BaseObjective>();
+
+	public List<BaseReward> Rewards = new List<BaseReward>();
+
+	public List<BaseRequirement> Requirements = new List<BaseRequirement>();
+
+	public QuestClass(string _id)
+	{
+		this.ID = _id;
+	}
+
+	public void AddAction(BaseQuestAction _action)
+	{
+		this.Actions.Add(_action);
+	}
+
+	public void AddObjective(BaseObjective _objective)
+	{
+		this.Objectives.Add(_objective);
+	}
+
+	public void AddReward(BaseReward _reward)
+	{
+		this.Rewards.Add(_reward);
+	}
+
+	public void AddRequirement(BaseRequirement _requirement)
+	{
+		this.Requirements.Add(_requirement);
+	}
+}
