@@ -6,4 +6,14 @@ using UnityEngine;
 public class Entity : MonoBehaviour
 {
 	public Vector3 position;
+
+	public float GetDistanceSq(Vector3 _pos)
+	{
+		return (this.position - _pos).sqrMagnitude;
+	}
+
+	public float GetDistanceSq(Entity _other)
+	{
+		return this.GetDistanceSq(_other.position);
+	}
 }

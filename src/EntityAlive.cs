@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using Legacy;
 
 /// <summary>
-/// An entity that lives: it has stats and, when its class gives it any, utility AI packages.
+/// An entity that lives: it has stats, moves along its navigator's paths at the speed of what it
+/// does, and decides with the utility AI packages its class gives it.
 /// </summary>
 public class EntityAlive : Entity
 {
@@ -9,4 +11,35 @@ public class EntityAlive : Entity
 
 	/// <summary>The names of the utility AI packages the entity decides with.</summary>
 	public List<string> AIPackages = new List<string>();
+
+	/// <summary>True while the entity knows of an enemy near it.</summary>
+	public bool IsAlert;
+
+	public float speedWander = 1f;
+
+	public float speedApproach = 2f;
+
+	public float speedPanic = 3f;
+
+	private PathNavigate navigator = new PathNavigate();
+
+	public PathNavigate getNavigator()
+	{
+		return this.navigator;
+	}
+
+	public float GetWanderSpeed()
+	{
+		return this.speedWander;
+	}
+
+	public float GetApproachSpeed()
+	{
+		return this.speedApproach;
+	}
+
+	public float GetPanicSpeed()
+	{
+		return this.speedPanic;
+	}
 }

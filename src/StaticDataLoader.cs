@@ -17,6 +17,12 @@ public static class StaticDataLoader
         Entry("vehicles", VehiclesFromXml.CreateVehicles),
         Entry("weathersurvival", _xml => WeatherSurvivalParametersFromXml.ProcessMainDefinitions(_xml.XmlDoc)),
         Entry("quests", QuestsFromXml.CreateQuests),
+        Entry("utilityai", _xml =>
+        {
+            UAIFromXml.Cleanup();
+            UAIFromXml.Load(_xml);
+            return true;
+        }),
     };
 
     private static KeyValuePair<string, Func<XmlFile, bool>> Entry(string _name, Func<XmlFile, bool> _loader)

@@ -87,4 +87,36 @@ public partial class UAIFromXml
 			}
 		}
 	}
+
+	/// <summary>
+	/// Reads each &lt;package name weight&gt; of the element, with its &lt;action name weight&gt;
+	/// children and their &lt;task&gt; and &lt;consideration&gt; elements, into UAIBase.AIPackages.
+	/// Weights default to 1.
+	/// </summary>
+	private static void UAIPackageFromXML(XmlElement _node)
+	{
+		foreach (XmlElement packageNode in _node.GetElementsByTagName("package"))
+		{
+			UAIPackage package = new UAIPackage(packageNode.GetAttribute("name"), UAIFromXml.weight(packageNode));
+			foreach (XmlElement actionNode in packageNode.GetElementsByTagName("action"))
+			{
+				UAIAction action = new UAIAction(actionNode.GetAttribute("name"), UAIFromXml.weight(actionNode));
+				foreach (XmlElement taskNode in actionNode.GetElementsByTagName("task"))
+				{
+					UAIFromXml.UAITaskFromXML(action, taskNode);
+				}
+				foreach (XmlElement considerationNode in actionNode.GetElementsByTagName("consideration"))
+				{
+					UAIFromXml.UAIConsiderationFromXML(action, considerationNode);
+				}
+				package.AddAction(action);
+			}
+			UAIBase.AIPackages[package.Name] = package;
+		}
+	}
+
+	private static float weight(XmlElement _node)
+	{
+		return _node.HasAttribute("weight") ? Utils.ParseFloat(_node.GetAttribute("weight")) : 1f;
+	}
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UAI;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -60,5 +61,48 @@ public class StaticDataTests
         Assert.Equal(1, quest.HighestPhase);
         Assert.Equal("quest_treasure", Assert.IsType<RewardQuest>(quest.Rewards[0]).ID);
         Assert.IsType<QuestActionTreasureChest>(QuestClass.s_Quests["quest_treasure"].Actions[0]);
+    }
+
+    private static EntityAlive NewEntity<T>(Vector3 _position) where T : EntityAlive
+    {
+        T entity = new GameObject(typeof(T).Name).AddComponent<T>();
+        entity.position = _position;
+        return entity;
+    }
+
+    [Fact]
+    public void ShippedUtilityAIPackageScoresItsActionsAndPicksTheBest()
+    {
+        LoadShippedStaticData();
+        Context context = new Context(NewEntity<EntityAlive>(Vector3.zero));
+        EntityAlive player = NewEntity<EntityPlayer>(new Vector3(10f, 0f, 0f));
+        context.ConsiderationData.EntityTargets.Add(player);
+        context.ConsiderationData.WaypointTargets.Add(new Vector3(5f, 0f, 0f));
+        UAIAction action;
+        object target;
+        float score = UAIBase.AIPackages["Zombie"].DecideAction(context, out action, out target);
+        // Factors 1 and 2/3 make up to (2/3 + 1/3 * 1/2 * 2/3) * weight 2.
+        TestWorld.Stop();
+        Assert.Equal("ChasePlayer", action.Name);
+        Assert.Same(player, target);
+        Assert.Equal(14f / 9f, score, 4);
+    }
+
+    [Fact]
+    public void UtilityAIWeighsNoMoreEntityTargetsThanItsLimit()
+    {
+        LoadShippedStaticData();
+        Context context = new Context(NewEntity<EntityAlive>(Vector3.zero));
+        context.ConsiderationData.EntityTargets.Add(NewEntity<EntityAlive>(Vector3.one));
+        context.ConsiderationData.EntityTargets.Add(NewEntity<EntityPlayer>(Vector3.one));
+        context.ConsiderationData.WaypointTargets.Add(Vector3.one);
+        int limit = UAIBase.MaxEntitiesToConsider;
+        UAIBase.MaxEntitiesToConsider = 1;
+        UAIAction action;
+        object target;
+        UAIBase.AIPackages["Zombie"].DecideAction(context, out action, out target);
+        UAIBase.MaxEntitiesToConsider = limit;
+        TestWorld.Stop();
+        Assert.Equal("Wander", action.Name);
     }
 }

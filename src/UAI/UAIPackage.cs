@@ -57,9 +57,9 @@ namespace UAI
 			{
 				int j = 0;
 				int num2 = 0;
-				// The <= test admits MaxEntitiesToConsider + 1 targets, for example indices 0 to 5
-				// when the limit is 5. Waypoints are capped the same way.
-				while (num2 < _context.ConsiderationData.EntityTargets.Count && j <= UAIBase.MaxEntitiesToConsider)
+				// At most MaxEntitiesToConsider targets, for example indices 0 to 4 when the limit
+				// is 5. Waypoints are capped the same way.
+				while (num2 < _context.ConsiderationData.EntityTargets.Count && j < UAIBase.MaxEntitiesToConsider)
 				{
 					float score = this.actions[i].GetScore(_context, _context.ConsiderationData.EntityTargets[num2], 0f);
 					// Strictly greater, so on a tie the earlier action and target win. Entities
@@ -74,7 +74,7 @@ namespace UAI
 					num2++;
 				}
 				int num3 = 0;
-				while (num3 < _context.ConsiderationData.WaypointTargets.Count && num3 <= UAIBase.MaxWaypointsToConsider)
+				while (num3 < _context.ConsiderationData.WaypointTargets.Count && num3 < UAIBase.MaxWaypointsToConsider)
 				{
 					float score2 = this.actions[i].GetScore(_context, _context.ConsiderationData.WaypointTargets[num3], 0f);
 					if (score2 > num)

@@ -19,8 +19,8 @@ namespace UAI
 		public override void Start(Context _context)
 		{
 			base.Start(_context);
-			// Both range arguments are fixed at 10.
-			int num = 10;
+			// Both range arguments are the Distance parameter, 10 when it is not given.
+			int num = (int)this.maxWanderDistance;
 			PathFinderThread.Instance.FindPath(_context.Self, RandomPositionGenerator.Calc(_context.Self, num, num), _context.Self.GetWanderSpeed(), null);
 		}
 
@@ -33,6 +33,6 @@ namespace UAI
 			}
 		}
 
-		public float maxWanderDistance;
+		public float maxWanderDistance = 10f;
 	}
 }
