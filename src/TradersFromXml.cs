@@ -193,4 +193,44 @@ public partial class TradersFromXml
 			}
 		}
 	}
+
+	/// <summary>
+	/// Reads the root's &lt;trader_item_group&gt; elements into TraderInfo.traderItemGroups and its
+	/// &lt;trader_info id reset_interval min_inventory max_inventory min_items_swapped
+	/// max_items_swapped&gt; elements, with their items and &lt;tier_group&gt; children, into
+	/// TraderInfo.traderInfoList, replacing what was loaded before.
+	/// </summary>
+	private static void processMainTraders(XmlElement _root)
+	{
+		TraderInfo.traderItemGroups.Clear();
+		Array.Clear(TraderInfo.traderInfoList, 0, TraderInfo.traderInfoList.Length);
+		foreach (XmlNode node in _root.ChildNodes)
+		{
+			XmlElement element = node as XmlElement;
+			if (element == null)
+			{
+				continue;
+			}
+			if (element.Name == "trader_item_group")
+			{
+				TradersFromXml.ProcessItemGroup(element);
+			}
+			else if (element.Name == "trader_info")
+			{
+				TraderInfo traderInfo = new TraderInfo();
+				traderInfo.Id = int.Parse(element.GetAttribute("id"));
+				traderInfo.ResetInterval = int.Parse(element.GetAttribute("reset_interval"));
+				traderInfo.MinInventory = int.Parse(element.GetAttribute("min_inventory"));
+				traderInfo.MaxInventory = int.Parse(element.GetAttribute("max_inventory"));
+				traderInfo.MinItemsSwapped = int.Parse(element.GetAttribute("min_items_swapped"));
+				traderInfo.MaxItemsSwapped = int.Parse(element.GetAttribute("max_items_swapped"));
+				TradersFromXml.ProcessTrader(traderInfo, element);
+				foreach (XmlElement tierGroup in element.GetElementsByTagName("tier_group"))
+				{
+					TradersFromXml.ProcessTierItemGroup(traderInfo, tierGroup);
+				}
+				TraderInfo.traderInfoList[traderInfo.Id] = traderInfo;
+			}
+		}
+	}
 }

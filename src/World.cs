@@ -135,6 +135,11 @@ public class World : WorldBase
         return this.bRemote;
     }
 
+    public override ulong GetWorldTime()
+    {
+        return this.worldTime;
+    }
+
     public override GameManager GetGameManager()
     {
         return GameManager.Instance;

@@ -12,4 +12,6 @@ public abstract class WorldBase
     public abstract bool IsRemote();
 
     public abstract GameManager GetGameManager();
+
+    public abstract ulong GetWorldTime();
 }
