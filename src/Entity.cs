@@ -32,4 +32,14 @@ public class Entity : MonoBehaviour
     {
         return false;
     }
+
+    public float GetDistanceSq(Vector3 _pos)
+    {
+        return (this.position - _pos).sqrMagnitude;
+    }
+
+    public float GetDistanceSq(Entity _other)
+    {
+        return this.GetDistanceSq(_other.position);
+    }
 }

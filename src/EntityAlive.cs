@@ -1,10 +1,49 @@
+using System.Collections.Generic;
+using Legacy;
 using UnityEngine;
 
 /// <summary>
-/// An entity that lives and dies: players, zombies, animals.
+/// An entity that lives and dies: it has stats, moves along its navigator's paths at the speed of
+/// what it does, and decides with the utility AI packages its class gives it.
 /// </summary>
 public class EntityAlive : Entity
 {
+    public EntityStats Stats = new EntityStats();
+
+    /// <summary>The names of the utility AI packages the entity decides with.</summary>
+    public List<string> AIPackages = new List<string>();
+
+    /// <summary>True while the entity knows of an enemy near it.</summary>
+    public bool IsAlert;
+
+    public float speedWander = 1f;
+
+    public float speedApproach = 2f;
+
+    public float speedPanic = 3f;
+
+    private PathNavigate navigator = new PathNavigate();
+
+    public PathNavigate getNavigator()
+    {
+        return this.navigator;
+    }
+
+    public float GetWanderSpeed()
+    {
+        return this.speedWander;
+    }
+
+    public float GetApproachSpeed()
+    {
+        return this.speedApproach;
+    }
+
+    public float GetPanicSpeed()
+    {
+        return this.speedPanic;
+    }
+
     private bool isDead;
 
     private EntityAlive attackTarget;

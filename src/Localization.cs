@@ -5,6 +5,10 @@ using System.Collections.Generic;
 /// </summary>
 public class Localization
 {
+    /// <summary>The table the quest and journal texts are read from.</summary>
+    public static string QuestPrefix = "quest";
+
+    /// <summary>The loaded texts; every table shares it.</summary>
     public static Dictionary<string, string> dictionary = new Dictionary<string, string>();
 
     public static string Get(string _key, bool _caseInsensitive)
@@ -27,7 +31,7 @@ public class Localization
         return _key;
     }
 
-    public static string Get(string _key, string _category)
+    public static string Get(string _key, string _table)
     {
         return Localization.Get(_key, false);
     }

@@ -21,6 +21,17 @@ public static class StaticDataLoader
         Entry("spawning", BiomeSpawningFromXml.LoadSpawnEntityGroups),
         Entry("gamestages", GameStagesFromXml.Load),
         Entry("skills", SkillsFromXml.LoadSkills),
+        Entry("buffs", BuffsFromXml.CreateBuffs),
+        Entry("sounds", SoundsFromXml.CreateSounds),
+        Entry("vehicles", VehiclesFromXml.CreateVehicles),
+        Entry("weathersurvival", _xml => WeatherSurvivalParametersFromXml.ProcessMainDefinitions(_xml.XmlDoc)),
+        Entry("quests", QuestsFromXml.CreateQuests),
+        Entry("utilityai", _xml =>
+        {
+            UAIFromXml.Cleanup();
+            UAIFromXml.Load(_xml);
+            return true;
+        }),
     };
 
     private static KeyValuePair<string, Func<XmlFile, bool>> Entry(string _name, Func<XmlFile, bool> _loader)
