@@ -46,6 +46,12 @@ public class ItemClass
         return this.name;
     }
 
+    /// <summary>True when more than one of the item fits in a stack.</summary>
+    public bool CanStack()
+    {
+        return this.Stacknumber.Value > 1;
+    }
+
     public virtual bool IsBlock()
     {
         return false;

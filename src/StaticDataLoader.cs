@@ -26,6 +26,7 @@ public static class StaticDataLoader
         Entry("vehicles", VehiclesFromXml.CreateVehicles),
         Entry("weathersurvival", _xml => WeatherSurvivalParametersFromXml.ProcessMainDefinitions(_xml.XmlDoc)),
         Entry("quests", QuestsFromXml.CreateQuests),
+        Entry("traders", TradersFromXml.LoadTraderInfo),
         Entry("utilityai", _xml =>
         {
             UAIFromXml.Cleanup();

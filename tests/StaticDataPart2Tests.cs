@@ -105,4 +105,23 @@ public class StaticDataPart2Tests
         TestWorld.Stop();
         Assert.Equal("Wander", action.Name);
     }
+
+    [Fact]
+    public void TraderRestockKeepsTheStockWithinItsBounds()
+    {
+        LoadShippedStaticData();
+        TraderInfo info = TraderInfo.traderInfoList[1];
+        World world = new World("Flatland", "Traders");
+        TraderManager manager = new TraderManager(world);
+        TraderData trader = new TraderData { TraderID = 1 };
+        for (int day = 0; day < 30; day++)
+        {
+            world.worldTime = (ulong)day * (ulong)info.ResetIntervalInTicks + 5;
+            manager.TraderInventoryRequested(trader, 0);
+            Assert.Equal((ulong)day * (ulong)info.ResetIntervalInTicks + 1, trader.lastInventoryUpdate);
+            Assert.InRange(trader.PrimaryInventory.Count, info.MinInventory, info.MaxInventory);
+            Assert.Equal("meleeToolStoneAxe", ItemClass.GetForId(trader.PrimaryInventory[0].itemValue.type).GetItemName());
+            Assert.Single(trader.TierItemGroups);
+        }
+    }
 }
