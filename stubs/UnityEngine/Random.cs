@@ -9,30 +9,6 @@ namespace UnityEngine
         private static int seedValue = Environment.TickCount;
         private static System.Random rng = new System.Random(seedValue);
 
-        public static int seed
-        {
-            get
-            {
-                lock (gate)
-                {
-                    return seedValue;
-                }
-            }
-            set
-            {
-                lock (gate)
-                {
-                    seedValue = value;
-                    rng = new System.Random(value);
-                }
-            }
-        }
-
-        public static void InitState(int seed)
-        {
-            Random.seed = seed;
-        }
-
         private static float NextInclusive()
         {
             lock (gate)
@@ -98,41 +74,6 @@ namespace UnityEngine
                             return p;
                         }
                     }
-                }
-            }
-        }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                lock (gate)
-                {
-                    while (true)
-                    {
-                        Vector3 p = new Vector3(NextSigned(), NextSigned(), NextSigned());
-                        float sq = p.sqrMagnitude;
-                        if (sq <= 1f && sq > 1e-6f)
-                        {
-                            return p / (float)Math.Sqrt(sq);
-                        }
-                    }
-                }
-            }
-        }
-
-        public static Quaternion rotation
-        {
-            get
-            {
-                lock (gate)
-                {
-                    double u1 = rng.NextDouble();
-                    double u2 = rng.NextDouble() * 2.0 * Math.PI;
-                    double u3 = rng.NextDouble() * 2.0 * Math.PI;
-                    double a = Math.Sqrt(1.0 - u1);
-                    double b = Math.Sqrt(u1);
-                    return new Quaternion((float)(a * Math.Sin(u2)), (float)(a * Math.Cos(u2)), (float)(b * Math.Sin(u3)), (float)(b * Math.Cos(u3)));
                 }
             }
         }

@@ -27,13 +27,6 @@ namespace UnityEngine
             m_Height = size.y;
         }
 
-        public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
-
-        public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax)
-        {
-            return new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
-        }
-
         public float x { get { return m_X; } set { m_X = value; } }
         public float y { get { return m_Y; } set { m_Y = value; } }
         public float width { get { return m_Width; } set { m_Width = value; } }
@@ -71,16 +64,6 @@ namespace UnityEngine
         {
             get { return m_Y + m_Height; }
             set { m_Height = value - m_Y; }
-        }
-
-        public Vector2 position
-        {
-            get { return new Vector2(m_X, m_Y); }
-            set
-            {
-                m_X = value.x;
-                m_Y = value.y;
-            }
         }
 
         public Vector2 size
@@ -123,20 +106,7 @@ namespace UnityEngine
             }
         }
 
-        public void Set(float x, float y, float width, float height)
-        {
-            m_X = x;
-            m_Y = y;
-            m_Width = width;
-            m_Height = height;
-        }
-
         public bool Contains(Vector2 point)
-        {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-        }
-
-        public bool Contains(Vector3 point)
         {
             return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
         }
