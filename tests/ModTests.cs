@@ -70,6 +70,7 @@ public class ConsoleCmdTestMod : ConsoleCmdAbstract
         };
         StringBuilder output = new StringBuilder();
         using (Process process = Process.Start(info))
+        using (new System.Threading.Timer(_ => process.Kill(), null, 120000, System.Threading.Timeout.Infinite))
         {
             string line;
             while ((line = process.StandardOutput.ReadLine()) != null && !line.Contains("TestMod: first update"))

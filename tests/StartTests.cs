@@ -52,6 +52,7 @@ public class StartTests
             WorkingDirectory = TestWorld.RepoRoot
         };
         using (Process process = Process.Start(info))
+        using (new System.Threading.Timer(_ => process.Kill(), null, 120000, System.Threading.Timeout.Infinite))
         {
             string line;
             while ((line = process.StandardOutput.ReadLine()) != null && !line.Contains("Settings file read"))
