@@ -31,16 +31,6 @@ namespace UnityEngine
             get { return Path.Combine(m_dataPath, "..", "UserData"); }
         }
 
-        public static string streamingAssetsPath
-        {
-            get { return Path.Combine(m_dataPath, "StreamingAssets"); }
-        }
-
-        public static string temporaryCachePath
-        {
-            get { return Path.GetTempPath(); }
-        }
-
         public static RuntimePlatform platform
         {
             get { return Environment.OSVersion.Platform == PlatformID.Unix ? RuntimePlatform.LinuxPlayer : RuntimePlatform.WindowsPlayer; }
@@ -51,43 +41,11 @@ namespace UnityEngine
             get { return false; }
         }
 
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
-        public static bool isBatchMode
-        {
-            get { return true; }
-        }
-
-        public static bool runInBackground { get; set; } = true;
-
         public static int targetFrameRate { get; set; } = -1;
-
-        public static string version
-        {
-            get { return "1.0"; }
-        }
-
-        public static string unityVersion
-        {
-            get { return "stand-in"; }
-        }
-
-        public static SystemLanguage systemLanguage
-        {
-            get { return SystemLanguage.English; }
-        }
 
         public static void Quit()
         {
             EngineLoop.RequestQuit();
-        }
-
-        public static void OpenURL(string _url)
-        {
-            Debug.Log("OpenURL: " + _url);
         }
 
         internal static void RaiseLog(string _condition, string _stackTrace, LogType _type)
@@ -111,12 +69,4 @@ namespace UnityEngine
         XboxOne = 27
     }
 
-    public enum SystemLanguage
-    {
-        English = 10,
-        French = 14,
-        German = 15,
-        Spanish = 34,
-        Unknown = 42
-    }
 }

@@ -164,36 +164,12 @@ namespace UnityEngine
     {
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator _routine)
         {
             Coroutine co = new Coroutine(this, _routine);
             coroutines.Add(co);
             co.Step(Coroutine.WakeReason.Frame);
             return co;
-        }
-
-        public Coroutine StartCoroutine(string _methodName)
-        {
-            MethodInfo method = EngineLoop.FindMethod(GetType(), _methodName);
-            return StartCoroutine((IEnumerator)method.Invoke(this, method.GetParameters().Length == 0 ? null : new object[] { null }));
-        }
-
-        public void StopCoroutine(Coroutine _routine)
-        {
-            _routine?.Stop();
-        }
-
-        public void StopCoroutine(IEnumerator _routine)
-        {
-            foreach (Coroutine co in coroutines.ToArray())
-            {
-                if (co.Root == _routine)
-                {
-                    co.Stop();
-                }
-            }
         }
 
         public void StopAllCoroutines()
@@ -204,62 +180,5 @@ namespace UnityEngine
             }
         }
 
-        public void Invoke(string _methodName, float _time)
-        {
-            StartCoroutine(InvokeLater(_methodName, _time, -1f));
-        }
-
-        public void InvokeRepeating(string _methodName, float _time, float _repeatRate)
-        {
-            StartCoroutine(InvokeLater(_methodName, _time, _repeatRate));
-        }
-
-        public void CancelInvoke()
-        {
-            foreach (Coroutine co in coroutines.ToArray())
-            {
-                if (co.InvokeName != null)
-                {
-                    co.Stop();
-                }
-            }
-        }
-
-        public void CancelInvoke(string _methodName)
-        {
-            foreach (Coroutine co in coroutines.ToArray())
-            {
-                if (co.InvokeName == _methodName)
-                {
-                    co.Stop();
-                }
-            }
-        }
-
-        public bool IsInvoking(string _methodName)
-        {
-            return coroutines.Exists(c => c.InvokeName == _methodName && !c.Finished);
-        }
-
-        private IEnumerator InvokeLater(string _methodName, float _time, float _repeatRate)
-        {
-            coroutines[coroutines.Count - 1].InvokeName = _methodName;
-            yield return new WaitForSeconds(_time);
-            do
-            {
-                EngineLoop.Invoke(this, _methodName, null);
-                if (_repeatRate < 0f)
-                {
-                    yield break;
-                }
-                yield return new WaitForSeconds(_repeatRate);
-            }
-            while (true);
-        }
-
-        public static void print(object _message)
-        {
-            Debug.Log(_message);
-        }
     }
 }

@@ -19,46 +19,8 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float until;
-
-        public WaitForSecondsRealtime(float _seconds)
-        {
-            until = Time.realtimeSinceStartup + _seconds;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return Time.realtimeSinceStartup < until; }
-        }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction
     {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public void Reset()
-        {
-        }
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -74,8 +36,6 @@ namespace UnityEngine
         private float waitUntil = -1f;
         private bool waitEndOfFrame;
         private Coroutine waitFor;
-        internal string InvokeName;
-
         internal Coroutine(MonoBehaviour _owner, IEnumerator _routine)
         {
             owner = _owner;

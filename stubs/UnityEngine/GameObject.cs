@@ -95,11 +95,6 @@ namespace UnityEngine
             return components.FirstOrDefault(c => !c.destroyed && _type.IsInstanceOfType(c));
         }
 
-        public Component GetComponent(string _typeName)
-        {
-            return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == _typeName);
-        }
-
         public T[] GetComponents<T>()
         {
             return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
@@ -145,19 +140,6 @@ namespace UnityEngine
             lock (live)
             {
                 return live.OfType<GameObject>().FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.name == _name);
-            }
-        }
-
-        public static GameObject FindWithTag(string _tag)
-        {
-            return FindGameObjectsWithTag(_tag).FirstOrDefault();
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string _tag)
-        {
-            lock (live)
-            {
-                return live.OfType<GameObject>().Where(g => !g.destroyed && g.activeInHierarchy && g.tag == _tag).ToArray();
             }
         }
 

@@ -1,18 +1,8 @@
-// Stand-in for UnityEngine.Profiling.Profiler (engine profiler): samples are counted, nothing is measured.
+// Stand-in for the engine's UnityEngine.Profiling namespace: the game's files import it and call none
+// of its members.
 namespace UnityEngine.Profiling
 {
     public static class Profiler
     {
-        public static int openSamples { get; private set; }
-
-        public static void BeginSample(string _name)
-        {
-            openSamples++;
-        }
-
-        public static void EndSample()
-        {
-            openSamples--;
-        }
     }
 }

@@ -84,9 +84,6 @@ namespace UnityEngine
             return new ResourceRequest { asset = Load(_path, _type) };
         }
 
-        public static void UnloadUnusedAssets()
-        {
-        }
     }
 
     public class AssetBundle : Object
@@ -109,9 +106,5 @@ namespace UnityEngine
             return new AssetBundleRequest { asset = LoadAsset(_name) };
         }
 
-        public void Unload(bool _unloadAllLoadedObjects)
-        {
-            assets.Clear();
-        }
     }
 }

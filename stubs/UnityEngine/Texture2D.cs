@@ -21,14 +21,11 @@ namespace UnityEngine
         {
             width = _width;
             height = _height;
-            format = _format;
         }
 
         public int width { get; private set; }
 
         public int height { get; private set; }
-
-        public TextureFormat format { get; }
 
         public bool LoadImage(byte[] _data)
         {

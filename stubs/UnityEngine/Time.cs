@@ -14,33 +14,13 @@ namespace UnityEngine
             get { return m_time; }
         }
 
-        public static float unscaledTime
-        {
-            get { return m_unscaledTime; }
-        }
-
         public static float deltaTime { get; private set; }
 
         public static float unscaledDeltaTime { get; private set; }
 
-        public static float smoothDeltaTime
-        {
-            get { return deltaTime; }
-        }
-
         public static float timeScale { get; set; } = 1f;
 
         public static float fixedDeltaTime { get; set; } = 0.02f;
-
-        public static float fixedTime
-        {
-            get { return m_time; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return m_time; }
-        }
 
         public static int frameCount { get; private set; }
 

@@ -100,41 +100,6 @@ namespace UnityEngine
             return children[_index];
         }
 
-        public void SetAsLastSibling()
-        {
-            if (m_parent != null)
-            {
-                m_parent.children.Remove(this);
-                m_parent.children.Add(this);
-            }
-        }
-
-        public void SetAsFirstSibling()
-        {
-            if (m_parent != null)
-            {
-                m_parent.children.Remove(this);
-                m_parent.children.Insert(0, this);
-            }
-        }
-
-        public int GetSiblingIndex()
-        {
-            return m_parent == null ? 0 : m_parent.children.IndexOf(this);
-        }
-
-        public bool IsChildOf(Transform _parent)
-        {
-            for (Transform t = this; t != null; t = t.m_parent)
-            {
-                if (t == _parent)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         /// <summary>Finds a child by name; a path such as "a/b" descends through children.</summary>
         public Transform Find(string _name)
         {
@@ -166,21 +131,6 @@ namespace UnityEngine
             Vector3 p = m_parent == null ? _point : m_parent.InverseTransformPoint(_point);
             Vector3 unrotated = Quaternion.Inverse(localRotation) * (p - localPosition);
             return new Vector3(unrotated.x / localScale.x, unrotated.y / localScale.y, unrotated.z / localScale.z);
-        }
-
-        public Vector3 TransformDirection(Vector3 _direction)
-        {
-            return rotation * _direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 _direction)
-        {
-            return Quaternion.Inverse(rotation) * _direction;
-        }
-
-        public void Translate(Vector3 _translation)
-        {
-            position += rotation * _translation;
         }
 
         public void Rotate(Vector3 _eulerAngles)
