@@ -22,7 +22,14 @@ public static class Program
         });
         signals.IsBackground = true;
         signals.Start();
-        Scene.LayOutDedicated();
+        if (GameManager.IsDedicatedServer)
+        {
+            Scene.LayOutDedicated();
+        }
+        else
+        {
+            Scene.LayOutClient();
+        }
         EngineLoop.Run();
         return 0;
     }

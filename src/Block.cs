@@ -77,4 +77,55 @@ public class Block
         }
         return value;
     }
+
+    /// <summary>What a trader pays for one bundle of the block (its EconomicValue property).</summary>
+    public float EconomicValue
+    {
+        get { return this.PropertyOr("EconomicValue", 0f); }
+    }
+
+    public int EconomicBundleSize
+    {
+        get { return (int)this.PropertyOr("EconomicBundleSize", 1f); }
+    }
+
+    public bool SellableToTrader
+    {
+        get
+        {
+            string value;
+            return !this.Properties.Values.TryGetValue("SellableToTrader", out value) || bool.Parse(value);
+        }
+    }
+
+    public string DescriptionKey
+    {
+        get { return this.blockName + "Desc"; }
+    }
+
+    /// <summary>Seconds the block burns in a fire.</summary>
+    public int FuelValue
+    {
+        get { return (int)this.PropertyOr("FuelValue", 0f); }
+    }
+
+    public float GetHardness()
+    {
+        return this.PropertyOr("Hardness", 1f);
+    }
+
+    public int GetWeight()
+    {
+        return (int)this.PropertyOr("Weight", 0f);
+    }
+
+    public string GetLocalizedBlockName()
+    {
+        return Localization.Get(this.blockName, string.Empty);
+    }
+
+    private float PropertyOr(string _name, float _default)
+    {
+        return this.Properties.Contains(_name) ? this.Properties.GetFloat(_name) : _default;
+    }
 }

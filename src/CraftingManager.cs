@@ -9,6 +9,16 @@ public class CraftingManager
 
     private static HashSet<string> lockedRecipes = new HashSet<string>();
 
+    private static HashSet<Recipe> favoriteRecipes = new HashSet<Recipe>();
+
+    /// <summary>What unlocks a locked recipe.</summary>
+    public enum RecipeLockTypes
+    {
+        Skill,
+        Item,
+        Quest
+    }
+
     public static void ClearAllRecipes()
     {
         CraftingManager.recipes.Clear();
@@ -40,5 +50,29 @@ public class CraftingManager
     public static int GetLockedRecipeCount()
     {
         return CraftingManager.lockedRecipes.Count;
+    }
+
+    public static bool IsRecipeLocked(string _itemName)
+    {
+        return CraftingManager.lockedRecipes.Contains(_itemName);
+    }
+
+    /// <summary>Whether the locked recipe is unlocked that way: skills unlock the recipes their levels name.</summary>
+    public static bool GetLockedRecipeIsType(string _itemName, CraftingManager.RecipeLockTypes _type)
+    {
+        return _type == CraftingManager.RecipeLockTypes.Skill && CraftingManager.lockedRecipes.Contains(_itemName);
+    }
+
+    public static void ToggleFavoriteRecipe(Recipe _recipe)
+    {
+        if (!CraftingManager.favoriteRecipes.Remove(_recipe))
+        {
+            CraftingManager.favoriteRecipes.Add(_recipe);
+        }
+    }
+
+    public static bool IsFavoriteRecipe(Recipe _recipe)
+    {
+        return CraftingManager.favoriteRecipes.Contains(_recipe);
     }
 }

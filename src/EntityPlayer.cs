@@ -1,5 +1,7 @@
+using UnityEngine;
+
 /// <summary>
-/// A player's entity, with the player's journal.
+/// A player's entity, with the player's journal, quests, toolbelt, backpack and worn equipment.
 /// </summary>
 public class EntityPlayer : EntityAlive
 {
@@ -7,6 +9,34 @@ public class EntityPlayer : EntityAlive
 
     public PlayerJournal PlayerJournal = new PlayerJournal();
 
+    public QuestJournal QuestJournal;
+
+    /// <summary>The toolbelt, whose focused slot is the item held.</summary>
+    public Inventory inventory;
+
+    public Bag bag = new Bag();
+
+    public Equipment equipment = new Equipment();
+
+    public int Level = 1;
+
     /// <summary>The blood moon party the player is in tonight; null outside one.</summary>
     public AIDirectorBloodMoonParty bloodMoonParty;
+
+    public EntityPlayer()
+    {
+        this.QuestJournal = new QuestJournal(this);
+        this.inventory = new Inventory(this);
+    }
+
+    /// <summary>Where an item the player drops lands: a little in front of the player.</summary>
+    public Vector3 GetDropPosition()
+    {
+        return this.position + new Vector3(0f, 0.5f, 1f);
+    }
+
+    /// <summary>Plays a sound at the player. The headless game has no audio output.</summary>
+    public void PlayOneShot(string _sound)
+    {
+    }
 }

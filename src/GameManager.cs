@@ -49,6 +49,15 @@ public class GameManager : MonoBehaviour
         this.waitForTargetFPS.TargetFPS = IsDedicatedServer ? 20 : 0;
         // The platform singleton and its subsystems (Steam.Network starts the server's game).
         Steam steam = Steam.Instance;
+        if (!IsDedicatedServer)
+        {
+            // The client's startup options come from its command line; its players' input and
+            // platform profile are set up before the menu runs.
+            this.gameStartup.Init();
+            this.gameStartup.ParseCommandLine(Environment.GetCommandLineArgs());
+            PlayerInputManager.Init();
+            UserProfileManager<UserProfileManagerSteam>.Init();
+        }
         ModManager.LoadMods();
         SdtdConsole.Instance.RegisterCommands();
         ModManager.GameAwake();
@@ -90,6 +99,11 @@ public class GameManager : MonoBehaviour
         {
             this.World.Tick(Time.deltaTime);
         }
+        if (QuestEventManager.HasInstance)
+        {
+            QuestEventManager.Current.Update(Time.deltaTime);
+        }
+        XUiUpdateHandler.Update();
         ModManager.GameUpdate();
     }
 
@@ -105,6 +119,10 @@ public class GameManager : MonoBehaviour
             this.World = null;
         }
         SdtdConsole.Instance.Cleanup();
+        if (QuestEventManager.HasInstance)
+        {
+            QuestEventManager.Current.Cleanup();
+        }
     }
 
     /// <summary>
@@ -120,11 +138,42 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    /// <summary>Reads the config files the game needs before a world starts (Data/Config).</summary>
+    /// <summary>
+    /// Shows a tooltip to the local player. The headless game has no screen to hold it: the text
+    /// goes to the log.
+    /// </summary>
+    public static void ShowTooltip(EntityPlayerLocal _player, string _text)
+    {
+        Log.Out("Tooltip: " + _text);
+    }
+
+    /// <summary>
+    /// Reads the config files the game needs before a world starts (Data/Config); a client also
+    /// reads its UI's XML (Data/XUi), which XUiFromXml keeps for the player UIs to build.
+    /// </summary>
     private void LoadStaticData()
     {
         StaticDataLoader.LoadAll(Path.Combine(Application.dataPath, "Config"));
+        if (!IsDedicatedServer)
+        {
+            foreach (string file in new[] { "styles", "templates", "controllers", "windows" })
+            {
+                this.CurrentLoadAction = file;
+                Log.Out("Loading XUi/" + file + ".xml");
+                XUiFromXml.Load(new XmlFile(Path.Combine(Application.dataPath, "XUi"), file));
+            }
+            this.CurrentLoadAction = string.Empty;
+        }
         this.bStaticDataLoaded = true;
+    }
+
+    /// <summary>Puts the stack into the world at the position, as an item entity that anyone can pick up.</summary>
+    public void ItemDropServer(ItemStack vItemStack, Vector3 _dropPos, Vector3 _motion, int _entityThatKilledMe = -1, float _removeDelay = 60f, bool _bDropPositionIsExact = false)
+    {
+        EntityItem item = new GameObject("item").AddComponent<EntityItem>();
+        item.itemStack = vItemStack;
+        item.position = _dropPos;
+        this.World.SpawnEntityInWorld(item);
     }
 
     public ChunkManager.ChunkObserver AddChunkObserver(Vector3 _pos, bool _bBuildVisualMeshAround, int _viewDim, int _entityIdToSendChunksTo)

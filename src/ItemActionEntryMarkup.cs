@@ -9,8 +9,8 @@ public class ItemActionEntryMarkup : BaseItemActionEntry
 		: base(_controller, "", "ui_icon_op_cog", GamepadShortCut.None, "", "ui_denied")
 	{
 		string @string = GamePrefs.GetString(EnumGamePrefs.PlayerId);
-		// The label uses the same decrease-price text as the markdown entry, with 20.
-		ActionName = string.Format(Localization.Get("xuiTraderDecreasePriceLabel"), 20);
+		// The label is the increase-price text, with the 20% step.
+		ActionName = string.Format(Localization.Get("xuiTraderIncreasePriceLabel"), 20);
 		if (controller.xui.Trader.TraderTileEntity is TileEntityVendingMachine)
 		{
 			bool playerOwned = controller.xui.Trader.Trader.TraderInfo.PlayerOwned;

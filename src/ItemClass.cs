@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// An item type. ItemClass.list holds them by id: the items made for blocks under their block's
@@ -21,6 +22,48 @@ public class ItemClass
     public string ActionSkillGroup = string.Empty;
 
     public string CraftingSkillGroup = string.Empty;
+
+    /// <summary>The item's actions by index ("Action0".."Action2"); null where it has none.</summary>
+    public ItemAction[] Actions = new ItemAction[3];
+
+    public float EconomicValue;
+
+    public int EconomicBundleSize = 1;
+
+    public bool SellableToTrader = true;
+
+    public bool GetQualityFromWeapon;
+
+    public bool HasParts;
+
+    public float Insulation;
+
+    public float WaterProof;
+
+    public DataItem<int> FuelValue;
+
+    public float lightValue;
+
+    public DataItem<string>[] RepairTools;
+
+    public DataItem<int> RepairAmount;
+
+    public List<AttributeBase> Attributes = new List<AttributeBase>();
+
+    /// <summary>Where the item is worn; Count when it is not worn.</summary>
+    public XMLData.Item.EnumEquipmentSlot EquipSlot = XMLData.Item.EnumEquipmentSlot.Count;
+
+    public ItemClass.SlotData UmaSlotData = new ItemClass.SlotData();
+
+    public string[] Groups = new string[0];
+
+    public string DescriptionKey = string.Empty;
+
+    public string localizedName = string.Empty;
+
+    public Color32 CustomIconTint = new Color32(255, 255, 255, 255);
+
+    public MaterialBlock MadeOfMaterial;
 
     private int id;
 
@@ -73,7 +116,74 @@ public class ItemClass
         this.Properties.Values.TryGetValue("CraftingSkillGroup", out this.CraftingSkillGroup);
         this.ActionSkillGroup = this.ActionSkillGroup ?? string.Empty;
         this.CraftingSkillGroup = this.CraftingSkillGroup ?? string.Empty;
+        if (this.Properties.Values.TryGetValue("EconomicValue", out value))
+        {
+            this.EconomicValue = Utils.ParseFloat(value);
+        }
+        if (this.Properties.Values.TryGetValue("EconomicBundleSize", out value))
+        {
+            this.EconomicBundleSize = int.Parse(value);
+        }
+        if (this.Properties.Values.TryGetValue("EquipSlot", out value))
+        {
+            this.EquipSlot = (XMLData.Item.EnumEquipmentSlot)Enum.Parse(typeof(XMLData.Item.EnumEquipmentSlot), value, true);
+        }
+        if (this.Properties.Values.TryGetValue("EquipmentLayer", out value))
+        {
+            this.UmaSlotData.EquipmentLayer = int.Parse(value);
+        }
+        if (this.Properties.Values.TryGetValue("Insulation", out value))
+        {
+            this.Insulation = Utils.ParseFloat(value);
+        }
+        if (this.Properties.Values.TryGetValue("Material", out value))
+        {
+            this.MadeOfMaterial = MaterialBlock.fromString(value);
+        }
+        if (this.Properties.Values.TryGetValue("Group", out value))
+        {
+            this.Groups = value.Split(',');
+        }
+        this.Properties.Values.TryGetValue("DescriptionKey", out this.DescriptionKey);
+        this.DescriptionKey = this.DescriptionKey ?? string.Empty;
+        this.localizedName = Localization.Get(this.name, string.Empty);
+        foreach (KeyValuePair<string, string> property in this.Properties.Values)
+        {
+            if (property.Key.StartsWith("Attribute"))
+            {
+                AttributeBase attribute = (AttributeBase)Activator.CreateInstance(Type.GetType(property.Key));
+                attribute.Name = property.Key.Substring("Attribute".Length);
+                string[] range = property.Value.Split(',');
+                attribute.MinValue = Utils.ParseFloat(range[0]);
+                attribute.MaxValue = Utils.ParseFloat(range[range.Length - 1]);
+                this.Attributes.Add(attribute);
+            }
+        }
+        for (int i = 0; i < this.Actions.Length; i++)
+        {
+            if (this.Properties.Values.TryGetValue("Action" + i, out value))
+            {
+                this.Actions[i] = (ItemAction)Activator.CreateInstance(Type.GetType("ItemAction" + value));
+                this.Actions[i].ReadFrom(this.Properties, "Action" + i + ".");
+            }
+        }
         ItemClass.nameToItem[this.name] = this;
+    }
+
+    public string GetIconName()
+    {
+        return this.name;
+    }
+
+    public Color32 GetIconTint()
+    {
+        return this.CustomIconTint;
+    }
+
+    /// <summary>The layer of its body slot an item is worn on.</summary>
+    public class SlotData
+    {
+        public int EquipmentLayer;
     }
 
     /// <summary>The item with this id, or null.</summary>

@@ -23,9 +23,26 @@ public class ItemStack
         this.count = _count;
     }
 
+    /// <summary>_count empty stacks.</summary>
+    public static ItemStack[] CreateArray(int _count)
+    {
+        ItemStack[] stacks = new ItemStack[_count];
+        for (int i = 0; i < _count; i++)
+        {
+            stacks[i] = ItemStack.Empty.Clone();
+        }
+        return stacks;
+    }
+
     public ItemStack Clone()
     {
         return new ItemStack(this.itemValue.Clone(), this.count);
+    }
+
+    /// <summary>The same number of the same item.</summary>
+    public bool Equals(ItemStack _other)
+    {
+        return _other != null && this.count == _other.count && this.itemValue.type == _other.itemValue.type;
     }
 
     public bool IsEmpty()

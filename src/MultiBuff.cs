@@ -1,7 +1,7 @@
 /// <summary>
 /// A buff active on an entity, made from its buff class.
 /// </summary>
-public class MultiBuff
+public class MultiBuff : Buff
 {
 	public MultiBuffClass MultiBuffClass;
 

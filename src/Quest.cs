@@ -1,15 +1,43 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A quest a player holds: its journal, its state and the values its actions store.
+/// A quest a player holds: its journal, its state, its objectives and the values its actions store.
 /// </summary>
 public class Quest
 {
+	public string ID;
+
 	public QuestJournal OwnerJournal;
 
 	public bool Tracked;
 
 	public bool Active;
 
+	public List<BaseObjective> Objectives = new List<BaseObjective>();
+
 	public Dictionary<string, string> DataVariables = new Dictionary<string, string>();
+
+	public Quest(string _id)
+	{
+		this.ID = _id;
+	}
+
+	/// <summary>The quest becomes active: its objectives start listening for what the player does.</summary>
+	public void StartQuest()
+	{
+		this.Active = true;
+		foreach (BaseObjective objective in this.Objectives)
+		{
+			objective.AddHooks();
+		}
+	}
+
+	public void CloseQuest()
+	{
+		this.Active = false;
+		foreach (BaseObjective objective in this.Objectives)
+		{
+			objective.RemoveHooks();
+		}
+	}
 }

@@ -11,6 +11,8 @@ public class QuestClass
 
 	public string Name;
 
+	public bool Repeatable;
+
 	/// <summary>The largest objective phase.</summary>
 	public byte HighestPhase;
 
@@ -25,6 +27,24 @@ public class QuestClass
 	public QuestClass(string _id)
 	{
 		this.ID = _id;
+	}
+
+	/// <summary>A new quest of the class, with its own copy of each objective; null for an unknown id.</summary>
+	public static Quest CreateQuest(string _id)
+	{
+		QuestClass questClass;
+		if (!QuestClass.s_Quests.TryGetValue(_id, out questClass))
+		{
+			return null;
+		}
+		Quest quest = new Quest(_id);
+		foreach (BaseObjective objective in questClass.Objectives)
+		{
+			BaseObjective copy = objective.Clone();
+			copy.OwnerQuest = quest;
+			quest.Objectives.Add(copy);
+		}
+		return quest;
 	}
 
 	public void AddAction(BaseQuestAction _action)

@@ -21,4 +21,18 @@ public class QuestJournal
 	{
 		this.TrackedQuest = this.quests.Find(_q => _q.Tracked);
 	}
+
+	/// <summary>Takes the quest into the journal and starts it.</summary>
+	public void AddQuest(Quest _quest)
+	{
+		_quest.OwnerJournal = this;
+		this.quests.Add(_quest);
+		_quest.StartQuest();
+	}
+
+	/// <summary>The journal's quest of that id, or null.</summary>
+	public Quest FindQuest(string _id)
+	{
+		return this.quests.Find(_q => _q.ID == _id);
+	}
 }

@@ -172,7 +172,7 @@ public partial class QuestsFromXml
 	}
 
 	/// <summary>
-	/// Reads each &lt;quest id name&gt; of the root into QuestClass.s_Quests, with its &lt;action&gt;,
+	/// Reads each &lt;quest id name repeatable&gt; of the root into QuestClass.s_Quests, with its &lt;action&gt;,
 	/// &lt;objective&gt;, &lt;reward&gt; and &lt;requirement&gt; children in file order.
 	/// </summary>
 	private static void processQuests(XmlElement _root)
@@ -191,6 +191,7 @@ public partial class QuestsFromXml
 			}
 			QuestClass questClass = new QuestClass(id);
 			questClass.Name = questNode.GetAttribute("name");
+			questClass.Repeatable = questNode.GetAttribute("repeatable") == "true";
 			foreach (XmlNode childNode in questNode.ChildNodes)
 			{
 				XmlElement child = childNode as XmlElement;

@@ -22,12 +22,26 @@ public class Recipe
 
     public List<ItemStack> ingredients = new List<ItemStack>();
 
+    /// <summary>Seconds the craft takes.</summary>
+    public float craftingTime = 1f;
+
+    /// <summary>Crafting skill experience the craft gives.</summary>
+    public int craftExpGain;
+
+    /// <summary>The ingredients count by the weight of their forge material (a forge's recipes).</summary>
+    public bool materialBasedRecipe;
+
     /// <summary>Any material of the forge's category serves as one more ingredient.</summary>
     public bool wildcardForgeCategory;
 
     public string GetName()
     {
         return ItemClass.GetForId(this.itemValueType).GetItemName();
+    }
+
+    public string GetIcon()
+    {
+        return ItemClass.GetForId(this.itemValueType).GetIconName();
     }
 
     public void AddIngredient(ItemValue _itemValue, int _count)

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A component of which one instance lives. Instance creates its object on first use; a second
-/// instance destroys itself when it wakes.
+/// A component of which one instance lives. Instance creates its object on first use (unless the
+/// type is abstract); a second instance destroys itself when it wakes.
 /// </summary>
 public abstract class SingletonMonoBehaviour<T> : MonoBehaviour where T : SingletonMonoBehaviour<T>
 {
@@ -15,7 +15,8 @@ public abstract class SingletonMonoBehaviour<T> : MonoBehaviour where T : Single
     {
         get
         {
-            if (instance == null)
+            // An abstract singleton's concrete component registers itself when it wakes.
+            if (instance == null && !typeof(T).IsAbstract)
             {
                 instance = new GameObject(typeof(T).Name).AddComponent<T>();
             }

@@ -21,6 +21,18 @@ public class Skill
 
     public bool IsPerk;
 
+    public bool IsCrafting;
+
+    /// <summary>The skill points each level costs.</summary>
+    public int SkillPointCost = 1;
+
+    /// <summary>Experience gained toward the next level.</summary>
+    public int Experience;
+
+    public float ExpGainMultiplier = 1f;
+
+    public string Icon = string.Empty;
+
     public bool IsLocked;
 
     /// <summary>A perk that applies whatever skill calls it.</summary>
@@ -33,6 +45,99 @@ public class Skill
 
     public Dictionary<Skill.Effects, Skill.Effect> effects = new Dictionary<Skill.Effects, Skill.Effect>();
 
+    public string TitleKey
+    {
+        get { return this.Name; }
+    }
+
+    public string DescriptionKey
+    {
+        get { return this.Name + "Desc"; }
+    }
+
+    /// <summary>The experience that makes the next level.</summary>
+    public int ExpToNextLevel
+    {
+        get { return (int)(Skills.BaseExpToLevel * System.Math.Pow(Skills.ExpMultiplier, this.Level)); }
+    }
+
+    /// <summary>How far toward the next level, 0 to 1.</summary>
+    public float PercentThisLevel
+    {
+        get { return (float)this.Experience / this.ExpToNextLevel; }
+    }
+
+    /// <summary>Adds experience; each full level's worth raises the level, up to the maximum.</summary>
+    public void AddExperience(int _exp)
+    {
+        this.Experience += (int)(_exp * this.ExpGainMultiplier);
+        while (this.Level < this.MaxLevel && this.Experience >= this.ExpToNextLevel)
+        {
+            this.Experience -= this.ExpToNextLevel;
+            this.Level++;
+        }
+        XUiEventManager.Instance.SkillExperienceAdded(this, _exp);
+    }
+
+    /// <summary>The points that buy the levels from the current one up to _level.</summary>
+    public int GetSkillPointCost(int _level)
+    {
+        return this.SkillPointCost * System.Math.Max(0, _level - this.Level);
+    }
+
+    /// <summary>The points that buy the next level.</summary>
+    public int GetSkillPointCost()
+    {
+        return this.GetSkillPointCost(this.Level + 1);
+    }
+
+    /// <summary>The first requirement of the levels up to _level that the player does not meet; found tells whether there is one.</summary>
+    public Skill.Requirement GetNextMissingRequirement(int _level, out bool _found)
+    {
+        foreach (Skill.Requirement requirement in this.SkillRequirements)
+        {
+            if (requirement.Level <= _level && !this.IsMet(requirement))
+            {
+                _found = true;
+                return requirement;
+            }
+        }
+        _found = false;
+        return default(Skill.Requirement);
+    }
+
+    public Skill.Requirement GetNextMissingRequirement(out bool _found)
+    {
+        return this.GetNextMissingRequirement(this.Level + 1, out _found);
+    }
+
+    /// <summary>The requirements of the next level are met.</summary>
+    public bool RequirementsMet()
+    {
+        bool found;
+        this.GetNextMissingRequirement(out found);
+        return !found;
+    }
+
+    /// <summary>The levels up to _level exist and their requirements are met.</summary>
+    public bool CanPurchase(int _level)
+    {
+        bool found;
+        this.GetNextMissingRequirement(_level, out found);
+        return _level <= this.MaxLevel && !found;
+    }
+
+    /// <summary>A requirement naming no skill asks for the player's level.</summary>
+    private bool IsMet(Skill.Requirement _requirement)
+    {
+        if (string.IsNullOrEmpty(_requirement.SkillRequired))
+        {
+            return this.Parent.playerEntity.Level >= _requirement.SkillLevelRequired;
+        }
+        Skill required = this.Parent.GetSkillByName(_requirement.SkillRequired);
+        return required != null && required.Level >= _requirement.SkillLevelRequired;
+    }
+
     public Skill Clone()
     {
         return (Skill)this.MemberwiseClone();
@@ -43,7 +148,7 @@ public class Skill
         Skill.Effect effect;
         if (this.effects.TryGetValue(_effect, out effect))
         {
-            effect.ModifyValue((float)this.Level / this.MaxLevel, ref _value);
+            effect.ModifyValue(this.Level, ref _value);
         }
     }
 
@@ -85,31 +190,75 @@ public class Skill
     /// <summary>Adds to or multiplies a value by an amount that goes from start (level 0) to end (max level).</summary>
     public class Effect
     {
+        public string Name;
+
+        public Skill Parent;
+
         public bool multiply;
 
         public float start;
 
         public float end;
 
-        public void ModifyValue(float _levelFraction, ref float _value)
+        /// <summary>Changes the value as the skill does at _level; returns how (Multiplication or Addition).</summary>
+        public Skill.IModifier ModifyValue(float _level, ref float _value)
         {
-            float amount = this.start + (this.end - this.start) * _levelFraction;
+            float amount = this.start + (this.end - this.start) * _level / this.Parent.MaxLevel;
             _value = this.multiply ? _value * amount : _value + amount;
+            return this.multiply ? (Skill.IModifier)new Skill.Multiplication() : new Skill.Addition();
         }
     }
 
-    /// <summary>Another skill, and the level of it, needed before this one can be bought.</summary>
+    /// <summary>How an effect changes a value.</summary>
+    public interface IModifier
+    {
+    }
+
+    public class Multiplication : Skill.IModifier
+    {
+    }
+
+    public class Division : Skill.IModifier
+    {
+    }
+
+    public class Addition : Skill.IModifier
+    {
+    }
+
+    public class Subtraction : Skill.IModifier
+    {
+    }
+
+    public class SetValue : Skill.IModifier
+    {
+    }
+
+    /// <summary>
+    /// Needed to buy level Level of the skill: SkillLevelRequired of the skill SkillRequired, or of
+    /// the player's level when it names none.
+    /// </summary>
     public struct Requirement
     {
         public string SkillRequired;
 
         public int Level;
+
+        public int SkillLevelRequired;
     }
 
     public struct LockedItem
     {
+        public enum LockedItemType
+        {
+            Recipe,
+            Perk
+        }
+
         public string Name;
 
         public int UnlockLevel;
+
+        public Skill.LockedItem.LockedItemType ItemType;
     }
 }

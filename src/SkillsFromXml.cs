@@ -7,8 +7,8 @@ using System.Xml;
 public class SkillsFromXml
 {
     /// <summary>
-    /// One Skill per &lt;skill name type="action|crafting|passive|perk" max_level locked always_fire&gt;,
-    /// with &lt;effect name operation="add|multiply" start end&gt;, &lt;requirement skill level&gt; and
+    /// One Skill per &lt;skill name type="action|crafting|passive|perk" max_level cost locked always_fire&gt;,
+    /// with &lt;effect name operation="add|multiply" start end&gt;, &lt;requirement skill level skill_level&gt; and
     /// &lt;unlock recipe level&gt; children.
     /// </summary>
     public static bool LoadSkills(XmlFile _xmlFile)
@@ -25,10 +25,14 @@ public class SkillsFromXml
                 skill.IsPerk = element.GetAttribute("type") == "perk";
                 skill.MaxLevel = element.HasAttribute("max_level") ? int.Parse(element.GetAttribute("max_level")) : 1;
                 skill.IsLocked = element.HasAttribute("locked") && bool.Parse(element.GetAttribute("locked"));
+                skill.IsCrafting = element.GetAttribute("type") == "crafting";
+                skill.SkillPointCost = element.HasAttribute("cost") ? int.Parse(element.GetAttribute("cost")) : 1;
                 skill.AlwaysFire = element.HasAttribute("always_fire") && bool.Parse(element.GetAttribute("always_fire"));
                 foreach (XmlElement effectElement in element.GetElementsByTagName("effect"))
                 {
                     Skill.Effect effect = new Skill.Effect();
+                    effect.Name = effectElement.GetAttribute("name");
+                    effect.Parent = skill;
                     effect.multiply = effectElement.GetAttribute("operation") == "multiply";
                     effect.start = Utils.ParseFloat(effectElement.GetAttribute("start"));
                     effect.end = Utils.ParseFloat(effectElement.GetAttribute("end"));
@@ -36,7 +40,7 @@ public class SkillsFromXml
                 }
                 foreach (XmlElement requirement in element.GetElementsByTagName("requirement"))
                 {
-                    skill.SkillRequirements.Add(new Skill.Requirement { SkillRequired = requirement.GetAttribute("skill"), Level = int.Parse(requirement.GetAttribute("level")) });
+                    skill.SkillRequirements.Add(new Skill.Requirement { SkillRequired = requirement.GetAttribute("skill"), Level = int.Parse(requirement.GetAttribute("level")), SkillLevelRequired = int.Parse(requirement.GetAttribute("skill_level")) });
                 }
                 foreach (XmlElement unlock in element.GetElementsByTagName("unlock"))
                 {

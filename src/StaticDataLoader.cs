@@ -21,6 +21,7 @@ public static class StaticDataLoader
         Entry("spawning", BiomeSpawningFromXml.LoadSpawnEntityGroups),
         Entry("gamestages", GameStagesFromXml.Load),
         Entry("skills", SkillsFromXml.LoadSkills),
+        Entry("archetypes", Archetypes.Load),
         Entry("buffs", BuffsFromXml.CreateBuffs),
         Entry("sounds", SoundsFromXml.CreateSounds),
         Entry("vehicles", VehiclesFromXml.CreateVehicles),

@@ -58,9 +58,21 @@ public class TraderInfo
 
 	public static TraderInfo[] traderInfoList = new TraderInfo[256];
 
+	/// <summary>The item traders take and give as money.</summary>
+	public static string CurrencyItem = "casinoCoin";
+
 	public static Dictionary<string, TraderItemGroup> traderItemGroups = new Dictionary<string, TraderItemGroup>();
 
 	public int Id;
+
+	/// <summary>A vending machine a player placed (and stocks), or one players may rent.</summary>
+	public bool PlayerOwned;
+
+	public bool Rentable;
+
+	public int RentCost;
+
+	public int RentTimeInDays;
 
 	public int minCount;
 
@@ -80,6 +92,15 @@ public class TraderInfo
 	public List<TraderItemEntry> traderItems = new List<TraderItemEntry>();
 
 	public List<TierItemGroup> TierItemGroups = new List<TierItemGroup>();
+
+	/// <summary>The rent's length in real seconds: a game day lasts an hour.</summary>
+	public int RentTimeInSeconds
+	{
+		get
+		{
+			return this.RentTimeInDays * 3600;
+		}
+	}
 
 	public int ResetIntervalInTicks
 	{

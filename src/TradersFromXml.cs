@@ -197,7 +197,7 @@ public partial class TradersFromXml
 	/// <summary>
 	/// Reads the root's &lt;trader_item_group&gt; elements into TraderInfo.traderItemGroups and its
 	/// &lt;trader_info id reset_interval min_inventory max_inventory min_items_swapped
-	/// max_items_swapped&gt; elements, with their items and &lt;tier_group&gt; children, into
+	/// max_items_swapped player_owned rentable rent_cost rent_time&gt; elements, with their items and &lt;tier_group&gt; children, into
 	/// TraderInfo.traderInfoList, replacing what was loaded before.
 	/// </summary>
 	private static void processMainTraders(XmlElement _root)
@@ -224,6 +224,10 @@ public partial class TradersFromXml
 				traderInfo.MaxInventory = int.Parse(element.GetAttribute("max_inventory"));
 				traderInfo.MinItemsSwapped = int.Parse(element.GetAttribute("min_items_swapped"));
 				traderInfo.MaxItemsSwapped = int.Parse(element.GetAttribute("max_items_swapped"));
+				traderInfo.PlayerOwned = element.GetAttribute("player_owned") == "true";
+				traderInfo.Rentable = element.GetAttribute("rentable") == "true";
+				traderInfo.RentCost = element.HasAttribute("rent_cost") ? int.Parse(element.GetAttribute("rent_cost")) : 0;
+				traderInfo.RentTimeInDays = element.HasAttribute("rent_time") ? int.Parse(element.GetAttribute("rent_time")) : 0;
 				TradersFromXml.ProcessTrader(traderInfo, element);
 				foreach (XmlElement tierGroup in element.GetElementsByTagName("tier_group"))
 				{

@@ -15,11 +15,6 @@ public static class Utils
         return Path.GetDirectoryName(Application.dataPath);
     }
 
-    public static string ToCultureInvariantString(this float _value)
-    {
-        return _value.ToString(CultureInfo.InvariantCulture);
-    }
-
     /// <summary>Copies _length bytes from the source's position to the target through _buffer.</summary>
     public static void StreamCopy(Stream _source, Stream _target, int _length, byte[] _buffer, bool _bFlush)
     {
@@ -80,5 +75,29 @@ public static class Utils
         int dash = _s.IndexOf('-', 1);
         _min = (T)Convert.ChangeType(dash < 0 ? _s.Trim() : _s.Substring(0, dash).Trim(), typeof(T), CultureInfo.InvariantCulture);
         _max = dash < 0 ? _min : (T)Convert.ChangeType(_s.Substring(dash + 1).Trim(), typeof(T), CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>"r,g,b" or "r,g,b,a" in bytes; alpha defaults to 255.</summary>
+    public static Color32 ParseColor32(string _s)
+    {
+        string[] parts = _s.Split(',');
+        byte a = parts.Length > 3 ? byte.Parse(parts[3].Trim()) : (byte)255;
+        return new Color32(byte.Parse(parts[0].Trim()), byte.Parse(parts[1].Trim()), byte.Parse(parts[2].Trim()), a);
+    }
+
+    /// <summary>The colour as six hex digits, red first.</summary>
+    public static string ColorToHex(Color32 _color)
+    {
+        return string.Format("{0:X2}{1:X2}{2:X2}", _color.r, _color.g, _color.b);
+    }
+
+    public static int FastMin(int _a, int _b)
+    {
+        return _a < _b ? _a : _b;
+    }
+
+    public static float ToCelsius(float _fahrenheit)
+    {
+        return (_fahrenheit - 32f) * 5f / 9f;
     }
 }

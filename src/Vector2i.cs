@@ -12,6 +12,11 @@ public struct Vector2i
         this.y = _y;
     }
 
+    public static Vector2i operator +(Vector2i _a, Vector2i _b)
+    {
+        return new Vector2i(_a.x + _b.x, _a.y + _b.y);
+    }
+
     public override string ToString()
     {
         return this.x + ", " + this.y;

@@ -1,7 +1,212 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
 /// <summary>
-/// A player's in-game UI, with the list of collected-item notifications.
+/// A player's in-game UI: the window groups built from the UI's XML, with the anchors their windows
+/// hang from, and the models the windows show (inventory, equipment, trader, tracked quest).
 /// </summary>
-public class XUi
+public class XUi : MonoBehaviour
 {
+	/// <summary>Times the loading of the UI's XML.</summary>
+	public static MicroStopwatch Stopwatch;
+
+	/// <summary>The objects the windows hang from, named by the windows' anchor attribute.</summary>
+	private static readonly string[] anchors = new string[]
+	{
+		"LeftTop", "CenterTop", "RightTop", "LeftCenter", "CenterCenter", "RightCenter", "LeftBottom", "CenterBottom", "RightBottom"
+	};
+
+	public LocalPlayerUI playerUI;
+
+	public List<XUiWindowGroup> WindowGroups = new List<XUiWindowGroup>();
+
 	public XUiC_CollectedItemList CollectedItemList = new XUiC_CollectedItemList();
+
+	public XUiM_PlayerInventory PlayerInventory;
+
+	public XUiM_PlayerEquipment PlayerEquipment;
+
+	public XUiM_Trader Trader = new XUiM_Trader();
+
+	public XUiM_AssembleItem AssembleItem = new XUiM_AssembleItem();
+
+	public XUiM_Quest QuestTracker = new XUiM_Quest();
+
+	/// <summary>The loot container the player has open, or null.</summary>
+	public TileEntityLootContainer lootContainer;
+
+	public XUiC_DragAndDropWindow dragAndDrop;
+
+	public XUiC_PopupMenu currentPopupMenu;
+
+	public XUiC_GamepadCalloutWindow calloutWindow;
+
+	public Skill selectedSkill;
+
+	/// <summary>Set while a consumable is in use (ItemActionEntryUse), which blocks another use.</summary>
+	public bool isUsingItemActionEntryUse;
+
+	/// <summary>Set for the frame in which the UI's overall opacity changed.</summary>
+	public bool GlobalOpacityChanged;
+
+	/// <summary>The windows the soft cursor may move over.</summary>
+	public readonly HashSet<XUiV_Window> SoftCursorWindows = new HashSet<XUiV_Window>();
+
+	private readonly Dictionary<string, Font> fonts = new Dictionary<string, Font>();
+
+	private readonly Dictionary<string, UIAtlas> atlases = new Dictionary<string, UIAtlas>();
+
+	protected void OnEnable()
+	{
+		XUiUpdateHandler.Add(this);
+	}
+
+	protected void OnDisable()
+	{
+		XUiUpdateHandler.Remove(this);
+	}
+
+	/// <summary>
+	/// Lays out the anchors and the fall-through object, then builds the window groups of the loaded
+	/// XML and adds them to the player's window manager, closed.
+	/// </summary>
+	public void Init()
+	{
+		foreach (string anchor in anchors)
+		{
+			new GameObject(anchor).transform.SetParent(this.transform, false);
+		}
+		GameObject fallThrough = new GameObject("xui_fallthrough");
+		fallThrough.transform.SetParent(this.transform, false);
+		fallThrough.AddComponent<XUi_FallThrough>().SetXUi(this);
+		this.calloutWindow = new XUiC_GamepadCalloutWindow();
+		this.calloutWindow.xui = this;
+		foreach (XUiWindowGroup group in XUiFromXml.LoadWindowGroups(this))
+		{
+			this.AddWindowGroup(group);
+		}
+	}
+
+	/// <summary>Initialises the group's controllers, hides its windows and lets the window manager open it.</summary>
+	public void AddWindowGroup(XUiWindowGroup _group)
+	{
+		this.WindowGroups.Add(_group);
+		_group.Controller.Init();
+		foreach (XUiController window in _group.Controller.Children)
+		{
+			window.ViewComponent.IsVisible = false;
+		}
+		this.playerUI.windowManager.Add(_group);
+	}
+
+	/// <summary>Updates the controllers and views of the open window groups.</summary>
+	public void OnUpdateDeltaTime(float _dt)
+	{
+		for (int i = 0; i < this.WindowGroups.Count; i++)
+		{
+			if (this.WindowGroups[i].isShowing)
+			{
+				this.WindowGroups[i].Controller.Update(_dt);
+			}
+		}
+		this.GlobalOpacityChanged = false;
+	}
+
+	/// <summary>The controller of the named window group, or null.</summary>
+	public XUiController FindWindowGroupByName(string _name)
+	{
+		XUiWindowGroup group = this.WindowGroups.Find((XUiWindowGroup _g) => _g.Id == _name);
+		return group == null ? null : group.Controller;
+	}
+
+	public XUiController[] GetChildrenByType<T>() where T : XUiController
+	{
+		List<XUiController> list = new List<XUiController>();
+		foreach (XUiWindowGroup group in this.WindowGroups)
+		{
+			group.Controller.GetChildrenByType<T>(list);
+		}
+		return list.ToArray();
+	}
+
+	public T GetChildByType<T>() where T : XUiController
+	{
+		XUiController[] found = this.GetChildrenByType<T>();
+		return found.Length == 0 ? null : (T)found[0];
+	}
+
+	/// <summary>The font of that name. The fonts' art is not here: each is a blank placeholder.</summary>
+	public Font GetFontByName(string _name)
+	{
+		Font font;
+		if (!this.fonts.TryGetValue(_name, out font))
+		{
+			font = new Font(_name);
+			this.fonts[_name] = font;
+		}
+		return font;
+	}
+
+	/// <summary>The sprite atlas of that name. The atlases' art is not here: each is a blank placeholder.</summary>
+	public UIAtlas GetAtlasByName(string _name)
+	{
+		UIAtlas atlas;
+		if (!this.atlases.TryGetValue(_name, out atlas))
+		{
+			atlas = new GameObject(_name).AddComponent<UIAtlas>();
+			atlas.transform.SetParent(this.transform, false);
+			this.atlases[_name] = atlas;
+		}
+		return atlas;
+	}
+
+	/// <summary>Bitmap fonts are not used: every font is a TrueType one.</summary>
+	public UIFont GetUIFontByName(string _name)
+	{
+		return null;
+	}
+
+	/// <summary>Loads the named sound (a blank placeholder: the sounds' files are not here) and hands it on.</summary>
+	public void LoadAudioClip(string _path, Action<AudioClip> _callback)
+	{
+		_callback(new AudioClip
+		{
+			name = _path
+		});
+	}
+
+	public void UpdateWindowSoftCursorBounds(XUiV_Window _window)
+	{
+		this.SoftCursorWindows.Add(_window);
+	}
+
+	public void RemoveWindowFromSoftCursorBounds(XUiV_Window _window)
+	{
+		this.SoftCursorWindows.Remove(_window);
+	}
+
+	/// <summary>The pointer's position relative to the middle of the screen, in UI units.</summary>
+	public Vector2i GetMouseXUIPosition()
+	{
+		Vector2 mouse = this.playerUI.uiCamera.GetMousePosition();
+		float factor = XUi.GetPixelRatioFactor();
+		return new Vector2i((int)((mouse.x - Screen.width * 0.5f) / factor), (int)((mouse.y - Screen.height * 0.5f) / factor));
+	}
+
+	/// <summary>Screen pixels per UI unit; the UI is laid out for a screen 1080 pixels high.</summary>
+	public static float GetPixelRatioFactor()
+	{
+		return Screen.height / 1080f;
+	}
+
+	public static bool IsGameRunning()
+	{
+		return GameManager.Instance != null && GameManager.Instance.gameStateManager.IsGameStarted();
+	}
+
+	public static string UppercaseFirst(string _s)
+	{
+		return string.IsNullOrEmpty(_s) ? string.Empty : char.ToUpper(_s[0]) + _s.Substring(1);
+	}
 }

@@ -16,4 +16,10 @@ public class XUiC_CollectedItemList
 		}
 		this.IconNotifications.Add(_icon);
 	}
+
+	/// <summary>The item left the player's items: its notification goes.</summary>
+	public void RemoveItemStack(ItemStack _stack)
+	{
+		this.IconNotifications.Remove(_stack.itemValue.ItemClass.GetIconName());
+	}
 }

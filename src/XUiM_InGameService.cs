@@ -20,7 +20,7 @@ public class XUiM_InGameService : XUiModel
 		System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
 		switch (service.ServiceType)
 		{
-		case InGameService.InGameServiceTypes.VendingRental:
+		case InGameService.InGameServiceTypes.VendingRent:
 		{
 			// The rental case reads its figures from the trader entity open in this UI, cast as a
 			// vending machine.

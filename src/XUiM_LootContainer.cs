@@ -17,8 +17,9 @@ public class XUiM_LootContainer : XUiModel
 			{
 				return true;
 			}
+			return false;
 		}
-		return false;
+		return true;
 	}
 
 	public static bool TakeAll(XUi _xui)

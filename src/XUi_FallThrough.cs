@@ -70,12 +70,12 @@ public class XUi_FallThrough : MonoBehaviour
 							// lowers num so the hints match the remainder.
 							if (flag3 || num == 1 && flag4)
 							{
-								this.xui.dragAndDrop.DropCurrentItem();
+								this.xui.dragAndDrop.DropWholeStack();
 								flag2 = true;
 							}
 							else if (num > 1 && flag4)
 							{
-								this.xui.dragAndDrop.DropCurrentItem(1);
+								this.xui.dragAndDrop.DropPartialStack(1);
 								num--;
 								flag2 = true;
 							}

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>Lays out the program's scene for a test, and clears it after.</summary>
@@ -67,6 +69,34 @@ public static class TestWorld
         GameManager.Instance.gameStartup.ParseCommandLine(new[] { "-configfile=" + _configFile });
         EngineLoop.RunFrame();
         GameManager.Instance.waitForTargetFPS.TargetFPS = 0;
+    }
+
+    /// <summary>The client's scene, as the start lays it out, after its first frames (the start and the login).</summary>
+    public static void StartClient()
+    {
+        GameManager.IsDedicatedServer = false;
+        Scene.LayOutClient();
+        EngineLoop.RunFrame();
+        EngineLoop.RunFrame();
+    }
+
+    /// <summary>
+    /// Puts the platform stand-in into the state of a running client with a signed-in user who owns
+    /// the game (or back to none), by its private state.
+    /// </summary>
+    public static void SetPlatformSignedIn(bool _signedIn)
+    {
+        BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
+        typeof(Steamworks.SteamAPI).GetField("initialized", flags).SetValue(null, _signedIn);
+        typeof(Steamworks.SteamUser).GetField("loggedOn", flags).SetValue(null, _signedIn);
+        typeof(Steamworks.SteamUser).GetField("steamID", flags).SetValue(null, new Steamworks.CSteamID(_signedIn ? 76561198000000042UL : 0UL));
+        typeof(Steamworks.SteamFriends).GetField("personaName", flags).SetValue(null, _signedIn ? "Tester" : string.Empty);
+        HashSet<uint> apps = (HashSet<uint>)typeof(Steamworks.SteamApps).GetField("subscribedApps", flags).GetValue(null);
+        apps.Clear();
+        if (_signedIn)
+        {
+            apps.Add(251570u);
+        }
     }
 
     public static void Stop()

@@ -10,6 +10,16 @@ namespace Audio
 	{
 		public static Dictionary<string, XmlData> audioData = new Dictionary<string, XmlData>();
 
+		/// <summary>Plays a sound only the local player hears; there is no audio output here.</summary>
+		public static void PlayInsidePlayerHead(string _soundGroupName, ulong _delay = 0)
+		{
+		}
+
+		/// <summary>Plays a UI sound at the volume; there is no audio output here.</summary>
+		public static void PlayXUiSound(UnityEngine.AudioClip _clip, float _volume)
+		{
+		}
+
 		public static void Reset()
 		{
 			audioData.Clear();

@@ -1,0 +1,4 @@
+/// <summary>The item's accuracy attribute.</summary>
+public class AttributeAccuracy : AttributeBase
+{
+}

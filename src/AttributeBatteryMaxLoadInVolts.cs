@@ -1,0 +1,4 @@
+/// <summary>The item's battery max load in volts attribute.</summary>
+public class AttributeBatteryMaxLoadInVolts : AttributeBase
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>The item's block damage attribute.</summary>
+public class AttributeBlockDamage : AttributeBase
+{
+}

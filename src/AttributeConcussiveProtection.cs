@@ -1,0 +1,4 @@
+/// <summary>The item's concussive protection attribute.</summary>
+public class AttributeConcussiveProtection : AttributeBase
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>The item's degradation max attribute.</summary>
+public class AttributeDegradationMax : AttributeBase
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>The item's degradation rate attribute.</summary>
+public class AttributeDegradationRate : AttributeBase
+{
+}

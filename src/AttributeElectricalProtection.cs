@@ -1,0 +1,4 @@
+/// <summary>The item's electrical protection attribute.</summary>
+public class AttributeElectricalProtection : AttributeBase
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>The item's entity damage attribute.</summary>
+public class AttributeEntityDamage : AttributeBase
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>The item's falloff range attribute.</summary>
+public class AttributeFalloffRange : AttributeBase
+{
+}

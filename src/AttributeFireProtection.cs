@@ -1,0 +1,4 @@
+/// <summary>The item's fire protection attribute.</summary>
+public class AttributeFireProtection : AttributeBase
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>The item's puncture protection attribute.</summary>
+public class AttributePunctureProtection : AttributeBase
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>The item's radiation protection attribute.</summary>
+public class AttributeRadiationProtection : AttributeBase
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>The item's vehicle acceleration attribute.</summary>
+public class AttributeVehicleAcceleration : AttributeBase
+{
+}

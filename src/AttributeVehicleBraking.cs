@@ -1,0 +1,4 @@
+/// <summary>The item's vehicle braking attribute.</summary>
+public class AttributeVehicleBraking : AttributeBase
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>The item's vehicle damage passed to player attribute.</summary>
+public class AttributeVehicleDamagePassedToPlayer : AttributeBase
+{
+}

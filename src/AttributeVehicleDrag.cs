@@ -1,0 +1,4 @@
+/// <summary>The item's vehicle drag attribute.</summary>
+public class AttributeVehicleDrag : AttributeBase
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>The item's vehicle max speed attribute.</summary>
+public class AttributeVehicleMaxSpeed : AttributeBase
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>The item's vehicle meters per liter attribute.</summary>
+public class AttributeVehicleMetersPerLiter : AttributeBase
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>The item's vehicle noise attribute.</summary>
+public class AttributeVehicleNoise : AttributeBase
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>The item's vehicle start chance attribute.</summary>
+public class AttributeVehicleStartChance : AttributeBase
+{
+}

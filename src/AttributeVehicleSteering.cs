@@ -1,0 +1,4 @@
+/// <summary>The item's vehicle steering attribute.</summary>
+public class AttributeVehicleSteering : AttributeBase
+{
+}

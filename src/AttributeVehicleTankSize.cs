@@ -1,0 +1,4 @@
+/// <summary>The item's vehicle tank size attribute.</summary>
+public class AttributeVehicleTankSize : AttributeBase
+{
+}

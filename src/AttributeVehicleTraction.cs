@@ -1,0 +1,4 @@
+/// <summary>The item's vehicle traction attribute.</summary>
+public class AttributeVehicleTraction : AttributeBase
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>The phase of a drag with the pointer.</summary>
+public enum EDragType
+{
+	DragStart,
+	Dragging,
+	DragEnd
+}

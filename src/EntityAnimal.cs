@@ -1,0 +1,4 @@
+/// <summary>An animal that does not attack.</summary>
+public class EntityAnimal : EntityAlive
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>An animal that attacks players.</summary>
+public class EntityEnemyAnimal : EntityEnemy
+{
+}

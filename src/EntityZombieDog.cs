@@ -1,0 +1,4 @@
+/// <summary>A zombie dog: an enemy animal that counts as a zombie.</summary>
+public class EntityZombieDog : EntityEnemyAnimal
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>What lowers the protection of an item worn: nothing, or its wear.</summary>
+public enum EnumArmorDamageModifier
+{
+	None,
+	ItemDegradation
+}

@@ -1,0 +1,9 @@
+/// <summary>The kinds of protection an item worn gives.</summary>
+public enum EnumArmorTypes
+{
+	Concussive,
+	Puncture,
+	Radiation,
+	Fire,
+	Electrical
+}

@@ -1,0 +1,84 @@
+/// <summary>
+/// A player's toolbelt: slots 0 to 7 hold what the player carries at hand, and slot 8 holds an item
+/// while it is being used. The focused slot is the one selected, the holding slot the one in hand.
+/// </summary>
+public class Inventory
+{
+	public const int PUBLIC_SLOTS = 8;
+
+	private readonly ItemStack[] slots = new ItemStack[Inventory.PUBLIC_SLOTS + 1];
+
+	private readonly EntityAlive entity;
+
+	private int focusedItemIdx;
+
+	private int holdingItemIdx;
+
+	/// <summary>Raised by OnUpdate, after the slots changed.</summary>
+	public event System.Action OnToolbeltItemsChangedInternal;
+
+	public Inventory(EntityAlive _entity)
+	{
+		this.entity = _entity;
+		for (int i = 0; i < this.slots.Length; i++)
+		{
+			this.slots[i] = ItemStack.Empty.Clone();
+		}
+	}
+
+	public ItemStack GetItem(int _idx)
+	{
+		return this.slots[_idx];
+	}
+
+	public void SetItem(int _idx, ItemStack _stack)
+	{
+		this.slots[_idx] = _stack;
+	}
+
+	public ItemStack[] GetSlots()
+	{
+		return this.slots;
+	}
+
+	public int GetFocusedItemIdx()
+	{
+		return this.focusedItemIdx;
+	}
+
+	public void SetFocusedItemIdx(int _idx)
+	{
+		this.focusedItemIdx = _idx;
+	}
+
+	public void SetHoldingItemIdx(int _idx)
+	{
+		this.holdingItemIdx = _idx;
+	}
+
+	/// <summary>Takes the item in hand at once; there is no holstering to wait for here.</summary>
+	public void SetHoldingItemIdxNoHolsterTime(int _idx)
+	{
+		this.holdingItemIdx = _idx;
+	}
+
+	/// <summary>Tells the listeners that the slots changed.</summary>
+	public void OnUpdate()
+	{
+		if (this.OnToolbeltItemsChangedInternal != null)
+		{
+			this.OnToolbeltItemsChangedInternal();
+		}
+	}
+
+	/// <summary>Runs the held item's action of that index, pressed or released.</summary>
+	public void Execute(int _actionIdx, bool _bReleased, PlayerActionsLocal _playerActions = null)
+	{
+		ItemStack holding = this.slots[this.holdingItemIdx];
+		ItemClass itemClass = holding.itemValue.ItemClass;
+		if (itemClass != null && itemClass.Actions[_actionIdx] != null)
+		{
+			itemClass.Actions[_actionIdx].ExecuteAction(new ItemActionData(this.entity, holding), _bReleased);
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using InControl;
+
+/// <summary>A player's actions that work in game and in the menus alike.</summary>
+public class PlayerActionsPermanent : PlayerActionSet
+{
+}

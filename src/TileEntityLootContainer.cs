@@ -1,0 +1,48 @@
+/// <summary>A container's slots (a chest, a loot bag).</summary>
+public class TileEntityLootContainer : TileEntity
+{
+	public ItemStack[] items;
+
+	public TileEntityLootContainer(int _slots)
+	{
+		this.items = ItemStack.CreateArray(_slots);
+	}
+
+	public void UpdateSlot(int _idx, ItemStack _stack)
+	{
+		this.items[_idx] = _stack;
+	}
+
+	/// <summary>
+	/// Moves as much of the stack as fits onto the stacks of its item from slot _startIdx on,
+	/// taking it from the stack; true when all of it was stored.
+	/// </summary>
+	public bool TryStackItem(int _startIdx, ItemStack _stack)
+	{
+		int max = ItemClass.GetForId(_stack.itemValue.type).Stacknumber.Value;
+		for (int i = _startIdx; i < this.items.Length && _stack.count > 0; i++)
+		{
+			if (!this.items[i].IsEmpty() && this.items[i].itemValue.type == _stack.itemValue.type)
+			{
+				int moved = Utils.FastMin(_stack.count, max - this.items[i].count);
+				this.items[i].count += moved;
+				_stack.count -= moved;
+			}
+		}
+		return _stack.count == 0;
+	}
+
+	/// <summary>Puts the stack into the first empty slot; false when there is none.</summary>
+	public bool AddItem(ItemStack _stack)
+	{
+		for (int i = 0; i < this.items.Length; i++)
+		{
+			if (this.items[i].IsEmpty())
+			{
+				this.items[i] = _stack.Clone();
+				return true;
+			}
+		}
+		return false;
+	}
+}

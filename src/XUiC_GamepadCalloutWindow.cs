@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The controller button hints at the bottom of the screen, in groups by what the pointer is over;
+/// a group shows while it is enabled.
+/// </summary>
+public class XUiC_GamepadCalloutWindow : XUiController
+{
+	public const string ID = "calloutWindow";
+
+	public enum CalloutType
+	{
+		Menu,
+		MenuHoverItem,
+		MenuHoverAir,
+		MenuPaging
+	}
+
+	/// <summary>A button and the action it does.</summary>
+	public struct Callout
+	{
+		public GUI_2.UIUtils.ButtonIcon Icon;
+
+		public string Action;
+	}
+
+	private readonly Dictionary<XUiC_GamepadCalloutWindow.CalloutType, List<XUiC_GamepadCalloutWindow.Callout>> callouts = new Dictionary<XUiC_GamepadCalloutWindow.CalloutType, List<XUiC_GamepadCalloutWindow.Callout>>();
+
+	private readonly HashSet<XUiC_GamepadCalloutWindow.CalloutType> enabled = new HashSet<XUiC_GamepadCalloutWindow.CalloutType>();
+
+	public void AddCallout(GUI_2.UIUtils.ButtonIcon _icon, string _action, XUiC_GamepadCalloutWindow.CalloutType _type)
+	{
+		if (!this.callouts.ContainsKey(_type))
+		{
+			this.callouts[_type] = new List<XUiC_GamepadCalloutWindow.Callout>();
+		}
+		this.callouts[_type].Add(new XUiC_GamepadCalloutWindow.Callout
+		{
+			Icon = _icon,
+			Action = Localization.Get(_action, string.Empty)
+		});
+	}
+
+	public void ClearCallouts(XUiC_GamepadCalloutWindow.CalloutType _type)
+	{
+		this.callouts.Remove(_type);
+	}
+
+	public void EnableCallouts(XUiC_GamepadCalloutWindow.CalloutType _type, float _delay)
+	{
+		this.enabled.Add(_type);
+	}
+
+	public void DisableCallouts(XUiC_GamepadCalloutWindow.CalloutType _type)
+	{
+		this.enabled.Remove(_type);
+	}
+
+	/// <summary>The hints that show now: those of the enabled groups.</summary>
+	public List<XUiC_GamepadCalloutWindow.Callout> GetShownCallouts()
+	{
+		List<XUiC_GamepadCalloutWindow.Callout> shown = new List<XUiC_GamepadCalloutWindow.Callout>();
+		foreach (XUiC_GamepadCalloutWindow.CalloutType type in this.enabled)
+		{
+			if (this.callouts.ContainsKey(type))
+			{
+				shown.AddRange(this.callouts[type]);
+			}
+		}
+		return shown;
+	}
+}

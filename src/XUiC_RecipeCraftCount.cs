@@ -1,0 +1,4 @@
+/// <summary>How many times to craft the selected recipe.</summary>
+public class XUiC_RecipeCraftCount : XUiC_Counter
+{
+}

@@ -1,0 +1,28 @@
+// Stand-in for InControl's PlayerAction (input library): one action of a set, such as "submit". Its state
+// follows what the input reports each update: pressed now, and pressed or released since the last one.
+namespace InControl
+{
+    public class PlayerAction
+    {
+        public readonly string Name;
+
+        public PlayerAction(string _name, PlayerActionSet _owner)
+        {
+            this.Name = _name;
+        }
+
+        public bool IsPressed { get; private set; }
+
+        public bool WasPressed { get; private set; }
+
+        public bool WasReleased { get; private set; }
+
+        /// <summary>Takes the input's state for this update.</summary>
+        public void UpdateWithState(bool _pressed)
+        {
+            this.WasPressed = _pressed && !this.IsPressed;
+            this.WasReleased = !_pressed && this.IsPressed;
+            this.IsPressed = _pressed;
+        }
+    }
+}

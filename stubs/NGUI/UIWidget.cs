@@ -1,0 +1,44 @@
+// Stand-in for NGUI's UIWidget (UI library): the base of the drawn widgets. It keeps its depth, size,
+// pivot and colour; its local size and centre follow from them.
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+    public enum Pivot
+    {
+        TopLeft,
+        Top,
+        TopRight,
+        Left,
+        Center,
+        Right,
+        BottomLeft,
+        Bottom,
+        BottomRight
+    }
+
+    public int depth { get; set; }
+
+    public int width { get; set; } = 100;
+
+    public int height { get; set; } = 100;
+
+    public Pivot pivot { get; set; } = Pivot.Center;
+
+    public Color color { get; set; } = Color.white;
+
+    public Vector2 localSize
+    {
+        get { return new Vector2(this.width, this.height); }
+    }
+
+    /// <summary>The middle of the widget relative to its pivot point.</summary>
+    public Vector3 localCenter
+    {
+        get
+        {
+            int p = (int)this.pivot;
+            return new Vector3((1 - p % 3) * this.width * 0.5f, (p / 3 - 1) * this.height * 0.5f, 0f);
+        }
+    }
+}

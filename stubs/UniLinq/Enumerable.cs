@@ -1,0 +1,19 @@
+// Stand-in for UniLinq (a LINQ library for the engine's runtime): it hands each call on to System.Linq.
+using System;
+using System.Collections.Generic;
+
+namespace UniLinq
+{
+    public static class Enumerable
+    {
+        public static List<T> ToList<T>(this IEnumerable<T> _source)
+        {
+            return System.Linq.Enumerable.ToList(_source);
+        }
+
+        public static bool All<T>(this IEnumerable<T> _source, Func<T, bool> _predicate)
+        {
+            return System.Linq.Enumerable.All(_source, _predicate);
+        }
+    }
+}
