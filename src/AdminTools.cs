@@ -64,6 +64,11 @@ public class AdminTools
         }
     }
 
+    public bool IsWhitelisted(string _steamId)
+    {
+        return this.whitelist.Exists(_e => _e.SteamID == _steamId);
+    }
+
     public List<AdminToolsClientInfo> GetWhitelisted()
     {
         return this.whitelist;

@@ -33,6 +33,9 @@ public class Chunk
     private uint[] blocks = new uint[kSize * kHeight * kSize];
     private sbyte[] densities = new sbyte[kSize * kHeight * kSize];
     private byte[] heights = new byte[kSize * kSize];
+    private Dictionary<Vector3i, TileEntity> tileEntities = new Dictionary<Vector3i, TileEntity>();
+    /// <summary>The painted texture of each face of a block, a byte a face, by the block's index.</summary>
+    private Dictionary<int, long> textures = new Dictionary<int, long>();
 
     public Chunk(int _x, int _z)
     {
@@ -81,6 +84,34 @@ public class Chunk
             }
             this.heights[_x + _z * kSize] = (byte)h;
         }
+    }
+
+    public void AddTileEntity(TileEntity _te)
+    {
+        this.tileEntities[_te.localChunkPos] = _te;
+    }
+
+    /// <summary>The tile entity of the block at the position in the chunk, or null.</summary>
+    public TileEntity GetTileEntity(Vector3i _localPos)
+    {
+        TileEntity te;
+        return this.tileEntities.TryGetValue(_localPos, out te) ? te : null;
+    }
+
+    public void SetTextureFace(int _x, int _y, int _z, BlockFace _face, int _idx)
+    {
+        int i = index(_x, _y, _z);
+        long faces;
+        this.textures.TryGetValue(i, out faces);
+        int shift = (int)_face * 8;
+        this.textures[i] = (faces & ~(0xFFL << shift)) | ((long)(_idx & 0xFF) << shift);
+    }
+
+    public int GetTextureFace(int _x, int _y, int _z, BlockFace _face)
+    {
+        long faces;
+        this.textures.TryGetValue(index(_x, _y, _z), out faces);
+        return (int)(faces >> ((int)_face * 8) & 0xFF);
     }
 
     public sbyte GetDensity(int _x, int _y, int _z)

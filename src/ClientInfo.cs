@@ -2,7 +2,8 @@ using Steamworks;
 using UnityEngine;
 
 /// <summary>
-/// A connected player: its ids on each layer of the network, and its name.
+/// A connected player: its ids on each layer of the network, its name and address, and the platform
+/// ticket it proved its id with.
 /// </summary>
 public class ClientInfo
 {
@@ -12,4 +13,19 @@ public class ClientInfo
     public NetworkPlayer networkPlayer;
     public CSteamID steamId = CSteamID.Nil;
     public int unetConnectionId = -1;
+    public string ip;
+    /// <summary>The platform id of the account that owns the game the player runs.</summary>
+    public string ownerId;
+    public byte[] authTicket;
+
+    /// <summary>Sends the package to this client.</summary>
+    public void SendPackage(NetPackage _package)
+    {
+        NetworkCommonUnity.Send(this.networkPlayer, NetPackageManager.ToBytes(_package));
+    }
+
+    public override string ToString()
+    {
+        return string.Format("EntityID={0}, PlayerID='{1}', PlayerName='{2}', IP={3}", this.entityId, this.playerId, this.playerName, this.ip);
+    }
 }

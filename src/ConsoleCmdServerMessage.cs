@@ -13,11 +13,11 @@ public class ConsoleCmdServerMessage : ConsoleCmdAbstract
 
     public override string GetDescription()
     {
-        return "Writes a message to the log file of the application";
+        return "Sends a chat message from the server to every player";
     }
 
     /// <summary>
-    /// Only the first argument is sent. Further arguments are ignored.
+    /// All the arguments, joined by spaces, are the message.
     /// </summary>
     public override void Execute(List<string> _params, CommandSenderInfo _senderInfo)
     {
@@ -27,7 +27,7 @@ public class ConsoleCmdServerMessage : ConsoleCmdAbstract
         }
         else
         {
-            string _msg = _params[0];
+            string _msg = string.Join(" ", _params.ToArray());
             // Sent as a Chat game message with a null first argument and empty strings for the
             // others.
             GameManager.Instance.GameMessageServer(null, EnumGameMessages.Chat, _msg, "", false, string.Empty, false);

@@ -18,4 +18,16 @@ public class DictionaryList<TKey, TValue>
         this.dict.Add(_key, _value);
         this.list.Add(_value);
     }
+
+    public bool Remove(TKey _key)
+    {
+        TValue value;
+        if (!this.dict.TryGetValue(_key, out value))
+        {
+            return false;
+        }
+        this.dict.Remove(_key);
+        this.list.Remove(value);
+        return true;
+    }
 }

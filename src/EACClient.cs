@@ -282,7 +282,7 @@ public class EACClient : SingletonMonoBehaviour<EACClient>
             }
             if (log)
             {
-                Log.Out("EAC Client pop: Length({0}): Count({1})", result, result?_length:-1, noMsgCounter);
+                Log.Out("EAC Client pop: Length({0}): Count({1})", result?_length:-1, noMsgCounter);
                 noMsgCounter = 0;
                 noMsgLogTime = Time.time + 10;
             }

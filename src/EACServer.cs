@@ -265,7 +265,7 @@ public class EACServer : SingletonMonoBehaviour<EACServer>
             }
             if (log)
             {
-                Log.Out("Server: EAC: pop: Length({0}): Client({1}): Count({2})", result, result ? _length : -1, result ? _cInfo.playerId : "(null)", noMsgCounter);
+                Log.Out("Server: EAC: pop: Length({0}): Client({1}): Count({2})", result ? _length : -1, result ? _cInfo.playerId : "(null)", noMsgCounter);
                 noMsgCounter = 0;
                 noMsgLogTime = Time.time + 10;
             }
@@ -300,7 +300,7 @@ public class EACServer : SingletonMonoBehaviour<EACServer>
             }
             if (log)
             {
-                Log.Out("Server: EAC: pop: Length({0}): Client({1}): Count({2})", result, result ? _length : -1, _cInfo.playerId, noMsgCounter);
+                Log.Out("Server: EAC: pop: Length({0}): Client({1}): Count({2})", result ? _length : -1, _cInfo.playerId, noMsgCounter);
                 noMsgCounter = 0;
                 noMsgLogTime = Time.time + 10;
             }

@@ -17,9 +17,23 @@ public class Entity : MonoBehaviour
 
     public bool IsDespawned;
 
+    /// <summary>What the entity rides, or null.</summary>
+    public Entity AttachedToEntity;
+
     public Vector3 GetPosition()
     {
         return this.position;
+    }
+
+    public virtual void SetPosition(Vector3 _pos)
+    {
+        this.position = _pos;
+    }
+
+    /// <summary>The tile entity that the entity carries (a vehicle's storage); plain entities carry none.</summary>
+    public virtual TileEntity GetTileEntity()
+    {
+        return null;
     }
 
     public bool IsSpawned()

@@ -46,6 +46,14 @@ public class EntityAlive : Entity
 
     private bool isDead;
 
+    /// <summary>The id of the entity it attacks, as the server sent it; -1 for none.</summary>
+    public int net_attackTargetId = -1;
+
+    /// <summary>True while it sleeps in its sleeper pose.</summary>
+    public bool IsSleeping;
+
+    public int lastSleeperPose;
+
     private EntityAlive attackTarget;
 
     private int attackTargetTicks;
@@ -62,6 +70,19 @@ public class EntityAlive : Entity
     public virtual void Kill(DamageResponse _dmResponse)
     {
         this.isDead = true;
+    }
+
+    /// <summary>It lies down to sleep in the given pose.</summary>
+    public virtual void TriggerSleeperPose(int _pose)
+    {
+        this.IsSleeping = true;
+        this.lastSleeperPose = _pose;
+    }
+
+    /// <summary>A sleeper wakes up; one that is awake stays as it is.</summary>
+    public void ConditionalTriggerSleeperWakeUp()
+    {
+        this.IsSleeping = false;
     }
 
     /// <summary>The entity to attack, for _attackTargetTime ticks.</summary>

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -11,9 +12,35 @@ public static class EntityFactory
     /// </summary>
     public static Entity CreateEntity(int _et, Vector3 _pos)
     {
+        return create(_et, _pos, EntityClass.list[_et].bIsEnemyEntity ? typeof(EntityEnemy) : typeof(EntityAlive));
+    }
+
+    /// <summary>
+    /// The entity the data describes, with its id. A player's entity (one that belongs to a player) is
+    /// the local player where that player plays: on a machine that is no dedicated server and to which
+    /// the player is not a connected client; elsewhere it is an EntityPlayer.
+    /// </summary>
+    public static Entity CreateEntity(EntityCreationData _ecd)
+    {
+        Entity entity;
+        if (_ecd.belongsPlayerId == -1)
+        {
+            entity = CreateEntity(_ecd.entityClass, _ecd.pos);
+        }
+        else
+        {
+            bool remote = GameManager.IsDedicatedServer || ConnectionManager.Instance.Clients.ByEntityId(_ecd.belongsPlayerId) != null;
+            entity = create(_ecd.entityClass, _ecd.pos, remote ? typeof(EntityPlayer) : typeof(EntityPlayerLocal));
+        }
+        entity.entityId = _ecd.id;
+        return entity;
+    }
+
+    private static Entity create(int _et, Vector3 _pos, Type _type)
+    {
         EntityClass entityClass = EntityClass.list[_et];
         GameObject go = new GameObject(entityClass.entityClassName);
-        Entity entity = (Entity)go.AddComponent(entityClass.bIsEnemyEntity ? typeof(EntityEnemy) : typeof(EntityAlive));
+        Entity entity = (Entity)go.AddComponent(_type);
         entity.entityClass = _et;
         entity.position = _pos;
         return entity;

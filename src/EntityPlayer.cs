@@ -1,5 +1,5 @@
 /// <summary>
-/// A player's entity, with the player's journal.
+/// A player's entity, with the player's journal and quests.
 /// </summary>
 public class EntityPlayer : EntityAlive
 {
@@ -7,6 +7,16 @@ public class EntityPlayer : EntityAlive
 
     public PlayerJournal PlayerJournal = new PlayerJournal();
 
+    public QuestJournal QuestJournal;
+
     /// <summary>The blood moon party the player is in tonight; null outside one.</summary>
     public AIDirectorBloodMoonParty bloodMoonParty;
+
+    /// <summary>Keeps the chunks around the player loaded.</summary>
+    public ChunkManager.ChunkObserver ChunkObserver;
+
+    public EntityPlayer()
+    {
+        this.QuestJournal = new QuestJournal(this);
+    }
 }

@@ -1,6 +1,29 @@
+using UnityEngine;
+
 /// <summary>
-/// The player that plays on this machine.
+/// The player that plays on this machine. After a (re)spawn it counts as spawned once the chunk it
+/// stands in is loaded; a client then tells the server.
 /// </summary>
 public class EntityPlayerLocal : EntityPlayer
 {
+    public DataItem<bool> IsFlyMode = new DataItem<bool>(false);
+
+    public void Respawn(RespawnType _reason)
+    {
+        this.Spawned = false;
+    }
+
+    protected void Update()
+    {
+        World world = GameManager.Instance.World;
+        if (this.Spawned || world == null || world.GetChunkFromWorldPos(new Vector3i(this.position)) == null)
+        {
+            return;
+        }
+        this.Spawned = true;
+        if (world.IsRemote())
+        {
+            ConnectionManager.Instance.SendToServer(new NetPackageSimpleRPC(this.entityId, SimpleRPCType.OnRespawn), false);
+        }
+    }
 }

@@ -7,6 +7,14 @@ using UnityEngine;
 public class GUIWindowManager : MonoBehaviour
 {
     private readonly List<string> openWindows = new List<string>();
+    private readonly Dictionary<string, GUIWindow> windows = new Dictionary<string, GUIWindow>();
+
+    /// <summary>The window registered under the id, or null.</summary>
+    public GUIWindow GetWindow(string _id)
+    {
+        GUIWindow window;
+        return this.windows.TryGetValue(_id, out window) ? window : null;
+    }
 
     /// <summary>Opens the named window on top; _bCloseAllOpenWindows closes the others first.</summary>
     public void Open(string _windowName, bool _bModal, bool _bIsNotEscClosable, bool _bCloseAllOpenWindows)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -7,10 +8,15 @@ using UnityEngine;
 
 /// <summary>
 /// The scene's central component: it runs the game's start and its frame work. On a dedicated
-/// server the start reads the settings file that the command line names into GamePrefs.
+/// server the start reads the settings file that the command line names into GamePrefs. It is what
+/// the network's packages call on the side that receives them: players entering and leaving, blocks,
+/// sounds, messages.
 /// </summary>
-public class GameManager : MonoBehaviour
+public class GameManager : MonoBehaviour, INetConnectionCallbacks
 {
+    /// <summary>How far from the world's centre a joining player spawns, in blocks.</summary>
+    private const int kPlayerSpawnRange = 16;
+
     public static GameManager Instance;
 
     /// <summary>True when the process was started with -dedicated.</summary>
@@ -100,7 +106,10 @@ public class GameManager : MonoBehaviour
         ModManager.GameShutdown();
         if (this.World != null)
         {
-            this.SaveWorld();
+            if (!this.World.IsRemote())
+            {
+                this.SaveWorld();
+            }
             this.World.Cleanup();
             this.World = null;
         }
@@ -179,5 +188,198 @@ public class GameManager : MonoBehaviour
             }
         }
         Log.Out("Settings file read: " + Path.GetFullPath(_path));
+    }
+
+    /// <summary>A client asks to enter: its ticket must pass the platform's check and, when the whitelist holds players, it must be on it; then the anti-cheat server checks it where it runs.</summary>
+    public void RequestToEnterGame(ClientInfo _cInfo)
+    {
+        if (!Steam.Authentication.Server.AuthenticateUser(_cInfo))
+        {
+            this.KickPlayer(_cInfo, new GameUtils.KickPlayerData(GameUtils.EKickReason.PlatformAuthenticationFailed, 0, default(DateTime), string.Empty));
+            return;
+        }
+        if (this.adminTools.GetWhitelisted().Count > 0 && !this.adminTools.IsWhitelisted(_cInfo.playerId))
+        {
+            this.KickPlayer(_cInfo, new GameUtils.KickPlayerData(GameUtils.EKickReason.NotOnWhitelist, 0, default(DateTime), string.Empty));
+            return;
+        }
+        if (GamePrefs.GetBool(EnumGamePrefs.EACEnabled))
+        {
+            EACServer.Instance.RegisterUser(_cInfo);
+        }
+        else
+        {
+            this.AuthenticationSuccessful(_cInfo);
+        }
+    }
+
+    /// <summary>The client passed every check: it is told the world to load.</summary>
+    public void AuthenticationSuccessful(ClientInfo _cInfo)
+    {
+        Log.Out("Player '{0}' ({1}) authenticated", _cInfo.playerName, _cInfo.playerId);
+        _cInfo.SendPackage(new NetPackageWorldInfo(GamePrefs.GetString(EnumGamePrefs.GameWorld), this.World.worldTime));
+    }
+
+    /// <summary>Puts the client off the server.</summary>
+    public void KickPlayer(ClientInfo _cInfo, GameUtils.KickPlayerData _kickData)
+    {
+        Log.Out("Kicking player '{0}' ({1}): {2}", _cInfo.playerName, _cInfo.playerId, _kickData);
+        ConnectionManager.Instance.DisconnectClient(_cInfo);
+    }
+
+    /// <summary>Spawns the client's player near the world's centre and sends it to the client.</summary>
+    public void RequestToSpawnPlayer(ClientInfo _cInfo, int _chunkViewDim, PlayerProfile _playerProfile)
+    {
+        ModManager.PlayerSpawning(_cInfo, _chunkViewDim, _playerProfile);
+        Vector3 pos;
+        if (!this.World.GetRandomSpawnPositionMinMaxToPosition(Vector3.zero, 0, kPlayerSpawnRange, false, out pos))
+        {
+            pos = new Vector3(0.5f, this.World.GetHeight(0, 0) + 1, 0.5f);
+        }
+        EntityCreationData ecd = new EntityCreationData { entityClass = EntityClass.FromString(_playerProfile.EntityClassName), id = this.World.GetNextEntityId(), pos = pos };
+        ecd.belongsPlayerId = ecd.id;
+        _cInfo.entityId = ecd.id;
+        EntityPlayer player = (EntityPlayer)EntityFactory.CreateEntity(ecd);
+        this.World.SpawnEntityInWorld(player);
+        player.ChunkObserver = this.AddChunkObserver(pos, false, _chunkViewDim, player.entityId);
+        this.World.aiDirector.BloodMoonComponent.AddPlayer(player);
+        _cInfo.SendPackage(new NetPackagePlayerSpawn(ecd));
+        Log.Out("Player '{0}' spawned in the world as entity {1} at {2}", _cInfo.playerName, player.entityId, pos);
+        ModManager.PlayerSpawnedInWorld(_cInfo, RespawnType.NewGame, new Vector3i(pos));
+    }
+
+    /// <summary>A client left: its player leaves the world.</summary>
+    public void PlayerDisconnected(ClientInfo _cInfo)
+    {
+        Log.Out("Player '{0}' ({1}) disconnected", _cInfo.playerName, _cInfo.playerId);
+        ModManager.PlayerDisconnected(_cInfo, false);
+        EACServer.Instance.FreeUser(_cInfo);
+        Steam.Authentication.Server.EndSession(_cInfo);
+        EntityPlayer player = this.World == null ? null : this.World.GetEntity(_cInfo.entityId) as EntityPlayer;
+        if (player != null)
+        {
+            this.World.aiDirector.BloodMoonComponent.RemovePlayer(player);
+            this.RemoveChunkObserver(player.ChunkObserver);
+            this.World.RemoveEntity(player.entityId, EnumRemoveEntityReason.Unloaded);
+        }
+    }
+
+    /// <summary>On a client: the server let the player in; the world it names starts and the player asks to spawn.</summary>
+    public void WorldInfo(string _worldName, ulong _worldTime)
+    {
+        this.World = new World(_worldName, null);
+        this.World.worldTime = _worldTime;
+        this.gameStateManager.StartGame();
+        ConnectionManager.Instance.SendToServer(new NetPackageRequestToSpawnPlayer(GamePrefs.GetInt(EnumGamePrefs.OptionsViewDistance), new PlayerProfile()), false);
+    }
+
+    /// <summary>On a client: the player the server spawned for it becomes the local player.</summary>
+    public void SpawnLocalPlayer(EntityCreationData _ecd)
+    {
+        EntityPlayerLocal player = (EntityPlayerLocal)EntityFactory.CreateEntity(_ecd);
+        this.World.SpawnEntityInWorld(player);
+        player.ChunkObserver = this.AddChunkObserver(player.GetPosition(), true, GamePrefs.GetInt(EnumGamePrefs.OptionsViewDistance), -1);
+        player.Respawn(RespawnType.NewGame);
+        Log.Out("Local player spawned as entity {0} at {1}", player.entityId, player.GetPosition());
+    }
+
+    /// <summary>On a client: the server closed the connection; the server's world is left.</summary>
+    public void DisconnectedFromServer(NetworkDisconnection _info)
+    {
+        Log.Out("Disconnected from server: " + _info);
+        if (this.World != null && this.World.IsRemote())
+        {
+            this.World.Cleanup();
+            this.World = null;
+        }
+    }
+
+    /// <summary>Changes blocks here and on the other side: a server sends them to its clients, a client to its server.</summary>
+    public void SetBlocksRPC(List<BlockChangeInfo> _changes)
+    {
+        this.ChangeBlocks(null, _changes);
+        if (this.World.IsRemote())
+        {
+            EntityPlayerLocal player = this.World.GetLocalPlayer();
+            ConnectionManager.Instance.SendToServer(new NetPackageSetBlock(null, _changes, player == null ? -1 : player.entityId), false);
+        }
+        else
+        {
+            ConnectionManager.Instance.SendPackage(new NetPackageSetBlock(null, _changes, -1), true);
+        }
+    }
+
+    public void SetBlocksOnClients(int _exceptThisEntityId, NetPackageSetBlock _package)
+    {
+        ConnectionManager.Instance.SendPackage(_package, true, -1, _exceptThisEntityId);
+    }
+
+    public void ChangeBlocks(string _persistentPlayerId, List<BlockChangeInfo> _blocksToChange)
+    {
+        foreach (BlockChangeInfo change in _blocksToChange)
+        {
+            this.World.SetBlock(change.clrIdx, change.pos, change.blockValue, true, true);
+        }
+    }
+
+    /// <summary>An entity's action from the other side: the server passes it on to the other clients; the entity here takes it.</summary>
+    public void SimpleRPC(int _entityId, SimpleRPCType _rpcType, bool _bFromNet, bool _bRemote)
+    {
+        if (_bFromNet && !_bRemote)
+        {
+            ConnectionManager.Instance.SendPackage(new NetPackageSimpleRPC(_entityId, _rpcType), true, -1, _entityId);
+        }
+        Entity entity = this.World == null ? null : this.World.GetEntity(_entityId);
+        if (entity != null && _rpcType == SimpleRPCType.OnRespawn)
+        {
+            entity.Spawned = true;
+        }
+    }
+
+    /// <summary>A sound an entity made: the server passes it on to the clients near it but the entity's own.</summary>
+    public void PlaySoundAtPositionServer(Vector3 _pos, string _audioClipName, AudioRolloffMode _mode, int _distance, int _entityId)
+    {
+        ConnectionManager.Instance.SendPackage(new NetPackageSoundAtPosition(_pos, _audioClipName, _mode, _distance, _entityId), true, -1, _entityId, _entityId, _distance);
+    }
+
+    /// <summary>A sound a client hears. The headless game has no audio output, so nothing plays.</summary>
+    public void PlaySoundAtPositionClient(Vector3 _pos, string _audioClipName, AudioRolloffMode _mode, int _distance)
+    {
+    }
+
+    /// <summary>Paints a face of the block.</summary>
+    public void SetBlockTextureClient(Vector3i _blockPos, BlockFace _blockFace, int _idx)
+    {
+        Chunk chunk = this.World.GetChunkFromWorldPos(_blockPos);
+        if (chunk != null)
+        {
+            chunk.SetTextureFace(World.toBlockXZ(_blockPos.x), _blockPos.y, World.toBlockXZ(_blockPos.z), _blockFace, _idx);
+            chunk.isModified = true;
+        }
+    }
+
+    /// <summary>A client asked for an entity: the server makes it and takes it into the world.</summary>
+    public void RequestToSpawnEntityServer(EntityCreationData _ecd)
+    {
+        this.World.SpawnEntityInWorld(EntityFactory.CreateEntity(_ecd));
+    }
+
+    /// <summary>A message of the game: unless a mod holds it back, it is logged and sent to every player.</summary>
+    public void GameMessageServer(ClientInfo _cInfo, EnumGameMessages _type, string _msg, string _mainName, bool _localizeMain, string _secondaryName, bool _localizeSecondary)
+    {
+        string blockingMod = ModManager.ChatMessage(_cInfo, _type, _msg, _mainName, _localizeMain, _secondaryName, _localizeSecondary);
+        if (blockingMod != null)
+        {
+            Log.Out("Message held back by mod '{0}': {1}", blockingMod, _msg);
+            return;
+        }
+        Log.Out("{0} (from '{1}'): {2}", _type, string.IsNullOrEmpty(_mainName) ? "Server" : _mainName, _msg);
+        ConnectionManager.Instance.SendPackage(new NetPackageGameMessage(_type, _msg, _mainName), true);
+    }
+
+    /// <summary>On a client: the player is shown a message of the game; here the log shows it.</summary>
+    public void GameMessageClient(EnumGameMessages _type, string _msg, string _mainName)
+    {
+        Log.Out("{0} (from '{1}'): {2}", _type, string.IsNullOrEmpty(_mainName) ? "Server" : _mainName, _msg);
     }
 }

@@ -49,4 +49,9 @@ public class GameServerInfo
     {
         this.password = _password;
     }
+
+    public string GetPassword()
+    {
+        return this.password;
+    }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 
 /// <summary>
@@ -5,6 +6,51 @@ using System.IO;
 /// </summary>
 public static class GameUtils
 {
+    /// <summary>Why a player is put off the server.</summary>
+    public enum EKickReason
+    {
+        PlatformAuthenticationFailed,
+        NotOnWhitelist,
+        EacViolation,
+        EacBan
+    }
+
+    /// <summary>A kick's reason, its code, the end of a ban and the message.</summary>
+    public struct KickPlayerData
+    {
+        public EKickReason reason;
+        public int apiResponseEnum;
+        public DateTime banUntil;
+        public string customReason;
+
+        public KickPlayerData(EKickReason _reason, int _apiResponseEnum, DateTime _banUntil, string _customReason)
+        {
+            this.reason = _reason;
+            this.apiResponseEnum = _apiResponseEnum;
+            this.banUntil = _banUntil;
+            this.customReason = _customReason;
+        }
+
+        public override string ToString()
+        {
+            return this.reason + (string.IsNullOrEmpty(this.customReason) ? string.Empty : ": " + this.customReason);
+        }
+    }
+
+    /// <summary>The value of the process's argument -_name=VALUE (ignoring case), or null.</summary>
+    public static string GetLaunchArgument(string _name)
+    {
+        string prefix = "-" + _name + "=";
+        foreach (string arg in Environment.GetCommandLineArgs())
+        {
+            if (arg.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
+            {
+                return arg.Substring(prefix.Length);
+            }
+        }
+        return null;
+    }
+
     /// <summary>World time ticks in one in-game day: 1000 per hour.</summary>
     public const ulong TicksPerDay = 24000;
 

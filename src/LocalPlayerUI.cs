@@ -3,9 +3,12 @@
 /// </summary>
 public class LocalPlayerUI
 {
-	private static LocalPlayerUI primaryUI;
+	public static LocalPlayerUI primaryUI;
 
 	public XUi xui = new XUi();
+
+	/// <summary>The windows of the player's UI.</summary>
+	public GUIWindowManager windowManager;
 
 	public EntityPlayerLocal entityPlayer;
 

@@ -31,6 +31,11 @@ public class Localization
         return _key;
     }
 
+    public static string Get(string _key)
+    {
+        return Localization.Get(_key, false);
+    }
+
     public static string Get(string _key, string _table)
     {
         return Localization.Get(_key, false);

@@ -47,15 +47,13 @@ public class NetPackageQuestTreasurePoint : NetPackage
         
         if (!_world.IsRemote())
         {
-            for (int i = 0; i < 5; i++)
+            // The reply goes out after a failed fifth try too, so the client's objective is finalized.
+            Vector3i v = new Vector3i(0, -1, 0);
+            for (int i = 0; i < 5 && v.y <= 0; i++)
             {
-                Vector3i v = ObjectiveTreasureChest.CalculateTreasurePoint(this.entityId, this.distance, this.questID);
-                if (v.y > 0)
-                {
-                    ConnectionManager.Instance.SendPackage(new NetPackageQuestTreasurePoint(entityId, distance, questID, v.x, v.y, v.z), false, this.entityId);
-                    break;
-                }
+                v = ObjectiveTreasureChest.CalculateTreasurePoint(this.entityId, this.distance, this.questID);
             }
+            ConnectionManager.Instance.SendPackage(new NetPackageQuestTreasurePoint(entityId, distance, questID, v.x, v.y, v.z), false, this.entityId);
         }
         else // CLIENT ONLY
         {

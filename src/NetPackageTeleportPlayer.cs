@@ -75,11 +75,11 @@ public class NetPackageTeleportPlayer : NetPackage
 
         if (null != hitEntity.AttachedToEntity)
         {
-            hitEntity.AttachedToEntity.SetPosition(this.pos);
+            hitEntity.AttachedToEntity.SetPosition(pos);
         }
         else
         {
-            hitEntity.SetPosition(this.pos);
+            hitEntity.SetPosition(pos);
         }
         Log.Out("     ^-- setting pos again... {0}", pos.ToCultureInvariantString());
     }

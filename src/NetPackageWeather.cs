@@ -51,7 +51,12 @@ public class NetPackageWeather : NetPackage
 
 	public override void read(global::System.IO.BinaryReader _br)
 	{
-		AllocateWeatherPackages();
+		// Without the world's biomes there is nothing to read the weather into: the package stays
+		// empty and changes nothing.
+		if (!AllocateWeatherPackages())
+		{
+			return;
+		}
 		// No count is sent, so the local biome map size sets how many entries are read. Server and
 		// client must have the same number of biomes and the same param length, or the stream
 		// misaligns.

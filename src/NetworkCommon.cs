@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The game's network side. StartServers starts the server's game: the world the GameWorld and
-/// GameName settings name, with the area around the world's centre kept loaded. Listening for
-/// players comes with the networking issue.
+/// GameName settings name, with the area around the world's centre kept loaded; then it listens for
+/// players on ServerPort (with the ServerPassword) and starts the anti-cheat server.
 /// </summary>
 public class NetworkCommon
 {
@@ -34,10 +34,23 @@ public class NetworkCommon
             Log.Error("Starting the world failed: " + e.Message);
             return NetworkConnectionError.IncorrectParameters;
         }
+        // The connection manager takes the players' connect and disconnect messages from here on.
+        ConnectionManager connections = ConnectionManager.Instance;
+        Network.incomingPassword = _password ?? string.Empty;
+        NetworkConnectionError error = Network.InitializeServer(GamePrefs.GetInt(EnumGamePrefs.ServerMaxPlayerCount), GamePrefs.GetInt(EnumGamePrefs.ServerPort), false);
+        if (error != NetworkConnectionError.NoError)
+        {
+            Log.Error("Listening on port {0} failed: {1}", GamePrefs.GetInt(EnumGamePrefs.ServerPort), error);
+            world.Cleanup();
+            return error;
+        }
+        Log.Out("Listening for players on {0}:{1}", GamePrefs.GetString(EnumGamePrefs.ServerIP), GamePrefs.GetInt(EnumGamePrefs.ServerPort));
         this.bServer = true;
-        GameManager.Instance.World = world;
+        GameManager gm = GameManager.Instance;
+        gm.World = world;
         world.m_ChunkManager.AddChunkObserver(Vector3.zero, false, kSpawnAreaViewDim, -1);
-        GameManager.Instance.gameStateManager.StartGame();
+        EACServer.Instance.OnStartAsServer(gm.AuthenticationSuccessful, gm.KickPlayer);
+        gm.gameStateManager.StartGame();
         return NetworkConnectionError.NoError;
     }
 }

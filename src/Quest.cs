@@ -5,6 +5,11 @@ using System.Collections.Generic;
 /// </summary>
 public class Quest
 {
+	/// <summary>The id of its QuestClass.</summary>
+	public string ID;
+
+	public List<BaseObjective> Objectives = new List<BaseObjective>();
+
 	public QuestJournal OwnerJournal;
 
 	public bool Tracked;

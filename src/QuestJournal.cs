@@ -16,6 +16,12 @@ public class QuestJournal
 		this.OwnerPlayer = _owner;
 	}
 
+	/// <summary>The active quest of the given quest class, or null.</summary>
+	public Quest FindActiveQuest(string _questId)
+	{
+		return this.quests.Find(_q => _q.Active && _q.ID == _questId);
+	}
+
 	/// <summary>The tracked quest becomes the first quest marked Tracked, or none.</summary>
 	public void UpdateTrackedQuest()
 	{

@@ -20,6 +20,11 @@ public static class Utils
         return _value.ToString(CultureInfo.InvariantCulture);
     }
 
+    public static string ToCultureInvariantString(this UnityEngine.Vector3 _value)
+    {
+        return "(" + _value.x.ToCultureInvariantString() + ", " + _value.y.ToCultureInvariantString() + ", " + _value.z.ToCultureInvariantString() + ")";
+    }
+
     /// <summary>Copies _length bytes from the source's position to the target through _buffer.</summary>
     public static void StreamCopy(Stream _source, Stream _target, int _length, byte[] _buffer, bool _bFlush)
     {

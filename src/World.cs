@@ -23,21 +23,27 @@ public class World : WorldBase
     private double worldTimeFraction;
     private int lastEntityId;
 
+    /// <summary>The biomes of a world that has them; null for a flat world.</summary>
+    public WorldBiomes Biomes;
+
     /// <summary>
     /// Opens the named world with the save game of _gameName; a save game that has no world state
-    /// starts a new game.
+    /// starts a new game. A client's copy of a server's world (no game name) has no save game.
     /// </summary>
     public World(string _worldName, string _gameName)
     {
         string worldDir = GameIO.GetWorldDir(_worldName);
-        this.saveDir = GameIO.GetSaveGameDir(_worldName, _gameName);
-        this.ChunkClusters.Add(new ChunkCluster(new ChunkProvider(worldDir, Path.Combine(this.saveDir, "Region"))));
+        this.saveDir = _gameName == null ? null : GameIO.GetSaveGameDir(_worldName, _gameName);
+        this.ChunkClusters.Add(new ChunkCluster(new ChunkProvider(worldDir, this.saveDir == null ? null : Path.Combine(this.saveDir, "Region"))));
         this.m_ChunkManager = new ChunkManager(this.ChunkCache);
         this.aiDirector = new AIDirector(this);
-        string stateFile = Path.Combine(this.saveDir, "main.ttw");
-        if (File.Exists(stateFile))
+        if (this.saveDir == null)
         {
-            using (BinaryReader reader = new BinaryReader(File.OpenRead(stateFile)))
+            Log.Out("World '{0}' of the server opened", _worldName);
+        }
+        else if (File.Exists(Path.Combine(this.saveDir, "main.ttw")))
+        {
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(Path.Combine(this.saveDir, "main.ttw"))))
             {
                 reader.ReadInt32();
                 this.worldTime = reader.ReadUInt64();
@@ -65,6 +71,42 @@ public class World : WorldBase
     public static int toBlockXZ(int _v)
     {
         return _v & 15;
+    }
+
+    /// <summary>The position inside its chunk.</summary>
+    public static Vector3i toBlock(Vector3i _pos)
+    {
+        return new Vector3i(toBlockXZ(_pos.x), _pos.y, toBlockXZ(_pos.z));
+    }
+
+    public GameManager gameManager
+    {
+        get { return GameManager.Instance; }
+    }
+
+    public Entity GetEntity(int _entityId)
+    {
+        Entity entity;
+        return this.Entities.dict.TryGetValue(_entityId, out entity) ? entity : null;
+    }
+
+    /// <summary>The player that plays on this machine, or null.</summary>
+    public EntityPlayerLocal GetLocalPlayer()
+    {
+        return this.Entities.list.Find(_e => _e is EntityPlayerLocal) as EntityPlayerLocal;
+    }
+
+    public TileEntity GetTileEntity(int _clrIdx, Vector3i _pos)
+    {
+        Chunk chunk = this.ChunkClusters[_clrIdx].GetChunkSync(toChunkXZ(_pos.x), toChunkXZ(_pos.z));
+        return chunk == null ? null : chunk.GetTileEntity(toBlock(_pos));
+    }
+
+    /// <summary>The tile entity of the entity with the id (a vehicle's storage, a dropped backpack), or null.</summary>
+    public TileEntity GetTileEntity(int _entityId)
+    {
+        Entity entity = this.GetEntity(_entityId);
+        return entity == null ? null : entity.GetTileEntity();
     }
 
     public override BlockValue GetBlock(int _x, int _y, int _z)
@@ -105,10 +147,10 @@ public class World : WorldBase
         return old;
     }
 
-    /// <summary>A block change made by game logic; the server applies it to its world.</summary>
+    /// <summary>A block change made by game logic: it is set here and sent to the other side.</summary>
     public void SetBlockRPC(Vector3i _pos, BlockValue _bv)
     {
-        this.SetBlock(0, _pos, _bv, true, true);
+        this.gameManager.SetBlocksRPC(new List<BlockChangeInfo> { new BlockChangeInfo(0, _pos, _bv) });
     }
 
     /// <summary>The same, with the density the block's cell gets.</summary>
@@ -168,12 +210,33 @@ public class World : WorldBase
         return false;
     }
 
-    /// <summary>Takes the entity into the world under a new id.</summary>
+    /// <summary>An id that no entity of this world has.</summary>
+    public int GetNextEntityId()
+    {
+        return ++this.lastEntityId;
+    }
+
+    /// <summary>Takes the entity into the world, under a new id unless it has one.</summary>
     public void SpawnEntityInWorld(Entity _entity)
     {
-        _entity.entityId = ++this.lastEntityId;
+        if (_entity.entityId == -1)
+        {
+            _entity.entityId = this.GetNextEntityId();
+        }
         this.Entities.Add(_entity.entityId, _entity);
         _entity.Spawned = true;
+    }
+
+    /// <summary>Takes the entity out of the world and destroys it.</summary>
+    public void RemoveEntity(int _entityId, EnumRemoveEntityReason _reason)
+    {
+        Entity entity = this.GetEntity(_entityId);
+        if (entity != null)
+        {
+            this.Entities.Remove(_entityId);
+            entity.IsDespawned = true;
+            Object.Destroy(entity.gameObject);
+        }
     }
 
     /// <summary>Advances world time by the real seconds passed, ticks the director and keeps the observed chunks loaded.</summary>

@@ -4,10 +4,12 @@ namespace Steamworks
 {
     public static class SteamApps
     {
+        private static bool subscribed;
+
         public static bool BIsSubscribedApp(AppId_t _appID)
         {
             SteamAPI.EnsureInitialized();
-            return false;
+            return subscribed;
         }
 
         public static string GetCurrentGameLanguage()

@@ -4,10 +4,12 @@ namespace Steamworks
 {
     public static class SteamFriends
     {
+        private static string personaName = string.Empty;
+
         public static string GetPersonaName()
         {
             SteamAPI.EnsureInitialized();
-            return string.Empty;
+            return personaName;
         }
 
         public static string GetFriendPersonaName(CSteamID _steamIDFriend)

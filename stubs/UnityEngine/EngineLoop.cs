@@ -54,6 +54,7 @@ namespace UnityEngine
                     Invoke(b, "Start", null);
                 }
             }
+            Network.Deliver();
             Each("Update");
             StepCoroutines(Coroutine.WakeReason.Frame);
             Each("LateUpdate");
@@ -178,6 +179,18 @@ namespace UnityEngine
             lock (behaviours)
             {
                 return behaviours.ToList();
+            }
+        }
+
+        /// <summary>Sends a message with its argument to every active behaviour (the network's messages).</summary>
+        internal static void Broadcast(string _message, object _arg)
+        {
+            foreach (MonoBehaviour b in Snapshot())
+            {
+                if (b.isActiveAndEnabled)
+                {
+                    Invoke(b, _message, _arg);
+                }
             }
         }
 

@@ -1,0 +1,4 @@
+/// <summary>One biome of a world.</summary>
+public class BiomeDefinition
+{
+}

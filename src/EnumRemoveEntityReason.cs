@@ -1,0 +1,5 @@
+/// <summary>Why an entity leaves the world.</summary>
+public enum EnumRemoveEntityReason
+{
+    Unloaded
+}

@@ -1,0 +1,6 @@
+/// <summary>The kinds of tile entity; each is made by the class named TileEntity plus its name.</summary>
+public enum TileEntityType : byte
+{
+    Campfire,
+    GoreBlock
+}

@@ -1,0 +1,4 @@
+/// <summary>What runs a view of the XUi.</summary>
+public class XUiController
+{
+}
