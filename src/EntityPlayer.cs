@@ -23,6 +23,9 @@ public class EntityPlayer : EntityAlive
     /// <summary>The blood moon party the player is in tonight; null outside one.</summary>
     public AIDirectorBloodMoonParty bloodMoonParty;
 
+    /// <summary>Keeps the chunks around the player loaded.</summary>
+    public ChunkManager.ChunkObserver ChunkObserver;
+
     public EntityPlayer()
     {
         this.QuestJournal = new QuestJournal(this);

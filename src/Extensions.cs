@@ -17,6 +17,11 @@ public static class Extensions
         return _value.ToString(_format, CultureInfo.InvariantCulture);
     }
 
+    public static string ToCultureInvariantString(this Vector3 _value)
+    {
+        return "(" + _value.x.ToCultureInvariantString() + ", " + _value.y.ToCultureInvariantString() + ", " + _value.z.ToCultureInvariantString() + ")";
+    }
+
     public static string ToCultureInvariantString(this double _value)
     {
         return _value.ToString(CultureInfo.InvariantCulture);

@@ -25,6 +25,7 @@ public class GUIWindowManager : MonoBehaviour
         this.windows[_window.Id] = _window;
     }
 
+    /// <summary>The window registered under the id, or null.</summary>
     public GUIWindow GetWindow(string _windowName)
     {
         GUIWindow window;

@@ -5,15 +5,16 @@ using System.Collections.Generic;
 /// </summary>
 public class Quest
 {
+	/// <summary>The id of its QuestClass.</summary>
 	public string ID;
+
+	public List<BaseObjective> Objectives = new List<BaseObjective>();
 
 	public QuestJournal OwnerJournal;
 
 	public bool Tracked;
 
 	public bool Active;
-
-	public List<BaseObjective> Objectives = new List<BaseObjective>();
 
 	public Dictionary<string, string> DataVariables = new Dictionary<string, string>();
 

@@ -1,9 +1,19 @@
 /// <summary>A container's slots (a chest, a loot bag).</summary>
 public class TileEntityLootContainer : TileEntity
 {
-	public ItemStack[] items;
+	public ItemStack[] items = new ItemStack[0];
 
-	public TileEntityLootContainer(int _slots)
+	public TileEntityLootContainer(Chunk _chunk) : base(_chunk)
+	{
+	}
+
+	public override TileEntityType GetTileEntityType()
+	{
+		return TileEntityType.LootContainer;
+	}
+
+	/// <summary>The container gets that many empty slots.</summary>
+	public void SetContainerSize(int _slots)
 	{
 		this.items = ItemStack.CreateArray(_slots);
 	}

@@ -24,14 +24,24 @@ public class TileEntityVendingMachine : TileEntityTrader
 
 	private ulong rentalEndTime;
 
-	public TileEntityVendingMachine(TraderData _traderData, string _owner) : base(_traderData)
+	public TileEntityVendingMachine(Chunk _chunk) : base(_chunk)
 	{
-		this.owner = _owner;
+	}
+
+	public override TileEntityType GetTileEntityType()
+	{
+		return TileEntityType.VendingMachine;
 	}
 
 	public string GetOwner()
 	{
 		return this.owner;
+	}
+
+	/// <summary>The player who placed the machine.</summary>
+	public void SetOwner(string _playerId)
+	{
+		this.owner = _playerId;
 	}
 
 	private bool IsRented

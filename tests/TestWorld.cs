@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -89,14 +88,9 @@ public static class TestWorld
         BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
         typeof(Steamworks.SteamAPI).GetField("initialized", flags).SetValue(null, _signedIn);
         typeof(Steamworks.SteamUser).GetField("loggedOn", flags).SetValue(null, _signedIn);
-        typeof(Steamworks.SteamUser).GetField("steamID", flags).SetValue(null, new Steamworks.CSteamID(_signedIn ? 76561198000000042UL : 0UL));
+        typeof(Steamworks.SteamUser).GetField("steamId", flags).SetValue(null, new Steamworks.CSteamID(_signedIn ? 76561198000000042UL : 0UL));
         typeof(Steamworks.SteamFriends).GetField("personaName", flags).SetValue(null, _signedIn ? "Tester" : string.Empty);
-        HashSet<uint> apps = (HashSet<uint>)typeof(Steamworks.SteamApps).GetField("subscribedApps", flags).GetValue(null);
-        apps.Clear();
-        if (_signedIn)
-        {
-            apps.Add(251570u);
-        }
+        typeof(Steamworks.SteamApps).GetField("subscribed", flags).SetValue(null, _signedIn);
     }
 
     public static void Stop()
