@@ -442,7 +442,7 @@ public class SkillActionEntryPurchase : BaseItemActionEntry
 		{
 			this.purchaseStatus = SkillActionEntryPurchase.PurchaseStatus.AtMaxLevel;
 		}
-		else if (this.ItemController.xui.playerUI.entityPlayer.SkillPoints < xuiC_SkillInfoWindow.CurrentSkill.GetSkillPointCost())
+		else if (this.ItemController.xui.playerUI.entityPlayer.SkillPoints < xuiC_SkillInfoWindow.CurrentSkill.GetSkillPointCost(xuiC_SkillInfoWindow.SelectedLevel))
 		{
 			this.purchaseStatus = SkillActionEntryPurchase.PurchaseStatus.NotEnoughPoints;
 		}

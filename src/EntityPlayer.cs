@@ -30,6 +30,8 @@ public class EntityPlayer : EntityAlive
     {
         this.QuestJournal = new QuestJournal(this);
         this.inventory = new Inventory(this);
+        this.Skills = new Skills();
+        this.Skills.playerEntity = this;
     }
 
     /// <summary>Where an item the player drops lands: a little in front of the player.</summary>

@@ -18,6 +18,15 @@ public class EntityPlayerLocal : EntityPlayer
         this.Spawned = false;
     }
 
+    /// <summary>The local player is the one the primary UI shows.</summary>
+    protected void Start()
+    {
+        if (LocalPlayerUI.primaryUI != null)
+        {
+            LocalPlayerUI.primaryUI.entityPlayer = this;
+        }
+    }
+
     protected void Update()
     {
         World world = GameManager.Instance.World;

@@ -17,6 +17,9 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     /// <summary>How far from the world's centre a joining player spawns, in blocks.</summary>
     private const int kPlayerSpawnRange = 16;
 
+    /// <summary>On a client that runs its own game: the local player's connection, which no network carries.</summary>
+    private ClientInfo localClient;
+
     public static GameManager Instance;
 
     /// <summary>True when the process was started with -dedicated.</summary>
@@ -265,6 +268,12 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     /// <summary>The client passed every check: it is told the world to load.</summary>
     public void AuthenticationSuccessful(ClientInfo _cInfo)
     {
+        if (_cInfo == this.localClient)
+        {
+            // The local player's machine already runs the world: it asks to spawn at once.
+            this.RequestToSpawnPlayer(_cInfo, GamePrefs.GetInt(EnumGamePrefs.OptionsViewDistance), new PlayerProfile());
+            return;
+        }
         Log.Out("Player '{0}' ({1}) authenticated", _cInfo.playerName, _cInfo.playerId);
         _cInfo.SendPackage(new NetPackageWorldInfo(GamePrefs.GetString(EnumGamePrefs.GameWorld), this.World.worldTime));
     }
@@ -272,6 +281,11 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     /// <summary>Puts the client off the server.</summary>
     public void KickPlayer(ClientInfo _cInfo, GameUtils.KickPlayerData _kickData)
     {
+        if (_cInfo == this.localClient)
+        {
+            Log.Out("The local player may not enter the game: {0}", _kickData);
+            return;
+        }
         Log.Out("Kicking player '{0}' ({1}): {2}", _cInfo.playerName, _cInfo.playerId, _kickData);
         ConnectionManager.Instance.DisconnectClient(_cInfo);
     }
@@ -295,6 +309,23 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         _cInfo.SendPackage(new NetPackagePlayerSpawn(ecd));
         Log.Out("Player '{0}' spawned in the world as entity {1} at {2}", _cInfo.playerName, player.entityId, pos);
         ModManager.PlayerSpawnedInWorld(_cInfo, RespawnType.NewGame, new Vector3i(pos));
+    }
+
+    /// <summary>
+    /// On a client that started its own game: the local player logs in with the platform's ticket and
+    /// enters and spawns as a joining player does, on a connection that is not a connected client's.
+    /// </summary>
+    public void JoinLocalPlayer()
+    {
+        byte[] ticket = new byte[1024];
+        uint length;
+        Steamworks.SteamUser.GetAuthSessionTicket(ticket, ticket.Length, out length);
+        Array.Resize(ref ticket, (int)length);
+        string playerId = GamePrefs.GetString(EnumGamePrefs.PlayerLoginNameID);
+        ulong steamId;
+        ulong.TryParse(playerId, out steamId);
+        this.localClient = new ClientInfo { playerName = GamePrefs.GetString(EnumGamePrefs.PlayerName), playerId = playerId, ownerId = playerId, steamId = new Steamworks.CSteamID(steamId), authTicket = ticket, networkPlayer = Network.player };
+        this.RequestToEnterGame(this.localClient);
     }
 
     /// <summary>A client left: its player leaves the world.</summary>

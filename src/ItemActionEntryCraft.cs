@@ -160,34 +160,36 @@ public class ItemActionEntryCraft : BaseItemActionEntry
 				for (int j = 0; j < recipe.ingredients.Count; j++)
 				{
 					// Each unit of a quality ingredient becomes its own entry with count 1, cloned
-					// from the first matching inventory stack. A count of 3 gives three copies of
-					// that same stack, and no matching stack adds nothing.
+					// from the next matching inventory stack. A count of 3 takes three matching
+					// stacks, and no matching stack adds nothing.
 					if (!recipe.ingredients[j].itemValue.HasQuality)
 					{
 						recipe2.AddIngredient(recipe.ingredients[j].itemValue, recipe.ingredients[j].count);
 						continue;
 					}
 					int count = recipe.ingredients[j].count;
+					int l = 0;
 					for (int k = 0; k < count; k++)
 					{
-						for (int l = 0; l < allItemStacks.Length; l++)
+						for (; l < allItemStacks.Length; l++)
 						{
 							ItemStack itemStack = allItemStacks[l];
 							if (itemStack.itemValue.type == recipe.ingredients[j].itemValue.type)
 							{
 								recipe2.AddIngredient(itemStack.itemValue.Clone(), 1);
+								l++;
 								break;
 							}
 						}
 					}
 				}
 				// Ingredients are removed only after the queue accepts the recipe. They come from
-				// the input grid whenever one exists, otherwise from the inventory.
+				// the input grid when it holds them, otherwise from the inventory.
 				if (!xUiC_CraftingWindowGroup.AddItemToQueue(recipe2))
 				{
 					HandleCraftFailed();
 				}
-				else if (xUiC_WorkstationInputGrid != null)
+				else if (xUiC_WorkstationInputGrid != null && xUiC_WorkstationInputGrid.HasItems(recipe.ingredients.ToArray(), recipeCount.Count))
 				{
 					xUiC_WorkstationInputGrid.RemoveItems(recipe2.ingredients.ToArray(), recipeCount.Count);
 				}

@@ -35,6 +35,11 @@ public class LocalPlayerUI : MonoBehaviour
 		this.camera = this.GetComponent<Camera>();
 		this.windowManager = (GUIWindowManager)Object.FindObjectOfType(typeof(GUIWindowManager));
 		this.nguiWindowManager = (NGUIWindowManager)Object.FindObjectOfType(typeof(NGUIWindowManager));
+		UserProfileManager profiles = SingletonMonoBehaviour<UserProfileManager>.Instance;
+		if (profiles != null && profiles.PrimaryUser != null)
+		{
+			this.playerInput = profiles.PrimaryUser.PlayerInput;
+		}
 	}
 
 	/// <summary>Builds the XUi's windows once the start has loaded the UI's XML.</summary>

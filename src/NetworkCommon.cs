@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The game's network side. StartServers starts the server's game: the world the GameWorld and
 /// GameName settings name, with the area around the world's centre kept loaded; then it listens for
-/// players on ServerPort (with the ServerPassword) and starts the anti-cheat server.
+/// players on ServerPort (with the ServerPassword) and starts the anti-cheat server. On a client the
+/// local player then joins that game.
 /// </summary>
 public class NetworkCommon
 {
@@ -51,6 +52,10 @@ public class NetworkCommon
         world.m_ChunkManager.AddChunkObserver(Vector3.zero, false, kSpawnAreaViewDim, -1);
         EACServer.Instance.OnStartAsServer(gm.AuthenticationSuccessful, gm.KickPlayer);
         gm.gameStateManager.StartGame();
+        if (!GameManager.IsDedicatedServer)
+        {
+            gm.JoinLocalPlayer();
+        }
         return NetworkConnectionError.NoError;
     }
 }

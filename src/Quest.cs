@@ -18,6 +18,15 @@ public class Quest
 
 	public Dictionary<string, string> DataVariables = new Dictionary<string, string>();
 
+	/// <summary>Whether the player may take the quest again once done, as its class says.</summary>
+	public bool Repeatable
+	{
+		get
+		{
+			return QuestClass.s_Quests[this.ID].Repeatable;
+		}
+	}
+
 	public Quest(string _id)
 	{
 		this.ID = _id;

@@ -42,12 +42,37 @@ public class XUiC_ItemActionList : XUiController
 			case XUiC_ItemActionList.ItemActionListTypes.Trader:
 				this.addTraderEntries(_itemController);
 				break;
+			case XUiC_ItemActionList.ItemActionListTypes.Skill:
+			{
+				// A locked skill without requirements comes only from its book: the entry points there.
+				Skill skill = ((XUiC_SkillInfoWindow)_itemController).CurrentSkill;
+				if (skill.IsLocked && skill.SkillRequirements.Count == 0)
+				{
+					this.AddActionListEntry(new SkillActionEntryRelated(_itemController));
+				}
+				else
+				{
+					this.AddActionListEntry(new SkillActionEntryPurchase(_itemController));
+				}
+				break;
+			}
+		}
+		this.showEntries();
+	}
+
+	/// <summary>Builds the entries for an in-game service: renting the vending machine open.</summary>
+	public void SetServiceActionList(InGameService _service, XUiController _controller)
+	{
+		this.ItemActionEntries.Clear();
+		if (_service.ServiceType == InGameService.InGameServiceTypes.VendingRent)
+		{
+			this.AddActionListEntry(new ServiceActionEntryRent(_controller, this.xui.Trader.TraderTileEntity as TileEntityVendingMachine));
 		}
 		this.showEntries();
 	}
 
 	/// <summary>
-	/// Use for an item whose first action is one to use it up (eat, drink, heal, read, a quest),
+	/// Use for an item whose use action is one to use it up (eat, drink, heal, read, a quest),
 	/// wear for clothes, equip for what the hand holds (an item with an attack) outside the
 	/// toolbelt; then the recipes that use it, and drop.
 	/// </summary>
@@ -58,12 +83,41 @@ public class XUiC_ItemActionList : XUiController
 			return;
 		}
 		ItemClass itemClass = _stack.ItemStack.itemValue.ItemClass;
+		ItemActionEntryUse.ConsumeType consumeType = XUiC_ItemActionList.getConsumeType(itemClass);
+		if (consumeType != ItemActionEntryUse.ConsumeType.None)
+		{
+			this.AddActionListEntry(new ItemActionEntryUse(_stack, consumeType));
+		}
+		if (XUiM_PlayerEquipment.GetSlotFromStack(_stack.ItemStack) != EquipmentSlots.None)
+		{
+			this.AddActionListEntry(new ItemActionEntryWear(_stack));
+		}
 		if (itemClass.Actions[0] is ItemActionAttack && _stack.StackLocation != XUiC_ItemStack.StackLocationTypes.ToolBelt)
 		{
 			this.AddActionListEntry(new ItemActionEntryEquip(_stack));
 		}
 		this.AddActionListEntry(new ItemActionEntryRecipes(_stack));
 		this.AddActionListEntry(new ItemActionEntryDrop(_stack));
+	}
+
+	/// <summary>How the item is used up: by its use action (action 1), food by what it gains most.</summary>
+	private static ItemActionEntryUse.ConsumeType getConsumeType(ItemClass _itemClass)
+	{
+		ItemAction action = _itemClass.Actions[1];
+		ItemActionEat eat = action as ItemActionEat;
+		if (eat != null)
+		{
+			if (eat.GainFood > 0f || eat.GainWater > 0f)
+			{
+				return eat.GainFood >= eat.GainWater ? ItemActionEntryUse.ConsumeType.Eat : ItemActionEntryUse.ConsumeType.Drink;
+			}
+			return ItemActionEntryUse.ConsumeType.Heal;
+		}
+		if (action is ItemActionLearnRecipe)
+		{
+			return ItemActionEntryUse.ConsumeType.Read;
+		}
+		return action is ItemActionQuest ? ItemActionEntryUse.ConsumeType.Quest : ItemActionEntryUse.ConsumeType.None;
 	}
 
 	/// <summary>Buying, and for the owner or renter of a vending machine, marking the price up or down.</summary>

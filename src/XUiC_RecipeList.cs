@@ -7,8 +7,8 @@ using System.Linq;
 /// </summary>
 public class XUiC_RecipeList : XUiController
 {
-	/// <summary>The crafting areas of the workstation open; "" is the player's own crafting.</summary>
-	public string[] craftingArea = new string[] { string.Empty };
+	/// <summary>The crafting areas of the workstation open; null is the player's own crafting.</summary>
+	public string[] craftingArea = new string[] { null };
 
 	private List<Recipe> currentRecipes = new List<Recipe>();
 

@@ -319,9 +319,8 @@ public class XUiM_PlayerBuffs : XUiModel
 
 	private static string GetScheduleTimeString(int totalTimeInTicks)
 	{
-		// 24000 ticks make a day and 1000 make an hour. Output is the whole count followed
-		// directly by one tenths digit. Example: 36000 ticks is 1 day with a 12000 remainder, 5
-		// tenths, written 15.
+		// 24000 ticks make a day and 1000 make an hour. Output is the whole count, a point and one
+		// tenths digit. Example: 36000 ticks is 1 day with a 12000 remainder, 5 tenths, written 1.5.
 		int num = totalTimeInTicks / 24000;
 		totalTimeInTicks -= num * 24000;
 		if (num > 0)
@@ -329,9 +328,9 @@ public class XUiM_PlayerBuffs : XUiModel
 			// From a 23000 remainder the rounded tenths would reach 10, so the digit is held at 9.
 			if (totalTimeInTicks >= 23000)
 			{
-				return string.Format("{0}{1} {2}", num, 9, XUiM_PlayerBuffs.xuiDay);
+				return string.Format("{0}.{1} {2}", num, 9, XUiM_PlayerBuffs.xuiDay);
 			}
-			return string.Format("{0}{1} {2}", num, (int)Mathf.Floor((float)totalTimeInTicks / 24000f * 10f + 0.5f), XUiM_PlayerBuffs.xuiDay);
+			return string.Format("{0}.{1} {2}", num, (int)Mathf.Floor((float)totalTimeInTicks / 24000f * 10f + 0.5f), XUiM_PlayerBuffs.xuiDay);
 		}
 		else
 		{
@@ -340,9 +339,9 @@ public class XUiM_PlayerBuffs : XUiModel
 			// From 900 the digit is held at 9; rounding alone would give 10 from 950 up.
 			if (totalTimeInTicks >= 900)
 			{
-				return string.Format("{0}{1} {2}", num2, 9, XUiM_PlayerBuffs.xuiHour);
+				return string.Format("{0}.{1} {2}", num2, 9, XUiM_PlayerBuffs.xuiHour);
 			}
-			return string.Format("{0}{1} {2}", num2, (int)Mathf.Floor((float)totalTimeInTicks / 1000f * 10f + 0.5f), XUiM_PlayerBuffs.xuiHour);
+			return string.Format("{0}.{1} {2}", num2, (int)Mathf.Floor((float)totalTimeInTicks / 1000f * 10f + 0.5f), XUiM_PlayerBuffs.xuiHour);
 		}
 	}
 

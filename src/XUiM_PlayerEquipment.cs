@@ -303,11 +303,11 @@ public class XUiM_PlayerEquipment : XUiModel
 				case 2:
 					return EquipmentSlots.Face;
 				case 3:
-					return EquipmentSlots.Shirt;
-				case 4:
 					return EquipmentSlots.Jacket;
-				case 5:
+				case 4:
 					return EquipmentSlots.ChestArmor;
+				case 5:
+					return EquipmentSlots.Shirt;
 				case 6:
 					return EquipmentSlots.Hands;
 				case 7:

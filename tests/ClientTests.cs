@@ -41,4 +41,51 @@ public class ClientTests
             TestWorld.Stop();
         }
     }
+
+    [Fact]
+    public void LocalGameSpawnsTheLocalPlayerThroughTheEnterPathOnlyWithAnAcceptedTicket()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            Assert.NotNull(player);
+            Assert.Same(player, GameManager.Instance.World.GetLocalPlayer());
+            Assert.Empty(ConnectionManager.Instance.Clients.List);
+            Assert.Same(LocalGame.Xui.PlayerInventory.Toolbelt, player.inventory);
+            LocalGame.Stop();
+
+            TestWorld.SetPlatformSignedIn(true);
+            typeof(Steamworks.SteamGameServer).GetField("acceptsTickets", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+            TestWorld.StartClient();
+            Assert.Equal(NetworkConnectionError.NoError, Steam.Network.StartServers(string.Empty));
+            EngineLoop.RunFrame();
+            Assert.Null(GameManager.Instance.World.GetLocalPlayer());
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void PrimaryUserJoinsWithAnInputSetAndTheManagerKeepsTheActiveUsers()
+    {
+        TestWorld.UseTempDataPath();
+        TestWorld.StartClient();
+        UserProfileManager manager = SingletonMonoBehaviour<UserProfileManager>.Instance;
+        UserProfile primary = manager.PrimaryUser;
+        Assert.NotNull(primary.PlayerInput);
+        Assert.Same(primary.PlayerInput, LocalPlayerUI.primaryUI.playerInput);
+        Assert.True(primary.JoinGame(null));
+        Assert.Equal(new[] { primary }, manager.ActiveUsers);
+
+        UserProfileManager.ProfileLoginErrorCode failure = UserProfileManager.ProfileLoginErrorCode.Unknown;
+        Assert.False(new UserProfileSteam().JoinGame(_code => failure = _code));
+        Assert.Equal(UserProfileManager.ProfileLoginErrorCode.MaxUsersReached, failure);
+
+        primary.LeaveGame();
+        Assert.Empty(manager.ActiveUsers);
+        Assert.Null(primary.PlayerInput);
+        TestWorld.Stop();
+    }
 }

@@ -81,7 +81,7 @@ public static class TestWorld
 
     /// <summary>
     /// Puts the platform stand-in into the state of a running client with a signed-in user who owns
-    /// the game (or back to none), by its private state.
+    /// the game, with a ticket service that accepts tickets (or back to none), by its private state.
     /// </summary>
     public static void SetPlatformSignedIn(bool _signedIn)
     {
@@ -91,6 +91,8 @@ public static class TestWorld
         typeof(Steamworks.SteamUser).GetField("steamId", flags).SetValue(null, new Steamworks.CSteamID(_signedIn ? 76561198000000042UL : 0UL));
         typeof(Steamworks.SteamFriends).GetField("personaName", flags).SetValue(null, _signedIn ? "Tester" : string.Empty);
         typeof(Steamworks.SteamApps).GetField("subscribed", flags).SetValue(null, _signedIn);
+        typeof(Steamworks.SteamGameServer).GetField("acceptsTickets", flags).SetValue(null, _signedIn);
+        ((System.Collections.Generic.HashSet<ulong>)typeof(Steamworks.SteamGameServer).GetField("sessions", flags).GetValue(null)).Clear();
     }
 
     public static void Stop()
