@@ -61,6 +61,36 @@ public static class LocalGame
         LocalPlayerUI.primaryUI.windowManager.Open(_group.WindowGroup.Id, true);
     }
 
+    /// <summary>
+    /// A window group over the player's backpack: a grid of four slots, and an action list of six
+    /// rows; the backpack's slots are to be filled before.
+    /// </summary>
+    public static XUiC_ItemActionList OpenBackpack(out XUiC_ItemStack[] _slots)
+    {
+        XUiController group = Group<XUiController>("testBackpack");
+        XUiC_ItemStackGrid grid = Add<XUiC_ItemStackGrid>(group, "grid");
+        _slots = new XUiC_ItemStack[4];
+        for (int i = 0; i < _slots.Length; i++)
+        {
+            _slots[i] = Add<XUiC_ItemStack>(grid, "slot" + i);
+        }
+        XUiC_ItemActionList list = Add<XUiC_ItemActionList>(group, "actions");
+        for (int i = 0; i < 6; i++)
+        {
+            Add<XUiC_ItemActionEntry, XUiV_Button>(list, "action" + i);
+        }
+        Open(group);
+        return list;
+    }
+
+    /// <summary>Presses the row that shows the list's entry of type T, and returns the entry.</summary>
+    public static T Press<T>(XUiC_ItemActionList _list) where T : BaseItemActionEntry
+    {
+        T entry = (T)_list.ItemActionEntries.Find(_e => _e is T);
+        Press(entry.ParentItem.ViewComponent);
+        return entry;
+    }
+
     /// <summary>Clicks the view as the player would.</summary>
     public static void Press(XUiView _view)
     {
