@@ -312,8 +312,9 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     }
 
     /// <summary>
-    /// On a client that started its own game: the local player logs in with the platform's ticket and
-    /// enters and spawns as a joining player does, on a connection that is not a connected client's.
+    /// On a client that started its own game: the local player, whose id is its platform login's,
+    /// logs in with the platform's ticket and enters and spawns as a joining player does, on a
+    /// connection that is not a connected client's.
     /// </summary>
     public void JoinLocalPlayer()
     {
@@ -322,6 +323,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         Steamworks.SteamUser.GetAuthSessionTicket(ticket, ticket.Length, out length);
         Array.Resize(ref ticket, (int)length);
         string playerId = GamePrefs.GetString(EnumGamePrefs.PlayerLoginNameID);
+        GamePrefs.Set(EnumGamePrefs.PlayerId, playerId);
         ulong steamId;
         ulong.TryParse(playerId, out steamId);
         this.localClient = new ClientInfo { playerName = GamePrefs.GetString(EnumGamePrefs.PlayerName), playerId = playerId, ownerId = playerId, steamId = new Steamworks.CSteamID(steamId), authTicket = ticket, networkPlayer = Network.player };

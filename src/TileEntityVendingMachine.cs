@@ -18,7 +18,8 @@ public class TileEntityVendingMachine : TileEntityTrader
 	/// <summary>The machine each player rents now, by player id.</summary>
 	private static readonly Dictionary<string, TileEntityVendingMachine> rentals = new Dictionary<string, TileEntityVendingMachine>();
 
-	private string owner = string.Empty;
+	/// <summary>The player who placed the machine; null for a trader's machine.</summary>
+	private string owner;
 
 	private string renter = string.Empty;
 

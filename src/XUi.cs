@@ -120,11 +120,16 @@ public class XUi : MonoBehaviour
 		return group == null ? null : group.Controller;
 	}
 
+	/// <summary>The controllers of type T of every window group, the groups' own controllers with them.</summary>
 	public XUiController[] GetChildrenByType<T>() where T : XUiController
 	{
 		List<XUiController> list = new List<XUiController>();
 		foreach (XUiWindowGroup group in this.WindowGroups)
 		{
+			if (group.Controller is T)
+			{
+				list.Add(group.Controller);
+			}
 			group.Controller.GetChildrenByType<T>(list);
 		}
 		return list.ToArray();

@@ -46,6 +46,10 @@ public class XUiC_ItemActionList : XUiController
 			{
 				// A locked skill without requirements comes only from its book: the entry points there.
 				Skill skill = ((XUiC_SkillInfoWindow)_itemController).CurrentSkill;
+				if (skill == null)
+				{
+					break;
+				}
 				if (skill.IsLocked && skill.SkillRequirements.Count == 0)
 				{
 					this.AddActionListEntry(new SkillActionEntryRelated(_itemController));

@@ -27,6 +27,18 @@ public class XUiC_RecipeList : XUiController
 		this.RefreshCurrentRecipes();
 	}
 
+	/// <summary>A change (such as a craft) marks the list dirty: its entries are shown anew.</summary>
+	public override void Update(float _dt)
+	{
+		base.Update(_dt);
+		if (this.IsDirty)
+		{
+			this.IsDirty = false;
+			this.RefreshCurrentRecipes();
+		}
+	}
+
+	/// <summary>Favourites first; each entry learns whether the player has its recipe's ingredients.</summary>
 	public void RefreshCurrentRecipes()
 	{
 		this.currentRecipes = this.currentRecipes.OrderBy(_r => !CraftingManager.IsFavoriteRecipe(_r)).ToList();
@@ -36,6 +48,7 @@ public class XUiC_RecipeList : XUiController
 			XUiC_RecipeEntry entry = (XUiC_RecipeEntry)entries[i];
 			entry.RecipeList = this;
 			entry.Recipe = i < this.currentRecipes.Count ? this.currentRecipes[i] : null;
+			entry.HasIngredients = entry.Recipe != null && this.xui.PlayerInventory.HasItems(entry.Recipe.ingredients.ToArray(), 1);
 		}
 	}
 }
