@@ -5,21 +5,12 @@ using UnityEngine;
 /// <summary>
 /// The game's connections. On a server it keeps the connected clients (found by their ids) and sends
 /// them packages; on a client it joins a server and sends it packages. Received packages are read back
-/// and processed on the main thread with the GameManager as their callbacks.
+/// and processed on the main thread with the GameManager as their callbacks. The network's connect and
+/// disconnect messages reach it as they reach every behaviour.
 /// </summary>
 public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>
 {
     public readonly ClientInfoCollection Clients = new ClientInfoCollection();
-
-    protected override void singletonCreated()
-    {
-        Steam steam = Steam.Instance;
-        steam.PlayerConnectedEv += this.OnPlayerConnected;
-        steam.PlayerDisconnectedEv += this.OnPlayerDisconnected;
-        steam.ConnectedToServerEv += this.OnConnectedToServer;
-        steam.DisconnectedFromServerEv += this.OnDisconnectedFromServer;
-        steam.FailedToConnectEv += this.OnFailedToConnect;
-    }
 
     /// <summary>Closes the connections when the game ends.</summary>
     protected override void singletonDestroy()

@@ -1,0 +1,117 @@
+using System;
+using System.Reflection;
+using Steamworks;
+using UnityEngine;
+
+/// <summary>
+/// A game client in its own AppDomain of the test process (its own engine and game statics), joined to
+/// the test's network hub. Behind the licence check: only this test code signs its platform stand-in in.
+/// </summary>
+public sealed class TestClient : IDisposable
+{
+    private readonly AppDomain domain;
+    public readonly Driver Game;
+
+    public TestClient(string _name, ulong _steamId)
+    {
+        this.domain = AppDomain.CreateDomain("client " + _name, null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
+        this.domain.SetData(Network.HubKey, Network.Hub);
+        this.Game = (Driver)this.domain.CreateInstanceAndUnwrap(typeof(Driver).Assembly.FullName, typeof(Driver).FullName);
+        this.Game.Start(Application.dataPath, _name, _steamId);
+    }
+
+    /// <summary>Runs frames of the server and this client until the condition holds (at most 10 s).</summary>
+    public bool RunUntil(Func<bool> _condition)
+    {
+        DateTime until = DateTime.Now.AddSeconds(10);
+        while (!_condition() && DateTime.Now < until)
+        {
+            EngineLoop.RunFrame();
+            this.Game.RunFrame();
+        }
+        return _condition();
+    }
+
+    public void Dispose()
+    {
+        this.Game.Stop();
+        AppDomain.Unload(this.domain);
+    }
+
+    /// <summary>Sets the platform stand-in's private state: signed in and subscribed, or accepting tickets.</summary>
+    public static void SetPlatform(string _type, string _field, object _value)
+    {
+        typeof(SteamAPI).Assembly.GetType("Steamworks." + _type).GetField(_field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, _value);
+    }
+
+    /// <summary>The client's side, run in its domain.</summary>
+    public sealed class Driver : MarshalByRefObject
+    {
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
+        public void Start(string _dataPath, string _name, ulong _steamId)
+        {
+            Application.SetDataPath(_dataPath);
+            GameManager.IsDedicatedServer = false;
+            SetPlatform("SteamAPI", "initialized", true);
+            SetPlatform("SteamApps", "subscribed", true);
+            SetPlatform("SteamUser", "loggedOn", true);
+            SetPlatform("SteamUser", "steamId", new CSteamID(_steamId));
+            SetPlatform("SteamFriends", "personaName", _name);
+            new GameObject("GameManager").AddComponent<GameManager>();
+            EngineLoop.RunFrame();
+            Steam.User.LoginToSteam((_user, _result, _message) => { });
+        }
+
+        public void Connect(int _port)
+        {
+            GameServerInfo info = new GameServerInfo();
+            info.SetValue(GameInfoString.IP, "127.0.0.1");
+            info.SetValue(GameInfoInt.Port, _port);
+            ConnectionManager.Instance.Connect(info);
+        }
+
+        public void RunFrame()
+        {
+            EngineLoop.RunFrame();
+        }
+
+        public void Stop()
+        {
+            EngineLoop.Shutdown();
+        }
+
+        public int LocalPlayerId
+        {
+            get
+            {
+                World world = GameManager.Instance.World;
+                EntityPlayerLocal player = world == null ? null : world.GetLocalPlayer();
+                return player == null || !player.Spawned ? -1 : player.entityId;
+            }
+        }
+
+        public string LocalPlayerPosition
+        {
+            get { return GameManager.Instance.World.GetLocalPlayer().GetPosition().ToString(); }
+        }
+
+        public int GetBlockType(int _x, int _y, int _z)
+        {
+            return GameManager.Instance.World.GetBlock(_x, _y, _z).type;
+        }
+
+        public void SetBlock(int _x, int _y, int _z, int _type)
+        {
+            GameManager.Instance.World.SetBlockRPC(new Vector3i(_x, _y, _z), new BlockValue((uint)_type));
+        }
+
+        public bool HasWorld
+        {
+            get { return GameManager.Instance.World != null; }
+        }
+    }
+}
