@@ -26,6 +26,19 @@ public class Block
 
     public string CraftingSkillGroup = string.Empty;
 
+    /// <summary>The block's form (its "Shape" property).</summary>
+    public BlockShape shape = new BlockShape(null);
+
+    /// <summary>Around a decoration of this block, the radius kept free of big and of all decorations.</summary>
+    public int BigDecorationRadius;
+
+    public int SmallDecorationRadius;
+
+    public bool CanDecorateOnSlopes;
+
+    /// <summary>A decoration that is part of the terrain's surface (the terrain is not snapped up around it).</summary>
+    public bool IsTerrainDecoration;
+
     private string blockName;
 
     /// <summary>Registers the block under its id and name, after its properties are read.</summary>
@@ -46,6 +59,12 @@ public class Block
         {
             this.Stacknumber = int.Parse(value);
         }
+        this.Properties.Values.TryGetValue("Shape", out value);
+        this.shape = new BlockShape(value);
+        this.BigDecorationRadius = this.Properties.Values.TryGetValue("BigDecorationRadius", out value) ? int.Parse(value) : 0;
+        this.SmallDecorationRadius = this.Properties.Values.TryGetValue("SmallDecorationRadius", out value) ? int.Parse(value) : 0;
+        this.CanDecorateOnSlopes = this.Properties.Values.TryGetValue("CanDecorateOnSlopes", out value) && bool.Parse(value);
+        this.IsTerrainDecoration = this.Properties.Values.TryGetValue("IsTerrainDecoration", out value) && bool.Parse(value);
         this.Properties.Values.TryGetValue("ActionSkillGroup", out value);
         this.ActionSkillGroup = value ?? string.Empty;
         this.Properties.Values.TryGetValue("CraftingSkillGroup", out value);
@@ -62,8 +81,13 @@ public class Block
     /// <summary>Terrain blocks (Shape "Terrain") are the ones drawn from the chunk's densities.</summary>
     public bool IsTerrain()
     {
-        string shape;
-        return this.Properties.Values.TryGetValue("Shape", out shape) && shape == "Terrain";
+        return this.shape.IsTerrain();
+    }
+
+    /// <summary>The value the block takes when world generation places it; a plain block keeps the one given.</summary>
+    public virtual BlockValue OnBlockPlaced(WorldBase _world, int _clrIdx, Vector3i _blockPos, BlockValue _blockValue, System.Random _random)
+    {
+        return _blockValue;
     }
 
     /// <summary>The plain value of the named block, or air when no block has that name.</summary>

@@ -1,6 +1,7 @@
 /// <summary>
 /// A block cell's value, packed in one uint as it is stored in chunks: bits 0-14 the block type,
-/// bits 15-19 the rotation, bits 20-23 the meta value.
+/// bits 15-19 the rotation, bits 20-23 the meta value, bit 24 whether it has a decal, bits 25-27
+/// the decal's face and bits 28-31 its texture (0 to 15).
 /// </summary>
 public struct BlockValue
 {
@@ -9,6 +10,9 @@ public struct BlockValue
     private const uint RotationMask = 0x1F;
     private const int MetaShift = 20;
     private const uint MetaMask = 0xF;
+    private const uint DecalBit = 1u << 24;
+    private const int DecalFaceShift = 25;
+    private const int DecalTexShift = 28;
 
     public static readonly BlockValue Air = new BlockValue(0u);
 
@@ -35,6 +39,24 @@ public struct BlockValue
     {
         get { return (byte)((this.rawData >> MetaShift) & MetaMask); }
         set { this.rawData = (this.rawData & ~(MetaMask << MetaShift)) | (((uint)value & MetaMask) << MetaShift); }
+    }
+
+    public bool hasdecal
+    {
+        get { return (this.rawData & DecalBit) != 0; }
+        set { this.rawData = value ? this.rawData | DecalBit : this.rawData & ~DecalBit; }
+    }
+
+    public BlockFace decalface
+    {
+        get { return (BlockFace)((this.rawData >> DecalFaceShift) & 7); }
+        set { this.rawData = (this.rawData & ~(7u << DecalFaceShift)) | (((uint)value & 7) << DecalFaceShift); }
+    }
+
+    public byte decaltex
+    {
+        get { return (byte)(this.rawData >> DecalTexShift); }
+        set { this.rawData = (this.rawData & ~(0xFu << DecalTexShift)) | (((uint)value & 0xF) << DecalTexShift); }
     }
 
     public bool isair

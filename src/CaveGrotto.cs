@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using RWG2.PathGenerators;
 using UnityEngine;
 
 public class CaveGrotto : CaveAbstract

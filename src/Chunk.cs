@@ -1,9 +1,12 @@
 using System.Collections.Generic;
 using System.IO;
+using UnityEngine;
 
 /// <summary>
 /// A 16 x 256 x 16 column of the world: a block value, a density and, per x/z column, the height
-/// of the topmost block. isModified marks a chunk that needs saving.
+/// of the topmost block. isModified marks a chunk that needs saving. While a generated world is
+/// decorated, each column also says what decoration it still takes, and the chunk holds the
+/// spawners placed in it.
 /// </summary>
 public class Chunk
 {
@@ -33,6 +36,8 @@ public class Chunk
     private uint[] blocks = new uint[kSize * kHeight * kSize];
     private sbyte[] densities = new sbyte[kSize * kHeight * kSize];
     private byte[] heights = new byte[kSize * kSize];
+    private EnumDecoAllowed[] decoAllowed = new EnumDecoAllowed[kSize * kSize];
+    private List<EntitySpawner> entitySpawners = new List<EntitySpawner>();
 
     public Chunk(int _x, int _z)
     {
@@ -64,9 +69,10 @@ public class Chunk
         return new BlockValue(this.blocks[index(_x, _y, _z)]);
     }
 
-    /// <summary>Sets the cell and keeps the column's height; marks nothing.</summary>
-    public void SetBlockRaw(int _x, int _y, int _z, BlockValue _bv)
+    /// <summary>Sets the cell and keeps the column's height; marks nothing. Returns the old value.</summary>
+    public BlockValue SetBlockRaw(int _x, int _y, int _z, BlockValue _bv)
     {
+        BlockValue old = this.GetBlock(_x, _y, _z);
         this.blocks[index(_x, _y, _z)] = _bv.rawData;
         int h = this.heights[_x + _z * kSize];
         if (!_bv.isair && _y > h)
@@ -81,6 +87,16 @@ public class Chunk
             }
             this.heights[_x + _z * kSize] = (byte)h;
         }
+        return old;
+    }
+
+    /// <summary>Sets the cell with the density its block has (terrain or air) and marks the chunk modified; returns the old value.</summary>
+    public BlockValue SetBlock(World _world, int _x, int _y, int _z, BlockValue _bv)
+    {
+        BlockValue old = this.SetBlockRaw(_x, _y, _z, _bv);
+        this.SetDensity(_x, _y, _z, isTerrain(_bv) ? MarchingCubes.DensityTerrain : MarchingCubes.DensityAir);
+        this.isModified = true;
+        return old;
     }
 
     public sbyte GetDensity(int _x, int _y, int _z)
@@ -88,15 +104,57 @@ public class Chunk
         return this.densities[index(_x, _y, _z)];
     }
 
-    public void SetDensity(int _x, int _y, int _z, sbyte _density)
+    /// <summary>Sets the cell's density; returns the old one.</summary>
+    public sbyte SetDensity(int _x, int _y, int _z, sbyte _density)
     {
+        sbyte old = this.densities[index(_x, _y, _z)];
         this.densities[index(_x, _y, _z)] = _density;
+        return old;
     }
 
     /// <summary>The y of the column's topmost block.</summary>
     public byte GetHeight(int _x, int _z)
     {
         return this.heights[_x + _z * kSize];
+    }
+
+    public void SetHeight(int _x, int _z, byte _height)
+    {
+        this.heights[_x + _z * kSize] = _height;
+    }
+
+    /// <summary>The y of the column's topmost terrain block (what stands on it left out).</summary>
+    public byte GetTerrainHeight(int _x, int _z)
+    {
+        int y = this.heights[_x + _z * kSize];
+        while (y > 0 && !isTerrain(this.GetBlock(_x, y, _z)))
+        {
+            y--;
+        }
+        return (byte)y;
+    }
+
+    /// <summary>The terrain surface's normal at the column, from the terrain heights beside it (inside the chunk).</summary>
+    public Vector3 GetTerrainNormal(int _x, int _z)
+    {
+        float dx = this.GetTerrainHeight(System.Math.Max(_x - 1, 0), _z) - this.GetTerrainHeight(System.Math.Min(_x + 1, kSize - 1), _z);
+        float dz = this.GetTerrainHeight(_x, System.Math.Max(_z - 1, 0)) - this.GetTerrainHeight(_x, System.Math.Min(_z + 1, kSize - 1));
+        return new Vector3(dx, 2f, dz).normalized;
+    }
+
+    public EnumDecoAllowed GetDecoAllowedAt(int _x, int _z)
+    {
+        return this.decoAllowed[_x + _z * kSize];
+    }
+
+    public void SetDecoAllowedAt(int _x, int _z, EnumDecoAllowed _allowed)
+    {
+        this.decoAllowed[_x + _z * kSize] = _allowed;
+    }
+
+    public List<EntitySpawner> GetEntitySpawners()
+    {
+        return this.entitySpawners;
     }
 
     private static bool isTerrain(BlockValue _bv)

@@ -2,11 +2,15 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Xml;
+using UnityEngine;
 
 /// <summary>
 /// Gives the chunks of a world: a chunk saved in the save game's region files is read from there,
 /// any other chunk inside the world's size is made from the world's flat terrain layers
-/// (Data/Worlds/&lt;name&gt;/map_info.xml).
+/// (Data/Worlds/&lt;name&gt;/map_info.xml), or, for a generated world (generated="true" and a seed
+/// in map_info.xml), by the world generator: the terrain of the chunk and of its +X, +Z and
+/// diagonal neighbours, then the registered decorators on the chunk, then the biome's deco blocks.
+/// The biomes come from Data/Config/biomes.xml, the prefabs from Data/Prefabs.
 /// </summary>
 public class ChunkProvider
 {
@@ -15,13 +19,39 @@ public class ChunkProvider
     private HashSet<long> savedChunks = new HashSet<long>();
     private List<BlockValue> layers = new List<BlockValue>();
     private int worldSize;
+    private World world;
 
-    public ChunkProvider(string _worldDir, string _regionDir)
+    /// <summary>The generator of a generated world, else null.</summary>
+    public RandomWorldGenerator Generator;
+
+    private TerrainFromBiomeCellData terrain;
+    private List<IWorldDecorator> decorators = new List<IWorldDecorator>();
+    private Dictionary<long, Chunk> generatedChunks = new Dictionary<long, Chunk>();
+
+    public ChunkProvider(World _world, string _worldDir, string _regionDir)
     {
+        this.world = _world;
         this.regionDir = _regionDir;
         XmlDocument mapInfo = new XmlDocument();
         mapInfo.Load(Path.Combine(_worldDir, "map_info.xml"));
         this.worldSize = int.Parse(mapInfo.DocumentElement.GetAttribute("size"));
+        if (mapInfo.DocumentElement.GetAttribute("generated") == "true")
+        {
+            _world.Seed = int.Parse(mapInfo.DocumentElement.GetAttribute("seed"));
+            XmlDocument biomes = new XmlDocument();
+            biomes.Load(Path.Combine(Path.Combine(Application.dataPath, "Config"), "biomes.xml"));
+            _world.Biomes = new WorldBiomes(biomes);
+            this.Generator = new RandomWorldGenerator(_worldDir, Path.GetDirectoryName(_regionDir), _world.Biomes, _world.Seed);
+            this.terrain = new TerrainFromBiomeCellData(_world);
+            DynamicPrefabDecorator prefabs = new DynamicPrefabDecorator(Path.Combine(Application.dataPath, "Prefabs"));
+            this.decorators.Add(new WorldDecoratorFromBiomeCellData(this.Generator.biomeProvider, prefabs));
+            WorldDecoratorPOIFromImage poiDecorator = new WorldDecoratorPOIFromImage(mapInfo.DocumentElement.GetAttribute("name"), prefabs);
+            if (poiDecorator.m_Poi != null)
+            {
+                this.decorators.Add(poiDecorator);
+            }
+            Log.Out("Generated world, seed {0}", _world.Seed);
+        }
         foreach (XmlElement layer in mapInfo.DocumentElement.GetElementsByTagName("layer"))
         {
             for (int i = int.Parse(layer.GetAttribute("height")); i > 0; i--)
@@ -55,6 +85,17 @@ public class ChunkProvider
             stream.Close();
             return chunk;
         }
+        if (this.Generator != null)
+        {
+            chunk = this.GetGeneratedChunk(_x, _z);
+            foreach (IWorldDecorator decorator in this.decorators)
+            {
+                decorator.DecorateChunkOverlapping(this.world, chunk, this.GetGeneratedChunk(_x + 1, _z), this.GetGeneratedChunk(_x, _z + 1), this.GetGeneratedChunk(_x + 1, _z + 1), this.world.Seed);
+            }
+            this.terrain.FillDecoration(chunk);
+            chunk.isModified = true;
+            return chunk;
+        }
         for (int y = 0; y < this.layers.Count; y++)
         {
             bool terrain = Block.list[this.layers[y].type].IsTerrain();
@@ -69,6 +110,20 @@ public class ChunkProvider
         }
         // A chunk made from the terrain is not in the save game yet.
         chunk.isModified = true;
+        return chunk;
+    }
+
+    /// <summary>The generated world's chunk with its terrain made (and what decoration wrote into it so far).</summary>
+    public Chunk GetGeneratedChunk(int _x, int _z)
+    {
+        long key = WorldChunkCache.MakeChunkKey(_x, _z);
+        Chunk chunk;
+        if (!this.generatedChunks.TryGetValue(key, out chunk))
+        {
+            chunk = new Chunk(_x, _z);
+            this.terrain.GenerateTerrain(chunk);
+            this.generatedChunks[key] = chunk;
+        }
         return chunk;
     }
 

@@ -8,6 +8,9 @@ public class LootContainer
 {
     public static LootContainer[] lootList = new LootContainer[ushort.MaxValue + 1];
 
+    /// <summary>The placeholder blocks of loot.xml and the blocks that stand for them.</summary>
+    public static LootPlaceholderMap lootPlaceholderMap = new LootPlaceholderMap();
+
     public int Id;
 
     /// <summary>Columns and rows of the container's slots.</summary>

@@ -11,7 +11,9 @@ public class LootFromXml
 
     /// <summary>
     /// One LootContainer per &lt;lootcontainer id size="cols,rows" sound_open sound_close&gt;, with an
-    /// entry per &lt;item name count="min-max" prob&gt; child (count 1 and prob 1 when left out).
+    /// entry per &lt;item name count="min-max" prob&gt; child (count 1 and prob 1 when left out); and
+    /// the placeholder blocks, &lt;lootplaceholder name&gt; with a &lt;block name&gt; child for each block
+    /// that may stand for it.
     /// </summary>
     public static bool LoadLootContainers(XmlFile _xmlFile)
     {
@@ -40,6 +42,14 @@ public class LootFromXml
                     container.items.Add(entry);
                 }
                 LootContainer.lootList[container.Id] = container;
+            }
+            LootContainer.lootPlaceholderMap = new LootPlaceholderMap();
+            foreach (XmlElement placeholder in _xmlFile.XmlDoc.DocumentElement.GetElementsByTagName("lootplaceholder"))
+            {
+                foreach (XmlElement block in placeholder.GetElementsByTagName("block"))
+                {
+                    LootContainer.lootPlaceholderMap.Add(Block.GetBlockValue(placeholder.GetAttribute("name")), Block.GetBlockValue(block.GetAttribute("name")));
+                }
             }
             return true;
         }

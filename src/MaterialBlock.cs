@@ -21,6 +21,14 @@ public class MaterialBlock
 
     public int StabilityGlue;
 
+    /// <summary>Plants grow only on blocks whose material's FertileLevel is above 0.</summary>
+    public bool IsPlant;
+
+    public int FertileLevel;
+
+    /// <summary>Ground cover (grass, snow) that big decorations may stand in.</summary>
+    public bool IsGroundCover;
+
     public DataItem<int> Mass = new DataItem<int>(1);
 
     public MaterialBlock(string _id)
@@ -36,6 +44,9 @@ public class MaterialBlock
         this.Properties.Values.TryGetValue("DamageCategory", out this.DamageCategory);
         this.Properties.Values.TryGetValue("ForgeCategory", out this.ForgeCategory);
         this.IsLiquid = this.Properties.Values.TryGetValue("IsLiquid", out value) && bool.Parse(value);
+        this.IsPlant = this.Properties.Values.TryGetValue("IsPlant", out value) && bool.Parse(value);
+        this.IsGroundCover = this.Properties.Values.TryGetValue("IsGroundCover", out value) && bool.Parse(value);
+        this.FertileLevel = this.Properties.Values.TryGetValue("FertileLevel", out value) ? int.Parse(value) : 0;
         if (this.Properties.Values.TryGetValue("StabilityGlue", out value))
         {
             this.StabilityGlue = int.Parse(value);

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
 
+namespace RWG2.PathGenerators;
+
 public class PathAbstract
 {
     public int Version = 1;
@@ -163,8 +165,6 @@ public class PathAbstract
                     break;
                 }
             }
-
-            ret = true;
         }
 
         return ret;
@@ -320,7 +320,7 @@ public class PathAbstract
             float iPlusDist = Vector2.Distance(newPoint, Points[i].Point);
 
             PathPoint tmpPlus = Points[0];
-            float distMaxx = Vector2.Distance(tmpPlus.Point, ((Points[0].Point - (Points[Points.Count - 1].Point)) / 2.0f));
+            float distMaxx = Vector2.Distance(tmpPlus.Point, ((Points[0].Point + (Points[Points.Count - 1].Point)) / 2.0f));
             float tempOffsetDist = offsetDist;
 
             //Modify max offset distance based on distance from middle point
@@ -337,7 +337,7 @@ public class PathAbstract
             Vector2 offsetB = newPoint + RandomWorldGenerator.XUtils.GetLineNormalLeft(Points[i - 1].Point, Points[i].Point) * tempOffsetDist; //GetLineNormalLeft
 
             //Pseudo-randomly offset new points
-            if (localRand.Next(0, 1) > 0)
+            if (localRand.Next(0, 2) > 0)
             {
                 newPoint = offsetA;
             }

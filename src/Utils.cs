@@ -81,4 +81,48 @@ public static class Utils
         _min = (T)Convert.ChangeType(dash < 0 ? _s.Trim() : _s.Substring(0, dash).Trim(), typeof(T), CultureInfo.InvariantCulture);
         _max = dash < 0 ? _min : (T)Convert.ChangeType(_s.Substring(dash + 1).Trim(), typeof(T), CultureInfo.InvariantCulture);
     }
+
+    /// <summary>A hash of the position and seed, the same in every run.</summary>
+    public static int HashOfPos(int _x, int _z, int _seed)
+    {
+        unchecked
+        {
+            int h = _x * 73856093 ^ _z * 19349663 ^ _seed * 83492791;
+            h ^= h >> 13;
+            h *= 1274126177;
+            return h ^ (h >> 16);
+        }
+    }
+
+    /// <summary>A random sequence of its own for the position and seed.</summary>
+    public static System.Random RandomFromSeedOnPos(int _x, int _z, int _seed)
+    {
+        return new System.Random(HashOfPos(_x, _z, _seed));
+    }
+
+    public static int FastMax(int _a, int _b)
+    {
+        return _a > _b ? _a : _b;
+    }
+
+    /// <summary>The unit step from a block to its neighbour on the face.</summary>
+    public static Vector3 BlockFaceToVector(BlockFace _face)
+    {
+        switch (_face)
+        {
+            case BlockFace.Top:
+                return Vector3.up;
+            case BlockFace.Bottom:
+                return Vector3.down;
+            case BlockFace.North:
+                return Vector3.forward;
+            case BlockFace.South:
+                return -Vector3.forward;
+            case BlockFace.East:
+                return Vector3.right;
+            case BlockFace.West:
+                return -Vector3.right;
+        }
+        return Vector3.zero;
+    }
 }

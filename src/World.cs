@@ -19,6 +19,13 @@ public class World : WorldBase
     public ChunkManager m_ChunkManager;
     public DictionaryList<int, Entity> Entities = new DictionaryList<int, Entity>();
 
+    /// <summary>The seed a generated world is made from (map_info.xml), and its biomes; 0 and null for a flat world.</summary>
+    public int Seed;
+    public WorldBiomes Biomes;
+
+    /// <summary>True in the world editor, where generation places loot placeholders as they are.</summary>
+    public bool bEditorMode;
+
     private string saveDir;
     private double worldTimeFraction;
     private int lastEntityId;
@@ -31,7 +38,7 @@ public class World : WorldBase
     {
         string worldDir = GameIO.GetWorldDir(_worldName);
         this.saveDir = GameIO.GetSaveGameDir(_worldName, _gameName);
-        this.ChunkClusters.Add(new ChunkCluster(new ChunkProvider(worldDir, Path.Combine(this.saveDir, "Region"))));
+        this.ChunkClusters.Add(new ChunkCluster(new ChunkProvider(this, worldDir, Path.Combine(this.saveDir, "Region"))));
         this.m_ChunkManager = new ChunkManager(this.ChunkCache);
         this.aiDirector = new AIDirector(this);
         string stateFile = Path.Combine(this.saveDir, "main.ttw");
@@ -65,6 +72,12 @@ public class World : WorldBase
     public static int toBlockXZ(int _v)
     {
         return _v & 15;
+    }
+
+    /// <summary>The position inside its chunk of the block at the world position.</summary>
+    public static Vector3i toBlock(int _x, int _y, int _z)
+    {
+        return new Vector3i(toBlockXZ(_x), _y, toBlockXZ(_z));
     }
 
     public override BlockValue GetBlock(int _x, int _y, int _z)
@@ -194,6 +207,10 @@ public class World : WorldBase
         {
             cluster.SaveModifiedChunks();
             cluster.ChunkProvider.ClearCache();
+        }
+        if (this.ChunkCache.ChunkProvider.Generator != null)
+        {
+            this.ChunkCache.ChunkProvider.Generator.Save(this.saveDir);
         }
         Directory.CreateDirectory(this.saveDir);
         using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(this.saveDir, "main.ttw"))))

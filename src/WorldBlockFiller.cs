@@ -116,7 +116,7 @@ public class WorldBlockFiller
 		}
 		// rows is shared by every decoration in fillChunk, so earlier decorations can use up the
 		// budget of later ones.
-		while (rows >= 0 && num2 >= 0)
+		while (rows >= 0 && num2 > 0)
 		{
 			bool flag = false;
 			if (getBlockTop(num3, b + 1, num4) == byte.MaxValue)

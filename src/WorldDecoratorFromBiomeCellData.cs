@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using RWG2.PathGenerators;
 using System.Collections.Generic;
 
 // Replaces some WorldDecoratorBlocks with a (mostly) cell based generation. Does normal generation if this cell wasn't initialized.
@@ -280,7 +281,8 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
     private void DecorateChunkColumnCellData(World world, Chunk chunkAtLocalPos,  Chunk cXp1Z, Chunk cXZp1, Chunk cXp1Zp1, int dawnChunkX, int dawnChunkZ, int localXoffset, int localZoffset, BiomeDefinition Biome, HubCell cell)
     {
         Chunk chunk = chunkAtLocalPos;
-        int currentHeight = chunk.GetTerrainHeight(localXoffset, localZoffset);
+        // The cell above the topmost terrain block: the surface spot, and the top of the cave scan.
+        int currentHeight = chunk.GetTerrainHeight(localXoffset, localZoffset) + 1;
 
         // yPositions and yPositionsBiome are parallel lists. Entry i pairs a height with the biome
         // id used to pick decoration there.
@@ -417,7 +419,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                 {
                     continue;
                 }
-                if (decorationblock.blockMaterial.IsPlant && Block.list[chunk.GetBlock(localXoffset, currentHeight, localZoffset).type].blockMaterial.FertileLevel == 0)
+                if (decorationblock.blockMaterial.IsPlant && Block.list[chunk.GetBlock(localXoffset, currentHeight - 1, localZoffset).type].blockMaterial.FertileLevel == 0)
                 {
                     continue;
                 }
@@ -458,18 +460,18 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                             else if (localx >= 16 && localz < 16)
                             {
                                 chunkAtPosition = cXp1Z;
-                                localx = 0;
+                                localx -= 16;
                             }
                             else if (localx < 16 && localz >= 16)
                             {
                                 chunkAtPosition = cXZp1;
-                                localz = 0;
+                                localz -= 16;
                             }
                             else
                             {
                                 chunkAtPosition = cXp1Zp1;
-                                localx = 0;
-                                localz = 0;
+                                localx -= 16;
+                                localz -= 16;
                             }
 
                             EnumDecoAllowed allowed = chunkAtPosition.GetDecoAllowedAt(localx, localz);
@@ -499,8 +501,8 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                                     break;
                                 }
                             }
-                            int worldPosXInt2x = worldPosX + localXoffset + MaxDecorationRadius + xDecorationOffset;
-                            int worldPosZInt2z = worldPosZ + localZoffset + MaxDecorationRadius + zDecorationOffset;
+                            int worldPosXInt2x = worldPosX + MaxDecorationRadius + xDecorationOffset;
+                            int worldPosZInt2z = worldPosZ + MaxDecorationRadius + zDecorationOffset;
                             float normdist;
                             BiomeDefinition BiomeAtCurrentDecorationPos = biomeProvider.GetBiomeAt(worldPosXInt2x, worldPosZInt2z, out normdist); // Get the Overlapped BiomeDefinition, NOT the mix
                             int idx_subbiome = biomeProvider.GetSubBiomeIdxAt(BiomeAtCurrentDecorationPos, worldPosXInt2x, chunkAtPosition.GetTerrainHeight(localx, localz), worldPosZInt2z, normdist);
@@ -680,6 +682,8 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                 byte height = chunk.GetTerrainHeight(localXoffset, localZoffset);
                 byte pathHeight = (byte)(height + 1);
                 PoiMapElement poiForceElement = world.Biomes.getPoiForColor(Convert.ToUInt32("FFFF00FF", 16));
+                // The path's surface block goes into a copy, so the shared map element stays as it is.
+                poiForceElement = poiForceElement == null ? new PoiMapElement() : poiForceElement.Clone();
 
                 // The outer 1.5 blocks of a highway get broken stone, except at the path's first
                 // and last point. With radius 5 and squared distance 16, 5 - 4 = 1 counts as edge.
@@ -808,18 +812,18 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                                         else if (localx >= 16 && localz < 16)
                                         {
                                             chunkAtPosition = cXp1Z;
-                                            localx = 0;
+                                            localx -= 16;
                                         }
                                         else if (localx < 16 && localz >= 16)
                                         {
                                             chunkAtPosition = cXZp1;
-                                            localz = 0;
+                                            localz -= 16;
                                         }
                                         else
                                         {
                                             chunkAtPosition = cXp1Zp1;
-                                            localx = 0;
-                                            localz = 0;
+                                            localx -= 16;
+                                            localz -= 16;
                                         }
 
                                         EnumDecoAllowed allowed = chunkAtPosition.GetDecoAllowedAt(localx, localz);

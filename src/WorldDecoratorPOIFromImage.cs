@@ -107,8 +107,7 @@ public class WorldDecoratorPOIFromImage : IWorldDecorator
 					}
 					if (poiForColor.m_BlockBelow.type != 0)
 					{
-						// Overwrites the POI block just placed at num.
-						BlockValue blockValue4 = chunk.SetBlockRaw(i, num, j, poiForColor.m_BlockBelow);
+						BlockValue blockValue4 = chunk.SetBlockRaw(i, num - 1, j, poiForColor.m_BlockBelow);
 					}
 					if (poiForColor.m_YPosFill > 0 && changeWaterDensity)
 					{
@@ -160,21 +159,20 @@ public class WorldDecoratorPOIFromImage : IWorldDecorator
 									else if (num3 >= 16 && num4 < 16)
 									{
 										chunk2 = cXp1Z;
-										// Cells past the edge map to column 0 of the neighbour:
-										// i=15 with radius 2 checks neighbour column 0 for 16 and
-										// for 17.
-										num3 = 0;
+										// Cells past the edge are the neighbour's columns: 16 is its
+										// column 0, 17 its column 1.
+										num3 -= 16;
 									}
 									else if (num3 < 16 && num4 >= 16)
 									{
 										chunk2 = cXZp1;
-										num4 = 0;
+										num4 -= 16;
 									}
 									else
 									{
 										chunk2 = cXp1Zp1;
-										num3 = 0;
-										num4 = 0;
+										num3 -= 16;
+										num4 -= 16;
 									}
 									BlockValue block5 = chunk2.GetBlock(num3, num + 1, num4);
 									if (block5.type != 0 && !Block.list[block5.type].blockMaterial.IsGroundCover)
@@ -206,18 +204,18 @@ public class WorldDecoratorPOIFromImage : IWorldDecorator
 									else if (num7 >= 16 && num8 < 16)
 									{
 										chunk3 = cXp1Z;
-										num7 = 0;
+										num7 -= 16;
 									}
 									else if (num7 < 16 && num8 >= 16)
 									{
 										chunk3 = cXZp1;
-										num8 = 0;
+										num8 -= 16;
 									}
 									else
 									{
 										chunk3 = cXp1Zp1;
-										num7 = 0;
-										num8 = 0;
+										num7 -= 16;
+										num8 -= 16;
 									}
 									chunk3.SetDecoAllowedAt(num7, num8, EnumDecoAllowed.NoStreetDeco);
 								}

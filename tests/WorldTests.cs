@@ -91,7 +91,7 @@ public class WorldTests
         string data = UseTempGameData();
         Assert.Equal(File.ReadAllText(Path.Combine(data, "Worlds", "Flatland", "map_info.xml")), File.ReadAllText(Path.Combine(TestWorld.RepoRoot, "Data", "Worlds", "Flatland", "map_info.xml")));
         GameUtils.CreateEmptyFlatLevel("Small", 64);
-        ChunkProvider provider = new ChunkProvider(GameIO.GetWorldDir("Small"), Path.Combine(data, "Region"));
+        ChunkProvider provider = new ChunkProvider(null, GameIO.GetWorldDir("Small"), Path.Combine(data, "Region"));
         Chunk chunk = provider.RequestChunk(-2, 1);
         Assert.Equal("terrGrass", Block.list[chunk.GetBlock(3, 59, 4).type].GetBlockName());
         Assert.True(chunk.GetBlock(3, 60, 4).isair);

@@ -109,20 +109,33 @@ namespace RWG2
 
         public void SetPaths(IEnumerator<RWG2.PathGenerators.PathAbstract> paths)
         {
+            List<RWG2.PathGenerators.PathAbstract> list = new List<RWG2.PathGenerators.PathAbstract>();
+            while (paths.MoveNext())
+            {
+                list.Add(paths.Current);
+            }
+            this.Paths = list.ToArray();
         }
 
         public void SetLots(IEnumerator<HubCell.Lot> lots)
         {
+            List<HubCell.Lot> list = new List<HubCell.Lot>();
+            while (lots.MoveNext())
+            {
+                list.Add(lots.Current);
+            }
+            this.Lots = list.ToArray();
         }
 
+        // The paths whose bounds hold the column.
         public RWG2.PathGenerators.PathAbstract[] GetPathsAt(int x, int z)
         {
-            return null;
+            return Array.FindAll(this.Paths, (p) => p.IsInBoundingBox(new Vector2(x, z)));
         }
 
         public HubCell.Lot[] GetLotsAt(int x, int z)
         {
-            return null;
+            return Array.FindAll(this.Lots, (l) => l.Area.Contains(new Vector2(x, z)));
         }
     }
 }

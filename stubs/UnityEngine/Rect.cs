@@ -27,6 +27,14 @@ namespace UnityEngine
             m_Height = size.y;
         }
 
+        public Rect(Rect source)
+        {
+            m_X = source.m_X;
+            m_Y = source.m_Y;
+            m_Width = source.m_Width;
+            m_Height = source.m_Height;
+        }
+
         public float x { get { return m_X; } set { m_X = value; } }
         public float y { get { return m_Y; } set { m_Y = value; } }
         public float width { get { return m_Width; } set { m_Width = value; } }

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Resources, AssetBundle and their requests (engine asset loading). There is
 // no asset database: Resources finds text and byte files under <dataPath>/Resources by path and
-// hands them out as TextAssets; an AssetBundle holds the assets added to it by name.
+// hands them out as TextAssets, and PNG files as Texture2Ds where a texture is asked for; an
+// AssetBundle holds the assets added to it by name.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -57,6 +58,12 @@ namespace UnityEngine
 
         public static Object Load(string _path, Type _type)
         {
+            string image = Path.Combine(Application.dataPath, "Resources", _path + ".png");
+            if (_type == typeof(Texture2D) && File.Exists(image))
+            {
+                Texture2D texture = new Texture2D(1, 1) { name = Path.GetFileNameWithoutExtension(image) };
+                return texture.LoadImage(File.ReadAllBytes(image)) ? texture : null;
+            }
             foreach (string ext in extensions)
             {
                 string file = Path.Combine(Application.dataPath, "Resources", _path + ext);
@@ -72,6 +79,11 @@ namespace UnityEngine
         public static T Load<T>(string _path) where T : Object
         {
             return Load(_path, typeof(T)) as T;
+        }
+
+        /// <summary>Nothing is held for a loaded asset beyond the object itself, which the caller lets go.</summary>
+        public static void UnloadAsset(Object _asset)
+        {
         }
 
         public static ResourceRequest LoadAsync(string _path)

@@ -1,5 +1,8 @@
-// Stand-in for UnityEngine.Texture2D and TextureFormat (engine texture): it keeps its size;
-// LoadImage reads the size from PNG data and refuses anything else.
+// Stand-in for UnityEngine.Texture2D and TextureFormat (engine texture): it keeps its size and
+// pixels; LoadImage decodes PNG data (through StbImageSharp) and refuses anything else.
+// GetPixels32 gives the pixels row by row from the bottom row up, as the engine does.
+using StbImageSharp;
+
 namespace UnityEngine
 {
     public enum TextureFormat
@@ -12,6 +15,8 @@ namespace UnityEngine
 
     public class Texture2D : Object
     {
+        private Color32[] pixels;
+
         public Texture2D(int _width, int _height)
             : this(_width, _height, TextureFormat.RGBA32, true)
         {
@@ -21,6 +26,7 @@ namespace UnityEngine
         {
             width = _width;
             height = _height;
+            pixels = new Color32[_width * _height];
         }
 
         public int width { get; private set; }
@@ -41,9 +47,24 @@ namespace UnityEngine
                     return false;
                 }
             }
-            width = (_data[16] << 24) | (_data[17] << 16) | (_data[18] << 8) | _data[19];
-            height = (_data[20] << 24) | (_data[21] << 16) | (_data[22] << 8) | _data[23];
+            ImageResult image = ImageResult.FromMemory(_data, ColorComponents.RedGreenBlueAlpha);
+            width = image.Width;
+            height = image.Height;
+            pixels = new Color32[width * height];
+            for (int y = 0; y < height; y++)
+            {
+                for (int x = 0; x < width; x++)
+                {
+                    int source = ((height - 1 - y) * width + x) * 4;
+                    pixels[y * width + x] = new Color32(image.Data[source], image.Data[source + 1], image.Data[source + 2], image.Data[source + 3]);
+                }
+            }
             return true;
+        }
+
+        public Color32[] GetPixels32()
+        {
+            return (Color32[])pixels.Clone();
         }
     }
 }

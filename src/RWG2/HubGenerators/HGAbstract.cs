@@ -48,9 +48,9 @@ namespace RWG2.HubGenerators
             this.seed = _seed;
 
             this.Height = (int)getFullHeightAt(Mathf.FloorToInt(_position.x), Mathf.FloorToInt(_position.y));
-            if (this.Height < RWGRules.Instance.CurrentTerrainGenerator.BaseHeight + 2)
+            if (this.Height < TerrainFromBiomeCellData.BaseHeight + 2)
             {
-                this.Height = RWGRules.Instance.CurrentTerrainGenerator.BaseHeight + 2;
+                this.Height = TerrainFromBiomeCellData.BaseHeight + 2;
             }
         }
 
@@ -65,7 +65,7 @@ namespace RWG2.HubGenerators
 
         protected float getFullHeightAt(int _x, int _y)
         {
-            return RWGCore.Instance.biomeProvider.GetPreTrimHeightAt(_x, _y) + RWGRules.Instance.CurrentTerrainGenerator.BaseHeight;
+            return RandomWorldGenerator.Instance.biomeProvider.GetPreTrimHeightAt(_x, _y) + TerrainFromBiomeCellData.BaseHeight;
         }
 
         public virtual void Init()
@@ -122,7 +122,7 @@ namespace RWG2.HubGenerators
                     if (this.BoundingBox.Contains(new Vector2(x, iy)))
                     {
                         hpn.SocketTypeMain = HubCell.SocketType.Hub;
-                        hpn.Height = (short)(this.Height - RWGRules.Instance.CurrentTerrainGenerator.BaseHeight - 1);
+                        hpn.Height = (short)(this.Height - TerrainFromBiomeCellData.BaseHeight - 1);
                     }
                     else
                     {
@@ -131,7 +131,7 @@ namespace RWG2.HubGenerators
                         {
                             hpn.SocketTypeMain = HubCell.SocketType.HubEdge;
                         }
-                        hpn.Height = (short)(this.Height - RWGRules.Instance.CurrentTerrainGenerator.BaseHeight - 1);
+                        hpn.Height = (short)(this.Height - TerrainFromBiomeCellData.BaseHeight - 1);
                     }
                     this.hubCell.SetHubPathNodeByGridPos(hpn, hpn.IndexX, hpn.IndexY);
                 }
@@ -262,7 +262,7 @@ namespace RWG2.HubGenerators
         {
             if (this.BoundingBox.Contains(new Vector2(x, z)))
             {
-                terrainHeight = this.Height - RWGRules.Instance.CurrentTerrainGenerator.BaseHeight;
+                terrainHeight = this.Height - TerrainFromBiomeCellData.BaseHeight;
 
                 if (terrainHeight < 0)
                 {

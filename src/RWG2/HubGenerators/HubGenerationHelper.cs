@@ -20,7 +20,7 @@ namespace RWG2.HubGenerators
                     point.Normal = nextPoint.Point - _path.Points[i].Point;
                     point.Normal.Normalize();
                 }
-                else
+                else if (i > 0)
                 {
                     point.Normal = _path.Points[i - 1].Normal;
                 }
@@ -38,10 +38,12 @@ namespace RWG2.HubGenerators
 
         public static void CreatePathFromTo(Vector2 _townshipCenter, Vector2 _from, Vector2 _to, float _pathRadius, BlockValue _pathMaterial, PathType _pathType, ref List<PathAbstract> paths, HubCell hubCell, float _height)
         {
-            List<PathAbstract> existingPaths = paths.Where((a) => { if (a.Points != null && a.Points.Count > 0 && a.Points[0].Point.Equals(_from) && a.Points[1].Point.Equals(_to)) return true; return false; }).ToList();
+            List<PathAbstract> existingPaths = paths.Where((a) => { if (a.Points != null && a.Points.Count > 1 && a.Points[0].Point.Equals(_from) && a.Points[1].Point.Equals(_to)) return true; return false; }).ToList();
             if (existingPaths.Count > 0) return;
 
-            paths.Add(new PathStreet(_from, _to, hubCell,  _height, _pathMaterial, _pathRadius));
+            PathStreet street = new PathStreet(_from, _to, hubCell,  _height, _pathMaterial, _pathRadius);
+            street.Type = _pathType;
+            paths.Add(street);
         }
     }
 }
