@@ -141,4 +141,116 @@ public class WorldGenTests
         Assert.True(placed > 100);
         TestWorld.Stop();
     }
+
+    /// <summary>A biome provider that gives one biome everywhere, without sub-biomes.</summary>
+    private class OneBiome : IBiomeProvider
+    {
+        public BiomeDefinition Biome;
+
+        public BiomeDefinition GetBiomeAt(int _x, int _z, out float _normDist)
+        {
+            _normDist = 0f;
+            return this.Biome;
+        }
+
+        public int GetSubBiomeIdxAt(BiomeDefinition _biome, int _x, int _y, int _z, float _normDist)
+        {
+            return -1;
+        }
+    }
+
+    private static Chunk Flat(int _x, int _z, Func<int, string> _topOfColumnX)
+    {
+        Chunk chunk = new Chunk(_x, _z);
+        for (int i = 0; i < 16 * 61 * 16; i++)
+        {
+            chunk.SetBlockRaw(i % 16, i / 256, i / 16 % 16, Block.GetBlockValue(i / 256 == 60 ? _topOfColumnX(i % 16) : "terrStone"));
+        }
+        return chunk;
+    }
+
+    /// <summary>Decorates a flat chunk of a cell without town or paths with one deco block of probability 1; the +X neighbour's columns from 1 on take only what _neighbour allows.</summary>
+    private static Chunk Decorate(World _world, string _deco, Func<int, string> _top, int _firstFreeX, EnumDecoAllowed _neighbour)
+    {
+        HubCell cell = Enumerable.Range(8, 64).Select(_i => RandomWorldGenerator.Instance.GetBiomeCellByWorldPos(_world.Seed, _i * HubCell.Size, 0, true)).First(_c => _c.Hub == null && _c.Data.Paths.Length == 0);
+        BiomeDefinition biome = new BiomeDefinition { m_Id = 200 };
+        biome.m_DecoBlocks.Add(new BiomeBlockDecoration { m_BlockValue = Block.GetBlockValue(_deco), m_Prob = 1.0 });
+        RandomWorldGenerator.Instance.BiomeDefinitions[200] = biome;
+        int x = cell.CellX * HubCell.Size / 16 + 3;
+        Chunk chunk = Flat(x, 3, _top);
+        Chunk neighbour = Flat(x + 1, 3, _top);
+        for (int i = 0; i < 256; i++)
+        {
+            if (i % 16 < _firstFreeX)
+            {
+                chunk.SetDecoAllowedAt(i % 16, i / 16, EnumDecoAllowed.NoBigNoSmall);
+            }
+            if (i % 16 > 0)
+            {
+                neighbour.SetDecoAllowedAt(i % 16, i / 16, _neighbour);
+            }
+        }
+        new WorldDecoratorFromBiomeCellData(new OneBiome { Biome = biome }, null).DecorateChunkOverlapping(_world, chunk, neighbour, Flat(x, 4, _top), Flat(x + 1, 4, _top), _world.Seed);
+        return chunk;
+    }
+
+    private static int countAbove(Chunk _chunk, string _block, Func<int, bool> _columnX)
+    {
+        return Enumerable.Range(0, 256).Count(_i => _columnX(_i % 16) && _chunk.GetBlock(_i % 16, 61, _i / 16).type == Block.GetBlockValue(_block).type);
+    }
+
+    [Fact]
+    public void DecoratorPutsPlantsOnFertileGroundAndChecksTheNeighboursOwnColumns()
+    {
+        TestWorld.UseTempDataPath();
+        World world = Start("Gaps");
+        Chunk half = Decorate(world, "plantGrass", _x => _x < 8 ? "terrStone" : "terrGrass", 0, EnumDecoAllowed.Everything);
+        Assert.Equal(0, countAbove(half, "plantGrass", _x => _x < 8));
+        Assert.True(countAbove(half, "plantGrass", _x => _x >= 8) > 100);
+
+        // From column 13 a tree of radius 2 reaches the neighbour's columns 0 and 1.
+        Assert.True(countAbove(Decorate(world, "treeOak", _x => "terrGrass", 13, EnumDecoAllowed.Everything), "treeOak", _x => true) > 0);
+        Assert.Equal(0, countAbove(Decorate(world, "treeOak", _x => "terrGrass", 13, EnumDecoAllowed.Nothing), "treeOak", _x => true));
+        TestWorld.Stop();
+    }
+
+    [Fact]
+    public void FillerPlacesNoMoreClustersThanItsTarget()
+    {
+        string data = TestWorld.UseTempDataPath();
+        StaticDataLoader.LoadAll(Path.Combine(data, "Config"));
+        XmlDocument xml = new XmlDocument();
+        xml.LoadXml("<w><biome id='1' name='a' color='1'><block name='rockSmall' prob='0.005' /></biome><biome id='2' name='b' color='2'><block name='rockSmall' prob='0.05' /></biome></w>");
+        foreach (int color in new[] { 1, 2 })
+        {
+            Chunk chunk = Flat(0, 0, _x => "terrGrass");
+            WorldBlockFiller filler = new WorldBlockFiller(color, null, new System.Random(3), new WorldBiomes(xml));
+            filler.resetBlockInformation();
+            for (int i = 0; i < 100; i++)
+            {
+                filler.setBlockToFill(i % 10, 0, i / 10, 60);
+            }
+            filler.fillChunk(chunk);
+            int count = countAbove(chunk, "rockSmall", _x => true);
+            Assert.True(color == 1 ? count == 0 : count > 0 && count <= 5);
+        }
+    }
+
+    [Fact]
+    public void RiverJigglesToBothSidesNearItsLineAndOverlapsOnlyAlongIt()
+    {
+        TestWorld.UseTempDataPath();
+        Start("River");
+        BlockValue water = Block.GetBlockValue("terrWater");
+        PathRiver straight = new PathRiver(new Vector2(-50f, 0f), new Vector2(50f, 0f), null, water);
+        Assert.All(straight.Points, _p => Assert.True(Mathf.Abs(_p.Point.y) <= 12f && Mathf.Abs(_p.Point.x) <= 50f));
+        Assert.Contains(straight.Points, _p => _p.Point.y > 1f);
+        Assert.Contains(straight.Points, _p => _p.Point.y < -1f);
+
+        PathRiver diagonal = new PathRiver(new Vector2(-50f, -50f), new Vector2(50f, 50f), null, water);
+        Assert.True(diagonal.Overlaps(new Rect(-2f, -2f, 4f, 4f)));
+        Assert.True(diagonal.BoundingBox.Contains(new Vector2(45f, -45f)));
+        Assert.False(diagonal.Overlaps(new Rect(44f, -46f, 2f, 2f)));
+        TestWorld.Stop();
+    }
 }
