@@ -1,4 +1,6 @@
-/// <summary>A side of a block.</summary>
+/// <summary>
+/// A side of a block cell.
+/// </summary>
 public enum BlockFace : byte
 {
     Top,
