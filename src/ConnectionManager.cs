@@ -124,7 +124,7 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>
         ClientInfo cInfo = this.Clients.ByNetworkPlayer(_networkPlayer);
         if (cInfo != null)
         {
-            GameManager.Instance.PlayerDisconnected(cInfo);
+            GameManager.Instance.PlayerDisconnected(cInfo, false);
             this.Clients.Remove(cInfo);
         }
     }

@@ -103,6 +103,13 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     protected void OnApplicationQuit()
     {
         Log.Out("Shutting down");
+        if (Steam.Network.IsServer)
+        {
+            foreach (ClientInfo cInfo in ConnectionManager.Instance.Clients.List)
+            {
+                this.PlayerDisconnected(cInfo, true);
+            }
+        }
         ModManager.GameShutdown();
         if (this.World != null)
         {
@@ -248,11 +255,11 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         ModManager.PlayerSpawnedInWorld(_cInfo, RespawnType.NewGame, new Vector3i(pos));
     }
 
-    /// <summary>A client left: its player leaves the world.</summary>
-    public void PlayerDisconnected(ClientInfo _cInfo)
+    /// <summary>A client left, or the server shuts down: its player leaves the world.</summary>
+    public void PlayerDisconnected(ClientInfo _cInfo, bool _bShutdown)
     {
         Log.Out("Player '{0}' ({1}) disconnected", _cInfo.playerName, _cInfo.playerId);
-        ModManager.PlayerDisconnected(_cInfo, false);
+        ModManager.PlayerDisconnected(_cInfo, _bShutdown);
         EACServer.Instance.FreeUser(_cInfo);
         Steam.Authentication.Server.EndSession(_cInfo);
         EntityPlayer player = this.World == null ? null : this.World.GetEntity(_cInfo.entityId) as EntityPlayer;

@@ -118,4 +118,17 @@ public class ConsoleTests
         Assert.Equal("Missing '\"' to terminate a quoted string at position 5", TestWorld.Run("sgp \"x"));
         TestWorld.Stop();
     }
+
+    [Fact]
+    public void HelpListsTheCommandsAndShowsOnesHelp()
+    {
+        Start();
+        string list = TestWorld.Run("help");
+        Assert.Contains("SetTime, st => ", list);
+        Assert.Contains("servermessage => Sends a chat message", list);
+        Assert.StartsWith("Usage:", TestWorld.Run("help ST"));
+        Assert.Equal("Sends a chat message from the server to every player", TestWorld.Run("help servermessage"));
+        Assert.Equal("Command not found: nope", TestWorld.Run("help nope"));
+        TestWorld.Stop();
+    }
 }

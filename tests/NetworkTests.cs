@@ -5,11 +5,18 @@ using Xunit;
 public class NetworkTests
 {
     private const ulong AliceId = 76561198000000001;
+    private const ulong BobId = 76561198000000002;
+
+    private static void Join(TestClient _client)
+    {
+        _client.Game.Connect(27100);
+        Assert.True(_client.RunUntil(() => _client.Game.LocalPlayerId != -1));
+    }
 
     private static void StartServer(params string[] _settings)
     {
         TestWorld.UseTempDataPath();
-        TestWorld.StartDedicated(TestWorld.Config(new[] { "GameWorld", "Flatland", "GameName", "Net", "ServerPort", "27100" }.Concat(_settings).ToArray()));
+        TestWorld.StartDedicated(TestWorld.Config(new[] { "GameWorld", "Flatland", "GameName", "Net", "ServerPort", "27100", "EACEnabled", "false" }.Concat(_settings).ToArray()));
     }
 
     [Fact]
@@ -40,5 +47,77 @@ public class NetworkTests
         Assert.Null(world.GetEntity(2));
         TestClient.SetPlatform("SteamGameServer", "acceptsTickets", false);
         TestWorld.Stop();
+    }
+
+    [Fact]
+    public void RefusedTicketsAndTheWhitelistKeepPlayersOut()
+    {
+        StartServer();
+        using (TestClient alice = new TestClient("Alice", AliceId))
+        using (TestClient bob = new TestClient("Bob", BobId))
+        {
+            alice.Game.Connect(27100);
+            Assert.True(alice.RunUntil(() => alice.Game.LogLines("Disconnected from server").Length > 0 && ConnectionManager.Instance.Clients.Count == 0));
+            Assert.Equal(0, GameManager.Instance.World.Entities.Count);
+
+            TestClient.SetPlatform("SteamGameServer", "acceptsTickets", true);
+            Join(alice);
+            Assert.Contains("Added player with SteamId " + AliceId, TestWorld.Run("whitelist add Alice"));
+            bob.Game.Connect(27100);
+            Assert.True(bob.RunUntil(() => bob.Game.LogLines("Disconnected from server").Length > 0 && ConnectionManager.Instance.Clients.Count == 1));
+            Assert.Equal("Alice", ConnectionManager.Instance.Clients.List.Single().playerName);
+            Assert.Equal(1, GameManager.Instance.World.Entities.Count);
+        }
+        TestClient.SetPlatform("SteamGameServer", "acceptsTickets", false);
+        TestWorld.Stop();
+    }
+
+    [Fact]
+    public void ServerMessageAndTreasurePointRepliesReachThePlayer()
+    {
+        TestClient.SetPlatform("SteamGameServer", "acceptsTickets", true);
+        StartServer();
+        using (TestClient alice = new TestClient("Alice", AliceId))
+        {
+            Join(alice);
+            TestWorld.Run("servermessage hello  all of you");
+            Assert.True(alice.RunUntil(() => alice.Game.LogLines("Chat (from 'Server'): hello all of you").Length == 1));
+
+            alice.Game.RequestTreasurePoint(100000f);
+            Assert.True(alice.RunUntil(() => alice.Game.TreasurePoint != null));
+            Assert.True(int.Parse(alice.Game.TreasurePoint.Split(' ')[1]) <= 0);
+        }
+        TestClient.SetPlatform("SteamGameServer", "acceptsTickets", false);
+        TestWorld.Stop();
+    }
+
+    [Fact]
+    public void AntiCheatAuthenticatesJoiningPlayersAndItsKickDisconnects()
+    {
+        TestClient.SetPlatform("SteamGameServer", "acceptsTickets", true);
+        StartServer("EACEnabled", "true");
+        using (TestClient alice = new TestClient("Alice", AliceId))
+        {
+            Join(alice);
+            ClientInfo cInfo = ConnectionManager.Instance.Clients.List.Single();
+            var kick = new EasyAntiCheat.Server.Hydra.ClientStatusUpdate<ClientInfo>(cInfo, EasyAntiCheat.Server.ClientStatus.ClientViolation, true, "speed", null);
+            typeof(EACServer).GetMethod("UserStatusHandler", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(EACServer.Instance, new object[] { kick });
+            Assert.True(alice.RunUntil(() => !alice.Game.IsConnected));
+            Assert.Equal(0, GameManager.Instance.World.Entities.Count);
+        }
+        TestClient.SetPlatform("SteamGameServer", "acceptsTickets", false);
+        TestWorld.Stop();
+    }
+
+    [Fact]
+    public void PackagesAreReadBackFromTheirBytes()
+    {
+        NetPackageSetBlock setBlock = new NetPackageSetBlock(null, new System.Collections.Generic.List<BlockChangeInfo> { new BlockChangeInfo(0, new Vector3i(1, -2, 3), new BlockValue(0x1234)) }, 7);
+        NetPackageSetBlock back = (NetPackageSetBlock)NetPackageManager.ParsePackage(NetPackageManager.ToBytes(setBlock));
+        Assert.Equal(NetPackageManager.ToBytes(setBlock), NetPackageManager.ToBytes(back));
+        Assert.Throws<System.IO.InvalidDataException>(() => NetPackageManager.ParsePackage(new byte[] { 255 }));
+        // Weather that arrives before the world's biomes are known changes nothing.
+        NetPackage weather = NetPackageManager.ParsePackage(new byte[] { (byte)NetPackageType.Weather, 1, 2, 3 });
+        weather.ProcessPackage(null, null);
     }
 }

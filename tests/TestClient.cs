@@ -52,8 +52,11 @@ public sealed class TestClient : IDisposable
             return null;
         }
 
+        private readonly System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
+
         public void Start(string _dataPath, string _name, ulong _steamId)
         {
+            Application.logMessageReceivedThreaded += (_text, _trace, _type) => this.log.Add(_text);
             Application.SetDataPath(_dataPath);
             GameManager.IsDedicatedServer = false;
             SetPlatform("SteamAPI", "initialized", true);
@@ -109,9 +112,35 @@ public sealed class TestClient : IDisposable
             GameManager.Instance.World.SetBlockRPC(new Vector3i(_x, _y, _z), new BlockValue((uint)_type));
         }
 
-        public bool HasWorld
+        public bool IsConnected
         {
-            get { return GameManager.Instance.World != null; }
+            get { return Network.isClient; }
+        }
+
+        /// <summary>The lines the client logged that hold the text.</summary>
+        public string[] LogLines(string _text)
+        {
+            return this.log.FindAll(_l => _l.Contains(_text)).ToArray();
+        }
+
+        /// <summary>The local player takes a treasure quest and asks the server for its point.</summary>
+        public void RequestTreasurePoint(float _distance)
+        {
+            EntityPlayerLocal player = GameManager.Instance.World.GetLocalPlayer();
+            Quest quest = new Quest { ID = "treasure", Active = true, OwnerJournal = player.QuestJournal };
+            quest.Objectives.Add(new ObjectiveTreasureChest { OwnerQuest = quest });
+            player.QuestJournal.quests.Add(quest);
+            ConnectionManager.Instance.SendToServer(new NetPackageQuestTreasurePoint(player.entityId, _distance, "treasure"), false);
+        }
+
+        public string TreasurePoint
+        {
+            get
+            {
+                string point;
+                GameManager.Instance.World.GetLocalPlayer().QuestJournal.quests[0].DataVariables.TryGetValue("treasure_chest", out point);
+                return point;
+            }
         }
     }
 }
