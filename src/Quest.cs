@@ -27,11 +27,6 @@ public class Quest
 		}
 	}
 
-	public Quest(string _id)
-	{
-		this.ID = _id;
-	}
-
 	/// <summary>The quest becomes active: its objectives start listening for what the player does.</summary>
 	public void StartQuest()
 	{

@@ -37,7 +37,7 @@ public class QuestClass
 		{
 			return null;
 		}
-		Quest quest = new Quest(_id);
+		Quest quest = new Quest { ID = _id };
 		foreach (BaseObjective objective in questClass.Objectives)
 		{
 			BaseObjective copy = objective.Clone();

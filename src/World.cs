@@ -19,12 +19,16 @@ public class World : WorldBase
     public ChunkManager m_ChunkManager;
     public DictionaryList<int, Entity> Entities = new DictionaryList<int, Entity>();
 
+    /// <summary>The seed a generated world is made from (map_info.xml), and its biomes; 0 and null for a flat world.</summary>
+    public int Seed;
+    public WorldBiomes Biomes;
+
+    /// <summary>True in the world editor, where generation places loot placeholders as they are.</summary>
+    public bool bEditorMode;
+
     private string saveDir;
     private double worldTimeFraction;
     private int lastEntityId;
-
-    /// <summary>The biomes of a world that has them; null for a flat world.</summary>
-    public WorldBiomes Biomes;
 
     /// <summary>
     /// Opens the named world with the save game of _gameName; a save game that has no world state
@@ -34,7 +38,7 @@ public class World : WorldBase
     {
         string worldDir = GameIO.GetWorldDir(_worldName);
         this.saveDir = _gameName == null ? null : GameIO.GetSaveGameDir(_worldName, _gameName);
-        this.ChunkClusters.Add(new ChunkCluster(new ChunkProvider(worldDir, this.saveDir == null ? null : Path.Combine(this.saveDir, "Region"))));
+        this.ChunkClusters.Add(new ChunkCluster(new ChunkProvider(this, worldDir, this.saveDir == null ? null : Path.Combine(this.saveDir, "Region"))));
         this.m_ChunkManager = new ChunkManager(this.ChunkCache);
         this.aiDirector = new AIDirector(this);
         if (this.saveDir == null)
@@ -76,7 +80,7 @@ public class World : WorldBase
     /// <summary>The position inside its chunk.</summary>
     public static Vector3i toBlock(Vector3i _pos)
     {
-        return new Vector3i(toBlockXZ(_pos.x), _pos.y, toBlockXZ(_pos.z));
+        return toBlock(_pos.x, _pos.y, _pos.z);
     }
 
     public GameManager gameManager
@@ -107,6 +111,12 @@ public class World : WorldBase
     {
         Entity entity = this.GetEntity(_entityId);
         return entity == null ? null : entity.GetTileEntity();
+    }
+
+    /// <summary>The position inside its chunk of the block at the world position.</summary>
+    public static Vector3i toBlock(int _x, int _y, int _z)
+    {
+        return new Vector3i(toBlockXZ(_x), _y, toBlockXZ(_z));
     }
 
     public override BlockValue GetBlock(int _x, int _y, int _z)
@@ -257,6 +267,10 @@ public class World : WorldBase
         {
             cluster.SaveModifiedChunks();
             cluster.ChunkProvider.ClearCache();
+        }
+        if (this.ChunkCache.ChunkProvider.Generator != null)
+        {
+            this.ChunkCache.ChunkProvider.Generator.Save(this.saveDir);
         }
         Directory.CreateDirectory(this.saveDir);
         using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(this.saveDir, "main.ttw"))))
