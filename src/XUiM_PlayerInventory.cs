@@ -73,8 +73,20 @@ public class XUiM_PlayerInventory : XUiModel
 
 	public int GetItemCount(ItemValue _itemValue)
 	{
+		return XUiM_PlayerInventory.CountIn(this.GetAllItemStacks(), _itemValue);
+	}
+
+	/// <summary>There are _multiplier times each of the stacks.</summary>
+	public bool HasItems(ItemStack[] _itemStacks, int _multiplier = 1)
+	{
+		return XUiM_PlayerInventory.HasIn(this.GetAllItemStacks(), _itemStacks, _multiplier);
+	}
+
+	/// <summary>How many of the item the slots hold.</summary>
+	public static int CountIn(ItemStack[] _slots, ItemValue _itemValue)
+	{
 		int count = 0;
-		foreach (ItemStack stack in this.GetAllItemStacks())
+		foreach (ItemStack stack in _slots)
 		{
 			if (!stack.IsEmpty() && stack.itemValue.type == _itemValue.type)
 			{
@@ -84,12 +96,12 @@ public class XUiM_PlayerInventory : XUiModel
 		return count;
 	}
 
-	/// <summary>There are _multiplier times each of the stacks.</summary>
-	public bool HasItems(ItemStack[] _itemStacks, int _multiplier = 1)
+	/// <summary>The slots hold _multiplier times each of the stacks.</summary>
+	public static bool HasIn(ItemStack[] _slots, ItemStack[] _itemStacks, int _multiplier)
 	{
 		foreach (ItemStack stack in _itemStacks)
 		{
-			if (this.GetItemCount(stack.itemValue) < stack.count * _multiplier)
+			if (XUiM_PlayerInventory.CountIn(_slots, stack.itemValue) < stack.count * _multiplier)
 			{
 				return false;
 			}
@@ -110,7 +122,7 @@ public class XUiM_PlayerInventory : XUiModel
 	{
 		ItemStack[] slots = this.GetAllItemStacks();
 		ItemStack[] changed = (ItemStack[])slots.Clone();
-		XUiM_PlayerInventory.removeFrom(changed, _itemStack);
+		XUiM_PlayerInventory.RemoveFrom(changed, _itemStack);
 		this.setChangedSlots(slots, changed);
 	}
 
@@ -118,7 +130,7 @@ public class XUiM_PlayerInventory : XUiModel
 	public bool CanSwapItems(ItemStack _remove, ItemStack _add)
 	{
 		ItemStack[] slots = this.GetAllItemStacks();
-		XUiM_PlayerInventory.removeFrom(slots, _remove);
+		XUiM_PlayerInventory.RemoveFrom(slots, _remove);
 		return XUiM_PlayerInventory.addTo(slots, _add) == 0;
 	}
 
@@ -143,7 +155,8 @@ public class XUiM_PlayerInventory : XUiModel
 		return left;
 	}
 
-	private static void removeFrom(ItemStack[] _slots, ItemStack _stack)
+	/// <summary>Takes the stack's count of its item from the first slots holding it.</summary>
+	public static void RemoveFrom(ItemStack[] _slots, ItemStack _stack)
 	{
 		int left = _stack.count;
 		for (int i = 0; i < _slots.Length && left > 0; i++)
