@@ -36,13 +36,4 @@ public class Quest
 			objective.AddHooks();
 		}
 	}
-
-	public void CloseQuest()
-	{
-		this.Active = false;
-		foreach (BaseObjective objective in this.Objectives)
-		{
-			objective.RemoveHooks();
-		}
-	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for InControl's InputManager (input library): whether the devices' input reaches the game,
-// the attached devices and the one used last, and the event raised when a device goes away.
+// the attached devices and the one used last, and the event for a device that goes away.
 using System;
 using System.Collections.Generic;
 
@@ -13,14 +13,7 @@ namespace InControl
 
         public static InputDevice ActiveDevice { get; set; } = InputDevice.Null;
 
+        /// <summary>Raised when a device goes away; the devices here stay attached.</summary>
         public static event Action<InputDevice> OnDeviceDetached;
-
-        public static void DetachDevice(InputDevice _device)
-        {
-            if (Devices.Remove(_device) && OnDeviceDetached != null)
-            {
-                OnDeviceDetached(_device);
-            }
-        }
     }
 }
