@@ -14,7 +14,24 @@ public class BaseObjective
 
 	public Quest OwnerQuest;
 
-	public bool Complete;
+	private bool complete;
+
+	/// <summary>A change tells the journal of the objective's quest.</summary>
+	public bool Complete
+	{
+		get
+		{
+			return this.complete;
+		}
+		set
+		{
+			this.complete = value;
+			if (this.OwnerQuest != null && this.OwnerQuest.OwnerJournal != null)
+			{
+				this.OwnerQuest.OwnerJournal.RefreshQuest(this.OwnerQuest);
+			}
+		}
+	}
 
 	/// <summary>Called each tick while the objective is registered for updates.</summary>
 	public virtual void Update(float _deltaTime)
@@ -29,7 +46,7 @@ public class BaseObjective
 	public BaseObjective Clone()
 	{
 		BaseObjective copy = (BaseObjective)this.MemberwiseClone();
-		copy.Complete = false;
+		copy.complete = false;
 		return copy;
 	}
 }

@@ -20,8 +20,16 @@ public class BaseReward
 
 	public ReceiveStages ReceiveStage = ReceiveStages.QuestCompletion;
 
+	/// <summary>The quest that holds this copy of the reward.</summary>
+	public Quest OwnerQuest;
+
 	/// <summary>Applies the settings shared by every reward of its kind, once its attributes are read.</summary>
 	public virtual void SetupGlobalRewardSettings()
 	{
+	}
+
+	public BaseReward Clone()
+	{
+		return (BaseReward)this.MemberwiseClone();
 	}
 }

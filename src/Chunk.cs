@@ -67,6 +67,14 @@ public class Chunk
         return this.Z * kSize + _z;
     }
 
+    /// <summary>The index of the cluster the chunk belongs to; the world has one.</summary>
+    public int ClrIdx;
+
+    public BlockValue GetBlock(Vector3i _localPos)
+    {
+        return this.GetBlock(_localPos.x, _localPos.y, _localPos.z);
+    }
+
     public BlockValue GetBlock(int _x, int _y, int _z)
     {
         return new BlockValue(this.blocks[index(_x, _y, _z)]);

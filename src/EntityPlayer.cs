@@ -20,6 +20,24 @@ public class EntityPlayer : EntityAlive
 
     public int Level = 1;
 
+    /// <summary>The experience the player still needs for the next level.</summary>
+    public int ExpToNextLevel;
+
+    /// <summary>How often the player died.</summary>
+    public int Died;
+
+    public int KilledZombies;
+
+    public int KilledPlayers;
+
+    public int totalItemsCrafted;
+
+    /// <summary>The metres the player walked.</summary>
+    public float distanceWalked;
+
+    /// <summary>The minutes of the player's longest life.</summary>
+    public float longestLife;
+
     /// <summary>The blood moon party the player is in tonight; null outside one.</summary>
     public AIDirectorBloodMoonParty bloodMoonParty;
 
@@ -32,6 +50,20 @@ public class EntityPlayer : EntityAlive
         this.inventory = new Inventory(this);
         this.Skills = new Skills();
         this.Skills.playerEntity = this;
+        this.ExpToNextLevel = this.GetExpForNextLevel();
+    }
+
+    /// <summary>The experience the player's next level takes in all.</summary>
+    public int GetExpForNextLevel()
+    {
+        return (int)(Skills.BaseExpToLevel * System.Math.Pow(Skills.ExpMultiplier, this.Level));
+    }
+
+    /// <summary>The player dies: one death more.</summary>
+    public override void Kill(DamageResponse _dmResponse)
+    {
+        this.Died++;
+        base.Kill(_dmResponse);
     }
 
     /// <summary>Where an item the player drops lands: a little in front of the player.</summary>

@@ -13,6 +13,9 @@ public class EntityPlayerLocal : EntityPlayer
 
     public DataItem<bool> IsFlyMode = new DataItem<bool>(false);
 
+    /// <summary>The places the player marked on the map.</summary>
+    public System.Collections.Generic.List<Waypoint> Waypoints = new System.Collections.Generic.List<Waypoint>();
+
     public void Respawn(RespawnType _reason)
     {
         this.Spawned = false;

@@ -25,4 +25,7 @@ public class EntityStats
 
 	/// <summary>The body's temperature in degrees Fahrenheit.</summary>
 	public Stat CoreTemp = new Stat("CoreTemp", 70f, 200f);
+
+	/// <summary>The degrees (Fahrenheit) the air is warmer where the entity stands than the weather says: colder up high.</summary>
+	public float HeightTemperatureOffset;
 }

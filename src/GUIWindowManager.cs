@@ -90,4 +90,25 @@ public class GUIWindowManager : MonoBehaviour
             this.nguiWindowManager.Close(nguiWindow);
         }
     }
+
+    /// <summary>Closes every open window but the given group's; true when one was closed.</summary>
+    public bool CloseAllOpenWindows(XUiWindowGroup _exception = null, bool _fromEsc = false)
+    {
+        bool closed = false;
+        foreach (string open in this.openWindows.ToArray())
+        {
+            if (_exception == null || open != _exception.Id)
+            {
+                this.Close(open);
+                closed = true;
+            }
+        }
+        return closed;
+    }
+
+    /// <summary>A text field has the keyboard: keys type into it rather than act.</summary>
+    public bool IsInputActive()
+    {
+        return UICamera.inputHasFocus;
+    }
 }

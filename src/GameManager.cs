@@ -471,4 +471,25 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     {
         Log.Out("{0} (from '{1}'): {2}", _type, string.IsNullOrEmpty(_mainName) ? "Server" : _mainName, _msg);
     }
+
+    /// <summary>The tile entities that a player has open, with the player's entity id: nobody else may open them meanwhile.</summary>
+    public readonly Dictionary<TileEntity, int> lockedTileEntities = new Dictionary<TileEntity, int>();
+
+    /// <summary>Whether an open window dims and blurs the game behind it.</summary>
+    public bool PauseWindowEffects;
+
+    /// <summary>The player let go of the tile entity (of the entity, or else of the block at the position): others may open it again.</summary>
+    public void TEUnlockServer(int _clrIdx, Vector3i _blockPos, int _lootEntityId, bool _allowContainerDestroy = false)
+    {
+        TileEntity te = _lootEntityId != -1 ? this.World.GetTileEntity(_lootEntityId) : this.World.GetTileEntity(_clrIdx, _blockPos);
+        if (te != null)
+        {
+            this.lockedTileEntities.Remove(te);
+        }
+    }
+
+    public void SetPauseWindowEffects(bool _pause)
+    {
+        this.PauseWindowEffects = _pause;
+    }
 }

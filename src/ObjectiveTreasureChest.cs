@@ -6,6 +6,9 @@ using UnityEngine;
 /// </summary>
 public class ObjectiveTreasureChest : BaseObjective
 {
+    /// <summary>Within this many metres of the point the chest counts as nearby, before the player's skills widen it.</summary>
+    public static int TreasureRadiusInitial = 9;
+
     /// <summary>Where the chest lies; y is -1 until the server sent the point.</summary>
     public Vector3i position = new Vector3i(0, -1, 0);
 

@@ -11,6 +11,16 @@ public class QuestClass
 
 	public string Name;
 
+	public string Icon = string.Empty;
+
+	public string Description = string.Empty;
+
+	public string Category = string.Empty;
+
+	public string SubTitle = string.Empty;
+
+	public string Difficulty = string.Empty;
+
 	public bool Repeatable;
 
 	/// <summary>The largest objective phase.</summary>
@@ -29,7 +39,15 @@ public class QuestClass
 		this.ID = _id;
 	}
 
-	/// <summary>A new quest of the class, with its own copy of each objective; null for an unknown id.</summary>
+	/// <summary>The class of that id, or null.</summary>
+	public static QuestClass GetQuest(string _id)
+	{
+		QuestClass questClass;
+		QuestClass.s_Quests.TryGetValue(_id, out questClass);
+		return questClass;
+	}
+
+	/// <summary>A new quest of the class, with its own copy of each objective, requirement and reward; null for an unknown id.</summary>
 	public static Quest CreateQuest(string _id)
 	{
 		QuestClass questClass;
@@ -43,6 +61,19 @@ public class QuestClass
 			BaseObjective copy = objective.Clone();
 			copy.OwnerQuest = quest;
 			quest.Objectives.Add(copy);
+		}
+		foreach (BaseRequirement requirement in questClass.Requirements)
+		{
+			BaseRequirement copy = requirement.Clone();
+			copy.OwnerQuest = quest;
+			copy.SetupRequirement();
+			quest.Requirements.Add(copy);
+		}
+		foreach (BaseReward reward in questClass.Rewards)
+		{
+			BaseReward copy = reward.Clone();
+			copy.OwnerQuest = quest;
+			quest.Rewards.Add(copy);
 		}
 		return quest;
 	}

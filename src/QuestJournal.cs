@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 /// <summary>
@@ -10,6 +11,13 @@ public class QuestJournal
 	public List<Quest> quests = new List<Quest>();
 
 	public Quest TrackedQuest;
+
+	public event Action<Quest> QuestAccepted;
+
+	public event Action<Quest> QuestRemoved;
+
+	/// <summary>A quest of the journal changed (an objective was met).</summary>
+	public event Action<Quest> QuestChanged;
 
 	public QuestJournal(EntityPlayer _owner)
 	{
@@ -34,6 +42,59 @@ public class QuestJournal
 		_quest.OwnerJournal = this;
 		this.quests.Add(_quest);
 		_quest.StartQuest();
+		if (this.QuestAccepted != null)
+		{
+			this.QuestAccepted(_quest);
+		}
+	}
+
+	/// <summary>Takes the quest out of the journal; a tracked quest is no longer tracked.</summary>
+	public void RemoveQuest(Quest _quest)
+	{
+		if (!this.quests.Remove(_quest))
+		{
+			return;
+		}
+		if (this.TrackedQuest == _quest)
+		{
+			this.TrackedQuest = null;
+			this.ForceRefreshTrackedQuest();
+		}
+		if (this.QuestRemoved != null)
+		{
+			this.QuestRemoved(_quest);
+		}
+	}
+
+	public void RefreshQuest(Quest _quest)
+	{
+		if (this.QuestChanged != null)
+		{
+			this.QuestChanged(_quest);
+		}
+	}
+
+	/// <summary>The UI of the journal's player tracks the journal's tracked quest.</summary>
+	public void ForceRefreshTrackedQuest()
+	{
+		LocalPlayerUI ui = LocalPlayerUI.GetUIForPrimaryPlayer();
+		if (ui != null && ui.entityPlayer == this.OwnerPlayer)
+		{
+			ui.xui.QuestTracker.TrackedQuest = this.TrackedQuest;
+		}
+	}
+
+	/// <summary>A journal saved while several quests could be tracked keeps only its tracked quest (or else the first marked) tracked.</summary>
+	public void HandleBackwardsCompatibilityIssue()
+	{
+		if (this.TrackedQuest == null)
+		{
+			this.UpdateTrackedQuest();
+		}
+		foreach (Quest quest in this.quests)
+		{
+			quest.Tracked = quest == this.TrackedQuest;
+		}
 	}
 
 	/// <summary>The journal's quest of that id, or null.</summary>

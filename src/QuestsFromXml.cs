@@ -172,7 +172,7 @@ public partial class QuestsFromXml
 	}
 
 	/// <summary>
-	/// Reads each &lt;quest id name repeatable&gt; of the root into QuestClass.s_Quests, with its &lt;action&gt;,
+	/// Reads each &lt;quest id name repeatable icon description category subtitle difficulty&gt; of the root into QuestClass.s_Quests, with its &lt;action&gt;,
 	/// &lt;objective&gt;, &lt;reward&gt; and &lt;requirement&gt; children in file order.
 	/// </summary>
 	private static void processQuests(XmlElement _root)
@@ -192,6 +192,11 @@ public partial class QuestsFromXml
 			QuestClass questClass = new QuestClass(id);
 			questClass.Name = questNode.GetAttribute("name");
 			questClass.Repeatable = questNode.GetAttribute("repeatable") == "true";
+			questClass.Icon = questNode.GetAttribute("icon");
+			questClass.Description = questNode.GetAttribute("description");
+			questClass.Category = questNode.GetAttribute("category");
+			questClass.SubTitle = questNode.GetAttribute("subtitle");
+			questClass.Difficulty = questNode.GetAttribute("difficulty");
 			foreach (XmlNode childNode in questNode.ChildNodes)
 			{
 				XmlElement child = childNode as XmlElement;

@@ -24,7 +24,7 @@ public class Skill
     public bool IsCrafting;
 
     /// <summary>The skill points each level costs.</summary>
-    public int SkillPointCost = 1;
+    public int SkillPointCostPerLevel = 1;
 
     /// <summary>Experience gained toward the next level.</summary>
     public int Experience;
@@ -48,6 +48,11 @@ public class Skill
     public string TitleKey
     {
         get { return this.Name; }
+    }
+
+    public string LocalizedName
+    {
+        get { return Localization.Get(this.TitleKey); }
     }
 
     public string DescriptionKey
@@ -82,7 +87,7 @@ public class Skill
     /// <summary>The points that buy the levels from the current one up to _level.</summary>
     public int GetSkillPointCost(int _level)
     {
-        return this.SkillPointCost * System.Math.Max(0, _level - this.Level);
+        return this.SkillPointCostPerLevel * System.Math.Max(0, _level - this.Level);
     }
 
     /// <summary>The points that buy the next level.</summary>
@@ -117,6 +122,12 @@ public class Skill
         bool found;
         this.GetNextMissingRequirement(out found);
         return !found;
+    }
+
+    /// <summary>The next level can be bought.</summary>
+    public bool CanPurchase()
+    {
+        return this.CanPurchase(this.Level + 1);
     }
 
     /// <summary>The levels up to _level exist and their requirements are met.</summary>

@@ -26,7 +26,7 @@ public class SkillsFromXml
                 skill.MaxLevel = element.HasAttribute("max_level") ? int.Parse(element.GetAttribute("max_level")) : 1;
                 skill.IsLocked = element.HasAttribute("locked") && bool.Parse(element.GetAttribute("locked"));
                 skill.IsCrafting = element.GetAttribute("type") == "crafting";
-                skill.SkillPointCost = element.HasAttribute("cost") ? int.Parse(element.GetAttribute("cost")) : 1;
+                skill.SkillPointCostPerLevel = element.HasAttribute("cost") ? int.Parse(element.GetAttribute("cost")) : 1;
                 skill.AlwaysFire = element.HasAttribute("always_fire") && bool.Parse(element.GetAttribute("always_fire"));
                 foreach (XmlElement effectElement in element.GetElementsByTagName("effect"))
                 {

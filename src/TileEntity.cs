@@ -32,8 +32,14 @@ public abstract class TileEntity
     /// <summary>The handle of the window that last changed it.</summary>
     private byte handle = 255;
 
+    /// <summary>Set while a player has its window open.</summary>
+    private bool userAccessing;
+
     /// <summary>Told each time its state changes.</summary>
     public event Action<TileEntity> Changed;
+
+    /// <summary>Told when its block is destroyed.</summary>
+    public event Action<TileEntity> Destroyed;
 
     protected TileEntity(Chunk _chunk)
     {
@@ -68,6 +74,37 @@ public abstract class TileEntity
         if (this.Changed != null)
         {
             this.Changed(this);
+        }
+    }
+
+    public Chunk GetChunk()
+    {
+        return this.chunk;
+    }
+
+    /// <summary>Its state changed: its chunk is to be saved and its listeners are told.</summary>
+    public void SetModified()
+    {
+        this.SetChunkModified();
+        this.NotifyListeners();
+    }
+
+    public void SetUserAccessing(bool _accessing)
+    {
+        this.userAccessing = _accessing;
+    }
+
+    public bool IsUserAccessing()
+    {
+        return this.userAccessing;
+    }
+
+    /// <summary>Its block was destroyed: the listeners (an open window) hear it.</summary>
+    public virtual void OnDestroy()
+    {
+        if (this.Destroyed != null)
+        {
+            this.Destroyed(this);
         }
     }
 

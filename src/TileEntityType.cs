@@ -5,5 +5,9 @@ public enum TileEntityType : byte
     GoreBlock,
     LootContainer,
     Trader,
-    VendingMachine
+    VendingMachine,
+    Powered,
+    PoweredTrigger,
+    PoweredRangedTrap,
+    Sign
 }

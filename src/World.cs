@@ -26,6 +26,8 @@ public class World : WorldBase
     /// <summary>True in the world editor, where generation places loot placeholders as they are.</summary>
     public bool bEditorMode;
 
+    private readonly List<MapObject> objectsOnMap = new List<MapObject>();
+
     private string saveDir;
     private double worldTimeFraction;
     private int lastEntityId;
@@ -60,6 +62,29 @@ public class World : WorldBase
             this.aiDirector.InitNewGame();
             Log.Out("World '{0}' created, save game {1}", _worldName, this.saveDir);
         }
+    }
+
+    /// <summary>Puts a mark on the map; a mark of the same kind and key is replaced.</summary>
+    public void ObjectOnMapAdd(MapObject _mapObject)
+    {
+        this.ObjectOnMapRemove(_mapObject.type, _mapObject.key);
+        this.objectsOnMap.Add(_mapObject);
+    }
+
+    public void ObjectOnMapRemove(EnumMapObjectType _type, long _key)
+    {
+        this.objectsOnMap.RemoveAll(_o => _o.type == _type && _o.key == _key);
+    }
+
+    public List<MapObject> GetObjectOnMapList(EnumMapObjectType _type)
+    {
+        return this.objectsOnMap.FindAll(_o => _o.type == _type);
+    }
+
+    /// <summary>The block that holds the point.</summary>
+    public static Vector3i worldToBlockPos(Vector3 _pos)
+    {
+        return new Vector3i(_pos);
     }
 
     public ChunkCluster ChunkCache

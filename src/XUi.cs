@@ -40,6 +40,17 @@ public class XUi : MonoBehaviour
 
 	public XUiC_PopupMenu currentPopupMenu;
 
+	public XUiC_ToolTip currentToolTip;
+
+	/// <summary>The vehicle whose window is open, or null.</summary>
+	public EntityVehicle vehicle;
+
+	/// <summary>The list entry that is selected in the open window, or null.</summary>
+	public XUiC_SelectableEntry currentSelectedEntry;
+
+	/// <summary>The UI's scale beside the pixel ratio; the UI is laid out at scale 1.</summary>
+	public static float SCALING_ADJUST = 1f;
+
 	public XUiC_GamepadCalloutWindow calloutWindow;
 
 	public Skill selectedSkill;
@@ -118,6 +129,39 @@ public class XUi : MonoBehaviour
 	{
 		XUiWindowGroup group = this.WindowGroups.Find((XUiWindowGroup _g) => _g.Id == _name);
 		return group == null ? null : group.Controller;
+	}
+
+	/// <summary>The window of that name in any window group, or null.</summary>
+	public XUiV_Window GetWindow(string _name)
+	{
+		foreach (XUiWindowGroup group in this.WindowGroups)
+		{
+			foreach (XUiController window in group.Controller.Children)
+			{
+				if (window.ViewComponent is XUiV_Window && window.ViewComponent.ID == _name)
+				{
+					return (XUiV_Window)window.ViewComponent;
+				}
+			}
+		}
+		return null;
+	}
+
+	/// <summary>Moves the group's windows sideways together so that, side by side, they are centred on the screen.</summary>
+	public void RecenterWindowGroup(XUiWindowGroup _group)
+	{
+		int left = int.MaxValue;
+		int right = int.MinValue;
+		foreach (XUiController window in _group.Controller.Children)
+		{
+			left = Math.Min(left, window.ViewComponent.Position.x);
+			right = Math.Max(right, window.ViewComponent.Position.x + window.ViewComponent.Size.x);
+		}
+		int shift = -(left + right) / 2;
+		foreach (XUiController window in _group.Controller.Children)
+		{
+			window.ViewComponent.Position = new Vector2i(window.ViewComponent.Position.x + shift, window.ViewComponent.Position.y);
+		}
 	}
 
 	/// <summary>The controllers of type T of every window group, the groups' own controllers with them.</summary>

@@ -56,6 +56,7 @@ public class XUiC_CraftingWindowGroup : XUiController
 		this.Queue.RemoveAt(0);
 		ItemStack crafted = new ItemStack(new ItemValue(recipe.itemValueType), recipe.count);
 		QuestEventManager.Current.CraftedItem(crafted.Clone());
+		this.xui.playerUI.entityPlayer.totalItemsCrafted += crafted.count;
 		if (!this.xui.PlayerInventory.AddItem(crafted))
 		{
 			this.xui.PlayerInventory.DropItem(crafted);

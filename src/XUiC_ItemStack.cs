@@ -29,7 +29,28 @@ public class XUiC_ItemStack : XUiController
 
 	public bool QuestLock;
 
+	private bool toolLock;
+
 	public event XUiEvent_SlotChangedEventHandler SlotChangedEvent;
+
+	public event XUiEvent_ToolLockChangeEventHandler ToolLockChangedEvent;
+
+	/// <summary>A tool-locked slot holds its stack for a machine (a trap's ammo) and takes no changes from the player.</summary>
+	public bool ToolLock
+	{
+		get
+		{
+			return this.toolLock;
+		}
+		set
+		{
+			this.toolLock = value;
+			if (this.ToolLockChangedEvent != null)
+			{
+				this.ToolLockChangedEvent(this.SlotNumber, this.itemStack, value);
+			}
+		}
+	}
 
 	public ItemStack ItemStack
 	{

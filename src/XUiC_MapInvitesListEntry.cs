@@ -22,6 +22,7 @@ public class XUiC_MapInvitesListEntry : XUiController
 			if (!this.isSelected && value)
 			{
 				MapObjectWaypoint objectOnMap = new MapObjectWaypoint(this.Waypoint);
+				objectOnMap.key = this.GetMapObjectKey();
 				GameManager.Instance.World.ObjectOnMapAdd(objectOnMap);
 			}
 			this.isSelected = value;

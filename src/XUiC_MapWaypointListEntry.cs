@@ -40,7 +40,7 @@ public class XUiC_MapWaypointListEntry : XUiController
 	public override void Init()
 	{
 		base.Init();
-		mapWaypointContol = (XUiC_MapWaypointList)Parent.GetChildById("listMap");
+		mapWaypointContol = (XUiC_MapWaypointList)Parent.GetChildById("waypointTabList");
 		Background = (XUiV_Sprite)GetChildById("background").ViewComponent;
 		Sprite = (XUiV_Sprite)GetChildById("sprite").ViewComponent;
 		Tracking = (XUiV_Sprite)GetChildById("tracking").ViewComponent;

@@ -10,4 +10,16 @@ public class XUiC_WindowSelector : XUiController
 		windowManager.Open(XUiC_WindowSelector.ID, true, false, true);
 		windowManager.Open(_selectedPage, false, false, false);
 	}
+
+	/// <summary>The tab of the named window shows as selected, the others not.</summary>
+	public void SetSelected(string _page)
+	{
+		foreach (XUiController tab in this.children)
+		{
+			if (tab.ViewComponent is XUiV_Button)
+			{
+				((XUiV_Button)tab.ViewComponent).Selected = tab.ViewComponent.ID == _page;
+			}
+		}
+	}
 }

@@ -25,7 +25,14 @@ public class XUiController
 
 	public bool IsOpen;
 
+	/// <summary>Set while the controller rests: a closed grid whose tile entity let go.</summary>
+	public bool IsDormant;
+
 	public event XUiEvent_OnPressEventHandler OnPress;
+
+	public event XUiEvent_OnPressEventHandler OnDoubleClick;
+
+	public event XUiEvent_OnScrollEventHandler OnScroll;
 
 	public event XUiEvent_OnHoverEventHandler OnHover;
 
@@ -149,6 +156,26 @@ public class XUiController
 			this.OnPress(this, args);
 		}
 		this.OnPressed(_mouseButton);
+		this.OnPressed(args);
+	}
+
+	public void DoubleClicked(int _mouseButton)
+	{
+		if (this.OnDoubleClick != null)
+		{
+			this.OnDoubleClick(this, new OnPressEventArgs(_mouseButton));
+		}
+	}
+
+	/// <summary>The wheel turned over the element: the listeners hear it, then the controller's own handling runs.</summary>
+	public void Scrolled(float _delta)
+	{
+		OnScrollEventArgs args = new OnScrollEventArgs(_delta);
+		if (this.OnScroll != null)
+		{
+			this.OnScroll(this, args);
+		}
+		this.OnScrolled(args);
 	}
 
 	public void Hovered(bool _isOver)
@@ -176,8 +203,28 @@ public class XUiController
 	{
 	}
 
+	protected virtual void OnPressed(OnPressEventArgs _e)
+	{
+	}
+
+	protected virtual void OnScrolled(OnScrollEventArgs _e)
+	{
+	}
+
 	protected virtual void OnHovered(OnHoverEventArgs _e)
 	{
+	}
+
+	/// <summary>Whether the group updates while closed; window groups update only while open.</summary>
+	public virtual bool AlwaysUpdate()
+	{
+		return false;
+	}
+
+	/// <summary>Whether opening the group opens the player's backpack beside it.</summary>
+	public virtual bool OpenBackpackOnOpen()
+	{
+		return false;
 	}
 
 	/// <summary>Sets value for the named field and returns true when the controller knows the field.</summary>
@@ -261,5 +308,33 @@ public class XUiController
 			this.children[i].GetChildrenByType<T>(list);
 		}
 		return list.ToArray();
+	}
+
+	/// <summary>The controllers below this one whose views have the id, in tree order.</summary>
+	public XUiController[] GetChildrenById(string _id, List<XUiController> _list = null)
+	{
+		List<XUiController> list = _list ?? new List<XUiController>();
+		for (int i = 0; i < this.children.Count; i++)
+		{
+			if (this.children[i].viewComponent != null && this.children[i].viewComponent.ID == _id)
+			{
+				list.Add(this.children[i]);
+			}
+			this.children[i].GetChildrenById(_id, list);
+		}
+		return list.ToArray();
+	}
+
+	/// <summary>The nearest controller of type T above this one, or null.</summary>
+	public T GetParentByType<T>() where T : XUiController
+	{
+		for (XUiController c = this.parent; c != null; c = c.parent)
+		{
+			if (c is T)
+			{
+				return (T)c;
+			}
+		}
+		return null;
 	}
 }

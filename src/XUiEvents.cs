@@ -16,3 +16,7 @@ public delegate void XUiEvent_TrackedQuestChanged();
 public delegate void XUiEvent_SlotChangedEventHandler(int _slotNumber, ItemStack _stack);
 
 public delegate void XUiEvent_MenuItemClicked(MenuItemEntry _item);
+
+public delegate void XUiEvent_OnScrollEventHandler(XUiController _sender, OnScrollEventArgs _e);
+
+public delegate void XUiEvent_ToolLockChangeEventHandler(int _slotNumber, ItemStack _stack, bool _locked);

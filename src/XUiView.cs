@@ -37,6 +37,9 @@ public class XUiView
 
 	public bool EventOnHover;
 
+	/// <summary>A click on the view plays the click sound.</summary>
+	public bool SoundPlayOnClick;
+
 	public XUiView(string _id)
 	{
 		this.id = _id;
@@ -192,8 +195,17 @@ public class XUiView
 		if (this.EventOnPress || this.EventOnHover)
 		{
 			UIEventListener listener = UIEventListener.Get(this.uiTransform.gameObject);
-			listener.onClick = (_go) => this.controller.Pressed(-1);
+			listener.onClick = (_go) =>
+			{
+				if (this.SoundPlayOnClick)
+				{
+					Audio.Manager.PlayInsidePlayerHead("ui_click");
+				}
+				this.controller.Pressed(-1);
+			};
 			listener.onHover = (_go, _isOver) => this.controller.Hovered(_isOver);
+			listener.onDoubleClick = (_go) => this.controller.DoubleClicked(-1);
+			listener.onScroll = (_go, _delta) => this.controller.Scrolled(_delta);
 		}
 	}
 

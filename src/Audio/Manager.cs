@@ -20,6 +20,11 @@ namespace Audio
 		{
 		}
 
+		/// <summary>Plays a sound at the position for every player near it; there is no audio output here.</summary>
+		public static void BroadcastPlayByLocalPlayer(UnityEngine.Vector3 _position, string _soundGroupName)
+		{
+		}
+
 		public static void Reset()
 		{
 			audioData.Clear();

@@ -1,5 +1,6 @@
-// Stand-in for InControl's PlayerAction (input library): one action of a set, such as "submit". Nothing
-// is pressed here unless the input reports it, and no input does.
+// Stand-in for InControl's PlayerAction (input library): one action of a set, such as "submit". Its state
+// follows what the input reports each update: pressed now, and released since the last one. Nothing is
+// pressed here unless the input reports it.
 namespace InControl
 {
     public class PlayerAction
@@ -11,6 +12,15 @@ namespace InControl
             this.Name = _name;
         }
 
+        public bool IsPressed { get; private set; }
+
         public bool WasReleased { get; private set; }
+
+        /// <summary>Takes the input's state for this update.</summary>
+        public void UpdateWithState(bool _pressed)
+        {
+            this.WasReleased = !_pressed && this.IsPressed;
+            this.IsPressed = _pressed;
+        }
     }
 }

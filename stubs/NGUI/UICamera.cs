@@ -19,6 +19,11 @@ public class UICamera : MonoBehaviour
 
     public Vector2 mousePosition;
 
+    /// <summary>Set while a text input is selected and takes the keys.</summary>
+    public static bool inputHasFocus;
+
+    public UICameraSoftCursor softCursor = new UICameraSoftCursor();
+
     public readonly HashSet<MouseButton> buttonsDown = new HashSet<MouseButton>();
 
     public readonly HashSet<MouseButton> buttonsUp = new HashSet<MouseButton>();

@@ -12,6 +12,12 @@ public class UIEventListener : MonoBehaviour
 
     public BoolDelegate onHover;
 
+    public delegate void FloatDelegate(GameObject _go, float _delta);
+
+    public VoidDelegate onDoubleClick;
+
+    public FloatDelegate onScroll;
+
     public static UIEventListener Get(GameObject _go)
     {
         UIEventListener listener = _go.GetComponent<UIEventListener>();
@@ -31,6 +37,22 @@ public class UIEventListener : MonoBehaviour
         if (this.onHover != null)
         {
             this.onHover(this.gameObject, _isOver);
+        }
+    }
+
+    private void OnDoubleClick()
+    {
+        if (this.onDoubleClick != null)
+        {
+            this.onDoubleClick(this.gameObject);
+        }
+    }
+
+    private void OnScroll(float _delta)
+    {
+        if (this.onScroll != null)
+        {
+            this.onScroll(this.gameObject, _delta);
         }
     }
 }

@@ -1,0 +1,8 @@
+/// <summary>The textures drawn into one mesh of the chunks, packed into one image: each texture's rect by its index.</summary>
+public class TextureAtlas
+{
+    public UVRectTiling[] uvMapping = new UVRectTiling[0];
+
+    /// <summary>The image the textures are packed into.</summary>
+    public UnityEngine.Texture2D diffuseTexture;
+}
