@@ -43,10 +43,13 @@ public class GUIWindowManager : MonoBehaviour
         return this.openWindows.Contains(_windowName);
     }
 
-    /// <summary>Opens the named window on top; _bCloseAllOpenWindows closes the others first.</summary>
+    /// <summary>
+    /// Opens the named window on top; a modal window with _bCloseAllOpenWindows closes the others
+    /// first, while a window opened beside another (the backpack beside a container) leaves them open.
+    /// </summary>
     public void Open(string _windowName, bool _bModal, bool _bIsNotEscClosable = false, bool _bCloseAllOpenWindows = true)
     {
-        if (_bCloseAllOpenWindows)
+        if (_bModal && _bCloseAllOpenWindows)
         {
             foreach (string open in this.openWindows.ToArray())
             {

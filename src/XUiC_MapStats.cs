@@ -46,7 +46,7 @@ public class XUiC_MapStats : XUiController
 				int num2 = GameUtils.WorldTimeToDays(worldTime);
 				int num3 = GameUtils.WorldTimeToHours(worldTime);
 				int num4 = GameUtils.WorldTimeToMinutes(worldTime);
-				value = string.Format("xuiDay", num2, num3, num4);
+				value = string.Format(Localization.Get("xuiDay"), num2, num3, num4);
 			}
 			return true;
 		case 1:

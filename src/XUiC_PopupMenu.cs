@@ -32,7 +32,6 @@ public class XUiC_PopupMenu : XUiController
 	/// </summary>
 	public void SetupItems(List<MenuItemEntry> newMenuItems, Vector2i offsetPosition)
 	{
-		this.menuItems.Clear();
 		this.MenuWidth = 0;
 		this.IsOver = false;
 		this.menuItems = newMenuItems;

@@ -101,7 +101,7 @@ public class XUiC_PopupMenuItem : XUiController
 				if (this.ItemEntry != null)
 				{
 					Color32 color = (!this.ItemEntry.IsEnabled) ? this.disabledFontColor : this.defaultFontColor;
-					value = string.Format("[{0}{1}{2}{3}]", new object[]
+					value = string.Format("[{0:X2}{1:X2}{2:X2}{3:X2}]", new object[]
 					{
 						color.r,
 						color.g,

@@ -160,6 +160,10 @@ public class XUiC_QuestEntry : XUiController
 						{
 							value = "xuiMapNearby " + suffix;
 						}
+						else
+						{
+							value = num.ToCultureInvariantString("0") + " " + suffix;
+						}
 					}
 					else
 					{

@@ -62,8 +62,8 @@ public class XUiC_QuestObjectiveList : XUiController
 				for (int i = 0; i < count2; i++)
 				{
 					// Objectives from later phases are skipped, so num counts only shown rows and
-					// can fall behind i.
-					if (quest.Objectives[i].Phase > quest.CurrentPhase)
+					// can fall behind i; objectives past the last row are not shown.
+					if (quest.Objectives[i].Phase > quest.CurrentPhase || num >= count)
 					{
 						continue;
 					}

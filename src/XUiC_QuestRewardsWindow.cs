@@ -81,9 +81,9 @@ public class XUiC_QuestRewardsWindow : XUiController
                         int num = GameUtils.WorldTimeToDays(finishTime);
                         int num2 = GameUtils.WorldTimeToHours(finishTime);
                         int num3 = GameUtils.WorldTimeToMinutes(finishTime);
-                        // Only days and hours reach the output, both zero-padded. For example, 3
-                        // days and 7 hours give the label, the day text, then "03:07".
-                        value = string.Format("{0}: {1}{2:00}:{3:00}", (CurrentQuest.CurrentState != Quest.QuestState.Completed) ? Localization.Get("xuiInProgress", Localization.QuestPrefix) : Localization.Get("xuiExpirationTime", Localization.QuestPrefix), Localization.Get("lblDay", string.Empty), num, num2, num3);
+                        // The day, then hours and minutes zero-padded. For example, day 3 at 7:05
+                        // gives the label, the day text, then "3 07:05".
+                        value = string.Format("{0}: {1} {2} {3:00}:{4:00}", (CurrentQuest.CurrentState != Quest.QuestState.Completed) ? Localization.Get("xuiInProgress", Localization.QuestPrefix) : Localization.Get("xuiExpirationTime", Localization.QuestPrefix), Localization.Get("lblDay", string.Empty), num, num2, num3);
                     }
                     return true;
             }

@@ -72,7 +72,7 @@ public class XUiC_SkillEntry : XUiController
 				}
 				else
 				{
-					value = ((!this.Skill.IsPerk) ? ((!this.Skill.IsPassive) ? ((!this.Skill.IsCrafting) ? "xuiSkillCostCraft" : "xuiSkillCostPassive") : "xuiSkillCostCraft") : "xuiSkillCostPerk");
+					value = ((!this.Skill.IsPerk) ? ((!this.Skill.IsPassive) ? ((!this.Skill.IsCrafting) ? "xuiSkillCostCraft" : "xuiSkillCostCraft") : "xuiSkillCostPassive") : "xuiSkillCostPerk");
 				}
 			}
 			return true;
@@ -112,7 +112,7 @@ public class XUiC_SkillEntry : XUiController
 				{
 					// An empty required-skill name marks a player-level requirement.
 					string str = (!(nextMissingRequirement.SkillRequired == string.Empty)) ? nextMissingRequirement.SkillRequired : Localization.Get("level", string.Empty);
-					text = string.Format("xuiSkillRequirementFull", str, nextMissingRequirement.SkillLevelRequired);
+					text = string.Format(Localization.Get("xuiSkillRequirementFull"), str, nextMissingRequirement.SkillLevelRequired);
 				}
 			}
 			value = text;

@@ -42,12 +42,13 @@ public class XUiC_SlotPreview : XUiController
         for (int i = 0; i < items.Length; i++)
         {
             ((XUiC_ItemStack)this.items[i]).SlotChangedEvent -= this.handleSlotChangedEvent;
+            ((XUiC_ItemStack)this.items[i]).ToolLockChangedEvent -= this.handleToolLockChangedEvent;
         }
     }
 
     private void handleSlotChangedEvent(int _slotNumber, ItemStack _stackInSlot)
     {
-        this.Vlabels[_slotNumber].ViewComponent.IsVisible = _stackInSlot.IsEmpty();
+        this.Vlabels[_slotNumber].ViewComponent.IsVisible = _stackInSlot.IsEmpty() && !((XUiC_ItemStack)this.items[_slotNumber]).ToolLock;
     }
 
     private XUiController[] Vlabels;

@@ -1,0 +1,368 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The game's windows of the second part (map to world list), each opened in the local game and used as a player would.</summary>
+public class XUiWindowTests
+{
+    private static XUi Xui
+    {
+        get { return LocalGame.Xui; }
+    }
+
+    private static GUIWindowManager Windows
+    {
+        get { return LocalPlayerUI.primaryUI.windowManager; }
+    }
+
+    /// <summary>A window of the group whose controller is T.</summary>
+    private static T Window<T>(XUiController _group, string _id) where T : XUiController, new()
+    {
+        XUiV_Window window = LocalGame.Add<T, XUiV_Window>(_group, _id);
+        window.ParseAttribute("anchor", "CenterCenter", _group);
+        return (T)window.Controller;
+    }
+
+    private static XUiV_Label Label(XUiController _parent, string _id, string _binding = null)
+    {
+        XUiV_Label label = LocalGame.Add<XUiController, XUiV_Label>(_parent, _id);
+        if (_binding != null)
+        {
+            new BindingInfo(label, "text", _binding);
+        }
+        return label;
+    }
+
+    private static XUiV_Sprite Sprite(XUiController _parent, string _id)
+    {
+        return LocalGame.Add<XUiController, XUiV_Sprite>(_parent, _id);
+    }
+
+    /// <summary>A tile entity of type T for the block at the player's feet, in the world's chunk there.</summary>
+    private static T BlockEntity<T>(EntityPlayer _player) where T : TileEntity
+    {
+        Vector3i pos = new Vector3i((int)_player.position.x, 59, (int)_player.position.z);
+        Chunk chunk = GameManager.Instance.World.GetChunkFromWorldPos(pos.x, pos.y, pos.z);
+        T te = (T)System.Activator.CreateInstance(typeof(T), chunk);
+        te.localChunkPos = World.toBlock(pos);
+        chunk.AddTileEntity(te);
+        GameManager.Instance.lockedTileEntities[te] = _player.entityId;
+        return te;
+    }
+
+    private static XUiC_WindowNonPagingHeader Header(XUiController _group)
+    {
+        Xui.dragAndDrop = new XUiC_DragAndDropWindow { xui = Xui };
+        XUiC_WindowNonPagingHeader header = LocalGame.Add<XUiC_WindowNonPagingHeader>(_group, "header");
+        Label(header, "lblName");
+        return header;
+    }
+
+    /// <summary>The player presses and lets go of the activate key, a frame each.</summary>
+    private static void PressActivate()
+    {
+        InControl.PlayerAction activate = LocalPlayerUI.primaryUI.playerInput.PermanentActions.Activate;
+        foreach (bool pressed in new[] { false, true, false })
+        {
+            activate.UpdateWithState(pressed);
+            EngineLoop.RunFrame();
+        }
+    }
+
+    [Fact]
+    public void WaypointRowsSelectPageAndInviteRowsMarkTheMapUnderTheirOwnKeys()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            player.position = new Vector3(10f, 60f, 10f);
+            for (int i = 0; i < 3; i++)
+            {
+                player.Waypoints.Add(new Waypoint { pos = new Vector3i(20 + 10 * i, 60, 10), name = "wp" + i, icon = "ui_game_symbol_bed" });
+            }
+            XUiController group = LocalGame.Group<XUiController>("map");
+            XUiController grid = LocalGame.Add<XUiController>(group, "waypoints");
+            XUiC_MapWaypointList list = LocalGame.Add<XUiC_MapWaypointList>(grid, "waypointTabList");
+            XUiC_MapWaypointListEntry[] rows = new XUiC_MapWaypointListEntry[2];
+            for (int i = 0; i < rows.Length; i++)
+            {
+                rows[i] = LocalGame.Add<XUiC_MapWaypointListEntry>(grid, "row" + i);
+                LocalGame.Add<XUiController, XUiV_Button>(rows[i], "background").EventOnPress = true;
+                foreach (string id in new[] { "sprite", "tracking" })
+                {
+                    Sprite(rows[i], id);
+                }
+                Label(rows[i], "name");
+                Label(rows[i], "distance");
+            }
+            XUiController invites = LocalGame.Add<XUiController>(group, "invites");
+            XUiC_MapInvitesList inviteList = LocalGame.Add<XUiC_MapInvitesList>(invites, "invitesTabList");
+            XUiC_MapInvitesListEntry[] inviteRows = new XUiC_MapInvitesListEntry[2];
+            for (int i = 0; i < inviteRows.Length; i++)
+            {
+                inviteRows[i] = LocalGame.Add<XUiC_MapInvitesListEntry>(invites, "invite" + i);
+                LocalGame.Add<XUiController, XUiV_Button>(inviteRows[i], "background").EventOnPress = true;
+                Sprite(inviteRows[i], "icon");
+                Label(inviteRows[i], "name");
+                Label(inviteRows[i], "distance");
+            }
+            LocalGame.Open(group);
+
+            Assert.Equal(new[] { "wp0", "wp1" }, rows.Select(_r => _r.Name.Text));
+            Assert.Equal("10m", rows[0].Distance.Text);
+            LocalGame.Press(rows[1].Background);
+            Assert.Same(player.Waypoints[1], list.SelectedWaypoint);
+            Assert.True(rows[1].Selected && !rows[0].Selected);
+            rows[0].Background.Controller.Scrolled(-1f);
+            Assert.Equal(new[] { "wp2", string.Empty }, rows.Select(_r => _r.Name.Text));
+            LocalGame.Press(rows[1].Background);
+            Assert.Same(player.Waypoints[1], list.SelectedWaypoint);
+            Assert.False(rows[1].Selected);
+            rows[0].Background.Controller.Scrolled(1f);
+            Assert.Equal("wp0", rows[0].Name.Text);
+
+            World world = GameManager.Instance.World;
+            for (int i = 0; i < inviteRows.Length; i++)
+            {
+                inviteRows[i].Index = i;
+                inviteRows[i].Waypoint = new Waypoint { pos = new Vector3i(100 * i, 60, 0), name = "invite" + i };
+            }
+            LocalGame.Press(inviteRows[0].Background);
+            LocalGame.Press(inviteRows[1].Background);
+            Assert.Same(inviteRows[1].Waypoint, inviteList.SelectedInvite);
+            Assert.Equal(new[] { int.MaxValue - 1L }, world.GetObjectOnMapList(EnumMapObjectType.MapMarker).Select(_o => _o.key));
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void MapStatsShowTheDayTheWeatherInTheChosenUnitAndTheHeight()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            XUiC_MapStats stats = LocalGame.Group<XUiC_MapStats>("mapStats");
+            XUiV_Label time = Label(stats, "time", "{time}");
+            XUiV_Label temperature = Label(stats, "temperature", "{temperature}");
+            XUiV_Label wind = Label(stats, "wind", "{windspeed}");
+            XUiV_Label elevation = Label(stats, "elevation", "{elevation}");
+            Localization.dictionary["xuiDay"] = "Day {0}, {1:00}:{2:00}";
+            WeatherPackage weather = new WeatherPackage();
+            weather.param[(int)WeatherCondition.WeatherParam.Temperature] = 72f;
+            weather.param[(int)WeatherCondition.WeatherParam.Wind] = 12.4f;
+            WeatherManager.ProcessServerPackages(new[] { weather });
+            GameManager.Instance.World.worldTime = 24000 * 2 + 1000 * 7 + 500;
+            player.position.y = 60.4f;
+            LocalGame.Open(stats);
+            EngineLoop.RunFrame();
+            Assert.Equal("Day 3, 07:30", time.Text);
+            Assert.Equal("72°F", temperature.Text);
+            Assert.Equal("12", wind.Text);
+            Assert.Equal("60.00m", elevation.Text);
+            GamePrefs.Set(EnumGamePrefs.OptionsTempCelsius, true);
+            EngineLoop.RunFrame();
+            Assert.Equal("22°C", temperature.Text);
+        }
+        finally
+        {
+            GamePrefs.Set(EnumGamePrefs.OptionsTempCelsius, false);
+            Localization.dictionary.Remove("xuiDay");
+            WeatherManager.biomeWeather[0] = null;
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void PlayerStatsAnswerTheirHiddenBindingsFromThePlayerOfTheLastOpen()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            XUiController group = LocalGame.Group<XUiController>("playerStats");
+            XUiC_PlayerStatsWindow stats = Window<XUiC_PlayerStatsWindow>(group, "stats");
+            XUiV_Label deaths = Label(stats, "deaths", "{" + A.US.ZZ(278583) + "}");
+            XUiV_Label crafted = Label(stats, "crafted", "{" + A.US.ZZ(278724) + "}");
+            XUiV_Label level = Label(stats, "level", "{" + A.US.ZZ(278808) + "}");
+            XUiV_Label core = Label(stats, "core", "{" + A.US.ZZ(277060) + "}");
+            player.Kill(DamageResponse.New(true));
+            player.totalItemsCrafted = 4;
+            LocalGame.Open(group);
+            EngineLoop.RunFrame();
+            Assert.Equal(new[] { "1", "4", "1", "70" }, new[] { deaths.Text, crafted.Text, level.Text, core.Text });
+            player.Level = 2;
+            EngineLoop.RunFrame();
+            Assert.Equal("1", level.Text);
+            System.Threading.Thread.Sleep(300);
+            EngineLoop.RunFrame();
+            Assert.Equal("2", level.Text);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void MaterialInfoShowsThePaintTextureOfTheAtlasAndItsPerk()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiC_MaterialInfoWindow info = LocalGame.Group<XUiC_MaterialInfoWindow>("materialInfo");
+            XUiV_Texture texture = LocalGame.Add<XUiController, XUiV_Texture>(info, "materialTexture");
+            XUiV_Label cost = Label(info, "cost", "{paintcost}");
+            XUiV_Label perk = Label(info, "perk", "{materialskill} {perkpaintstate}");
+            LocalGame.Open(info);
+            TextureAtlas atlas = MeshDescription.meshes[MeshDescription.MESH_OPAQUE].textureAtlas;
+            atlas.diffuseTexture = new Texture2D(4, 4);
+            atlas.uvMapping = new UVRectTiling[3];
+            atlas.uvMapping[2].uv = new Rect(0.5f, 0f, 0.5f, 0.5f);
+            info.SetMaterial(new BlockTextureData { TextureID = 2, PaintCost = 3, LockedByPerk = "Miner69r" });
+            Assert.Same(atlas.diffuseTexture, texture.Texture);
+            Assert.Equal(0.5f, texture.UVRect.x);
+            Assert.Equal(new[] { "3", "Miner69r True" }, new[] { cost.Text, perk.Text });
+            info.SetMaterial(new BlockTextureData { TextureID = 0 });
+            Assert.Equal(WorldConstants.uvRectZero, texture.UVRect);
+            info.SetMaterial(null);
+            Assert.Null(texture.Texture);
+            Assert.Equal(new[] { string.Empty, " False" }, new[] { cost.Text, perk.Text });
+        }
+        finally
+        {
+            MeshDescription.meshes[MeshDescription.MESH_OPAQUE].textureAtlas = new TextureAtlas();
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void PopupMenuFitsItsRowsRunsTheClickedEntryAndClosesOnAClickOutside()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiController group = LocalGame.Group<XUiController>("popupMenu");
+            XUiC_PopupMenu menu = Window<XUiC_PopupMenu>(group, "popup");
+            XUiController content = LocalGame.Add<XUiController, XUiV_Grid>(LocalGame.Add<XUiController, XUiV_Grid>(menu, "content").Controller, "content").Controller;
+            XUiC_PopupMenuItem[] rows = new XUiC_PopupMenuItem[3];
+            for (int i = 0; i < rows.Length; i++)
+            {
+                rows[i] = LocalGame.Add<XUiC_PopupMenuItem, XUiV_Button>(content, "item" + i).Controller as XUiC_PopupMenuItem;
+                rows[i].ViewComponent.EventOnPress = true;
+                Label(rows[i], "textLabel", "{style}{text}");
+                Sprite(rows[i], "icon");
+            }
+            LocalGame.Add<XUiController>(menu, "frameOutline");
+            LocalGame.Add<XUiController>(menu, "frame");
+            LocalGame.Open(group);
+            List<string> clicked = new List<string>();
+            List<MenuItemEntry> items = new List<MenuItemEntry>
+            {
+                new MenuItemEntry { Text = "Drop", IsEnabled = true },
+                new MenuItemEntry { Text = "Examine", IsEnabled = false }
+            };
+            items.ForEach(_i => _i.ItemClicked += _e => clicked.Add(_e.Text));
+            menu.SetupItems(items, new Vector2i(5, 5));
+            EngineLoop.RunFrame();
+            Assert.True(menu.ViewComponent.IsVisible);
+            Assert.Equal(new[] { true, true, false }, rows.Select(_r => _r.ViewComponent.IsVisible));
+            Assert.Equal(new Vector2i(menu.MenuWidth + 66, 2 * 43 + 6), menu.ViewComponent.Size);
+            Assert.Equal("[FFFFFFFF]Drop", ((XUiV_Label)rows[0].GetChildById("textLabel").ViewComponent).Text);
+            Assert.StartsWith("[808080FF]", ((XUiV_Label)rows[1].GetChildById("textLabel").ViewComponent).Text);
+            LocalGame.Press(rows[1].ViewComponent);
+            Assert.Empty(clicked);
+            Assert.Empty(items);
+
+            items.Add(new MenuItemEntry { Text = "Drop", IsEnabled = true });
+            items[0].ItemClicked += _e => clicked.Add(_e.Text);
+            menu.SetupItems(items, new Vector2i(0, 0));
+            menu.SetupItems(items, new Vector2i(0, 0));
+            EngineLoop.RunFrame();
+            LocalGame.Press(rows[0].ViewComponent);
+            Assert.Equal(new[] { "Drop" }, clicked);
+            EngineLoop.RunFrame();
+            Assert.False(menu.ViewComponent.IsVisible);
+
+            menu.SetupItems(new List<MenuItemEntry> { new MenuItemEntry { Text = "Drop" } }, new Vector2i(0, 0));
+            EngineLoop.RunFrame();
+            LocalPlayerUI.primaryUI.uiCamera.buttonsUp.Add(UICamera.MouseButton.LeftButton);
+            EngineLoop.RunFrame();
+            EngineLoop.RunFrame();
+            Assert.False(menu.ViewComponent.IsVisible);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void TriggerWindowHoldsTheTriggerAndClosesOnActivateOrWhenItsBlockGoes()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            TileEntityPoweredTrigger trigger = BlockEntity<TileEntityPoweredTrigger>(player);
+            XUiC_PowerTriggerWindowGroup group = LocalGame.Group<XUiC_PowerTriggerWindowGroup>(XUiC_PowerTriggerWindowGroup.ID);
+            XUiC_WindowNonPagingHeader header = Header(group);
+            XUiC_CameraWindow camera = LocalGame.Add<XUiC_CameraWindow>(group, "camera");
+            LocalGame.Add<XUiC_PowerTriggerOptions>(group, "options");
+            Xui.AddWindowGroup(group.WindowGroup);
+            group.TileEntity = trigger;
+            Windows.Open(XUiC_PowerTriggerWindowGroup.ID, true);
+            Assert.True(trigger.IsUserAccessing());
+            Assert.Same(trigger, camera.TileEntity);
+            Assert.Equal(Localization.Get(A.US.ZZ(282095)), ((XUiV_Label)header.GetChildById("lblName").ViewComponent).Text);
+            Assert.True(Xui.dragAndDrop.InMenu);
+
+            PressActivate();
+            Assert.False(Windows.IsWindowOpen(XUiC_PowerTriggerWindowGroup.ID));
+            Assert.False(trigger.IsUserAccessing());
+            Assert.False(GameManager.Instance.lockedTileEntities.ContainsKey(trigger));
+            Assert.False(Xui.dragAndDrop.InMenu);
+
+            Windows.Open(XUiC_PowerTriggerWindowGroup.ID, true);
+            UICamera.inputHasFocus = true;
+            PressActivate();
+            Assert.True(Windows.IsWindowOpen(XUiC_PowerTriggerWindowGroup.ID));
+            trigger.OnDestroy();
+            Assert.False(Windows.IsWindowOpen(XUiC_PowerTriggerWindowGroup.ID));
+        }
+        finally
+        {
+            UICamera.inputHasFocus = false;
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void SpotlightWindowNamesItsBlockAndClosesWhenTheBlockGoes()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            TileEntityPowered spotlight = BlockEntity<TileEntityPowered>(player);
+            XUiC_PoweredSpotlightWindowGroup group = LocalGame.Group<XUiC_PoweredSpotlightWindowGroup>(XUiC_PoweredSpotlightWindowGroup.ID);
+            XUiC_WindowNonPagingHeader header = Header(group);
+            XUiC_CameraWindow camera = LocalGame.Add<XUiC_CameraWindow>(group, A.US.ZZ(280966));
+            Xui.AddWindowGroup(group.WindowGroup);
+            group.TileEntity = spotlight;
+            Windows.Open(XUiC_PoweredSpotlightWindowGroup.ID, true);
+            Assert.Equal("terrGrass", ((XUiV_Label)header.GetChildById("lblName").ViewComponent).Text);
+            Assert.Same(spotlight, camera.TileEntity);
+            Assert.False(camera.UseEdgeDetection);
+            Assert.True(spotlight.IsUserAccessing());
+            spotlight.OnDestroy();
+            Assert.False(Windows.IsWindowOpen(XUiC_PoweredSpotlightWindowGroup.ID));
+            Assert.False(spotlight.IsUserAccessing());
+            Assert.False(GameManager.Instance.lockedTileEntities.ContainsKey(spotlight));
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+}
