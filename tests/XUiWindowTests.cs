@@ -365,4 +365,252 @@ public class XUiWindowTests
             LocalGame.Stop();
         }
     }
+
+    [Fact]
+    public void RadialSlotHighlightsCaptionsAndScalesOverItsTween()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiController group = LocalGame.Group<XUiController>("radial");
+            XUiC_RadialEntry slot = Window<XUiC_RadialEntry>(group, "slot");
+            Sprite(slot, "navbg");
+            Sprite(slot, "backing").Color = Color.gray;
+            XUiV_Label caption = Label(slot, "selectedText");
+            slot.ParseAttribute("highlightedcolor", "255,0,0,255", group);
+            LocalGame.Open(group);
+            XUiV_Sprite backing = (XUiV_Sprite)slot.GetChildById("backing").ViewComponent;
+            slot.SetHighlighted(true);
+            Assert.Equal(Color.red, backing.Color);
+            slot.SetHighlighted(false);
+            Assert.Equal(Color.gray, backing.Color);
+            slot.SetText("Eat");
+            Assert.True(caption.IsVisible);
+            slot.SetText(string.Empty);
+            Assert.False(caption.IsVisible);
+            Transform transform = slot.ViewComponent.UiTransform;
+            slot.SetScale(2f, true);
+            Assert.Equal(Vector3.one * 2f, transform.localScale);
+            slot.SetScale(1f);
+            EngineLoop.RunFrame();
+            Assert.True(transform.localScale.x > 1f);
+            float end = Time.time + 0.3f;
+            while (Time.time < end)
+            {
+                System.Threading.Thread.Sleep(20);
+                EngineLoop.RunFrame();
+            }
+            Assert.Equal(Vector3.one, transform.localScale);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void SliderBarJumpsToTheClickAndTheWheelStepsAtMostAStep()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiController group = LocalGame.Group<XUiController>("slider");
+            XUiC_Slider slider = Window<XUiC_Slider>(group, "slider");
+            XUiV_Rect bar = LocalGame.Add<XUiC_SliderBar, XUiV_Rect>(slider, "bar");
+            bar.Position = new Vector2i(100, 0);
+            bar.Size = new Vector2i(200, 20);
+            bar.EventOnPress = true;
+            LocalGame.Add<XUiController>(slider, "thumb");
+            LocalGame.Open(group);
+            LocalPlayerUI.primaryUI.uiCamera.mousePosition = new Vector2(Screen.width / 2f + 150f * XUi.GetPixelRatioFactor(), Screen.height / 2f);
+            LocalGame.Press(bar);
+            Assert.Equal(0.25f, slider.Value, 3);
+            Assert.Equal(150, slider.GetChildById("thumb").ViewComponent.Position.x);
+            bar.Controller.Scrolled(5f);
+            Assert.Equal(0.35f, slider.Value, 3);
+            bar.Controller.Scrolled(-0.05f);
+            Assert.Equal(0.3f, slider.Value, 3);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void SlotHintsShowOnEmptySlotsThatNoToolLocksAndStopListeningWhenClosed()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiController group = LocalGame.Group<XUiController>("workstation");
+            XUiController window = Window<XUiController>(group, "tools");
+            XUiC_ItemStackGrid grid = LocalGame.Add<XUiC_ItemStackGrid>(window, "grid");
+            XUiC_ItemStack[] slots = { LocalGame.Add<XUiC_ItemStack>(grid, "slot0"), LocalGame.Add<XUiC_ItemStack>(grid, "slot1") };
+            XUiC_SlotPreview preview = LocalGame.Add<XUiC_SlotPreview>(window, "preview");
+            XUiV_Label[] hints = { Label(preview, A.US.ZZ(257620)), Label(preview, A.US.ZZ(257620)) };
+            LocalGame.Open(group);
+            Assert.True(hints[0].IsVisible && hints[1].IsVisible);
+            slots[0].ItemStack = LocalGame.Stack("resourceWood", 1);
+            slots[1].ToolLock = true;
+            slots[1].ItemStack = ItemStack.Empty.Clone();
+            Assert.False(hints[0].IsVisible || hints[1].IsVisible);
+            Windows.Close("workstation");
+            slots[1].ToolLock = false;
+            Assert.False(hints[1].IsVisible);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void TimerCountsDownThenClosesTheMenusAndFiresItsEvent()
+    {
+        try
+        {
+            LocalGame.Start();
+            Xui.dragAndDrop = new XUiC_DragAndDropWindow { xui = Xui, InMenu = true };
+            XUiController group = LocalGame.Group<XUiController>("timer");
+            XUiC_Timer timer = Window<XUiC_Timer>(group, "timer");
+            XUiV_Sprite fill = Sprite(timer, A.US.ZZ(263840));
+            Label(timer, A.US.ZZ(269629));
+            LocalGame.Open(group);
+            GameManager.Instance.SetPauseWindowEffects(true);
+            Assert.True(LocalPlayerUI.primaryUI.uiCamera.softCursor.Hidden);
+            timer.UpdateTimer(2f, 0.5f);
+            Assert.Equal(0.5f, fill.Fill);
+            TimerEventData data = new TimerEventData { Data = "loot" };
+            object fired = null;
+            data.Event += _d => fired = _d;
+            timer.SetTimer(0.3f, data);
+            EngineLoop.RunFrame();
+            Assert.True(fill.Fill < 1f);
+            float end = Time.time + 0.5f;
+            while (Time.time < end && fired == null)
+            {
+                System.Threading.Thread.Sleep(20);
+                EngineLoop.RunFrame();
+            }
+            Assert.Equal("loot", fired);
+            Assert.False(Windows.IsWindowOpen("timer"));
+            Assert.Equal(1f, fill.Fill);
+            Assert.False(LocalPlayerUI.primaryUI.uiCamera.softCursor.Hidden);
+            Assert.False(GameManager.Instance.PauseWindowEffects || Xui.dragAndDrop.InMenu);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void TooltipFollowsThePointerAndFramesItsText()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiController group = LocalGame.Group<XUiController>("tooltip");
+            XUiC_ToolTip tip = Window<XUiC_ToolTip>(group, "tooltip");
+            XUiV_Label text = Label(tip, A.US.ZZ(278551));
+            XUiV_Sprite background = Sprite(tip, A.US.ZZ(280449));
+            XUiV_Sprite border = Sprite(tip, A.US.ZZ(280410));
+            LocalGame.Open(group);
+            Assert.Same(tip, Xui.currentToolTip);
+            EngineLoop.RunFrame();
+            float factor = XUi.GetPixelRatioFactor();
+            LocalPlayerUI.primaryUI.uiCamera.mousePosition = new Vector2(Screen.width / 2f + 100f * factor, Screen.height / 2f + 50f * factor);
+            Xui.currentToolTip.ToolTip = "Craft a stone axe";
+            EngineLoop.RunFrame();
+            Assert.Equal(new Vector2i(100, 14), tip.ToolTipPosition);
+            Assert.Equal(new Vector2i(text.Label.width + 18, text.Label.height + 12), border.Size);
+            Assert.Equal(new Vector2i(border.Size.x - 6, border.Size.y - 6), background.Size);
+            Assert.Equal(1f, ((XUiV_Window)tip.ViewComponent).Panel.alpha);
+            Xui.currentToolTip.ToolTip = string.Empty;
+            EngineLoop.RunFrame();
+            Assert.Equal(0f, ((XUiV_Window)tip.ViewComponent).Panel.alpha);
+            Assert.False(border.IsVisible);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void ServiceInfoShowsTheServicesStatsAndActionsAndTellsItOfItsVisibility()
+    {
+        try
+        {
+            LocalGame.Start();
+            TileEntityVendingMachine machine = new TileEntityVendingMachine(null);
+            machine.TraderData.TraderID = 2;
+            Xui.Trader.TraderTileEntity = machine;
+            XUiController group = LocalGame.Group<XUiController>("service");
+            XUiC_ServiceInfoWindow info = Window<XUiC_ServiceInfoWindow>(group, "info");
+            foreach (string id in new[] { "icon", "price", "quality", "description" })
+            {
+                LocalGame.Add<XUiController>(info, id);
+            }
+            XUiV_Label name = Label(info, "name", "{name}: {price}");
+            XUiV_Label stats = Label(info, "stats", "{stats}");
+            XUiC_ItemActionList actions = LocalGame.Add<XUiC_ItemActionList>(info, "itemActions");
+            LocalGame.Add<XUiC_ItemActionEntry, XUiV_Button>(actions, "action0");
+            Xui.AddWindowGroup(group.WindowGroup);
+            List<bool> shown = new List<bool>();
+            InGameService rent = new InGameService { ServiceType = InGameService.InGameServiceTypes.VendingRent, Name = "rent", Price = 100, VisibleChangedHandler = shown.Add };
+            info.SetInfo(rent, info);
+            Windows.Open("service", true);
+            Assert.Equal("rent: 100", name.Text);
+            Assert.Equal(XUiM_InGameService.GetServiceStats(Xui, rent), stats.Text);
+            Assert.IsType<ServiceActionEntryRent>(actions.ItemActionEntries.Single());
+            Assert.Equal(new[] { true }, shown);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void VehicleWindowShowsTheVehicleItsPartsAndBagAndClosesWhenMounted()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            EntityVehicle vehicle = new GameObject("minibike").AddComponent<EntityVehicle>();
+            vehicle.entityClass = EntityClass.FromString("minibike");
+            vehicle.PopulatePartData();
+            vehicle.GetVehicle().Parts.Add(new VehiclePart { itemValue = ItemClass.GetItem("resourceRockSmall") });
+            vehicle.bag.SetSlot(0, LocalGame.Stack("resourceWood", 3));
+            XUiC_VehicleWindowGroup group = LocalGame.Group<XUiC_VehicleWindowGroup>(XUiC_VehicleWindowGroup.ID);
+            XUiC_WindowNonPagingHeader header = Header(group);
+            LocalGame.Add<XUiC_VehicleFrameWindow>(group, "frame");
+            XUiC_VehicleContainer bag = LocalGame.Add<XUiC_VehicleContainer>(group, "bag");
+            XUiC_ItemStack[] slots = { LocalGame.Add<XUiC_ItemStack>(bag, "slot0"), LocalGame.Add<XUiC_ItemStack>(bag, "slot1") };
+            XUiV_Label speed = Label(LocalGame.Add<XUiC_VehicleStats>(group, "stats"), "speed", "{maxspeed}");
+            XUiC_BasePartStack part = LocalGame.Add<XUiC_BasePartStack>(LocalGame.Add<XUiC_VehiclePartStackGrid>(group, "parts"), "part0");
+            Xui.AddWindowGroup(group.WindowGroup);
+            group.CurrentVehicleEntity = vehicle;
+            Windows.Open(XUiC_VehicleWindowGroup.ID, true);
+            Assert.Equal("xuiVehicle", ((XUiV_Label)header.GetChildById("lblName").ViewComponent).Text);
+            Assert.Equal("9", speed.Text);
+            Assert.Equal("resourceRockSmall", part.ItemStack.itemValue.ItemClass.GetItemName());
+            Assert.Equal(3, slots[0].ItemStack.count);
+            Assert.Same(player, vehicle.InteractingPlayer);
+            slots[1].ItemStack = LocalGame.Stack("resourceRockSmall", 2);
+            Assert.Equal(2, vehicle.bag.GetSlots()[1].count);
+            Assert.True(player.bag.GetSlots()[1].IsEmpty());
+
+            vehicle.AttachedEntities = player;
+            EngineLoop.RunFrame();
+            Assert.False(Windows.IsWindowOpen(XUiC_VehicleWindowGroup.ID));
+            Assert.Null(Xui.vehicle);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
 }
