@@ -25,7 +25,12 @@ public class XUiController
 
 	public bool IsOpen;
 
+	/// <summary>A dormant controller is not updated by its parent (a closed window that skips its work).</summary>
+	public bool IsDormant;
+
 	public event XUiEvent_OnPressEventHandler OnPress;
+
+	public event XUiEvent_OnScrollEventHandler OnScroll;
 
 	public event XUiEvent_OnHoverEventHandler OnHover;
 
@@ -109,8 +114,17 @@ public class XUiController
 		}
 		for (int i = 0; i < this.children.Count; i++)
 		{
-			this.children[i].Update(_dt);
+			if (!this.children[i].IsDormant)
+			{
+				this.children[i].Update(_dt);
+			}
 		}
+	}
+
+	/// <summary>Whether the player's backpack opens beside the window group of this controller.</summary>
+	public virtual bool OpenBackpackOnOpen()
+	{
+		return false;
 	}
 
 	public virtual void OnOpen()
@@ -159,6 +173,14 @@ public class XUiController
 			this.OnHover(this, args);
 		}
 		this.OnHovered(args);
+	}
+
+	public void Scrolled(float _delta)
+	{
+		if (this.OnScroll != null)
+		{
+			this.OnScroll(this, new OnScrollEventArgs(_delta));
+		}
 	}
 
 	public void VisibilityChanged(bool _isVisible)
@@ -249,7 +271,7 @@ public class XUiController
 		return null;
 	}
 
-	public XUiController[] GetChildrenByType<T>(List<XUiController> _list = null) where T : XUiController
+	public T[] GetChildrenByType<T>(List<XUiController> _list = null) where T : XUiController
 	{
 		List<XUiController> list = _list ?? new List<XUiController>();
 		for (int i = 0; i < this.children.Count; i++)
@@ -260,6 +282,6 @@ public class XUiController
 			}
 			this.children[i].GetChildrenByType<T>(list);
 		}
-		return list.ToArray();
+		return list.ConvertAll(_c => (T)_c).ToArray();
 	}
 }

@@ -16,3 +16,19 @@ public delegate void XUiEvent_TrackedQuestChanged();
 public delegate void XUiEvent_SlotChangedEventHandler(int _slotNumber, ItemStack _stack);
 
 public delegate void XUiEvent_MenuItemClicked(MenuItemEntry _item);
+
+public delegate void XUiEvent_OnScrollEventHandler(XUiController _sender, OnScrollEventArgs _e);
+
+public delegate void XUiEvent_ToggleButtonValueChanged(XUiC_ToggleButton _sender, bool _newValue);
+
+public delegate void XUiEvent_InputOnChangedEventHandler(XUiController _sender, string _text);
+
+public delegate void XUiEvent_InputOnSubmitEventHandler(XUiController _sender, string _text);
+
+public delegate void XUiEvent_InputOnAbortedEventHandler(XUiController _sender);
+
+public delegate void XUiEvent_ListSelectionChangedEventHandler(XUiC_ListEntry _previousEntry, XUiC_ListEntry _newEntry);
+
+public delegate void XUiEvent_CategoryChangedEventHandler(string _categoryName, string _displayName, string _icon);
+
+public delegate void XUiEvent_PageNumberChangedEventHandler(int _pageNumber);

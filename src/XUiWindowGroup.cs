@@ -27,6 +27,10 @@ public class XUiWindowGroup : GUIWindow
 			window.ViewComponent.IsVisible = true;
 		}
 		this.Controller.OnOpen();
+		if (this.Controller.OpenBackpackOnOpen() && this.windowManager != null)
+		{
+			this.windowManager.Open("backpack", false, false, false);
+		}
 		QuestEventManager.Current.OpenedWindow(this.Id);
 	}
 

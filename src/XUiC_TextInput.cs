@@ -1,0 +1,62 @@
+/// <summary>
+/// A text box: it keeps the text typed into it and tells the listeners of OnChangeHandler of each
+/// change (a change from code too). The keys that submit or abort the input belong to the UI
+/// library's input widget.
+/// </summary>
+public class XUiC_TextInput : XUiController
+{
+	private string text = string.Empty;
+
+	private bool selected;
+
+	/// <summary>The input that takes the focus when Tab is pressed in this one.</summary>
+	public XUiC_TextInput SelectOnTab;
+
+	public event XUiEvent_InputOnChangedEventHandler OnChangeHandler;
+
+	public event XUiEvent_InputOnSubmitEventHandler OnSubmitHandler;
+
+	public event XUiEvent_InputOnAbortedEventHandler OnInputAbortedHandler;
+
+	public string Text
+	{
+		get
+		{
+			return this.text;
+		}
+		set
+		{
+			this.text = value ?? string.Empty;
+			XUiV_Label label = XUiC_SimpleButton.FindView<XUiV_Label>(this);
+			if (label != null)
+			{
+				label.Text = this.text;
+			}
+			if (this.OnChangeHandler != null)
+			{
+				this.OnChangeHandler(this, this.text);
+			}
+		}
+	}
+
+	/// <summary>Gives the input the focus (or takes it away): typed keys go to the selected input.</summary>
+	public void SetSelected(bool _selected)
+	{
+		this.selected = _selected;
+	}
+
+	/// <summary>The platform's on-screen keyboard; none runs here, so the input keeps the focus instead.</summary>
+	public void ShowVirtualKeyboard()
+	{
+		this.SetSelected(true);
+	}
+
+	/// <summary>A split screen has no keyboard focus to keep: the input gives it up.</summary>
+	public void HandleSplitScreenChanged(bool _isSplitScreen)
+	{
+		if (_isSplitScreen)
+		{
+			this.SetSelected(false);
+		}
+	}
+}
