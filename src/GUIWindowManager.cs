@@ -73,6 +73,21 @@ public class GUIWindowManager : MonoBehaviour
         }
     }
 
+    /// <summary>Closes every open window but the one given; true when one was open.</summary>
+    public bool CloseAllOpenWindows(GUIWindow _exceptWindow = null)
+    {
+        bool closed = false;
+        foreach (string open in this.openWindows.ToArray())
+        {
+            if (_exceptWindow == null || open != _exceptWindow.Id)
+            {
+                this.Close(open);
+                closed = true;
+            }
+        }
+        return closed;
+    }
+
     public void Close(string _windowName)
     {
         if (!this.openWindows.Remove(_windowName))

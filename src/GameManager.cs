@@ -144,6 +144,14 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         }
     }
 
+    /// <summary>Whether the screen effects behind a window that pauses the game are on; nothing is drawn here.</summary>
+    public bool bPauseWindowEffects;
+
+    public void SetPauseWindowEffects(bool _bOn)
+    {
+        this.bPauseWindowEffects = _bOn;
+    }
+
     /// <summary>
     /// Shows a tooltip to the local player. The headless game has no screen to hold it: the text
     /// goes to the log and the tooltip closes at once, calling its event.

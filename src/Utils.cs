@@ -15,6 +15,12 @@ public static class Utils
         return Path.GetDirectoryName(Application.dataPath);
     }
 
+    /// <summary>A folder of the game's data (Worlds, GeneratedWorlds...).</summary>
+    public static string GetGameDir(string _relative)
+    {
+        return Path.Combine(Application.dataPath, _relative);
+    }
+
     /// <summary>Copies _length bytes from the source's position to the target through _buffer.</summary>
     public static void StreamCopy(Stream _source, Stream _target, int _length, byte[] _buffer, bool _bFlush)
     {

@@ -40,6 +40,9 @@ public class XUi : MonoBehaviour
 
 	public XUiC_PopupMenu currentPopupMenu;
 
+	/// <summary>The list entry selected last in a window, which closing the window deselects.</summary>
+	public XUiC_SelectableEntry currentSelectedEntry;
+
 	public XUiC_GamepadCalloutWindow calloutWindow;
 
 	public Skill selectedSkill;

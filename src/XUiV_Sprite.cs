@@ -11,6 +11,8 @@ public class XUiV_Sprite : XUiView
 
 	protected Color color = Color.white;
 
+	protected float fill = 1f;
+
 	public XUiV_Sprite(string _id) : base(_id)
 	{
 	}
@@ -54,6 +56,20 @@ public class XUiV_Sprite : XUiView
 		}
 	}
 
+	/// <summary>The part of the sprite shown, 0 to 1 (a timer's ring).</summary>
+	public float Fill
+	{
+		get
+		{
+			return this.fill;
+		}
+		set
+		{
+			this.fill = value;
+			this.isDirty = true;
+		}
+	}
+
 	public override void InitView()
 	{
 		base.InitView();
@@ -68,6 +84,7 @@ public class XUiV_Sprite : XUiView
 		this.sprite.atlas = this.xui.GetAtlasByName(this.uiAtlas);
 		this.sprite.spriteName = this.spriteName;
 		this.sprite.color = this.color;
+		this.sprite.fillAmount = this.fill;
 		this.sprite.depth = this.depth;
 		this.sprite.width = this.size.x;
 		this.sprite.height = this.size.y;

@@ -10,7 +10,8 @@ namespace GUI_2
 			FaceButtonSouth,
 			FaceButtonEast,
 			FaceButtonWest,
-			FaceButtonNorth
+			FaceButtonNorth,
+			CancelButton
 		}
 
 		public enum InputStyle

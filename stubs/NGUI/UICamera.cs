@@ -19,6 +19,8 @@ public class UICamera : MonoBehaviour
 
     public Vector2 mousePosition;
 
+    public readonly SoftCursor softCursor = new SoftCursor();
+
     public readonly HashSet<MouseButton> buttonsDown = new HashSet<MouseButton>();
 
     public readonly HashSet<MouseButton> buttonsUp = new HashSet<MouseButton>();
