@@ -19,6 +19,11 @@ public class CraftingManager
         Quest
     }
 
+    public delegate void OnRecipeUnlocked(string _recipeName);
+
+    /// <summary>Raised when a locked recipe is unlocked.</summary>
+    public static event CraftingManager.OnRecipeUnlocked RecipeUnlocked;
+
     public static void ClearAllRecipes()
     {
         CraftingManager.recipes.Clear();
@@ -41,10 +46,16 @@ public class CraftingManager
         {
             CraftingManager.lockedRecipes.Add(_itemName);
         }
-        else
+        else if (CraftingManager.lockedRecipes.Remove(_itemName) && CraftingManager.RecipeUnlocked != null)
         {
-            CraftingManager.lockedRecipes.Remove(_itemName);
+            CraftingManager.RecipeUnlocked(_itemName);
         }
+    }
+
+    /// <summary>The recipes that are not locked.</summary>
+    public static int GetUnlockedRecipeCount()
+    {
+        return CraftingManager.recipes.FindAll(_r => !CraftingManager.lockedRecipes.Contains(_r.GetName())).Count;
     }
 
     public static int GetLockedRecipeCount()

@@ -8,6 +8,9 @@ public class EntityPlayerLocal : EntityPlayer
 {
     public int SkillPoints;
 
+    /// <summary>The camera the player looks through (a child of the player's object).</summary>
+    public Camera playerCamera;
+
     /// <summary>Set when the player's stats changed and are to be sent on.</summary>
     public bool bPlayerStatsChanged;
 

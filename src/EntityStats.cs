@@ -7,6 +7,9 @@ public class EntityStats
 {
 	public List<EntityUINotification> Notifications = new List<EntityUINotification>();
 
+	/// <summary>The buffs active on the entity.</summary>
+	public List<Buff> Buffs = new List<Buff>();
+
 	public Stat Health = new Stat("Health", 100f, 100f);
 
 	public Stat Stamina = new Stat("Stamina", 100f, 100f);

@@ -6,6 +6,8 @@ public class EntityUINotification
 {
 	public MultiBuff Buff;
 
+	public string Icon;
+
 	public EnumEntityUINotificationDisplayMode DisplayMode;
 
 	public string Units;

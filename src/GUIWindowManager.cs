@@ -12,6 +12,9 @@ public class GUIWindowManager : MonoBehaviour
 
     private readonly List<string> openWindows = new List<string>();
 
+    /// <summary>The windows whose opening runs now: a window they open beside them leaves them open.</summary>
+    private readonly List<string> opening = new List<string>();
+
     private NGUIWindowManager nguiWindowManager;
 
     protected void Awake()
@@ -50,7 +53,7 @@ public class GUIWindowManager : MonoBehaviour
         {
             foreach (string open in this.openWindows.ToArray())
             {
-                if (open != _windowName)
+                if (open != _windowName && !this.opening.Contains(open))
                 {
                     this.Close(open);
                 }
@@ -65,7 +68,15 @@ public class GUIWindowManager : MonoBehaviour
         EnumNGUIWindow nguiWindow;
         if (this.windows.TryGetValue(_windowName, out window))
         {
-            window.OnOpen();
+            this.opening.Add(_windowName);
+            try
+            {
+                window.OnOpen();
+            }
+            finally
+            {
+                this.opening.Remove(_windowName);
+            }
         }
         else if (this.nguiWindowManager != null && Enum.TryParse(_windowName, out nguiWindow))
         {

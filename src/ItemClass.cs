@@ -170,6 +170,16 @@ public class ItemClass
         ItemClass.nameToItem[this.name] = this;
     }
 
+    public string GetLocalizedItemName()
+    {
+        return this.localizedName;
+    }
+
+    public string GetItemDescriptionKey()
+    {
+        return this.DescriptionKey;
+    }
+
     public string GetIconName()
     {
         return this.name;

@@ -41,6 +41,15 @@ public class MultiBuffClass
 
     public Dictionary<string, MultiBuffClassCondition> Conditions = new Dictionary<string, MultiBuffClassCondition>();
 
+    public string Description = string.Empty;
+
+    /// <summary>The names of the items that cure the buff, and of those that cause it.</summary>
+    public List<string> Cures = new List<string>();
+
+    public List<string> Causes = new List<string>();
+
+    public MultiBuffDescriptor Descriptor = new MultiBuffDescriptor();
+
     public MultiBuffClass(string _id, string _name)
     {
         this.Id = _id;

@@ -6,6 +6,9 @@ using UnityEngine;
 /// </summary>
 public class ObjectiveTreasureChest : BaseObjective
 {
+    /// <summary>The radius, in blocks, of the circle the chest is searched in as the quest starts; the TreasureRadius skill shrinks it.</summary>
+    public static float TreasureRadiusInitial = 9f;
+
     /// <summary>Where the chest lies; y is -1 until the server sent the point.</summary>
     public Vector3i position = new Vector3i(0, -1, 0);
 

@@ -26,6 +26,8 @@ public class World : WorldBase
     /// <summary>True in the world editor, where generation places loot placeholders as they are.</summary>
     public bool bEditorMode;
 
+    private readonly Dictionary<EnumMapObjectType, List<MapObject>> objectsOnMap = new Dictionary<EnumMapObjectType, List<MapObject>>();
+
     private string saveDir;
     private double worldTimeFraction;
     private int lastEntityId;
@@ -86,6 +88,28 @@ public class World : WorldBase
     public GameManager gameManager
     {
         get { return GameManager.Instance; }
+    }
+
+    /// <summary>The things of that kind the map and the compass show.</summary>
+    public List<MapObject> GetObjectOnMapList(EnumMapObjectType _type)
+    {
+        List<MapObject> list;
+        if (!this.objectsOnMap.TryGetValue(_type, out list))
+        {
+            list = new List<MapObject>();
+            this.objectsOnMap[_type] = list;
+        }
+        return list;
+    }
+
+    public void ObjectOnMapAdd(MapObject _mapObject)
+    {
+        this.GetObjectOnMapList(_mapObject.type).Add(_mapObject);
+    }
+
+    public void ObjectOnMapRemove(EnumMapObjectType _type, int _key)
+    {
+        this.GetObjectOnMapList(_type).RemoveAll(_o => _o.key == _key);
     }
 
     public Entity GetEntity(int _entityId)

@@ -169,6 +169,23 @@ public class XUi : MonoBehaviour
 		return atlas;
 	}
 
+	/// <summary>The UI's sprite atlases, the one sprites use when they name none first.</summary>
+	public UIAtlas[] Atlases
+	{
+		get
+		{
+			List<UIAtlas> list = new List<UIAtlas> { this.GetAtlasByName(string.Empty) };
+			foreach (KeyValuePair<string, UIAtlas> pair in this.atlases)
+			{
+				if (pair.Key != string.Empty)
+				{
+					list.Add(pair.Value);
+				}
+			}
+			return list.ToArray();
+		}
+	}
+
 	/// <summary>Bitmap fonts are not used: every font is a TrueType one.</summary>
 	public UIFont GetUIFontByName(string _name)
 	{

@@ -159,7 +159,7 @@ public class XUiC_CompassWindow : XUiController {
                             int hours = GameUtils.WorldTimeToHours(worldTime);
                             int minutes = GameUtils.WorldTimeToMinutes(worldTime);
 
-                            value = string.Format("{0} {1}  {2}:{3}", new object[] { Localization.Get("lblDay", string.Empty), maxDays, Localization.Get("lblHour", string.Empty), hours, minutes });
+                            value = string.Format("{0} {1}  {2} {3}:{4:d2}", new object[] { Localization.Get("lblDay", string.Empty), maxDays, Localization.Get("lblHour", string.Empty), hours, minutes });
                         }
 
                         return true;

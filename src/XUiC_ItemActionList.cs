@@ -8,14 +8,15 @@ public class XUiC_ItemActionList : XUiController
 {
 	public enum ItemActionListTypes
 	{
-		None,
+		NoMode,
 		Item,
 		Equipment,
 		Creative,
 		Part,
 		Trader,
-		Recipe,
-		Skill
+		Crafting,
+		Skill,
+		Buff
 	}
 
 	public readonly List<BaseItemActionEntry> ItemActionEntries = new List<BaseItemActionEntry>();
@@ -32,7 +33,7 @@ public class XUiC_ItemActionList : XUiController
 			case XUiC_ItemActionList.ItemActionListTypes.Creative:
 				this.AddActionListEntry(new ItemActionEntryRecipes(_itemController));
 				break;
-			case XUiC_ItemActionList.ItemActionListTypes.Recipe:
+			case XUiC_ItemActionList.ItemActionListTypes.Crafting:
 			{
 				XUiC_RecipeEntry recipeEntry = (XUiC_RecipeEntry)_itemController;
 				this.AddActionListEntry(new ItemActionEntryCraft(_itemController, recipeEntry.WindowGroup.Controller.GetChildByType<XUiC_RecipeCraftCount>()));

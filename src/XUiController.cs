@@ -32,6 +32,8 @@ public class XUiController
 
 	public event XUiEvent_OnScrollEventHandler OnScroll;
 
+	public event XUiEvent_OnDragEventHandler OnDrag;
+
 	public event XUiEvent_OnHoverEventHandler OnHover;
 
 	public event XUiEvent_OnVisibilityChanged OnVisiblity;

@@ -32,3 +32,11 @@ public delegate void XUiEvent_ListSelectionChangedEventHandler(XUiC_ListEntry _p
 public delegate void XUiEvent_CategoryChangedEventHandler(string _categoryName, string _displayName, string _icon);
 
 public delegate void XUiEvent_PageNumberChangedEventHandler(int _pageNumber);
+
+public delegate void XUiEvent_RecipeChangedEventHandler(Recipe _recipe, XUiC_RecipeEntry _recipeEntry);
+
+public delegate void XUiEvent_OnDragEventHandler(XUiController _sender, OnDragEventArgs _e);
+
+public delegate void XUiEvent_SelectedColorChanged(UnityEngine.Color _color);
+
+public delegate void XUiEvent_SelectedLayerChanged(int _layer);

@@ -77,6 +77,11 @@ public class XUiM_PlayerInventory : XUiModel
 	}
 
 	/// <summary>There are _multiplier times each of the stacks.</summary>
+	public bool HasItem(ItemStack _itemStack)
+	{
+		return this.HasItems(new ItemStack[] { _itemStack });
+	}
+
 	public bool HasItems(ItemStack[] _itemStacks, int _multiplier = 1)
 	{
 		return XUiM_PlayerInventory.HasIn(this.GetAllItemStacks(), _itemStacks, _multiplier);

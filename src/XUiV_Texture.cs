@@ -9,6 +9,8 @@ public class XUiV_Texture : XUiView
 
 	protected Rect uvRect = new Rect(0f, 0f, 1f, 1f);
 
+	protected Color color = Color.white;
+
 	public XUiV_Texture(string _id) : base(_id)
 	{
 	}
@@ -23,6 +25,27 @@ public class XUiV_Texture : XUiView
 		{
 			this.texture = value;
 			this.isDirty = true;
+		}
+	}
+
+	public Color Color
+	{
+		get
+		{
+			return this.color;
+		}
+		set
+		{
+			this.color = value;
+			this.isDirty = true;
+		}
+	}
+
+	public UITexture UITexture
+	{
+		get
+		{
+			return this.uiTexture;
 		}
 	}
 
@@ -53,5 +76,6 @@ public class XUiV_Texture : XUiView
 		this.uiTexture.width = this.size.x;
 		this.uiTexture.height = this.size.y;
 		this.uiTexture.depth = this.depth;
+		this.uiTexture.color = this.color;
 	}
 }

@@ -35,6 +35,9 @@ public class XUiView
 
 	public bool EventOnPress;
 
+	/// <summary>The text shown while the pointer is over the view.</summary>
+	public string ToolTip = string.Empty;
+
 	public bool EventOnHover;
 
 	public XUiView(string _id)

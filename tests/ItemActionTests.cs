@@ -111,7 +111,7 @@ public class ItemActionTests
             LocalGame.Add<XUiC_ItemActionEntry, XUiV_Button>(list, "action1");
             LocalGame.Open(crafting);
             recipes.SetRecipeDataByIngredientStack(ItemStack.Empty);
-            list.SetCraftingActionList(XUiC_ItemActionList.ItemActionListTypes.Recipe, entry);
+            list.SetCraftingActionList(XUiC_ItemActionList.ItemActionListTypes.Crafting, entry);
 
             LocalGame.Press<ItemActionEntryCraft>(list);
             Assert.Single(crafting.Queue);

@@ -29,6 +29,12 @@ namespace GUI_2
 			return _playerInput != null && _playerInput.GUIActions.LastInputType == BindingSourceType.DeviceBindingSource ? UIUtils.InputStyle.Gamepad : UIUtils.InputStyle.Keyboard;
 		}
 
+		/// <summary>The button's sprite in the button icon atlases: named after the button.</summary>
+		public static string GetSpriteName(UIUtils.ButtonIcon _icon)
+		{
+			return _icon.ToString();
+		}
+
 		public static string GetButtonIconAtlasName(UIUtils.InputStyle _style)
 		{
 			return "ButtonIcons" + _style;

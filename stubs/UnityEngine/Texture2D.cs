@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.Texture2D and TextureFormat (engine texture): it keeps its size and
 // pixels; LoadImage decodes PNG data (through StbImageSharp) and refuses anything else.
-// GetPixels32 gives the pixels row by row from the bottom row up, as the engine does.
+// GetPixels32 gives the pixels row by row from the bottom row up, as the engine does. SetPixel and
+// GetPixel write and read one pixel; ReadPixels copies from the screen, which nothing is drawn on
+// here: its pixels are the cleared black.
 using StbImageSharp;
 
 namespace UnityEngine
@@ -60,6 +62,32 @@ namespace UnityEngine
                 }
             }
             return true;
+        }
+
+        public void SetPixel(int _x, int _y, Color _color)
+        {
+            pixels[_y * width + _x] = _color;
+        }
+
+        public Color GetPixel(int _x, int _y)
+        {
+            return pixels[Mathf.Clamp(_y, 0, height - 1) * width + Mathf.Clamp(_x, 0, width - 1)];
+        }
+
+        /// <summary>The pixels set are what the texture shows; nothing is uploaded here.</summary>
+        public void Apply()
+        {
+        }
+
+        public void ReadPixels(Rect _source, int _destX, int _destY)
+        {
+            for (int y = 0; y < (int)_source.height && _destY + y < height; y++)
+            {
+                for (int x = 0; x < (int)_source.width && _destX + x < width; x++)
+                {
+                    pixels[(_destY + y) * width + _destX + x] = new Color32(0, 0, 0, 255);
+                }
+            }
         }
 
         public Color32[] GetPixels32()

@@ -1,0 +1,9 @@
+/// <summary>A point the player marked on the map, with its icon; a tracked one stands out on the compass.</summary>
+public class Waypoint
+{
+	public Vector3i pos;
+
+	public string icon = string.Empty;
+
+	public bool bTracked;
+}
