@@ -235,8 +235,8 @@ public class AIAirDrop
 			end = this.PushAwayFromPlayers(end, direction, 25f, 600f);
 			float dropSpacing = spread / (float)flightDrops;
 			// Drops are centred on dropCenter. For example, 3 drops over 300 m gives offsets -100,
-			// 0 and 100. A single drop sits one full spread before the centre.
-			float firstOffset = -dropSpacing * Math.Max(1f, (float)(flightDrops - 1) / 2f);
+			// 0 and 100, 2 drops -50 and 50, and a single drop sits on the centre.
+			float firstOffset = -dropSpacing * ((float)(flightDrops - 1) / 2f);
 			AIAirDrop.Flight flight = new AIAirDrop.Flight();
 			flight.start = new Vector3(start.x, height, start.y);
 			flight.end = new Vector3(end.x, height, end.y);

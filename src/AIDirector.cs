@@ -7,8 +7,8 @@ using System.IO;
 /// </summary>
 public class AIDirector
 {
-    /// <summary>Save version: from 4 on, the wandering horde component keeps its own feral horde time.</summary>
-    private const int kVersion = 4;
+    /// <summary>Save version: from 4 on, the wandering horde component keeps its own feral horde time; from 5 on the heat map and the air drop times are kept.</summary>
+    private const int kVersion = 5;
 
     public World World;
 
@@ -23,6 +23,8 @@ public class AIDirector
         this.add(new AIDirectorFeralHordeTimeFixupComponent());
         this.BloodMoonComponent = new AIDirectorBloodMoonComponent();
         this.add(this.BloodMoonComponent);
+        this.add(new AIDirectorChunkEventComponent());
+        this.add(new AIDirectorAirDropComponent());
         foreach (AIDirectorComponent component in this.components)
         {
             component.Connect();

@@ -109,7 +109,7 @@ public class AIDirectorChunkEventComponent : AIDirectorHordeComponent, AIScoutHo
 
     private List<VirtualHorde> hordes = new List<VirtualHorde>();
 
-    public bool HasAnySpawns => !A.GP.ZZ(hordes);
+    public bool HasAnySpawns => !Utils.IsCollectionEmpty(hordes);
 
     private bool OtherHordesActive => Director.GetComponent<AIDirectorWanderingHordeComponent>().HasAnySpawns || Director.GetComponent<AIDirectorBloodMoonComponent>().BloodMoonActive;
 
@@ -188,9 +188,9 @@ public class AIDirectorChunkEventComponent : AIDirectorHordeComponent, AIScoutHo
     {
         int chunkXZ = World.toChunkXZ(_blockPos.x);
         int chunkXZ2 = World.toChunkXZ(_blockPos.z);
-        // Chunk coordinates are divided by 5 to get the area: chunks 0 to 4 share area 0. Integer
-        // division truncates toward zero, so chunks -4 to 4 all land in area 0.
-        long key = WorldChunkCache.MakeChunkKey(chunkXZ / 5, chunkXZ2 / 5);
+        // Chunk coordinates are divided by 5, rounding down, to get the area: chunks 0 to 4 share
+        // area 0 and chunks -5 to -1 area -1.
+        long key = WorldChunkCache.MakeChunkKey(Mathf.FloorToInt(chunkXZ / 5f), Mathf.FloorToInt(chunkXZ2 / 5f));
         // Without _create, a missing area returns null and nothing is added, so plain lookups
         // never grow the map.
         if (chunkMap.TryGetValue(key, out var value))

@@ -8,6 +8,12 @@ public class AIDirectorWanderingHordeComponent : AIDirectorComponent
 {
     public ulong NextFeralHordeTime;
 
+    /// <summary>Whether a wandering horde is out; this part spawns none yet.</summary>
+    public bool HasAnySpawns
+    {
+        get { return false; }
+    }
+
     /// <summary>Saves before version 4 kept the time in the fix-up component's place instead.</summary>
     public override void Read(BinaryReader _stream, int _version)
     {

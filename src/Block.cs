@@ -41,6 +41,31 @@ public class Block
 
     private string blockName;
 
+    /// <summary>The damage the block takes before it breaks ("MaxDamage", 100 when not given).</summary>
+    public int MaxDamage
+    {
+        get { return this.Properties.Contains("MaxDamage") ? (int)this.Properties.GetFloat("MaxDamage") : 100; }
+    }
+
+    /// <summary>Whether the block has the tag ("Tags" lists them, comma separated).</summary>
+    public bool HasTag(BlockTags _tag)
+    {
+        string tags;
+        return this.Properties.Values.TryGetValue("Tags", out tags) && System.Array.IndexOf(tags.Split(','), _tag.ToString()) >= 0;
+    }
+
+    /// <summary>Solid blocks stop entities; air, plants and liquids do not.</summary>
+    public virtual bool IsMovementBlocked(WorldBase _world, Vector3i _blockPos, BlockValue _blockValue, BlockFace _face)
+    {
+        return this.blockID != 0 && (this.blockMaterial == null || (!this.blockMaterial.IsPlant && !this.blockMaterial.IsLiquid));
+    }
+
+    /// <summary>How high an entity must step to get onto the block: its full height when it blocks movement.</summary>
+    public float MinStepHeight(Vector3i _blockPos, BlockValue _blockValue, UnityEngine.Vector3 _entityPos)
+    {
+        return this.IsMovementBlocked(null, _blockPos, _blockValue, BlockFace.None) ? 1f : 0f;
+    }
+
     /// <summary>Registers the block under its id and name, after its properties are read.</summary>
     public virtual void Init(int _id, string _name)
     {

@@ -68,9 +68,8 @@ public class PhysicsBodySphereCollider : PhysicsBodyColliderBase
                             m_collider.enabled = true;
                             m_collider.radius = m_origRadius * Config.RagdollScale.x;
                             m_collider.center = m_origCenter + Config.RagdollOffset;
-                            // Records the layer in use just before the ragdoll layer overwrites
-                            // it. Collision mode writes this value back.
-                            m_origLayer = m_collider.gameObject.layer;
+                            // The layer captured at construction stays; Collision mode writes it
+                            // back.
                             m_collider.gameObject.layer = Config.RagdollLayer;
                             // The rigid body is enabled last, after the shape and layer are final,
                             // so the body starts simulating with the ragdoll shape.
@@ -151,7 +150,6 @@ public class PhysicsBodyCapsuleCollider : PhysicsBodyColliderBase
                             m_collider.radius = m_origRadius * Config.RagdollScale.x;
                             m_collider.height = m_origHeight * Config.RagdollScale.y;
                             m_collider.center = m_origCenter + Config.RagdollOffset;
-                            m_origLayer = m_collider.gameObject.layer;
                             m_collider.gameObject.layer = Config.RagdollLayer;
                             enableRigidBody(true);
                         }
@@ -227,7 +225,6 @@ public class PhysicsBodyBoxCollider : PhysicsBodyColliderBase
                             m_collider.enabled = true;
                             m_collider.size = Vector3.Scale(m_origSize, Config.RagdollScale);
                             m_collider.center = m_origCenter + Config.RagdollOffset;
-                            m_origLayer = m_collider.gameObject.layer;
                             m_collider.gameObject.layer = Config.RagdollLayer;
                             enableRigidBody(true);
                         }

@@ -41,6 +41,8 @@ public class Chunk
     private Dictionary<int, long> textures = new Dictionary<int, long>();
     private EnumDecoAllowed[] decoAllowed = new EnumDecoAllowed[kSize * kSize];
     private List<EntitySpawner> entitySpawners = new List<EntitySpawner>();
+    /// <summary>The damage blocks have taken, by the block's index; a block that changes loses it.</summary>
+    private Dictionary<int, int> blockDamage = new Dictionary<int, int>();
 
     public Chunk(int _x, int _z)
     {
@@ -77,6 +79,7 @@ public class Chunk
     {
         BlockValue old = this.GetBlock(_x, _y, _z);
         this.blocks[index(_x, _y, _z)] = _bv.rawData;
+        this.blockDamage.Remove(index(_x, _y, _z));
         int h = this.heights[_x + _z * kSize];
         if (!_bv.isair && _y > h)
         {
@@ -181,6 +184,17 @@ public class Chunk
     public void SetDecoAllowedAt(int _x, int _z, EnumDecoAllowed _allowed)
     {
         this.decoAllowed[_x + _z * kSize] = _allowed;
+    }
+
+    public int GetBlockDamage(int _x, int _y, int _z)
+    {
+        int damage;
+        return this.blockDamage.TryGetValue(index(_x, _y, _z), out damage) ? damage : 0;
+    }
+
+    public void SetBlockDamage(int _x, int _y, int _z, int _damage)
+    {
+        this.blockDamage[index(_x, _y, _z)] = _damage;
     }
 
     public List<EntitySpawner> GetEntitySpawners()

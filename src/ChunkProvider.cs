@@ -24,6 +24,12 @@ public class ChunkProvider
     /// <summary>The generator of a generated world, else null.</summary>
     public RandomWorldGenerator Generator;
 
+    /// <summary>The world's width and depth in blocks, centred on 0.</summary>
+    public int WorldSize
+    {
+        get { return this.worldSize; }
+    }
+
     private TerrainFromBiomeCellData terrain;
     private List<IWorldDecorator> decorators = new List<IWorldDecorator>();
     private Dictionary<long, Chunk> generatedChunks = new Dictionary<long, Chunk>();

@@ -72,7 +72,7 @@ public class EAIApproachAndAttackTarget : EAIBase
     {
         using (ProfilerUsingFactory.Profile("39d9726f28a338fa8a86dc8cf20c4bbf"))
         {
-            if (!base.theEntity.sleepingOrWakingUp && base.theEntity.bodyDamage.CurrentStun == EnumBodyPartHit.None)
+            if (!base.theEntity.sleepingOrWakingUp && base.theEntity.bodyDamage.CurrentStun == EnumEntityStunType.None)
             {
                 entityTarget = base.theEntity.GetAttackTarget();
                 if (entityTarget == null)
@@ -95,7 +95,7 @@ public class EAIApproachAndAttackTarget : EAIBase
     {
         using (ProfilerUsingFactory.Profile("a53c76de6dc241ef4dac916bf7e2b10b"))
         {
-            if (!theEntity.sleepingOrWakingUp && theEntity.bodyDamage.CurrentStun == EnumBodyPartHit.None)
+            if (!theEntity.sleepingOrWakingUp && theEntity.bodyDamage.CurrentStun == EnumEntityStunType.None)
             {
                 // The budget is spent or was never set. Retaliating against the revenge target
                 // grants a fresh budget. Otherwise the task stays alive only while a return point

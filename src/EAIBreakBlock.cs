@@ -147,7 +147,7 @@ public class EAIBreakBlock : EAIBase
 
     public override bool CanExecute()
     {
-        if (theEntity.bodyDamage.CurrentStun != EnumBodyPartHit.None)
+        if (theEntity.bodyDamage.CurrentStun != EnumEntityStunType.None)
         {
             return false;
         }
@@ -193,7 +193,7 @@ public class EAIBreakBlock : EAIBase
 
     public override bool Continue()
     {
-        if (theEntity.bodyDamage.CurrentStun != EnumBodyPartHit.None)
+        if (theEntity.bodyDamage.CurrentStun != EnumEntityStunType.None)
         {
             return false;
         }

@@ -21,7 +21,7 @@ public class EAIBreakDoor : EAIDoorInteract
 
     public override bool CanExecute()
     {
-        if (theEntity.bodyDamage.CurrentStun != EnumBodyPartHit.None)
+        if (theEntity.bodyDamage.CurrentStun != EnumEntityStunType.None)
         {
             return false;
         }
@@ -49,7 +49,7 @@ public class EAIBreakDoor : EAIDoorInteract
 
     public override bool Continue()
     {
-        if (theEntity.bodyDamage.CurrentStun != EnumBodyPartHit.None)
+        if (theEntity.bodyDamage.CurrentStun != EnumEntityStunType.None)
         {
             return false;
         }

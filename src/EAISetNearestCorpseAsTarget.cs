@@ -104,9 +104,9 @@ public class EAISetNearestCorpseAsTarget : EAITarget
     {
         using (ProfilerUsingFactory.Profile("EAISetNearestCorpseAsTarget.Continue"))
         {
-            // The attack target is cleared only if it still points at this corpse, so a target set
-            // by another task is kept.
-            if (closestCorpseEntity.IsDead())
+            // A corpse that came back to life is no longer food. The attack target is cleared only
+            // if it still points at it, so a target set by another task is kept.
+            if (!closestCorpseEntity.IsDead())
             {
                 if (theEntity.GetAttackTarget() == closestCorpseEntity)
                 {

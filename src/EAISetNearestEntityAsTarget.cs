@@ -202,7 +202,7 @@ public class EAISetNearestEntityAsTarget : EAITarget
             {
                 var checkedEntity = entitiesWithin[i];
                 var entityAlive = (EntityAlive)checkedEntity;
-                if (check(entityAlive))
+                if (entityAlive is EntityPlayer ? check((EntityPlayer)entityAlive) : check(entityAlive))
                 {
                     entityAlive1 = entityAlive;
                     lastOpponentPosition = entityAlive1.GetPosition();
@@ -249,7 +249,7 @@ public class EAISetNearestEntityAsTarget : EAITarget
             }
 
             // closestPlayer is null for non-player targets, which skips the stealth test.
-            if (check(attackTarget))
+            if (attackTarget is EntityPlayer ? check((EntityPlayer)attackTarget) : check(attackTarget))
             {
                 // Check that the player is not hidden by stealth
                 if (this.closestPlayer == null || theEntity.CanSeeStealth(theEntity.GetDistance(attackTarget), this.closestPlayer.Stealth.lightLevel))

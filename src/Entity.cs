@@ -12,6 +12,19 @@ public class Entity : MonoBehaviour
 
     public Vector3 position;
 
+    /// <summary>Pitch (x) and yaw (y) in degrees; yaw 0 faces +z, 90 faces +x.</summary>
+    public Vector3 rotation;
+
+    /// <summary>The movement of one tick.</summary>
+    public Vector3 motion;
+
+    public bool onGround;
+
+    public bool isCollidedHorizontally;
+
+    /// <summary>The world the entity is in; set when the world takes it in.</summary>
+    public World world;
+
     /// <summary>Set when the world takes the entity in (World.SpawnEntityInWorld).</summary>
     public bool Spawned;
 
@@ -28,7 +41,57 @@ public class Entity : MonoBehaviour
     public virtual void SetPosition(Vector3 _pos)
     {
         this.position = _pos;
+        this.transform.position = _pos;
     }
+
+    public void SetRotation(Vector3 _rot)
+    {
+        this.rotation = _rot;
+    }
+
+    /// <summary>The box the entity fills: its collider's, else a 0.6 x 1.8 box standing on its position.</summary>
+    public Bounds boundingBox
+    {
+        get
+        {
+            BoxCollider box = this.GetComponent<BoxCollider>();
+            if (box == null)
+            {
+                return new Bounds(this.position + new Vector3(0f, 0.9f, 0f), new Vector3(0.6f, 1.8f, 0.6f));
+            }
+            return new Bounds(this.position + box.center, box.size);
+        }
+    }
+
+    public float GetDistance(Entity _other)
+    {
+        return Mathf.Sqrt(this.GetDistanceSq(_other));
+    }
+
+    /// <summary>Sets the entity up from its class once the factory made it.</summary>
+    public virtual void Init(int _entityClass)
+    {
+        this.entityClass = _entityClass;
+    }
+
+    /// <summary>One tick of the entity, run by the world each frame.</summary>
+    public virtual void OnUpdateEntity()
+    {
+    }
+
+    /// <summary>The entity leaves the world as its chunk unloads.</summary>
+    public virtual void OnEntityUnload()
+    {
+        Object.Destroy(this.gameObject);
+    }
+
+    /// <summary>The world removes it on its next tick.</summary>
+    public void MarkToUnload()
+    {
+        this.markedForUnload = true;
+    }
+
+    public bool markedForUnload;
 
     /// <summary>The tile entity that the entity carries (a vehicle's storage); plain entities carry none.</summary>
     public virtual TileEntity GetTileEntity()

@@ -3,8 +3,6 @@
 /// </summary>
 public class EntityEnemy : EntityAlive
 {
-    public bool isFeral;
-
     /// <summary>Spawned for a horde (a blood moon party's, for one).</summary>
     public bool IsHordeZombie;
 
@@ -16,5 +14,12 @@ public class EntityEnemy : EntityAlive
     public void SetSpawnerSource(EnumSpawnerSource _spawnerSource)
     {
         this.spawnerSource = _spawnerSource;
+    }
+
+    /// <summary>How it walks (its class's "WalkType"); sleeper blocks may exclude some.</summary>
+    public int GetWalkType()
+    {
+        EntityClass ec = EntityClass.list[this.entityClass];
+        return ec.Properties.Contains("WalkType") ? (int)ec.Properties.GetFloat("WalkType") : 0;
     }
 }

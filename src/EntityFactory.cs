@@ -7,12 +7,30 @@ using UnityEngine;
 public static class EntityFactory
 {
     /// <summary>
-    /// A new GameObject holding an entity of the class at _pos: an EntityEnemy for an enemy class,
-    /// else an EntityAlive. The world takes it in through World.SpawnEntityInWorld.
+    /// A new GameObject holding an entity of the class at _pos: of the type its "Class" property
+    /// names, else an EntityEnemy for an enemy class, else an EntityAlive. The world takes it in
+    /// through World.SpawnEntityInWorld.
     /// </summary>
     public static Entity CreateEntity(int _et, Vector3 _pos)
     {
-        return create(_et, _pos, EntityClass.list[_et].bIsEnemyEntity ? typeof(EntityEnemy) : typeof(EntityAlive));
+        string className;
+        EntityClass entityClass = EntityClass.list[_et];
+        Type type = entityClass.Properties.Values.TryGetValue("Class", out className) ? GetEntityType(className) : null;
+        return create(_et, _pos, type ?? (entityClass.bIsEnemyEntity ? typeof(EntityEnemy) : typeof(EntityAlive)));
+    }
+
+    public static Entity CreateEntity(int _et, Vector3 _pos, Vector3 _rot)
+    {
+        Entity entity = CreateEntity(_et, _pos);
+        entity.SetRotation(_rot);
+        return entity;
+    }
+
+    /// <summary>The entity type of the name, or null.</summary>
+    public static Type GetEntityType(string _className)
+    {
+        Type type = Type.GetType(_className);
+        return type != null && typeof(Entity).IsAssignableFrom(type) ? type : null;
     }
 
     /// <summary>
@@ -40,9 +58,24 @@ public static class EntityFactory
     {
         EntityClass entityClass = EntityClass.list[_et];
         GameObject go = new GameObject(entityClass.entityClassName);
+        go.transform.position = _pos;
+        if (typeof(EntityAlive).IsAssignableFrom(_type))
+        {
+            // What the entity's prefab holds: its body's box and its model with the pelvis bone.
+            BoxCollider box = go.AddComponent<BoxCollider>();
+            box.center = new Vector3(0f, 0.9f, 0f);
+            box.size = new Vector3(0.6f, 1.8f, 0.6f);
+            GameObject model = new GameObject("Model");
+            model.transform.SetParent(go.transform, false);
+            EModel emodel = model.AddComponent<EModel>();
+            emodel.avatarController = model.AddComponent<AvatarController>();
+            GameObject hips = new GameObject("Hips");
+            hips.transform.SetParent(model.transform, false);
+            emodel.bipedPelvisTransform = hips.transform;
+        }
         Entity entity = (Entity)go.AddComponent(_type);
-        entity.entityClass = _et;
         entity.position = _pos;
+        entity.Init(_et);
         return entity;
     }
 }

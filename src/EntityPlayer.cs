@@ -1,5 +1,9 @@
+using UnityEngine;
+
 /// <summary>
-/// A player's entity, with the player's journal and quests.
+/// A player's entity, with the player's journal and quests, stealth (light and noise, ticked by the
+/// player and saved with it) and bedroll positions. Its position comes from the player's side, so
+/// the world does not move it.
 /// </summary>
 public class EntityPlayer : EntityAlive
 {
@@ -15,8 +19,44 @@ public class EntityPlayer : EntityAlive
     /// <summary>Keeps the chunks around the player loaded.</summary>
     public ChunkManager.ChunkObserver ChunkObserver;
 
+    /// <summary>A field, as the stealth state is changed in place.</summary>
+    public PlayerStealth Stealth;
+
+    /// <summary>0 standing, 1 walking, 2 running.</summary>
+    public int MovementState;
+
+    public bool IsCrouching;
+
+    public int gameStage = 1;
+
+    /// <summary>Where the player's bedrolls lie.</summary>
+    public EntityBedrollPositionList SpawnPoints;
+
     public EntityPlayer()
     {
         this.QuestJournal = new QuestJournal(this);
+        this.SpawnPoints = new EntityBedrollPositionList(this);
+    }
+
+    public override void OnUpdateEntity()
+    {
+        if (this.world != null && !this.IsDead())
+        {
+            this.Stealth.Tick(this, 1);
+        }
+    }
+
+    public int GetModelLayer()
+    {
+        return this.gameObject.layer;
+    }
+
+    /// <summary>Puts the player's object (and, unless _bOnlyRoot, its children) on the layer.</summary>
+    public void SetModelLayer(int _layer, bool _bOnlyRoot)
+    {
+        foreach (Transform t in _bOnlyRoot ? new[] { this.transform } : this.GetComponentsInChildren<Transform>(true))
+        {
+            t.gameObject.layer = _layer;
+        }
     }
 }

@@ -3,6 +3,7 @@
 /// </summary>
 public enum EnumGamePrefs
 {
+    AirDropFrequency,
     BedrollDeadZoneSize,
     CreateLevelDim,
     CreateLevelName,

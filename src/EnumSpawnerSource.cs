@@ -4,5 +4,6 @@
 public enum EnumSpawnerSource
 {
     Unknown,
-    Dynamic
+    Dynamic,
+    Biome
 }

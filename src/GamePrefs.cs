@@ -30,6 +30,7 @@ public class GamePrefs
 
     static GamePrefs()
     {
+        Declare(EnumGamePrefs.AirDropFrequency, 72);
         Declare(EnumGamePrefs.BedrollDeadZoneSize, 15);
         Declare(EnumGamePrefs.CreateLevelDim, "4096");
         Declare(EnumGamePrefs.CreateLevelName, string.Empty);

@@ -22,6 +22,9 @@ public class ItemClass
 
     public string CraftingSkillGroup = string.Empty;
 
+    /// <summary>The item's actions by index ("Action0".."Action2"); null where it has none.</summary>
+    public ItemAction[] Actions = new ItemAction[3];
+
     private int id;
 
     private string name;
@@ -73,6 +76,14 @@ public class ItemClass
         this.Properties.Values.TryGetValue("CraftingSkillGroup", out this.CraftingSkillGroup);
         this.ActionSkillGroup = this.ActionSkillGroup ?? string.Empty;
         this.CraftingSkillGroup = this.CraftingSkillGroup ?? string.Empty;
+        for (int i = 0; i < this.Actions.Length; i++)
+        {
+            if (this.Properties.Values.TryGetValue("Action" + i, out value))
+            {
+                this.Actions[i] = (ItemAction)Activator.CreateInstance(Type.GetType("ItemAction" + value));
+                this.Actions[i].ReadFrom(this.Properties, "Action" + i + ".");
+            }
+        }
         ItemClass.nameToItem[this.name] = this;
     }
 

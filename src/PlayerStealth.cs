@@ -74,8 +74,8 @@ public struct PlayerStealth
         this.lightLevel = Mathf.Clamp(lightLevel, 0, 200);
         if (_noise != null)
         {
-            // Iterates backward so the entry RemoveAtSwap moves into slot i has already been
-            // handled.
+            // Iterates backward; RemoveAt keeps the entries in ascending range, which the search
+            // box and the volume walk below rely on.
             for (int i = _noise.Count - 1; i >= 0; i--)
             {
                 var ns = _noise[i];
@@ -87,7 +87,7 @@ public struct PlayerStealth
                 }
                 else
                 {
-                    Utils.RemoveAtSwap(_noise, i);
+                    _noise.RemoveAt(i);
                 }
             }
             if (_noise.Count > 0)

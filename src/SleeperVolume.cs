@@ -152,7 +152,7 @@ public class SleeperVolume
             int num;
             // An unknown adjustment key counts as 0. Example: stage 20 with adjustment -30 clamps
             // to 0.
-            if (!GameStageGroup.adjust.TryGetValue(this.gameStageAdj, out num))
+            if (!GameStageGroup.adjust.TryGetValue(this.gameStageAdj ?? string.Empty, out num))
             {
                 num = 0;
             }
@@ -373,6 +373,10 @@ public class SleeperVolume
                     // The old entity is still loaded, so it is only tracked again.
                     if (world.GetEntity(num) != null)
                     {
+                        if (this.entities == null)
+                        {
+                            this.entities = new List<int>();
+                        }
                         this.entities.Add(num);
                         flag = true;
                         this.spawnedCount++;
@@ -680,7 +684,7 @@ public class SleeperVolume
         _bw.Write(this.spawnedCount);
         _bw.Write(this.killedCount);
         _bw.Write(this.curStage);
-        _bw.Write(this.gameStageAdj);
+        _bw.Write(this.gameStageAdj ?? string.Empty);
         _bw.Write(this.cooldownCountDown);
         _bw.Write(this.wasSpawned);
         _bw.Write(this.wasTouched);

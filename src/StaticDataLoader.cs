@@ -16,6 +16,7 @@ public static class StaticDataLoader
         Entry("items", ItemClassesFromXml.CreateItems),
         Entry("recipes", RecipesFromXml.LoadRecipies),
         Entry("loot", LootFromXml.LoadLootContainers),
+        Entry("physicsbodies", PhysicsBodiesFromXml.Load),
         Entry("entityclasses", EntityClassesFromXml.LoadEntityClasses),
         Entry("entitygroups", EntityGroupsFromXml.LoadEntityGroups),
         Entry("spawning", BiomeSpawningFromXml.LoadSpawnEntityGroups),

@@ -37,8 +37,8 @@ public partial class UAIFromXml
 
 	private static void UAITaskFromXML(UAIAction _aiAction, XmlElement _node)
 	{
-		// Every attribute, including name, ends up in the task's Parameters.
-		Dictionary<string, string> _attributes = new Dictionary<string, string>();
+		// Every attribute, including name, ends up in the task's Parameters, found ignoring case.
+		Dictionary<string, string> _attributes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 		int num;
 		for (int i = 0; i < _node.Attributes.Count; i = num + 1)
 		{

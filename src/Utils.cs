@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -129,5 +130,20 @@ public static class Utils
                 return -Vector3.right;
         }
         return Vector3.zero;
+    }
+
+    public static int FastMin(int _a, int _b)
+    {
+        return _a < _b ? _a : _b;
+    }
+
+    public static int Fastfloor(double _v)
+    {
+        return (int)Math.Floor(_v);
+    }
+
+    public static bool IsCollectionEmpty<T>(ICollection<T> _collection)
+    {
+        return _collection == null || _collection.Count == 0;
     }
 }

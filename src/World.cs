@@ -11,13 +11,22 @@ public class World : WorldBase
 {
     /// <summary>Real seconds one in-game day lasts.</summary>
     private const double kRealSecondsPerDay = 3600.0;
-    private const int kStateVersion = 1;
+    private const int kStateVersion = 2;
 
     public ulong worldTime;
     public AIDirector aiDirector;
     public List<ChunkCluster> ChunkClusters = new List<ChunkCluster>();
     public ChunkManager m_ChunkManager;
     public DictionaryList<int, Entity> Entities = new DictionaryList<int, Entity>();
+    public DictionaryList<int, EntityPlayer> Players = new DictionaryList<int, EntityPlayer>();
+
+    /// <summary>The sleeper volumes of the world's prefabs; a volume ticks while its chunk is loaded.</summary>
+    public List<SleeperVolume> sleeperVolumes = new List<SleeperVolume>();
+
+    /// <summary>The markers on the players' maps (their bedrolls).</summary>
+    public List<MapObject> mapObjects = new List<MapObject>();
+
+    private SpawnManagerBiomes biomeSpawnManager;
 
     /// <summary>The seed a generated world is made from (map_info.xml), and its biomes; 0 and null for a flat world.</summary>
     public int Seed;
@@ -41,6 +50,7 @@ public class World : WorldBase
         this.ChunkClusters.Add(new ChunkCluster(new ChunkProvider(this, worldDir, this.saveDir == null ? null : Path.Combine(this.saveDir, "Region"))));
         this.m_ChunkManager = new ChunkManager(this.ChunkCache);
         this.aiDirector = new AIDirector(this);
+        this.biomeSpawnManager = new SpawnManagerBiomes(this);
         if (this.saveDir == null)
         {
             Log.Out("World '{0}' of the server opened", _worldName);
@@ -49,9 +59,17 @@ public class World : WorldBase
         {
             using (BinaryReader reader = new BinaryReader(File.OpenRead(Path.Combine(this.saveDir, "main.ttw"))))
             {
-                reader.ReadInt32();
+                int version = reader.ReadInt32();
                 this.worldTime = reader.ReadUInt64();
                 this.aiDirector.Read(reader);
+                for (int i = version > 1 ? reader.ReadInt32() : 0; i > 0; i--)
+                {
+                    SleeperVolume volume = SleeperVolume.Read(reader);
+                    if (volume != null)
+                    {
+                        this.sleeperVolumes.Add(volume);
+                    }
+                }
             }
             Log.Out("World '{0}' loaded from {1}, day {2} {3:00}:{4:00}", _worldName, this.saveDir, GameUtils.WorldTimeToDays(this.worldTime), GameUtils.WorldTimeToHours(this.worldTime), GameUtils.WorldTimeToMinutes(this.worldTime));
         }
@@ -234,6 +252,12 @@ public class World : WorldBase
             _entity.entityId = this.GetNextEntityId();
         }
         this.Entities.Add(_entity.entityId, _entity);
+        if (_entity is EntityPlayer)
+        {
+            this.Players.Add(_entity.entityId, (EntityPlayer)_entity);
+        }
+        _entity.world = this;
+        _entity.transform.position = _entity.position;
         _entity.Spawned = true;
     }
 
@@ -244,6 +268,7 @@ public class World : WorldBase
         if (entity != null)
         {
             this.Entities.Remove(_entityId);
+            this.Players.Remove(_entityId);
             entity.IsDespawned = true;
             Object.Destroy(entity.gameObject);
         }
@@ -258,6 +283,133 @@ public class World : WorldBase
         this.worldTime += ticks;
         this.aiDirector.Tick(_dt);
         this.m_ChunkManager.Update();
+        if (!this.IsRemote())
+        {
+            this.tickEntities();
+            this.biomeSpawnManager.Update();
+        }
+    }
+
+    /// <summary>
+    /// Ticks every entity, takes out those marked to unload, counts the living enemies (EnemyCount),
+    /// lets the players touch the sleeper volumes near them and ticks the volumes of loaded chunks.
+    /// </summary>
+    private void tickEntities()
+    {
+        int enemies = 0;
+        foreach (Entity entity in this.Entities.list.ToArray())
+        {
+            if (entity.markedForUnload)
+            {
+                this.RemoveEntity(entity.entityId, EnumRemoveEntityReason.Unloaded);
+                continue;
+            }
+            entity.OnUpdateEntity();
+            if (entity is EntityEnemy && !entity.IsDead())
+            {
+                enemies++;
+            }
+        }
+        GameStats.Set(EnumGameStats.EnemyCount, enemies);
+        foreach (SleeperVolume volume in this.sleeperVolumes)
+        {
+            if (this.GetChunkFromWorldPos(volume.mins) == null)
+            {
+                continue;
+            }
+            foreach (EntityPlayer player in this.Players.list)
+            {
+                volume.CheckTouching(this, player);
+            }
+            volume.Tick(this);
+        }
+    }
+
+    /// <summary>The biome at the column of a generated world; null in a flat world.</summary>
+    public BiomeDefinition GetBiome(int _x, int _z)
+    {
+        float normDist;
+        return this.ChunkCache.ChunkProvider.Generator == null ? null : this.ChunkCache.ChunkProvider.Generator.biomeProvider.GetBiomeAt(_x, _z, out normDist);
+    }
+
+    public static Vector3i worldToBlockPos(Vector3 _pos)
+    {
+        return new Vector3i(_pos);
+    }
+
+    /// <summary>Fills _list with the entities of the type (or a subtype) whose position lies in the box, and returns it.</summary>
+    public List<Entity> GetEntitiesInBounds(System.Type _type, Bounds _bounds, List<Entity> _list)
+    {
+        foreach (Entity entity in this.Entities.list)
+        {
+            if (_type.IsInstanceOfType(entity) && _bounds.Contains(entity.position))
+            {
+                _list.Add(entity);
+            }
+        }
+        return _list;
+    }
+
+    /// <summary>The nearest player within _maxDistance of the entity (a negative distance has no limit); dead ones only with _bIncludeDead.</summary>
+    public EntityPlayer GetClosestPlayer(Entity _entity, float _maxDistance, bool _bIncludeDead)
+    {
+        EntityPlayer closest = null;
+        float best = _maxDistance < 0f ? float.MaxValue : _maxDistance * _maxDistance;
+        foreach (EntityPlayer player in this.Players.list)
+        {
+            float distanceSq = player.GetDistanceSq(_entity);
+            if (player != _entity && (_bIncludeDead || !player.IsDead()) && distanceSq <= best)
+            {
+                closest = player;
+                best = distanceSq;
+            }
+        }
+        return closest;
+    }
+
+    /// <summary>Day lasts DayLightLength hours and ends at 22:00 (or at the day's length when that is later).</summary>
+    public bool IsDaytime()
+    {
+        int length = GameStats.GetInt(EnumGameStats.DayLightLength);
+        int end = Mathf.Max(22, Mathf.Min(length, 24));
+        int hour = GameUtils.WorldTimeToHours(this.worldTime);
+        return hour >= end - length && hour < end;
+    }
+
+    /// <summary>The position moved inside the world's area and height.</summary>
+    public Vector3 ClampToValidWorldPos(Vector3 _pos)
+    {
+        float half = this.ChunkCache.ChunkProvider.WorldSize / 2f - 1f;
+        return new Vector3(Mathf.Clamp(_pos.x, -half, half), Mathf.Clamp(_pos.y, 0f, Chunk.kHeight - 1), Mathf.Clamp(_pos.z, -half, half));
+    }
+
+    public void ObjectOnMapAdd(MapObject _mapObject)
+    {
+        this.mapObjects.Add(_mapObject);
+    }
+
+    public void ObjectOnMapRemove(EnumMapObjectType _type, int _entityId)
+    {
+        this.mapObjects.RemoveAll(_o => _o.type == _type && _o.entityId == _entityId);
+    }
+
+    /// <summary>Damage to the block: it breaks (turns to air, on every side) once its damage reaches its MaxDamage.</summary>
+    public void DamageBlock(Vector3i _pos, int _damage)
+    {
+        Chunk chunk = this.GetChunkFromWorldPos(_pos);
+        BlockValue bv = this.GetBlock(_pos);
+        if (chunk == null || bv.isair || _damage <= 0)
+        {
+            return;
+        }
+        int damage = chunk.GetBlockDamage(toBlockXZ(_pos.x), _pos.y, toBlockXZ(_pos.z)) + _damage;
+        if (damage >= Block.list[bv.type].MaxDamage)
+        {
+            this.SetBlockRPC(_pos, BlockValue.Air);
+            return;
+        }
+        chunk.SetBlockDamage(toBlockXZ(_pos.x), _pos.y, toBlockXZ(_pos.z), damage);
+        chunk.isModified = true;
     }
 
     /// <summary>Writes the modified chunks and the world state (time and director data) into the save game.</summary>
@@ -278,6 +430,11 @@ public class World : WorldBase
             writer.Write(kStateVersion);
             writer.Write(this.worldTime);
             this.aiDirector.Write(writer);
+            writer.Write(this.sleeperVolumes.Count);
+            foreach (SleeperVolume volume in this.sleeperVolumes)
+            {
+                volume.Write(writer);
+            }
         }
         Log.Out("World saved to " + this.saveDir);
     }

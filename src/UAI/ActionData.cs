@@ -15,6 +15,9 @@ namespace UAI
 
 		public bool Failed;
 
+		/// <summary>The task of the chosen action that runs.</summary>
+		public UAITaskBase CurrentTask;
+
 		public void ClearData()
 		{
 			this = default(ActionData);

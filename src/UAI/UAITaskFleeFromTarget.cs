@@ -13,8 +13,8 @@ namespace UAI
 		protected override void initializeParameters()
 		{
 			base.initializeParameters();
-			// The key is case sensitive. "Distance" is read here, while MoveToTarget reads
-			// "distance". Without the key the distance stays 0.
+			// Task parameters are read ignoring case (UAIFromXml), so "Distance" and "distance" both
+			// set it. Without the key the distance stays 0.
 			if (this.Parameters.ContainsKey("Distance"))
 			{
 				this.distance = Utils.ParseFloat(this.Parameters["Distance"]);
@@ -33,8 +33,9 @@ namespace UAI
 			}
 			else
 			{
-				// Failed is set but Executing stays true.
+				// Nothing to flee from: the task fails and stops, leaving the home as it is.
 				_context.ActionData.Failed = true;
+				this.Stop(_context);
 			}
 		}
 

@@ -1,0 +1,6 @@
+/// <summary>Tags a block may carry in its "Tags" property.</summary>
+public enum BlockTags
+{
+    Door,
+    Window
+}

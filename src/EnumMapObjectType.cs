@@ -1,0 +1,5 @@
+/// <summary>The kinds of marker on the players' maps.</summary>
+public enum EnumMapObjectType
+{
+    SleepingBag
+}

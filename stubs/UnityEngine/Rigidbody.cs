@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.Rigidbody (engine physics): keeps whether the body is simulated.
+namespace UnityEngine
+{
+    public class Rigidbody : Component
+    {
+        public bool isKinematic { get; set; }
+
+        public bool detectCollisions { get; set; } = true;
+    }
+}
