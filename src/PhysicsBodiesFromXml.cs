@@ -47,6 +47,7 @@ public class PhysicsBodiesFromXml
 				physicsBodyLayout.Write(streamWriter, 1);
 			}
 			streamWriter.WriteLine("\t</TestMethodCatalogue>");
+			streamWriter.WriteLine("</TestFuncs>");
 		}
 	}
 }

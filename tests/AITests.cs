@@ -199,4 +199,75 @@ public class AITests
         Assert.True(RunFrames(() => crate.onGround));
         TestWorld.Stop();
     }
+
+    [Fact]
+    public void GeneratedWorldSpawnsItsBiomesZombiesNearAPlayerAtNight()
+    {
+        World world = StartServer("Biomes", "Valley");
+        TestWorld.Run("st 2 1 0");
+        RunFrames(() => world.GetChunkFromWorldPos(new Vector3i(0, 0, 0)) != null);
+        EntityPlayer player = Player(world, new Vector3(0.5f, world.GetHeight(0, 0) + 1, 0.5f));
+        Assert.True(RunFrames(() => world.Entities.list.OfType<EntityZombie>().Any(), 100000));
+        EntityZombie zombie = world.Entities.list.OfType<EntityZombie>().First();
+        Assert.InRange(new Vector2(zombie.position.x - player.position.x, zombie.position.z - player.position.z).magnitude, 23f, 41f);
+        EngineLoop.RunFrame();
+        Assert.Equal(GameStats.GetInt(EnumGameStats.EnemyCount), world.Entities.list.OfType<EntityEnemy>().Count());
+        TestWorld.Stop();
+    }
+
+    [Fact]
+    public void RabbitFleesFromAPlayerAndHunterAttacksThem()
+    {
+        World world = StartServer("Animals");
+        RunFrames(() => world.GetChunkFromWorldPos(new Vector3i(0, 0, 0)) != null);
+        EntityPlayer player = Player(world, new Vector3(0.5f, 60f, 0.5f));
+        EntityAlive rabbit = Spawn(world, "animalRabbit", new Vector3(3.5f, 60f, 0.5f));
+        Assert.True(RunFrames(() => rabbit.GetDistance(player) > 8f && rabbit.getMaximumHomeDistance() == 10, 5000));
+        EntityAlive dog = Spawn(world, "zombieDog", new Vector3(-6.5f, 60f, 0.5f));
+        Assert.True(RunFrames(() => player.Health < 100, 5000));
+        Assert.Same(dog, player.GetRevengeTarget());
+        TestWorld.Stop();
+    }
+
+    [Fact]
+    public void VultureFliesAtAPlayerItSeesAndTheCrawlerHasItsSmallBox()
+    {
+        World world = StartServer("Flyers");
+        RunFrames(() => world.GetChunkFromWorldPos(new Vector3i(0, 0, 0)) != null);
+        EntityPlayer player = Player(world, new Vector3(0.5f, 60f, 0.5f));
+        EntityAlive vulture = Spawn(world, "animalVulture", new Vector3(10.5f, 66f, 0.5f));
+        Assert.True(RunFrames(() => vulture.GetRevengeTarget() == player, 100));
+        Assert.True(RunFrames(() => player.Health < 100, 20000));
+        BoxCollider box = Spawn(world, "zombieCrawler", new Vector3(20.5f, 60f, 0.5f)).GetComponent<BoxCollider>();
+        Assert.Equal(new Vector3(0.8f, 0.8f, 0.8f), box.size);
+        TestWorld.Stop();
+    }
+
+    [Fact]
+    public void BodyCollidersOfTheLayoutTurnToRagdollOnDeathAndTheLayoutsSaveAsRead()
+    {
+        World world = StartServer("Bodies");
+        EntityAlive zombie = Spawn(world, "zombieBoe", new Vector3(0.5f, 60f, 0.5f));
+        GameObject spine = new GameObject("Spine");
+        spine.transform.SetParent(zombie.emodel.bipedPelvisTransform, false);
+        CapsuleCollider capsule = spine.AddComponent<CapsuleCollider>();
+        capsule.radius = 0.2f;
+        Rigidbody body = spine.AddComponent<Rigidbody>();
+        EngineLoop.RunFrame();
+        Assert.True(capsule.enabled && body.isKinematic);
+        zombie.Kill(DamageResponse.New(true));
+        Assert.Equal(17, spine.layer);
+        Assert.False(body.isKinematic);
+        zombie.PhysicsBody.SetColliderMode(EnumColliderType.All, EnumColliderMode.Radgdoll);
+        zombie.PhysicsBody.SetColliderMode(EnumColliderType.Torso, EnumColliderMode.Collision);
+        Assert.Equal(0, spine.layer);
+        Assert.Equal(0.2f, capsule.radius);
+
+        string file = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(TestWorld.TempFile("x", "")), "physicsbodies.xml");
+        string[] before = PhysicsBodyLayout.BodyLayouts.Select(_l => _l.Name + ":" + _l.Colliders.Count + ":" + _l.Colliders[0].RagdollScale).ToArray();
+        PhysicsBodiesFromXml.Save(file);
+        Assert.True(PhysicsBodiesFromXml.Load(new XmlFile(System.IO.Path.GetDirectoryName(file), "physicsbodies")));
+        Assert.Equal(before, PhysicsBodyLayout.BodyLayouts.Select(_l => _l.Name + ":" + _l.Colliders.Count + ":" + _l.Colliders[0].RagdollScale).ToArray());
+        TestWorld.Stop();
+    }
 }
