@@ -5,6 +5,5 @@ namespace UnityEngine
     {
         public bool isKinematic { get; set; }
 
-        public bool detectCollisions { get; set; } = true;
     }
 }
