@@ -1,40 +1,50 @@
 using UnityEngine;
 
-/// <summary>A thing the world shows on the map and the compass: its kind, its key, where it is and its icon.</summary>
-public abstract class MapObject
+/// <summary>A marker on the players' maps and compasses: what it marks, where, and whose it is.</summary>
+public class MapObject
 {
-	public EnumMapObjectType type;
+    public EnumMapObjectType type;
 
-	public long key;
+    public Vector3 position;
 
-	protected MapObject(EnumMapObjectType _type, long _key)
-	{
-		this.type = _type;
-		this.key = _key;
-	}
+    public int entityId;
 
-	public abstract Vector3 GetPosition();
+    public MapObject(EnumMapObjectType _type, Vector3 _position, int _entityId)
+    {
+        this.type = _type;
+        this.position = _position;
+        this.entityId = _entityId;
+    }
 
-	public abstract string GetMapIcon();
+    public Vector3 GetPosition()
+    {
+        return this.position;
+    }
 
-	public virtual bool IsOnCompass()
-	{
-		return true;
-	}
+    /// <summary>The marker's sprite: named after its kind.</summary>
+    public virtual string GetMapIcon()
+    {
+        return "ui_game_symbol_map_" + this.type.ToString().ToLower();
+    }
 
-	public virtual bool IsTracked()
-	{
-		return false;
-	}
+    public virtual bool IsOnCompass()
+    {
+        return true;
+    }
 
-	public virtual Color GetMapIconColor()
-	{
-		return Color.white;
-	}
+    public virtual bool IsTracked()
+    {
+        return false;
+    }
 
-	/// <summary>The icon shrinks with the distance: full size near, a quarter at 256 blocks and beyond.</summary>
-	public virtual float GetCompassIconScale(float _distance)
-	{
-		return Mathf.Lerp(0.25f, 1f, 1f - Mathf.Clamp01(_distance / 256f));
-	}
+    public virtual Color GetMapIconColor()
+    {
+        return Color.white;
+    }
+
+    /// <summary>The icon shrinks with the distance: full size near, a quarter at 256 blocks and beyond.</summary>
+    public virtual float GetCompassIconScale(float _distance)
+    {
+        return Mathf.Lerp(0.25f, 1f, 1f - Mathf.Clamp01(_distance / 256f));
+    }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -149,5 +150,15 @@ public static class Utils
                 return -Vector3.right;
         }
         return Vector3.zero;
+    }
+
+    public static int Fastfloor(double _v)
+    {
+        return (int)Math.Floor(_v);
+    }
+
+    public static bool IsCollectionEmpty<T>(ICollection<T> _collection)
+    {
+        return _collection == null || _collection.Count == 0;
     }
 }
