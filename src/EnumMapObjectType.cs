@@ -1,13 +1,13 @@
-/// <summary>The kinds of marks on the world map and the compass.</summary>
+/// <summary>The kinds of marker on the players' maps and compasses.</summary>
 public enum EnumMapObjectType
 {
-	SleepingBag,
-	Entity,
-	MapMarker,
-	MapQuickMarker,
-	Backpack,
-	Quest,
-	TreasureChest,
-	VendingMachine,
-	SupplyDrop
+    SleepingBag,
+    Entity,
+    MapMarker,
+    MapQuickMarker,
+    Backpack,
+    Quest,
+    TreasureChest,
+    VendingMachine,
+    SupplyDrop
 }

@@ -12,6 +12,9 @@ public class GUIWindowManager : MonoBehaviour
 
     private readonly List<string> openWindows = new List<string>();
 
+    /// <summary>The windows whose opening runs now: a window they open beside them leaves them open.</summary>
+    private readonly List<string> opening = new List<string>();
+
     private NGUIWindowManager nguiWindowManager;
 
     protected void Awake()
@@ -43,17 +46,14 @@ public class GUIWindowManager : MonoBehaviour
         return this.openWindows.Contains(_windowName);
     }
 
-    /// <summary>
-    /// Opens the named window on top; a modal window with _bCloseAllOpenWindows closes the others
-    /// first, while a window opened beside another (the backpack beside a container) leaves them open.
-    /// </summary>
+    /// <summary>Opens the named window on top; _bCloseAllOpenWindows closes the others first.</summary>
     public void Open(string _windowName, bool _bModal, bool _bIsNotEscClosable = false, bool _bCloseAllOpenWindows = true)
     {
-        if (_bModal && _bCloseAllOpenWindows)
+        if (_bCloseAllOpenWindows)
         {
             foreach (string open in this.openWindows.ToArray())
             {
-                if (open != _windowName)
+                if (open != _windowName && !this.opening.Contains(open))
                 {
                     this.Close(open);
                 }
@@ -68,12 +68,35 @@ public class GUIWindowManager : MonoBehaviour
         EnumNGUIWindow nguiWindow;
         if (this.windows.TryGetValue(_windowName, out window))
         {
-            window.OnOpen();
+            this.opening.Add(_windowName);
+            try
+            {
+                window.OnOpen();
+            }
+            finally
+            {
+                this.opening.Remove(_windowName);
+            }
         }
         else if (this.nguiWindowManager != null && Enum.TryParse(_windowName, out nguiWindow))
         {
             this.nguiWindowManager.Open(nguiWindow);
         }
+    }
+
+    /// <summary>Closes every open window but the one given; true when one was open.</summary>
+    public bool CloseAllOpenWindows(GUIWindow _exceptWindow = null, bool _fromEsc = false)
+    {
+        bool closed = false;
+        foreach (string open in this.openWindows.ToArray())
+        {
+            if (_exceptWindow == null || open != _exceptWindow.Id)
+            {
+                this.Close(open);
+                closed = true;
+            }
+        }
+        return closed;
     }
 
     public void Close(string _windowName)
@@ -92,21 +115,6 @@ public class GUIWindowManager : MonoBehaviour
         {
             this.nguiWindowManager.Close(nguiWindow);
         }
-    }
-
-    /// <summary>Closes every open window but the given group's; true when one was closed.</summary>
-    public bool CloseAllOpenWindows(XUiWindowGroup _exception = null, bool _fromEsc = false)
-    {
-        bool closed = false;
-        foreach (string open in this.openWindows.ToArray())
-        {
-            if (_exception == null || open != _exception.Id)
-            {
-                this.Close(open);
-                closed = true;
-            }
-        }
-        return closed;
     }
 
     /// <summary>A text field has the keyboard: keys type into it rather than act.</summary>

@@ -144,6 +144,14 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         }
     }
 
+    /// <summary>Whether the screen effects behind a window that pauses the game are on; nothing is drawn here.</summary>
+    public bool bPauseWindowEffects;
+
+    public void SetPauseWindowEffects(bool _bOn)
+    {
+        this.bPauseWindowEffects = _bOn;
+    }
+
     /// <summary>
     /// Shows a tooltip to the local player. The headless game has no screen to hold it: the text
     /// goes to the log and the tooltip closes at once, calling its event.
@@ -475,9 +483,6 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     /// <summary>The tile entities that a player has open, with the player's entity id: nobody else may open them meanwhile.</summary>
     public readonly Dictionary<TileEntity, int> lockedTileEntities = new Dictionary<TileEntity, int>();
 
-    /// <summary>Whether an open window dims and blurs the game behind it.</summary>
-    public bool PauseWindowEffects;
-
     /// <summary>The player let go of the tile entity (of the entity, or else of the block at the position): others may open it again.</summary>
     public void TEUnlockServer(int _clrIdx, Vector3i _blockPos, int _lootEntityId, bool _allowContainerDestroy = false)
     {
@@ -486,10 +491,5 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         {
             this.lockedTileEntities.Remove(te);
         }
-    }
-
-    public void SetPauseWindowEffects(bool _pause)
-    {
-        this.PauseWindowEffects = _pause;
     }
 }

@@ -1,2 +1,2 @@
-/// <summary>Handles the event of a timer that ran out, with the timer's data.</summary>
+/// <summary>Handles the end of a UI timer, with the data the timer was given.</summary>
 public delegate void TimerEventHandler(object _data);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -13,6 +14,12 @@ public static class Utils
     public static string GetApplicationPath()
     {
         return Path.GetDirectoryName(Application.dataPath);
+    }
+
+    /// <summary>A folder of the game's data (Worlds, GeneratedWorlds...).</summary>
+    public static string GetGameDir(string _relative)
+    {
+        return Path.Combine(Application.dataPath, _relative);
     }
 
     /// <summary>Copies _length bytes from the source's position to the target through _buffer.</summary>
@@ -143,5 +150,15 @@ public static class Utils
                 return -Vector3.right;
         }
         return Vector3.zero;
+    }
+
+    public static int Fastfloor(double _v)
+    {
+        return (int)Math.Floor(_v);
+    }
+
+    public static bool IsCollectionEmpty<T>(ICollection<T> _collection)
+    {
+        return _collection == null || _collection.Count == 0;
     }
 }

@@ -1,4 +1,4 @@
-/// <summary>A place the player marked on the map, with its icon and name, and whether the player tracks it.</summary>
+/// <summary>A point the player marked on the map, with its icon and name; a tracked one stands out on the compass.</summary>
 public class Waypoint
 {
 	public Vector3i pos;

@@ -45,11 +45,11 @@ public class XUi : MonoBehaviour
 	/// <summary>The vehicle whose window is open, or null.</summary>
 	public EntityVehicle vehicle;
 
-	/// <summary>The list entry that is selected in the open window, or null.</summary>
-	public XUiC_SelectableEntry currentSelectedEntry;
-
 	/// <summary>The UI's scale beside the pixel ratio; the UI is laid out at scale 1.</summary>
 	public static float SCALING_ADJUST = 1f;
+
+	/// <summary>The list entry selected last in a window, which closing the window deselects.</summary>
+	public XUiC_SelectableEntry currentSelectedEntry;
 
 	public XUiC_GamepadCalloutWindow calloutWindow;
 
@@ -208,6 +208,23 @@ public class XUi : MonoBehaviour
 			this.atlases[_name] = atlas;
 		}
 		return atlas;
+	}
+
+	/// <summary>The UI's sprite atlases, the one sprites use when they name none first.</summary>
+	public UIAtlas[] Atlases
+	{
+		get
+		{
+			List<UIAtlas> list = new List<UIAtlas> { this.GetAtlasByName(string.Empty) };
+			foreach (KeyValuePair<string, UIAtlas> pair in this.atlases)
+			{
+				if (pair.Key != string.Empty)
+				{
+					list.Add(pair.Value);
+				}
+			}
+			return list.ToArray();
+		}
 	}
 
 	/// <summary>Bitmap fonts are not used: every font is a TrueType one.</summary>

@@ -43,6 +43,7 @@ public class XUiC_MapArea : XUiController
 	public void OnSetWaypoint()
 	{
 		EntityPlayerLocal player = this.xui.playerUI.entityPlayer;
+		GameManager.Instance.World.ObjectOnMapRemove(EnumMapObjectType.MapMarker, player.entityId);
 		GameManager.Instance.World.ObjectOnMapAdd(new MapObject(EnumMapObjectType.MapMarker, this.popupPosition, player.entityId));
 		this.closeAllPopups();
 	}

@@ -25,7 +25,7 @@ public class XUiController
 
 	public bool IsOpen;
 
-	/// <summary>Set while the controller rests: a closed grid whose tile entity let go.</summary>
+	/// <summary>A dormant controller is not updated by its parent (a closed window that skips its work).</summary>
 	public bool IsDormant;
 
 	public event XUiEvent_OnPressEventHandler OnPress;
@@ -33,6 +33,8 @@ public class XUiController
 	public event XUiEvent_OnPressEventHandler OnDoubleClick;
 
 	public event XUiEvent_OnScrollEventHandler OnScroll;
+
+	public event XUiEvent_OnDragEventHandler OnDrag;
 
 	public event XUiEvent_OnHoverEventHandler OnHover;
 
@@ -116,8 +118,17 @@ public class XUiController
 		}
 		for (int i = 0; i < this.children.Count; i++)
 		{
-			this.children[i].Update(_dt);
+			if (!this.children[i].IsDormant)
+			{
+				this.children[i].Update(_dt);
+			}
 		}
+	}
+
+	/// <summary>Whether the player's backpack opens beside the window group of this controller.</summary>
+	public virtual bool OpenBackpackOnOpen()
+	{
+		return false;
 	}
 
 	public virtual void OnOpen()
@@ -221,12 +232,6 @@ public class XUiController
 		return false;
 	}
 
-	/// <summary>Whether opening the group opens the player's backpack beside it.</summary>
-	public virtual bool OpenBackpackOnOpen()
-	{
-		return false;
-	}
-
 	/// <summary>Sets value for the named field and returns true when the controller knows the field.</summary>
 	public virtual bool GetBindingValue(ref string value, BindingItem binding)
 	{
@@ -296,7 +301,7 @@ public class XUiController
 		return null;
 	}
 
-	public XUiController[] GetChildrenByType<T>(List<XUiController> _list = null) where T : XUiController
+	public T[] GetChildrenByType<T>(List<XUiController> _list = null) where T : XUiController
 	{
 		List<XUiController> list = _list ?? new List<XUiController>();
 		for (int i = 0; i < this.children.Count; i++)
@@ -307,7 +312,7 @@ public class XUiController
 			}
 			this.children[i].GetChildrenByType<T>(list);
 		}
-		return list.ToArray();
+		return list.ConvertAll(_c => (T)_c).ToArray();
 	}
 
 	/// <summary>The controllers below this one whose views have the id, in tree order.</summary>

@@ -56,7 +56,7 @@ public class XUiV_Sprite : XUiView
 		}
 	}
 
-	/// <summary>How much of the sprite shows, 0 to 1 (a timer's or a bar's fill).</summary>
+	/// <summary>The part of the sprite shown, 0 to 1 (a timer's ring).</summary>
 	public float Fill
 	{
 		get

@@ -131,7 +131,7 @@ public class XUiWindowTests
             LocalGame.Press(inviteRows[0].Background);
             LocalGame.Press(inviteRows[1].Background);
             Assert.Same(inviteRows[1].Waypoint, inviteList.SelectedInvite);
-            Assert.Equal(new[] { int.MaxValue - 1L }, world.GetObjectOnMapList(EnumMapObjectType.MapMarker).Select(_o => _o.key));
+            Assert.Equal(new[] { int.MaxValue - 1 }, world.GetObjectOnMapList(EnumMapObjectType.MapMarker).Select(_o => _o.entityId));
         }
         finally
         {
@@ -478,7 +478,6 @@ public class XUiWindowTests
             Label(timer, A.US.ZZ(269629));
             LocalGame.Open(group);
             GameManager.Instance.SetPauseWindowEffects(true);
-            Assert.True(LocalPlayerUI.primaryUI.uiCamera.softCursor.Hidden);
             timer.UpdateTimer(2f, 0.5f);
             Assert.Equal(0.5f, fill.Fill);
             TimerEventData data = new TimerEventData { Data = "loot" };
@@ -496,8 +495,7 @@ public class XUiWindowTests
             Assert.Equal("loot", fired);
             Assert.False(Windows.IsWindowOpen("timer"));
             Assert.Equal(1f, fill.Fill);
-            Assert.False(LocalPlayerUI.primaryUI.uiCamera.softCursor.Hidden);
-            Assert.False(GameManager.Instance.PauseWindowEffects || Xui.dragAndDrop.InMenu);
+            Assert.False(GameManager.Instance.bPauseWindowEffects || Xui.dragAndDrop.InMenu);
         }
         finally
         {

@@ -22,7 +22,7 @@ public class UICamera : MonoBehaviour
     /// <summary>Set while a text input is selected and takes the keys.</summary>
     public static bool inputHasFocus;
 
-    public UICameraSoftCursor softCursor = new UICameraSoftCursor();
+    public readonly SoftCursor softCursor = new SoftCursor();
 
     public readonly HashSet<MouseButton> buttonsDown = new HashSet<MouseButton>();
 
