@@ -23,6 +23,9 @@ public class Skill
 
     public bool IsCrafting;
 
+    /// <summary>The category the skill is listed under.</summary>
+    public string Group = string.Empty;
+
     /// <summary>The skill points each level costs.</summary>
     public int SkillPointCostPerLevel = 1;
 

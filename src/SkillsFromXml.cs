@@ -7,7 +7,7 @@ using System.Xml;
 public class SkillsFromXml
 {
     /// <summary>
-    /// One Skill per &lt;skill name type="action|crafting|passive|perk" max_level cost locked always_fire&gt;,
+    /// One Skill per &lt;skill name type="action|crafting|passive|perk" group max_level cost locked always_fire&gt;,
     /// with &lt;effect name operation="add|multiply" start end&gt;, &lt;requirement skill level skill_level&gt; and
     /// &lt;unlock recipe level&gt; children.
     /// </summary>
@@ -26,6 +26,7 @@ public class SkillsFromXml
                 skill.MaxLevel = element.HasAttribute("max_level") ? int.Parse(element.GetAttribute("max_level")) : 1;
                 skill.IsLocked = element.HasAttribute("locked") && bool.Parse(element.GetAttribute("locked"));
                 skill.IsCrafting = element.GetAttribute("type") == "crafting";
+                skill.Group = element.GetAttribute("group");
                 skill.SkillPointCostPerLevel = element.HasAttribute("cost") ? int.Parse(element.GetAttribute("cost")) : 1;
                 skill.AlwaysFire = element.HasAttribute("always_fire") && bool.Parse(element.GetAttribute("always_fire"));
                 foreach (XmlElement effectElement in element.GetElementsByTagName("effect"))

@@ -29,6 +29,11 @@ public class XUiC_Counter : XUiController
 		}
 	}
 
+	public void SetToMaxCount()
+	{
+		this.Count = this.maxCount;
+	}
+
 	/// <summary>A lower maximum lowers the count with it.</summary>
 	public int MaxCount
 	{

@@ -56,6 +56,18 @@ public class XUiC_GamepadCalloutWindow : XUiController
 		this.enabled.Remove(_type);
 	}
 
+	public void SetCalloutsEnabled(XUiC_GamepadCalloutWindow.CalloutType _type, bool _enabled)
+	{
+		if (_enabled)
+		{
+			this.enabled.Add(_type);
+		}
+		else
+		{
+			this.enabled.Remove(_type);
+		}
+	}
+
 	/// <summary>The hints that show now: those of the enabled groups.</summary>
 	public List<XUiC_GamepadCalloutWindow.Callout> GetShownCallouts()
 	{

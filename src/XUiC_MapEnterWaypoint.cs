@@ -40,7 +40,7 @@ public class XUiC_MapEnterWaypoint : XUiController
 		this.textInput.Text = string.Empty;
 		// Keyboard players get focus in the field directly. Other input styles get the on-screen
 		// keyboard instead.
-		if (GUI_2.UIUtils.GetInputStyle(this.xui.playerUI.playerInput) == PlayerInputManager.InputStyle.Keyboard)
+		if (GUI_2.UIUtils.GetInputStyle(this.xui.playerUI.playerInput) == GUI_2.UIUtils.InputStyle.Keyboard)
 		{
 			this.textInput.SetSelected(true);
 			return;

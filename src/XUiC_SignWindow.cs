@@ -75,8 +75,8 @@ public class XUiC_SignWindow : XUiController
 		this.textInput.OnChangeHandler -= this.TextInput_OnChangeHandler;
 		this.textInput.Text = this.SignText;
 		this.textInput.OnChangeHandler += this.TextInput_OnChangeHandler;
-		// The Default input style focuses the field; any other style opens the virtual keyboard.
-		if (UIUtils.GetInputStyle(base.xui.playerUI.playerInput) == UIUtils.EInputStyle.Default)
+		// Keyboard players get the focus in the field; any other style opens the virtual keyboard.
+		if (UIUtils.GetInputStyle(base.xui.playerUI.playerInput) == UIUtils.InputStyle.Keyboard)
 		{
 			this.textInput.SetSelected(true);
 		}

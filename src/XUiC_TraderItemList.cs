@@ -60,7 +60,7 @@ public class XUiC_TraderItemList : XUiController {
                 InfoWindow.SetItemStack(selectedEntry);
                 CurrentItem = selectedEntry.Item;
             } else {
-                InfoWindow.SetItemStack(null);
+                InfoWindow.SetItemStack((XUiC_TraderItemEntry)null);
                 CurrentItem = null;
             }
         }
@@ -74,7 +74,7 @@ public class XUiC_TraderItemList : XUiController {
                 entries.Add((XUiC_TraderItemEntry)child);
         }
         if (ViewComponent is XUiV_Grid xuiVGrid)
-            Length = xuiVGrid.Rows;
+            Length = xuiVGrid.Rows * xuiVGrid.Columns;
         InfoWindow = (XUiC_ItemInfoWindow)xui.GetChildByType<XUiC_ItemInfoWindow>();
     }
 

@@ -11,7 +11,8 @@ namespace GUI_2
 			FaceButtonEast,
 			FaceButtonWest,
 			FaceButtonNorth,
-			CancelButton
+			CancelButton,
+			RightStickLeftRight
 		}
 
 		public enum InputStyle
