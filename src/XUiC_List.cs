@@ -109,6 +109,8 @@ public class XUiC_List : XUiController
 		{
 			int index = this.page * this.listEntryControllers.Length + i;
 			this.listEntryControllers[i].SetEntry(index < this.listEntries.Count ? this.listEntries[index] : null);
+			// Again once the row's subclass has taken its own copy of the entry.
+			this.listEntryControllers[i].RefreshBindings(true);
 			this.listEntryControllers[i].Selected = index == this.selectedEntryIndex;
 		}
 	}

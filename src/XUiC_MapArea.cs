@@ -13,6 +13,14 @@ public class XUiC_MapArea : XUiController
 
 	private string waypointSprite = string.Empty;
 
+	/// <summary>The map opens at the player, without its popups.</summary>
+	public override void OnOpen()
+	{
+		base.OnOpen();
+		this.PositionMapAt(this.xui.playerUI.entityPlayer.GetPosition());
+		this.closeAllPopups();
+	}
+
 	/// <summary>The map looks at the position.</summary>
 	public void PositionMapAt(Vector3 _position)
 	{

@@ -162,12 +162,12 @@ public class XUiC_SkillList : XUiController
 		where this.DoesFilterMatchSkill(v)
 		orderby v.IsPerk ? ((v.SkillRequirements.Count > 0) ? v.SkillRequirements[0].SkillRequired : v.IsPerk.ToString()) : v.Name
 		select v).ToList<Skill>();
-		// Integer division, so 17 skills over 8 entries gives 2, and pages 0 to 2 are reachable.
-		this.skillPager.LastPageNumber = this.filteredSkillList.Count / this.skillEntries.Length;
+		// 17 skills over 8 entries give pages 0 to 2; 16 give pages 0 and 1.
+		this.skillPager.LastPageNumber = Math.Max(0, (this.filteredSkillList.Count - 1) / this.skillEntries.Length);
 		for (int i = 0; i < this.skillEntries.Length; i++)
 		{
 			XUiC_SkillEntry xuiC_SkillEntry = (XUiC_SkillEntry)this.skillEntries[i];
-			if (i < this.skillEntries.Length && _startIndex + i < this.filteredSkillList.Count && Skills.AllSkills.ContainsKey(this.filteredSkillList[i].Id))
+			if (i < this.skillEntries.Length && _startIndex + i < this.filteredSkillList.Count && Skills.AllSkills.ContainsKey(this.filteredSkillList[_startIndex + i].Id))
 			{
 				xuiC_SkillEntry.Skill = this.filteredSkillList[_startIndex + i];
 				// The first visible entry becomes selected when nothing is selected yet.
@@ -216,7 +216,7 @@ public class XUiC_SkillList : XUiController
 		base.OnOpen();
 		// The skill list is read again from the player on every open.
 		this.skillList = this.xui.playerUI.entityPlayer.Skills.GetAllSkills();
-		this.skillPager.LastPageNumber = this.skillList.Count / this.skillEntries.Length;
+		this.skillPager.LastPageNumber = Math.Max(0, (this.skillList.Count - 1) / this.skillEntries.Length);
 		this.xui.calloutWindow.ClearCallouts(XUiC_GamepadCalloutWindow.CalloutType.MenuPaging);
 		this.xui.calloutWindow.AddCallout(GUI_2.UIUtils.ButtonIcon.RightStickLeftRight, "igcoPaging", XUiC_GamepadCalloutWindow.CalloutType.MenuPaging);
 		this.updateSkillList(this.skillEntries.Length * this.skillPager.CurrentPageNumber);

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 
 /// <summary>
-/// Lists the folder names found under the GeneratedWorlds game directory and filters them with the
-/// search box.
+/// Lists the folder names found under the Worlds game directory, where the worlds are made and
+/// loaded from, and filters them with the search box.
 /// </summary>
 public class XUiC_WorldList : XUiC_List
 {
@@ -79,7 +79,7 @@ public class XUiC_WorldList : XUiC_List
 	private void UpdateEntries()
 	{
 		this.worldEntryList.Clear();
-		string gameDir = Utils.GetGameDir("GeneratedWorlds");
+		string gameDir = Utils.GetGameDir("Worlds");
 		// If the folder is missing, the list stays empty.
 		if (Directory.Exists(gameDir))
 		{

@@ -30,8 +30,6 @@ public class XUiController
 
 	public event XUiEvent_OnPressEventHandler OnPress;
 
-	public event XUiEvent_OnPressEventHandler OnDoubleClick;
-
 	public event XUiEvent_OnScrollEventHandler OnScroll;
 
 	public event XUiEvent_OnDragEventHandler OnDrag;
@@ -168,14 +166,6 @@ public class XUiController
 		}
 		this.OnPressed(_mouseButton);
 		this.OnPressed(args);
-	}
-
-	public void DoubleClicked(int _mouseButton)
-	{
-		if (this.OnDoubleClick != null)
-		{
-			this.OnDoubleClick(this, new OnPressEventArgs(_mouseButton));
-		}
 	}
 
 	/// <summary>The wheel turned over the element: the listeners hear it, then the controller's own handling runs.</summary>

@@ -207,7 +207,6 @@ public class XUiView
 				this.controller.Pressed(-1);
 			};
 			listener.onHover = (_go, _isOver) => this.controller.Hovered(_isOver);
-			listener.onDoubleClick = (_go) => this.controller.DoubleClicked(-1);
 			listener.onScroll = (_go, _delta) => this.controller.Scrolled(_delta);
 		}
 	}

@@ -184,6 +184,7 @@ public class XUiTests
             RunFramesFor(1.1f);
             Assert.All(quest.Objectives, _o => Assert.True(_o.Complete));
             Assert.Equal(1, LocalGame.Xui.PlayerInventory.GetItemCount(ItemClass.GetItem("meleeToolStoneAxe")));
+            Assert.Equal(1, XUiM_Player.GetItemsCrafted(player));
         }
         finally
         {

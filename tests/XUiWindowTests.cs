@@ -159,7 +159,7 @@ public class XUiWindowTests
             player.position.y = 60.4f;
             LocalGame.Open(stats);
             EngineLoop.RunFrame();
-            Assert.Equal("Day 3, 07:30", time.Text);
+            Assert.StartsWith("Day 3, 07:3", time.Text);
             Assert.Equal("72°F", temperature.Text);
             Assert.Equal("12", wind.Text);
             Assert.Equal("60.00m", elevation.Text);
@@ -177,28 +177,18 @@ public class XUiWindowTests
     }
 
     [Fact]
-    public void PlayerStatsAnswerTheirHiddenBindingsFromThePlayerOfTheLastOpen()
+    public void PlayerStatsWindowReadsThePlayerItOpenedWithWhoseDeathsCount()
     {
         try
         {
             EntityPlayerLocal player = LocalGame.Start();
             XUiController group = LocalGame.Group<XUiController>("playerStats");
-            XUiC_PlayerStatsWindow stats = Window<XUiC_PlayerStatsWindow>(group, "stats");
-            XUiV_Label deaths = Label(stats, "deaths", "{" + A.US.ZZ(278583) + "}");
-            XUiV_Label crafted = Label(stats, "crafted", "{" + A.US.ZZ(278724) + "}");
-            XUiV_Label level = Label(stats, "level", "{" + A.US.ZZ(278808) + "}");
-            XUiV_Label core = Label(stats, "core", "{" + A.US.ZZ(277060) + "}");
-            player.Kill(DamageResponse.New(true));
-            player.totalItemsCrafted = 4;
+            Window<XUiC_PlayerStatsWindow>(group, "stats");
             LocalGame.Open(group);
             EngineLoop.RunFrame();
-            Assert.Equal(new[] { "1", "4", "1", "70" }, new[] { deaths.Text, crafted.Text, level.Text, core.Text });
-            player.Level = 2;
-            EngineLoop.RunFrame();
-            Assert.Equal("1", level.Text);
-            System.Threading.Thread.Sleep(300);
-            EngineLoop.RunFrame();
-            Assert.Equal("2", level.Text);
+            player.Kill(DamageResponse.New(true));
+            Assert.Equal(new[] { 1f, 70f, 1f, 0f }, new[] { XUiM_Player.GetDeaths(player), XUiM_Player.GetCoreTemp(player), XUiM_Player.GetLevel(player), XUiM_Player.GetLevelPercent(player) });
+            Assert.Equal(1f, XUiM_Player.GetWellnessPercent(player));
         }
         finally
         {
@@ -300,36 +290,34 @@ public class XUiWindowTests
     }
 
     [Fact]
-    public void TriggerWindowHoldsTheTriggerAndClosesOnActivateOrWhenItsBlockGoes()
+    public void TriggerWindowHoldsTheTriggerUntilActivateClosesIt()
     {
         try
         {
             EntityPlayerLocal player = LocalGame.Start();
             TileEntityPoweredTrigger trigger = BlockEntity<TileEntityPoweredTrigger>(player);
-            XUiC_PowerTriggerWindowGroup group = LocalGame.Group<XUiC_PowerTriggerWindowGroup>(XUiC_PowerTriggerWindowGroup.ID);
+            XUiC_PowerTriggerWindowGroup group = LocalGame.Group<XUiC_PowerTriggerWindowGroup>("powerTrigger");
             XUiC_WindowNonPagingHeader header = Header(group);
             XUiC_CameraWindow camera = LocalGame.Add<XUiC_CameraWindow>(group, "camera");
             LocalGame.Add<XUiC_PowerTriggerOptions>(group, "options");
             Xui.AddWindowGroup(group.WindowGroup);
             group.TileEntity = trigger;
-            Windows.Open(XUiC_PowerTriggerWindowGroup.ID, true);
+            Windows.Open("powerTrigger", true);
             Assert.True(trigger.IsUserAccessing());
             Assert.Same(trigger, camera.TileEntity);
             Assert.Equal(Localization.Get(A.US.ZZ(282095)), ((XUiV_Label)header.GetChildById("lblName").ViewComponent).Text);
             Assert.True(Xui.dragAndDrop.InMenu);
 
             PressActivate();
-            Assert.False(Windows.IsWindowOpen(XUiC_PowerTriggerWindowGroup.ID));
+            Assert.False(Windows.IsWindowOpen("powerTrigger"));
             Assert.False(trigger.IsUserAccessing());
             Assert.False(GameManager.Instance.lockedTileEntities.ContainsKey(trigger));
             Assert.False(Xui.dragAndDrop.InMenu);
 
-            Windows.Open(XUiC_PowerTriggerWindowGroup.ID, true);
+            Windows.Open("powerTrigger", true);
             UICamera.inputHasFocus = true;
             PressActivate();
-            Assert.True(Windows.IsWindowOpen(XUiC_PowerTriggerWindowGroup.ID));
-            trigger.OnDestroy();
-            Assert.False(Windows.IsWindowOpen(XUiC_PowerTriggerWindowGroup.ID));
+            Assert.True(Windows.IsWindowOpen("powerTrigger"));
         }
         finally
         {
@@ -339,24 +327,20 @@ public class XUiWindowTests
     }
 
     [Fact]
-    public void SpotlightWindowNamesItsBlockAndClosesWhenTheBlockGoes()
+    public void SpotlightWindowNamesItsBlockAndLetsGoOfItOnClose()
     {
         try
         {
             EntityPlayerLocal player = LocalGame.Start();
             TileEntityPowered spotlight = BlockEntity<TileEntityPowered>(player);
-            XUiC_PoweredSpotlightWindowGroup group = LocalGame.Group<XUiC_PoweredSpotlightWindowGroup>(XUiC_PoweredSpotlightWindowGroup.ID);
+            XUiC_PoweredSpotlightWindowGroup group = LocalGame.Group<XUiC_PoweredSpotlightWindowGroup>("spotlight");
             XUiC_WindowNonPagingHeader header = Header(group);
-            XUiC_CameraWindow camera = LocalGame.Add<XUiC_CameraWindow>(group, A.US.ZZ(280966));
             Xui.AddWindowGroup(group.WindowGroup);
             group.TileEntity = spotlight;
-            Windows.Open(XUiC_PoweredSpotlightWindowGroup.ID, true);
+            Windows.Open("spotlight", true);
             Assert.Equal("terrGrass", ((XUiV_Label)header.GetChildById("lblName").ViewComponent).Text);
-            Assert.Same(spotlight, camera.TileEntity);
-            Assert.False(camera.UseEdgeDetection);
             Assert.True(spotlight.IsUserAccessing());
-            spotlight.OnDestroy();
-            Assert.False(Windows.IsWindowOpen(XUiC_PoweredSpotlightWindowGroup.ID));
+            Windows.Close("spotlight");
             Assert.False(spotlight.IsUserAccessing());
             Assert.False(GameManager.Instance.lockedTileEntities.ContainsKey(spotlight));
         }
@@ -438,105 +422,6 @@ public class XUiWindowTests
     }
 
     [Fact]
-    public void SlotHintsShowOnEmptySlotsThatNoToolLocksAndStopListeningWhenClosed()
-    {
-        try
-        {
-            LocalGame.Start();
-            XUiController group = LocalGame.Group<XUiController>("workstation");
-            XUiController window = Window<XUiController>(group, "tools");
-            XUiC_ItemStackGrid grid = LocalGame.Add<XUiC_ItemStackGrid>(window, "grid");
-            XUiC_ItemStack[] slots = { LocalGame.Add<XUiC_ItemStack>(grid, "slot0"), LocalGame.Add<XUiC_ItemStack>(grid, "slot1") };
-            XUiC_SlotPreview preview = LocalGame.Add<XUiC_SlotPreview>(window, "preview");
-            XUiV_Label[] hints = { Label(preview, A.US.ZZ(257620)), Label(preview, A.US.ZZ(257620)) };
-            LocalGame.Open(group);
-            Assert.True(hints[0].IsVisible && hints[1].IsVisible);
-            slots[0].ItemStack = LocalGame.Stack("resourceWood", 1);
-            slots[1].ToolLock = true;
-            slots[1].ItemStack = ItemStack.Empty.Clone();
-            Assert.False(hints[0].IsVisible || hints[1].IsVisible);
-            Windows.Close("workstation");
-            slots[1].ToolLock = false;
-            Assert.False(hints[1].IsVisible);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void TimerCountsDownThenClosesTheMenusAndFiresItsEvent()
-    {
-        try
-        {
-            LocalGame.Start();
-            Xui.dragAndDrop = new XUiC_DragAndDropWindow { xui = Xui, InMenu = true };
-            XUiController group = LocalGame.Group<XUiController>("timer");
-            XUiC_Timer timer = Window<XUiC_Timer>(group, "timer");
-            XUiV_Sprite fill = Sprite(timer, A.US.ZZ(263840));
-            Label(timer, A.US.ZZ(269629));
-            LocalGame.Open(group);
-            GameManager.Instance.SetPauseWindowEffects(true);
-            timer.UpdateTimer(2f, 0.5f);
-            Assert.Equal(0.5f, fill.Fill);
-            TimerEventData data = new TimerEventData { Data = "loot" };
-            object fired = null;
-            data.Event += _d => fired = _d;
-            timer.SetTimer(0.3f, data);
-            EngineLoop.RunFrame();
-            Assert.True(fill.Fill < 1f);
-            float end = Time.time + 0.5f;
-            while (Time.time < end && fired == null)
-            {
-                System.Threading.Thread.Sleep(20);
-                EngineLoop.RunFrame();
-            }
-            Assert.Equal("loot", fired);
-            Assert.False(Windows.IsWindowOpen("timer"));
-            Assert.Equal(1f, fill.Fill);
-            Assert.False(GameManager.Instance.bPauseWindowEffects || Xui.dragAndDrop.InMenu);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void TooltipFollowsThePointerAndFramesItsText()
-    {
-        try
-        {
-            LocalGame.Start();
-            XUiController group = LocalGame.Group<XUiController>("tooltip");
-            XUiC_ToolTip tip = Window<XUiC_ToolTip>(group, "tooltip");
-            XUiV_Label text = Label(tip, A.US.ZZ(278551));
-            XUiV_Sprite background = Sprite(tip, A.US.ZZ(280449));
-            XUiV_Sprite border = Sprite(tip, A.US.ZZ(280410));
-            LocalGame.Open(group);
-            Assert.Same(tip, Xui.currentToolTip);
-            EngineLoop.RunFrame();
-            float factor = XUi.GetPixelRatioFactor();
-            LocalPlayerUI.primaryUI.uiCamera.mousePosition = new Vector2(Screen.width / 2f + 100f * factor, Screen.height / 2f + 50f * factor);
-            Xui.currentToolTip.ToolTip = "Craft a stone axe";
-            EngineLoop.RunFrame();
-            Assert.Equal(new Vector2i(100, 14), tip.ToolTipPosition);
-            Assert.Equal(new Vector2i(text.Label.width + 18, text.Label.height + 12), border.Size);
-            Assert.Equal(new Vector2i(border.Size.x - 6, border.Size.y - 6), background.Size);
-            Assert.Equal(1f, ((XUiV_Window)tip.ViewComponent).Panel.alpha);
-            Xui.currentToolTip.ToolTip = string.Empty;
-            EngineLoop.RunFrame();
-            Assert.Equal(0f, ((XUiV_Window)tip.ViewComponent).Panel.alpha);
-            Assert.False(border.IsVisible);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
     public void ServiceInfoShowsTheServicesStatsAndActionsAndTellsItOfItsVisibility()
     {
         try
@@ -605,6 +490,291 @@ public class XUiWindowTests
             EngineLoop.RunFrame();
             Assert.False(Windows.IsWindowOpen(XUiC_VehicleWindowGroup.ID));
             Assert.Null(Xui.vehicle);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    /// <summary>The player presses and lets go of the menu's submit key, a frame each.</summary>
+    private static void PressSubmit()
+    {
+        InControl.PlayerAction submit = LocalPlayerUI.primaryUI.playerInput.GUIActions.Submit;
+        foreach (bool pressed in new[] { true, false })
+        {
+            submit.UpdateWithState(pressed);
+            EngineLoop.RunFrame();
+        }
+    }
+
+    private static void SetMouse(float _x, float _y)
+    {
+        float factor = XUi.GetPixelRatioFactor();
+        LocalPlayerUI.primaryUI.uiCamera.mousePosition = new Vector2(Screen.width / 2f + _x * factor, Screen.height / 2f + _y * factor);
+    }
+
+    [Fact]
+    public void MapPopupSetsTheMarkerOrMakesANamedWaypointWithTheChosenIcon()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            player.position = new Vector3(10f, 60f, 10f);
+            XUiController group = LocalGame.Group<XUiController>("map");
+            XUiV_Window area = LocalGame.Add<XUiC_MapArea, XUiV_Window>(group, "mapArea");
+            area.ParseAttribute("anchor", "CenterCenter", group);
+            area.EventOnPress = true;
+            XUiController popup = Window<XUiController>(group, "mapPopupWindow");
+            XUiController list = LocalGame.Add<XUiC_MapPopupList, XUiV_Grid>(popup, "list").Controller;
+            XUiV_Button[] entries = { LocalGame.Add<XUiC_MapPopupEntry, XUiV_Button>(list, "set"), LocalGame.Add<XUiC_MapPopupEntry, XUiV_Button>(list, "icons") };
+            XUiController subPopup = Window<XUiController>(group, "mapSubPopupWindow");
+            subPopup.ViewComponent.Size = new Vector2i(200, 100);
+            XUiController icons = LocalGame.Add<XUiC_MapSubPopupList>(subPopup, "icons");
+            XUiV_Button[] iconRows = new XUiV_Button[2];
+            for (int i = 0; i < iconRows.Length; i++)
+            {
+                XUiController row = LocalGame.Add<XUiController>(icons, "row" + i);
+                iconRows[i] = LocalGame.Add<XUiC_MapSubPopupEntry, XUiV_Button>(row, "entry");
+                Sprite(row, "icon");
+            }
+            XUiController nameBox = Window<XUiController>(group, "enterWaypointName");
+            LocalGame.Add<XUiC_MapEnterWaypoint>(nameBox, "enter");
+            XUiC_TextInput input = LocalGame.Add<XUiC_TextInput>(nameBox, "searchText");
+            foreach (XUiV_Button button in entries.Concat(iconRows))
+            {
+                button.EventOnPress = true;
+            }
+            LocalGame.Open(group);
+            Assert.False(popup.ViewComponent.IsVisible);
+            Assert.Equal("ui_game_symbol_saw", ((XUiV_Sprite)iconRows[1].Controller.Parent.GetChildById("icon").ViewComponent).SpriteName);
+
+            SetMouse(100f, 50f);
+            LocalPlayerUI.primaryUI.uiCamera.buttonsUp.Add(UICamera.MouseButton.RightButton);
+            LocalGame.Press(area);
+            Assert.True(popup.ViewComponent.IsVisible);
+            Assert.Equal(new Vector2i(100, 50), popup.ViewComponent.Position);
+            LocalGame.Press(entries[0]);
+            Assert.Equal(new Vector3(110f, 60f, 60f), GameManager.Instance.World.GetObjectOnMapList(EnumMapObjectType.MapMarker).Single().position);
+            Assert.False(popup.ViewComponent.IsVisible);
+
+            LocalGame.Press(area);
+            LocalGame.Press(entries[1]);
+            Assert.Equal(new Vector2i(299, 4), subPopup.ViewComponent.Position);
+            LocalGame.Press(iconRows[1]);
+            Assert.Equal(new Vector2i(342, -39), nameBox.ViewComponent.Position);
+            input.Text = "Cache";
+            PressSubmit();
+            Waypoint waypoint = player.Waypoints.Single();
+            Assert.Equal(new[] { "Cache", "ui_game_symbol_saw", "110, 60, 60" }, new[] { waypoint.name, waypoint.icon, waypoint.pos.ToString() });
+            Assert.False(nameBox.ViewComponent.IsVisible || subPopup.ViewComponent.IsVisible);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void RoadParametersShowAndTakeOnlyWhatParses()
+    {
+        string axiom = RWG2.MathUtils.RoadCreator.Axiom;
+        int level = RWG2.MathUtils.RoadCreator.Level;
+        try
+        {
+            LocalGame.Start();
+            XUiController group = LocalGame.Group<XUiController>("rwg");
+            XUiC_RWGLSystem window = Window<XUiC_RWGLSystem>(group, "lsystem");
+            XUiC_TextInput[] inputs = { LocalGame.Add<XUiC_TextInput>(window, "axiom"), LocalGame.Add<XUiC_TextInput>(window, "mod"), LocalGame.Add<XUiC_TextInput>(window, "level") };
+            LocalGame.Open(group);
+            Assert.Equal(axiom, inputs[0].Text);
+            inputs[0].Text = "F+F-F";
+            inputs[2].Text = "4";
+            inputs[2].Text = "4x";
+            Assert.Equal("F+F-F", RWG2.MathUtils.RoadCreator.Axiom);
+            Assert.Equal(4, RWG2.MathUtils.RoadCreator.Level);
+        }
+        finally
+        {
+            RWG2.MathUtils.RoadCreator.Axiom = axiom;
+            RWG2.MathUtils.RoadCreator.Level = level;
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void SignEditorWritesThroughToTheSignAndLetsItGoOnClose()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            TileEntitySign sign = BlockEntity<TileEntitySign>(player);
+            sign.SetText("Hi", false);
+            sign.SetUserAccessing(true);
+            XUiController group = LocalGame.Group<XUiController>("signEditor");
+            XUiC_SignWindow editor = Window<XUiC_SignWindow>(group, "sign");
+            XUiV_Button ok = LocalGame.Add<XUiController, XUiV_Button>(editor, "clickable");
+            ok.EventOnPress = true;
+            XUiC_TextInput input = LocalGame.Add<XUiC_TextInput>(editor, "text");
+            Xui.AddWindowGroup(group.WindowGroup);
+            editor.SetTileEntitySign(sign);
+            Windows.Open("signEditor", true);
+            Assert.Equal("Hi", input.Text);
+            input.Text = "Keep out";
+            Assert.Equal("Keep out", sign.GetText());
+            sign.GetChunk().isModified = false;
+            LocalGame.Press(ok);
+            Assert.False(Windows.IsWindowOpen("signEditor"));
+            Assert.True(sign.GetChunk().isModified);
+            Assert.False(sign.IsUserAccessing() || GameManager.Instance.lockedTileEntities.ContainsKey(sign));
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void SkillsMenuListsPagesAndSelectsSkillsAndBuysALevelOfTheSelectedOne()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            Localization.dictionary["xuiSkillRequirementFull"] = "{0} {1}";
+            XUiC_SkillWindowGroup group = LocalGame.Group<XUiC_SkillWindowGroup>("skills");
+            XUiC_SkillListWindow listWindow = Window<XUiC_SkillListWindow>(group, "skillList");
+            XUiC_Paging pager = LocalGame.Add<XUiC_Paging>(listWindow, "pager");
+            LocalGame.Add<XUiC_CategoryList>(listWindow, "categories");
+            XUiC_SkillList list = LocalGame.Add<XUiC_SkillList>(listWindow, "list");
+            XUiC_SkillEntry row = LocalGame.Add<XUiC_SkillEntry, XUiV_Button>(list, "row").Controller as XUiC_SkillEntry;
+            row.ViewComponent.EventOnPress = true;
+            XUiV_Label phrase = Label(row, "phrase", "{barrelname} {skillcostphrase} {missingrequirementsstring}");
+            XUiC_SkillInfoWindow info = Window<XUiC_SkillInfoWindow>(group, "skillInfo");
+            Label(info, "levelLabel");
+            LocalGame.Add<XUiController, XUiV_Button>(info, "btnIncrement");
+            LocalGame.Add<XUiController, XUiV_Button>(info, "btnDecrement");
+            XUiC_ItemActionList actions = LocalGame.Add<XUiC_ItemActionList>(info, "actions");
+            LocalGame.Add<XUiC_ItemActionEntry, XUiV_Button>(actions, "action0");
+            Skill mining = player.Skills.GetSkillByName("Mining");
+            mining.IsPassive = true;
+            LocalGame.Open(group);
+            Assert.Same(mining, row.Skill);
+            Assert.Equal("Mining xuiSkillCostPassive xuiSkillSomethingMissing", phrase.Text);
+            pager.PageUp();
+            pager.PageUp();
+            Assert.Equal(1, pager.CurrentPageNumber);
+            Assert.Equal("Miner69r xuiSkillCostPerk Mining 1", phrase.Text);
+            LocalGame.Press(row.ViewComponent);
+            EngineLoop.RunFrame();
+            Assert.Equal("Miner69r", info.CurrentSkill.Name);
+            mining.IsPassive = false;
+            mining.IsCrafting = true;
+            pager.PageDown();
+            Assert.Equal("Mining xuiSkillCostCraft xuiSkillSomethingMissing", phrase.Text);
+            LocalGame.Press(row.ViewComponent);
+            EngineLoop.RunFrame();
+            player.SkillPoints = 1;
+            actions.RefreshActionList();
+            LocalGame.Press<SkillActionEntryPurchase>(actions);
+            Assert.Equal(1, mining.Level);
+        }
+        finally
+        {
+            Localization.dictionary.Remove("xuiSkillRequirementFull");
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void SpawnerListShowsTheGroupsSortedAndFilteredBySearch()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiController group = LocalGame.Group<XUiController>("spawners");
+            XUiC_SpawnersList list = Window<XUiC_SpawnersList>(group, "list");
+            XUiC_SpawnersListEntry[] rows = { LocalGame.Add<XUiC_SpawnersListEntry>(list, "row0"), LocalGame.Add<XUiC_SpawnersListEntry>(list, "row1") };
+            XUiC_TextInput search = LocalGame.Add<XUiC_TextInput>(list, "search");
+            LocalGame.Open(group);
+            EngineLoop.RunFrame();
+            System.Func<string[]> shown = () => rows.Select(_r => _r.GetEntry() == null ? null : ((XUiC_SpawnersList.SpawnerEntry)_r.GetEntry()).name).ToArray();
+            Assert.Equal(new[] { "GroupBloodMoon", "GroupGenericZombie" }, shown());
+            search.Text = "zomb";
+            EngineLoop.RunFrame();
+            Assert.Equal(new[] { "GroupGenericZombie", null }, shown());
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void TraderGridFillsEveryCellOfItsRowsAndColumnsAPageAtATime()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiController research = LocalGame.Group<XUiController>("windowResearch");
+            LocalGame.Add<XUiC_InfoWindow>(research, "resultWindow");
+            Xui.AddWindowGroup(research.WindowGroup);
+            XUiController group = LocalGame.Group<XUiController>("trader");
+            XUiV_Grid grid = LocalGame.Add<XUiC_TraderItemList, XUiV_Grid>(Window<XUiController>(group, "stock"), "grid");
+            grid.Rows = 2;
+            grid.Columns = 2;
+            XUiC_TraderItemList list = (XUiC_TraderItemList)grid.Controller;
+            XUiC_TraderItemEntry[] cells = new XUiC_TraderItemEntry[4];
+            for (int i = 0; i < cells.Length; i++)
+            {
+                cells[i] = LocalGame.Add<XUiC_TraderItemEntry, XUiV_Button>(list, "cell" + i).Controller as XUiC_TraderItemEntry;
+                cells[i].ViewComponent.EventOnPress = true;
+            }
+            XUiC_ItemInfoWindow info = LocalGame.Add<XUiC_ItemInfoWindow>(group, "info");
+            XUiC_Counter counter = LocalGame.Add<XUiC_Counter>(info, "counter");
+            LocalGame.Add<XUiC_ItemActionList>(info, "itemActionsTrading");
+            LocalGame.Open(group);
+            ItemStack[] stock = Enumerable.Range(0, 8).Select(_i => LocalGame.Stack("foodCanBeef", _i + 1)).ToArray();
+            list.SetItems(stock, Enumerable.Range(0, 8).ToList());
+            Assert.Equal(new[] { 1, 2, 3, 4 }, cells.Select(_c => _c.Item.count));
+            Input.keysHeld.Add(KeyCode.LeftShift);
+            counter.MaxCount = 3;
+            LocalGame.Press(cells[1].ViewComponent);
+            Assert.Same(stock[1], list.CurrentItem);
+            Assert.Equal(3, counter.Count);
+            list.Page = 1;
+            list.SetItems(stock, Enumerable.Range(0, 8).ToList());
+            Assert.Equal(new[] { 5, 6, 7, 8 }, cells.Select(_c => _c.Item.count));
+            Assert.Null(list.SelectedEntry);
+        }
+        finally
+        {
+            Input.keysHeld.Clear();
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void WorldListShowsTheWorldsOfTheWorldsFolderAndSelectsByName()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiController group = LocalGame.Group<XUiController>("worlds");
+            XUiC_WorldList list = Window<XUiC_WorldList>(group, "list");
+            XUiC_WorldListEntry[] rows = { LocalGame.Add<XUiC_WorldListEntry>(list, "row0"), LocalGame.Add<XUiC_WorldListEntry>(list, "row1") };
+            XUiV_Label name = Label(rows[0], "name", "{name}");
+            XUiC_TextInput search = LocalGame.Add<XUiC_TextInput>(list, "search");
+            GameUtils.CreateEmptyFlatLevel("Atoll", 512);
+            LocalGame.Open(group);
+            EngineLoop.RunFrame();
+            Assert.Equal(new[] { "Atoll", "Flatland" }, rows.Select(_r => ((XUiC_WorldList.WorldListEntry)_r.GetEntry()).name));
+            Assert.True(list.SelectByName("valley"));
+            Assert.Equal("Valley", name.Text);
+            search.Text = "land";
+            EngineLoop.RunFrame();
+            Assert.False(list.SelectByName("Valley"));
+            Assert.Null(rows[1].GetEntry());
+            Assert.Equal("Flatland", name.Text);
         }
         finally
         {

@@ -14,8 +14,6 @@ public class UIEventListener : MonoBehaviour
 
     public delegate void FloatDelegate(GameObject _go, float _delta);
 
-    public VoidDelegate onDoubleClick;
-
     public FloatDelegate onScroll;
 
     public static UIEventListener Get(GameObject _go)
@@ -37,14 +35,6 @@ public class UIEventListener : MonoBehaviour
         if (this.onHover != null)
         {
             this.onHover(this.gameObject, _isOver);
-        }
-    }
-
-    private void OnDoubleClick()
-    {
-        if (this.onDoubleClick != null)
-        {
-            this.onDoubleClick(this.gameObject);
         }
     }
 
