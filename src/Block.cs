@@ -66,6 +66,9 @@ public class Block
         return this.IsMovementBlocked(null, _blockPos, _blockValue, BlockFace.None) ? 1f : 0f;
     }
 
+    /// <summary>Where the creative menu lists the block (EnumCreativeMode): empty for always.</summary>
+    public string CreativeMode = string.Empty;
+
     /// <summary>Registers the block under its id and name, after its properties are read.</summary>
     public virtual void Init(int _id, string _name)
     {
@@ -92,6 +95,8 @@ public class Block
         this.IsTerrainDecoration = this.Properties.Values.TryGetValue("IsTerrainDecoration", out value) && bool.Parse(value);
         this.Properties.Values.TryGetValue("ActionSkillGroup", out value);
         this.ActionSkillGroup = value ?? string.Empty;
+        this.Properties.Values.TryGetValue("CreativeMode", out value);
+        this.CreativeMode = value ?? string.Empty;
         this.Properties.Values.TryGetValue("CraftingSkillGroup", out value);
         this.CraftingSkillGroup = value ?? string.Empty;
         Block.list[_id] = this;

@@ -20,6 +20,11 @@ public class EntityPlayer : EntityAlive
 
     public int Level = 1;
 
+    public int GetLevel()
+    {
+        return this.Level;
+    }
+
     /// <summary>The blood moon party the player is in tonight; null outside one.</summary>
     public AIDirectorBloodMoonParty bloodMoonParty;
 

@@ -165,6 +165,13 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         }
     }
 
+    /// <summary>Shows a tooltip to the local player with an alert sound.</summary>
+    public static void ShowTooltipWithAlert(EntityPlayerLocal _player, string _text, string _sound)
+    {
+        Audio.Manager.PlayInsidePlayerHead(_sound);
+        GameManager.ShowTooltip(_player, _text);
+    }
+
     /// <summary>
     /// Shows a tooltip to the local player. The headless game has no screen to hold it: the text
     /// goes to the log.
@@ -255,6 +262,49 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
             }
         }
         Log.Out("Settings file read: " + Path.GetFullPath(_path));
+    }
+
+    /// <summary>The world is edited, not played.</summary>
+    public bool IsEditMode()
+    {
+        return this.World != null && this.World.bEditorMode;
+    }
+
+    /// <summary>
+    /// The local player asks to open a tile entity (a container's block, or _lootEntityId's own
+    /// container): while nobody has it open, the player's UI opens it; else the player is told it
+    /// is in use.
+    /// </summary>
+    public void TELockServer(int _clrIdx, Vector3i _blockPos, int _lootEntityId, int _entityIdThatOpenedIt)
+    {
+        TileEntity te = _lootEntityId == -1 ? this.World.GetTileEntity(_clrIdx, _blockPos) : this.World.GetTileEntity(_lootEntityId);
+        LocalPlayerUI ui = LocalPlayerUI.GetUIForPrimaryPlayer();
+        if (te == null || ui == null || ui.entityPlayer == null || ui.entityPlayer.entityId != _entityIdThatOpenedIt)
+        {
+            return;
+        }
+        if (te.IsUserAccessing())
+        {
+            GameManager.ShowTooltip(ui.entityPlayer, "ttNoInteractItem");
+            return;
+        }
+        TileEntityLootContainer container = te as TileEntityLootContainer;
+        if (container != null)
+        {
+            XUiC_LootWindowGroup looting = (XUiC_LootWindowGroup)ui.xui.FindWindowGroupByName(XUiC_LootWindowGroup.ID);
+            looting.SetTileEntityChest(this.World.GetBlock(_blockPos).Block.GetLocalizedBlockName(), container);
+            ui.windowManager.Open(XUiC_LootWindowGroup.ID, true);
+        }
+    }
+
+    /// <summary>The player closed the tile entity: others may open it again.</summary>
+    public void TEUnlockServer(int _clrIdx, Vector3i _blockPos, int _lootEntityId, bool _bAllowContainerDestroy = true)
+    {
+        TileEntity te = this.World == null ? null : this.World.GetTileEntity(_clrIdx, _blockPos);
+        if (te != null)
+        {
+            te.SetUserAccessing(false);
+        }
     }
 
     /// <summary>A client asks to enter: its ticket must pass the platform's check and, when the whitelist holds players, it must be on it; then the anti-cheat server checks it where it runs.</summary>

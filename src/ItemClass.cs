@@ -61,6 +61,9 @@ public class ItemClass
 
     public string localizedName = string.Empty;
 
+    /// <summary>Where the creative menu lists the item (EnumCreativeMode): empty for always.</summary>
+    public string CreativeMode = string.Empty;
+
     public Color32 CustomIconTint = new Color32(255, 255, 255, 255);
 
     public MaterialBlock MadeOfMaterial;
@@ -144,6 +147,8 @@ public class ItemClass
         {
             this.Groups = value.Split(',');
         }
+        this.Properties.Values.TryGetValue("CreativeMode", out this.CreativeMode);
+        this.CreativeMode = this.CreativeMode ?? string.Empty;
         this.Properties.Values.TryGetValue("DescriptionKey", out this.DescriptionKey);
         this.DescriptionKey = this.DescriptionKey ?? string.Empty;
         this.localizedName = Localization.Get(this.name, string.Empty);
@@ -168,6 +173,20 @@ public class ItemClass
             }
         }
         ItemClass.nameToItem[this.name] = this;
+    }
+
+    public string Name
+    {
+        get
+        {
+            return this.name;
+        }
+    }
+
+    /// <summary>The metadata a new item of the class starts with: none (no ammunition loaded).</summary>
+    public int GetInitialMetadata(ItemValue _itemValue)
+    {
+        return 0;
     }
 
     public string GetLocalizedItemName()

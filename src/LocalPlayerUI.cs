@@ -23,6 +23,9 @@ public class LocalPlayerUI : MonoBehaviour
 
 	private EntityPlayerLocal m_entityPlayer;
 
+	/// <summary>Raised when the UI goes away, for its controllers to let go of what they listen to.</summary>
+	public event System.Action OnUIShutdown;
+
 	protected void Awake()
 	{
 		if (primaryUI == null)
@@ -50,6 +53,10 @@ public class LocalPlayerUI : MonoBehaviour
 
 	protected void OnDestroy()
 	{
+		if (this.OnUIShutdown != null)
+		{
+			this.OnUIShutdown();
+		}
 		if (primaryUI == this)
 		{
 			primaryUI = null;

@@ -79,6 +79,12 @@ public class Skill
         XUiEventManager.Instance.SkillExperienceAdded(this, _exp);
     }
 
+    /// <summary>Adds experience as AddExperience(int) does; the other arguments say how it was earned, which changes nothing here.</summary>
+    public void AddExperience(int _exp, bool _notify, int _entityId, bool _fromAction)
+    {
+        this.AddExperience(_exp);
+    }
+
     /// <summary>The points that buy the levels from the current one up to _level.</summary>
     public int GetSkillPointCost(int _level)
     {

@@ -3,6 +3,21 @@ public class TileEntityLootContainer : TileEntity
 {
 	public ItemStack[] items = new ItemStack[0];
 
+	/// <summary>The container's entry in the loot list (its sounds and search time).</summary>
+	public ushort lootListIndex;
+
+	/// <summary>Set once a player opened it; a touched container opens without a search.</summary>
+	public bool bTouched;
+
+	/// <summary>Whether it had been opened before the current opening.</summary>
+	public bool bWasTouched;
+
+	/// <summary>Seconds a player searches it before it opens.</summary>
+	public float GetOpenTime()
+	{
+		return LootContainer.lootList[this.lootListIndex].openTime;
+	}
+
 	public TileEntityLootContainer(Chunk _chunk) : base(_chunk)
 	{
 	}
@@ -54,5 +69,21 @@ public class TileEntityLootContainer : TileEntity
 			}
 		}
 		return false;
+	}
+
+	/// <summary>A player's storage (opens without a search's reward), and a dead player's backpack.</summary>
+	public bool bPlayerStorage;
+
+	public bool bPlayerBackpack;
+
+	/// <summary>Its columns and rows: those of its entry in the loot list.</summary>
+	public Vector2i GetContainerSize()
+	{
+		return LootContainer.lootList[this.lootListIndex].size;
+	}
+
+	public ItemStack[] GetItems()
+	{
+		return this.items;
 	}
 }

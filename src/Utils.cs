@@ -16,6 +16,16 @@ public static class Utils
         return Path.GetDirectoryName(Application.dataPath);
     }
 
+    /// <summary>Puts the object and everything below it on the layer.</summary>
+    public static void SetLayerRecursively(GameObject _go, int _layer)
+    {
+        _go.layer = _layer;
+        foreach (Transform child in _go.transform)
+        {
+            Utils.SetLayerRecursively(child.gameObject, _layer);
+        }
+    }
+
     /// <summary>A folder of the game's data (Worlds, GeneratedWorlds...).</summary>
     public static string GetGameDir(string _relative)
     {

@@ -43,6 +43,12 @@ public class XUi : MonoBehaviour
 	/// <summary>The list entry selected last in a window, which closing the window deselects.</summary>
 	public XUiC_SelectableEntry currentSelectedEntry;
 
+	/// <summary>The combine grid open now, or null.</summary>
+	public XUiC_CombineGrid currentCombineGrid;
+
+	/// <summary>The tooltip that follows the pointer.</summary>
+	public XUiC_ToolTip currentToolTip;
+
 	public XUiC_GamepadCalloutWindow calloutWindow;
 
 	public Skill selectedSkill;
@@ -70,6 +76,17 @@ public class XUi : MonoBehaviour
 		XUiUpdateHandler.Remove(this);
 	}
 
+	/// <summary>Raised when the XUi goes away, for its controllers to let go of what they listen to.</summary>
+	public event Action OnShutdown;
+
+	protected void OnDestroy()
+	{
+		if (this.OnShutdown != null)
+		{
+			this.OnShutdown();
+		}
+	}
+
 	/// <summary>
 	/// Lays out the anchors and the fall-through object, then builds the window groups of the loaded
 	/// XML and adds them to the player's window manager, closed.
@@ -85,6 +102,8 @@ public class XUi : MonoBehaviour
 		fallThrough.AddComponent<XUi_FallThrough>().SetXUi(this);
 		this.calloutWindow = new XUiC_GamepadCalloutWindow();
 		this.calloutWindow.xui = this;
+		this.currentToolTip = new XUiC_ToolTip();
+		this.currentToolTip.xui = this;
 		foreach (XUiWindowGroup group in XUiFromXml.LoadWindowGroups(this))
 		{
 			this.AddWindowGroup(group);
@@ -167,6 +186,40 @@ public class XUi : MonoBehaviour
 			this.atlases[_name] = atlas;
 		}
 		return atlas;
+	}
+
+	/// <summary>Turns the page of a paged list when the player lets go of a paging button: forward with the right one, back with the left.</summary>
+	public static void HandlePaging(XUi _xui, Action _forward, Action _back)
+	{
+		PlayerActionsLocal input = _xui.playerUI.playerInput;
+		if (input == null)
+		{
+			return;
+		}
+		if (input.GUIActions.WindowPagingRight.WasReleased)
+		{
+			_forward();
+		}
+		else if (input.GUIActions.WindowPagingLeft.WasReleased)
+		{
+			_back();
+		}
+	}
+
+	/// <summary>Lays the group's windows out side by side, centred on the screen's middle.</summary>
+	public void RecenterWindowGroup(XUiWindowGroup _group)
+	{
+		int width = 0;
+		foreach (XUiController window in _group.Controller.Children)
+		{
+			width += window.ViewComponent.Size.x;
+		}
+		int x = -width / 2;
+		foreach (XUiController window in _group.Controller.Children)
+		{
+			window.ViewComponent.Position = new Vector2i(x, window.ViewComponent.Position.y);
+			x += window.ViewComponent.Size.x;
+		}
 	}
 
 	/// <summary>The UI's sprite atlases, the one sprites use when they name none first.</summary>

@@ -47,8 +47,8 @@ public class XUiC_BuffInfoWindow : XUiC_InfoWindow
     }
 
     /// <summary>
-    /// The stats and item info windows are looked up in the "windowStats" group only on dirty
-    /// frames, and each is cached after the first hit.
+    /// The stats and item info windows are looked up in the "windowStats" group on dirty frames
+    /// (and by SetBuff), and each is cached after the first hit.
     /// </summary>
     public override void Update(float _dt)
     {
@@ -103,6 +103,10 @@ public class XUiC_BuffInfoWindow : XUiC_InfoWindow
         if (this.statsWindow == null)
         {
             this.statsWindow = (XUiC_InfoWindow)base.xui.FindWindowGroupByName("windowStats").GetChildById("statsWindow");
+        }
+        if (this.winItemInfoWindow == null)
+        {
+            this.winItemInfoWindow = (XUiC_ItemInfoWindow)base.xui.FindWindowGroupByName("windowStats").GetChildById("winItemInfoWindow");
         }
 
         if (this.statsWindow != null && buffEntry == null)

@@ -78,7 +78,7 @@ public class XUiC_BuffItemEntry : XUiController
                     value = ((!flag) ? string.Empty : this.itemClass.GetIconName());
                     return true;
                 case "amount":
-                    value = ((!flag) ? string.Empty : ((this.itemStack.count <= 0) ? this.costColorNotEnough : this.amountTextFormat));
+                    value = ((!flag) ? string.Empty : string.Format((this.itemStack.count <= 0) ? this.costColorNotEnough : this.amountTextFormat, this.itemStack.count));
                     return true;
                 case "label":
                     value = ((!flag) ? string.Empty : this.itemClass.localizedName.ToUpper());

@@ -130,8 +130,8 @@ public class XUiC_CharacterFrameWindow : XUiController
 		// Pressing the preview with nothing dragged does nothing.
 		if (this.xui.dragAndDrop.CurrentStack != ItemStack.Empty)
 		{
-			ItemStack itemStack = this.xui.PlayerEquipment.TQ(this.xui.dragAndDrop.CurrentStack);
-			// The stack TQ returns becomes the dragged stack; it is written back only when it
+			ItemStack itemStack = this.xui.PlayerEquipment.EquipItem(this.xui.dragAndDrop.CurrentStack);
+			// The stack EquipItem returns becomes the dragged stack; it is written back only when it
 			// differs.
 			if (this.xui.dragAndDrop.CurrentStack != itemStack)
 			{
@@ -143,6 +143,7 @@ public class XUiC_CharacterFrameWindow : XUiController
 
 	private void PlayerEquipment_HandleRefreshEquipment(XUiM_PlayerEquipment playerEquipment)
 	{
+		this.isDirty = true;
 	}
 
 	public override void Update(float _dt)
@@ -171,7 +172,7 @@ public class XUiC_CharacterFrameWindow : XUiController
 			this.nameLabel.Text = entityPlayer.EntityName.ToUpper();
 			this.isDirty = false;
 			// Null shows the player's own totals rather than an item's.
-			this.KCQ(null);
+			this.ClearAll(null);
 		}
 		// MakePreview clears this only for an EModelUMA player; otherwise it is retried every
 		// frame.
@@ -311,7 +312,7 @@ public class XUiC_CharacterFrameWindow : XUiController
 	/// A non-empty equipment stack shows that item's values; null or an empty stack shows the
 	/// player's totals.
 	/// </summary>
-	internal void KCQ(XUiC_EquipmentStack equipmentStack)
+	internal void ClearAll(XUiC_EquipmentStack equipmentStack)
 	{
 		if (equipmentStack != null && !equipmentStack.ItemStack.IsEmpty())
 		{
@@ -351,7 +352,7 @@ public class XUiC_CharacterFrameWindow : XUiController
 		}
 		else
 		{
-			// KCQ can run before Update has picked up the player.
+			// ClearAll can run before Update has picked up the player.
 			if (this.player == null)
 			{
 				this.player = this.xui.playerUI.entityPlayer;

@@ -28,11 +28,11 @@ public class XUiC_CharacterSheetWindowGroup : XUiController
 			this.activeBuffList.setFirstEntry = true;
 		}
 		// Opened only when absent, so an open selector is not opened twice.
-		if (!this.xui.playerUI.windowManager.IsWindowOpen("windowselector"))
+		if (!this.xui.playerUI.windowManager.IsWindowOpen(XUiC_WindowSelector.ID))
 		{
-			this.xui.playerUI.windowManager.Open("windowselector", false, false, true);
+			this.xui.playerUI.windowManager.Open(XUiC_WindowSelector.ID, false, false, true);
 		}
-		XUiC_WindowSelector windowSelector = (XUiC_WindowSelector)this.xui.FindWindowGroupByName("windowselector").GetChildByType<XUiC_WindowSelector>();
+		XUiC_WindowSelector windowSelector = (XUiC_WindowSelector)this.xui.FindWindowGroupByName(XUiC_WindowSelector.ID).GetChildByType<XUiC_WindowSelector>();
 		if (windowSelector != null)
 		{
 			// Highlights the character tab.
@@ -49,9 +49,9 @@ public class XUiC_CharacterSheetWindowGroup : XUiController
 	{
 		base.OnClose();
 		// The selector closes together with the sheet.
-		if (this.xui.playerUI.windowManager.IsWindowOpen("windowselector"))
+		if (this.xui.playerUI.windowManager.IsWindowOpen(XUiC_WindowSelector.ID))
 		{
-			this.xui.playerUI.windowManager.Close("windowselector");
+			this.xui.playerUI.windowManager.Close(XUiC_WindowSelector.ID);
 		}
 		if (this.xui.PlayerEquipment != null)
 		{

@@ -14,6 +14,14 @@ public class XUiC_CombineGrid : XUiC_ItemStackGrid
     private ItemStack outputStack;
     private float repairUsage;
 
+    protected override XUiC_ItemStack.StackLocationTypes StackLocation
+    {
+        get
+        {
+            return XUiC_ItemStack.StackLocationTypes.Merge;
+        }
+    }
+
     public override void Init()
     {
         base.Init();
@@ -64,7 +72,10 @@ public class XUiC_CombineGrid : XUiC_ItemStackGrid
             if (this.outputStack != null)
             {
                 Skill skill = this.xui.playerUI.entityPlayer.Skills.GetSkill(this.outputStack.itemValue.type, true);
-                skill.AddExperience((int)this.repairUsage, true, -1, true);
+                if (skill != null)
+                {
+                    skill.AddExperience((int)this.repairUsage, true, -1, true);
+                }
                 this.outputStack = null;
             }
         }
@@ -84,7 +95,7 @@ public class XUiC_CombineGrid : XUiC_ItemStackGrid
         }
         bool combined = false;
         bool updatedQuality = false;
-        int num = 0;
+        int num = 100;
         ItemStack targetStack;
         ItemStack sourceStack;
         // The higher quality becomes the target. On equal quality, the one with fewer UseTimes
@@ -116,8 +127,7 @@ public class XUiC_CombineGrid : XUiC_ItemStackGrid
         {
             num2 = 0f;
             this.xui.playerUI.entityPlayer.Skills.ModifyValue(Skill.Effects.CraftingQuality, ref num2, targetStack.itemValue.type, true);
-            // The quality cap is the CraftingQuality modifier plus 100. Without a skill, num stays
-            // 0 and blocks the quality step for any non-negative quality.
+            // The quality cap is the CraftingQuality modifier plus 100 (100 without a skill).
             num = (int)num2 + 100;
         }
         this.repairUsage = 0f;
@@ -126,11 +136,12 @@ public class XUiC_CombineGrid : XUiC_ItemStackGrid
         {
             // Repair equals the source's remaining durability, capped at the target's wear. For
             // example, a source at 30/100 used and a target 50 used give 50 repair, with 20 left
-            // over. repairUsage is then 100 / (100 - 50) = 2.
+            // over. repairUsage is then 100 / (100 - 50) = 2; a full repair of a worn-out item
+            // counts as 100 / 1.
             int b = sourceStack.itemValue.MaxUseTimes - sourceStack.itemValue.UseTimes;
             num3 = Mathf.Min(b, itemStack.itemValue.UseTimes);
             itemStack.itemValue.UseTimes -= num3;
-            this.repairUsage += (float)itemStack.itemValue.MaxUseTimes / (float)(itemStack.itemValue.MaxUseTimes - num3);
+            this.repairUsage += (float)itemStack.itemValue.MaxUseTimes / (float)Mathf.Max(1, itemStack.itemValue.MaxUseTimes - num3);
             combined = true;
         }
         // Quality rises only if the source still has durability after the repair and the target is
@@ -195,14 +206,15 @@ public class XUiC_CombineGrid : XUiC_ItemStackGrid
 
         this.IsDirty = true;
         XUiM_PlayerInventory playerInventory = this.xui.PlayerInventory;
-        // Only the inputs go back to the inventory. The output is a clone built from them.
-        if (!this.requiredSlotA.ItemStack.IsEmpty())
+        // Only the inputs go back to the inventory (to the ground when it is full). The output is
+        // a clone built from them.
+        if (!this.requiredSlotA.ItemStack.IsEmpty() && !playerInventory.AddItem(this.requiredSlotA.ItemStack, true))
         {
-            bool flag = playerInventory.AddItem(this.requiredSlotA.ItemStack, true);
+            playerInventory.DropItem(this.requiredSlotA.ItemStack);
         }
-        if (!this.requiredSlotB.ItemStack.IsEmpty())
+        if (!this.requiredSlotB.ItemStack.IsEmpty() && !playerInventory.AddItem(this.requiredSlotB.ItemStack, true))
         {
-            bool flag = playerInventory.AddItem(this.requiredSlotB.ItemStack, true);
+            playerInventory.DropItem(this.requiredSlotB.ItemStack);
         }
         this.xui.currentCombineGrid = null;
     }

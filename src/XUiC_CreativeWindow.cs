@@ -457,7 +457,7 @@ public class XUiC_CreativeWindow : XUiController
         // entries marked EditCreative count as visible without the hidden toggle.
         this.SelectedQuality = !GameManager.Instance.IsEditMode() ? "UserHiddenQuality" : EnumCreativeMode.EditCreative;
         // The search box takes focus only with keyboard input.
-        if (UIUtils.GetInputStyle(xui.playerUI.playerInput) == UIUtils.EInputStyle.Keyboard)
+        if (UIUtils.GetInputStyle(xui.playerUI.playerInput) == UIUtils.InputStyle.Keyboard)
         {
             searchInput.SetSelected(true);
         }

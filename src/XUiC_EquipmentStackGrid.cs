@@ -83,7 +83,7 @@ public class XUiC_EquipmentStackGrid : XUiController
 		{
 			if (!this.actionInProgress)
 			{
-				this.slotInitList.Clear();
+				this.stacksToInit.Clear();
 				// The slot mapping is only built when the grid has exactly ten stack children.
 				if (this.itemControllers.Length == 10)
 				{

@@ -13,7 +13,9 @@ public class XUiC_GamepadCalloutWindow : XUiController
 		Menu,
 		MenuHoverItem,
 		MenuHoverAir,
-		MenuPaging
+		MenuPaging,
+		MenuCategory,
+		MenuLoot
 	}
 
 	/// <summary>A button and the action it does.</summary>

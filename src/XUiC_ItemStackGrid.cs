@@ -1,14 +1,21 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A grid of stack slots over a player's backpack or toolbelt: SetStacks shows the stacks, and a
-/// slot's change is written back to the player's items.
+/// A grid of stack slots: over the player's backpack (or toolbelt) SetStacks shows the stacks as
+/// the grid opens, and a slot's change is written back to the player's items. Grids over other
+/// stacks (a container, a combine grid) override where their stacks come from and go.
 /// </summary>
 public class XUiC_ItemStackGrid : XUiController
 {
-	public XUiC_ItemStack.StackLocationTypes StackLocation;
-
 	protected List<XUiC_ItemStack> itemControllers = new List<XUiC_ItemStack>();
+
+	protected virtual XUiC_ItemStack.StackLocationTypes StackLocation
+	{
+		get
+		{
+			return XUiC_ItemStack.StackLocationTypes.Backpack;
+		}
+	}
 
 	public override void Init()
 	{
@@ -26,7 +33,25 @@ public class XUiC_ItemStackGrid : XUiController
 	public override void OnOpen()
 	{
 		base.OnOpen();
-		this.SetStacks(this.StackLocation == XUiC_ItemStack.StackLocationTypes.ToolBelt ? this.xui.PlayerInventory.Toolbelt.GetSlots() : this.xui.playerUI.entityPlayer.bag.GetSlots());
+		ItemStack[] stacks = this.GetSlots();
+		if (stacks != null)
+		{
+			this.SetStacks(stacks);
+		}
+	}
+
+	/// <summary>The stacks shown as the grid opens: the toolbelt's or the backpack's; null for other grids.</summary>
+	protected virtual ItemStack[] GetSlots()
+	{
+		switch (this.StackLocation)
+		{
+			case XUiC_ItemStack.StackLocationTypes.ToolBelt:
+				return this.xui.PlayerInventory.Toolbelt.GetSlots();
+			case XUiC_ItemStack.StackLocationTypes.Backpack:
+				return this.xui.playerUI.entityPlayer.bag.GetSlots();
+			default:
+				return null;
+		}
 	}
 
 	/// <summary>Shows the stacks in the slots, without writing them back.</summary>
@@ -40,7 +65,7 @@ public class XUiC_ItemStackGrid : XUiController
 		}
 	}
 
-	private void HandleSlotChangedEvent(int _slotNumber, ItemStack _stack)
+	protected virtual void HandleSlotChangedEvent(int _slotNumber, ItemStack _stack)
 	{
 		EntityPlayer player = this.xui.playerUI.entityPlayer;
 		if (this.StackLocation == XUiC_ItemStack.StackLocationTypes.ToolBelt)
@@ -48,7 +73,7 @@ public class XUiC_ItemStackGrid : XUiController
 			player.inventory.SetItem(_slotNumber, _stack);
 			player.inventory.OnUpdate();
 		}
-		else
+		else if (this.StackLocation == XUiC_ItemStack.StackLocationTypes.Backpack)
 		{
 			player.bag.SetSlot(_slotNumber, _stack);
 		}

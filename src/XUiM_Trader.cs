@@ -14,7 +14,7 @@ public class XUiM_Trader : XUiModel
 	/// <summary>The trader NPC, or null for a vending machine.</summary>
 	public Entity TraderEntity;
 
-	public XUiC_TraderWindowGroup TraderWindowGroup;
+	public XUiC_TradingWindow TraderWindowGroup;
 
 	public static int GetBuyPrice(XUi _xui, ItemValue _itemValue, int _count, ItemClass _itemClass, int _slot)
 	{

@@ -5,6 +5,15 @@ public class XUiV_Button : XUiV_Sprite
 
 	public bool Enabled = true;
 
+	/// <summary>The sprite the button shows when it is neither selected nor hovered: the one its XML names.</summary>
+	public string DefaultSpriteName
+	{
+		get
+		{
+			return this.spriteName;
+		}
+	}
+
 	public XUiV_Button(string _id) : base(_id)
 	{
 	}

@@ -6,6 +6,9 @@ public class XUiWindowGroup : GUIWindow
 {
 	public XUiController Controller;
 
+	/// <summary>Whether the group's windows are laid out side by side and centred (XUi.RecenterWindowGroup).</summary>
+	public bool UseStackPanelAlignment;
+
 	public XUiWindowGroup(string _id) : base(_id)
 	{
 	}

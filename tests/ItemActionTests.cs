@@ -146,7 +146,7 @@ public class ItemActionTests
             machine.TraderData.PrimaryInventory.Add(LocalGame.Stack("foodCanBeef", 5));
             xui.Trader.TraderTileEntity = machine;
             xui.Trader.Trader = machine.TraderData;
-            XUiC_TraderWindowGroup group = LocalGame.Group<XUiC_TraderWindowGroup>("trader");
+            XUiC_TradingWindow group = LocalGame.Group<XUiC_TradingWindow>(XUiC_TradingWindow.ID);
             xui.Trader.TraderWindowGroup = group;
             XUiC_TraderWindow window = LocalGame.Add<XUiC_TraderWindow>(group, "stock");
             XUiC_TraderItemEntry entry = LocalGame.Add<XUiC_TraderItemEntry>(window, "item0");

@@ -11,7 +11,11 @@ namespace GUI_2
 			FaceButtonEast,
 			FaceButtonWest,
 			FaceButtonNorth,
-			CancelButton
+			CancelButton,
+			LeftStick,
+			RightStickLeftRight,
+			LeftTrigger,
+			RightTrigger
 		}
 
 		public enum InputStyle
@@ -27,6 +31,18 @@ namespace GUI_2
 		public static UIUtils.InputStyle GetInputStyle(PlayerActionsLocal _playerInput)
 		{
 			return _playerInput != null && _playerInput.GUIActions.LastInputType == BindingSourceType.DeviceBindingSource ? UIUtils.InputStyle.Gamepad : UIUtils.InputStyle.Keyboard;
+		}
+
+		/// <summary>The font of the button glyphs for the input style: a bitmap font, which this UI does not use (every font is TrueType).</summary>
+		public static UIFont GetGamepadFont(UIUtils.InputStyle _style)
+		{
+			return null;
+		}
+
+		/// <summary>The key of the action; its bindings are not kept here, so its name stands for it.</summary>
+		public static string GetKeybindString(PlayerAction _action, InputDevice _device)
+		{
+			return _action.Name;
 		}
 
 		/// <summary>The button's sprite in the button icon atlases: named after the button.</summary>

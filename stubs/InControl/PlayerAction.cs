@@ -11,6 +11,8 @@ namespace InControl
             this.Name = _name;
         }
 
+        public bool IsPressed { get; private set; }
+
         public bool WasReleased { get; private set; }
     }
 }
