@@ -30,6 +30,20 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
 
     public bool bStaticDataLoaded;
 
+    /// <summary>What the world editor shows: unpaintable and paintable blocks, terrain, decoration and loot blocks.</summary>
+    public static bool bShowUnpaintables = true;
+
+    public static bool bShowPaintables = true;
+
+    public static bool bShowTerrain = true;
+
+    public static bool bShowDecorBlocks = true;
+
+    public static bool bShowLootBlocks = true;
+
+    /// <summary>The world editor's block tool in the player's hand; none while playing.</summary>
+    private IBlockTool activeBlockTool;
+
     /// <summary>What the start is loading now, shown while static data loads.</summary>
     public string CurrentLoadAction = string.Empty;
 
@@ -262,6 +276,11 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
             }
         }
         Log.Out("Settings file read: " + Path.GetFullPath(_path));
+    }
+
+    public IBlockTool GetActiveBlockTool()
+    {
+        return this.activeBlockTool;
     }
 
     /// <summary>The world is edited, not played.</summary>
