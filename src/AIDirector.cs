@@ -67,6 +67,15 @@ public class AIDirector
         }
     }
 
+    /// <summary>
+    /// Noise at a block (a burning campfire). The component that sums such events per area of chunks
+    /// and sends scouts (AIDirectorChunkEventComponent) is not in the build yet: its scout and horde
+    /// spawners are missing, so no component takes the event.
+    /// </summary>
+    public void NotifyActivity(EnumAIDirectorChunkEvent _type, Vector3i _position)
+    {
+    }
+
     public void Write(BinaryWriter _bw)
     {
         _bw.Write(kVersion);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// A block type as blocks.xml declares it. Block.list holds them by id; id 0 is air.
@@ -60,7 +61,9 @@ public class Block
             this.Stacknumber = int.Parse(value);
         }
         this.Properties.Values.TryGetValue("Shape", out value);
-        this.shape = new BlockShape(value);
+        System.Type shapeType = value == null ? null : System.Type.GetType("BlockShape" + value);
+        this.shape = shapeType != null && typeof(BlockShape).IsAssignableFrom(shapeType) ? (BlockShape)System.Activator.CreateInstance(shapeType) : new BlockShape(value);
+        this.shape.Init(this);
         this.BigDecorationRadius = this.Properties.Values.TryGetValue("BigDecorationRadius", out value) ? int.Parse(value) : 0;
         this.SmallDecorationRadius = this.Properties.Values.TryGetValue("SmallDecorationRadius", out value) ? int.Parse(value) : 0;
         this.CanDecorateOnSlopes = this.Properties.Values.TryGetValue("CanDecorateOnSlopes", out value) && bool.Parse(value);
@@ -69,8 +72,150 @@ public class Block
         this.ActionSkillGroup = value ?? string.Empty;
         this.Properties.Values.TryGetValue("CraftingSkillGroup", out value);
         this.CraftingSkillGroup = value ?? string.Empty;
+        this.MaxDamage = this.Properties.Values.TryGetValue("MaxDamage", out value) ? int.Parse(value) : 1;
+        this.MeshIndex = this.Properties.Values.TryGetValue("MeshIndex", out value) ? byte.Parse(value) : (byte)0;
+        if (this.Properties.Values.TryGetValue("Tags", out value))
+        {
+            foreach (string tag in value.Split(','))
+            {
+                this.tags |= (BlockTags)System.Enum.Parse(typeof(BlockTags), tag.Trim());
+            }
+        }
         Block.list[_id] = this;
         Block.nameToBlock[_name] = this;
+        this.Init();
+    }
+
+    /// <summary>What a block class reads of its properties once the block is registered.</summary>
+    public virtual void Init()
+    {
+    }
+
+    /// <summary>Runs when every block is loaded: the blocks it names (sibling, downgrade) are looked up, and its shape finishes.</summary>
+    public virtual void LateInit()
+    {
+        this.SiblingBlock = this.GetBlockValueFromProperty("SiblingBlock");
+        this.DowngradeBlock = this.GetBlockValueFromProperty("DowngradeBlock");
+        this.shape.LateInit();
+    }
+
+    /// <summary>How many damage points the block takes before it breaks (its MaxDamage property, 1 without it).</summary>
+    public int MaxDamage;
+
+    /// <summary>The mesh of the chunk the block is drawn into (MeshDescription.MESH_*).</summary>
+    public byte MeshIndex;
+
+    /// <summary>The block that pairs with this one (its SiblingBlock property); air for none.</summary>
+    public BlockValue SiblingBlock;
+
+    /// <summary>What the block turns into when it breaks (its DowngradeBlock property); air for none.</summary>
+    public BlockValue DowngradeBlock;
+
+    /// <summary>The cells a block of several cells takes; a one-cell block has none.</summary>
+    public MultiBlockArray multiBlockPos;
+
+    private BlockTags tags;
+
+    public bool HasTag(BlockTags _tag)
+    {
+        return (this.tags & _tag) != 0;
+    }
+
+    /// <summary>The plain value of the block that the property names; air where the property is missing or empty.</summary>
+    public BlockValue GetBlockValueFromProperty(string _propertyName)
+    {
+        string name;
+        return this.Properties.Values.TryGetValue(_propertyName, out name) && name.Length > 0 ? Block.GetBlockValue(name) : BlockValue.Air;
+    }
+
+    /// <summary>How much a block divides the strength of a blast (its ExplosionResistance property, 1 without it).</summary>
+    public float GetResistance()
+    {
+        string value;
+        return this.Properties.Values.TryGetValue("ExplosionResistance", out value) ? Utils.ParseFloat(value) : 1f;
+    }
+
+    /// <summary>How hard the block is to damage (its Hardness property, 1 without it).</summary>
+    public float GetHardness()
+    {
+        string value;
+        return this.Properties.Values.TryGetValue("Hardness", out value) ? Utils.ParseFloat(value) : 1f;
+    }
+
+    /// <summary>A player places the block as the placement found it: it is set in the world and sent on.</summary>
+    public virtual void PlaceBlock(WorldBase _world, BlockPlacement.Result _result, EntityAlive _ea)
+    {
+        _world.SetBlockRPC(_result.blockPos, _result.blockValue);
+    }
+
+    /// <summary>
+    /// Runs when the block is set into a chunk of the world: the shape's part runs, and a block whose
+    /// TileEntity property names a kind of tile entity (a TileEntityType) gets one in its cell.
+    /// </summary>
+    public virtual void OnBlockAdded(WorldBase _world, Chunk _chunk, Vector3i _blockPos, BlockValue _blockValue)
+    {
+        this.shape.OnBlockAdded(_world, _chunk, _blockPos, _blockValue);
+        string type;
+        if (!_blockValue.ischild && this.Properties.Values.TryGetValue("TileEntity", out type) && _chunk.GetTileEntity(_blockPos) == null)
+        {
+            TileEntity te = TileEntity.Instantiate((TileEntityType)System.Enum.Parse(typeof(TileEntityType), type), _chunk);
+            te.localChunkPos = World.toBlock(_blockPos);
+            _chunk.AddTileEntity(te);
+        }
+    }
+
+    /// <summary>Runs when another block takes its place in the world.</summary>
+    public virtual void OnBlockRemoved(WorldBase _world, Chunk _chunk, Vector3i _blockPos, BlockValue _blockValue)
+    {
+        this.shape.OnBlockRemoved(_world, _chunk, _blockPos, _blockValue);
+    }
+
+    /// <summary>The entity broke the block; true when the block handled it.</summary>
+    public virtual bool OnBlockDestroyedBy(WorldBase _world, int _clrIdx, Vector3i _blockPos, BlockValue _blockValue, int _entityId, bool _bUseHarvestTool)
+    {
+        return false;
+    }
+
+    /// <summary>A blast that the entity set off broke the block, as that entity breaking it.</summary>
+    public virtual void OnBlockDestroyedByExplosion(WorldBase _world, int _clrIdx, Vector3i _blockPos, BlockValue _blockValue, int _entityId)
+    {
+        this.OnBlockDestroyedBy(_world, _clrIdx, _blockPos, _blockValue, _entityId, false);
+    }
+
+    /// <summary>The text shown while a player looks at the block; plain blocks show none.</summary>
+    public virtual string GetActivationText(WorldBase _world, BlockValue _blockValue, int _clrIdx, Vector3i _blockPos, EntityAlive _entityFocusing)
+    {
+        return null;
+    }
+
+    /// <summary>The commands a player can choose on the block; plain blocks have none.</summary>
+    public virtual BlockActivationCommand[] GetBlockActivationCommands(WorldBase _world, BlockValue _blockValue, int _clrIdx, Vector3i _blockPos, EntityAlive _entityFocusing)
+    {
+        return new BlockActivationCommand[0];
+    }
+
+    /// <summary>The player chose the command with the index; false when nothing happened.</summary>
+    public virtual bool OnBlockActivated(int _indexInBlockActivationCommands, WorldBase _world, int _cIdx, Vector3i _blockPos, BlockValue _blockValue, EntityAlive _player)
+    {
+        return false;
+    }
+
+    /// <summary>The player used the block; false when nothing happened.</summary>
+    public virtual bool OnBlockActivated(WorldBase _world, int _cIdx, Vector3i _blockPos, BlockValue _blockValue, EntityAlive _player)
+    {
+        return false;
+    }
+
+    /// <summary>Whether water cannot flow through the sides into the block; plain blocks let it.</summary>
+    public virtual bool IsWaterBlocked(IBlockAccess _world, Vector3i _blockPos, BlockValue _blockValue, BlockFaceFlag _sides)
+    {
+        return false;
+    }
+
+    /// <summary>Draws what the block adds to the chunk's meshes beside its own faces: the shape's decorations.</summary>
+    public virtual void RenderDecorations(Vector3i _worldPos, BlockValue _blockValue, Vector3 _drawPos, Vector3[] _vertices, LightingAround _lightingAround, long _fulltexture, VoxelMesh[] _meshes)
+    {
+        this.shape.renderDecorations(_worldPos, _blockValue, _drawPos, _vertices, _lightingAround, _fulltexture, _meshes, false);
     }
 
     public string GetBlockName()

@@ -23,6 +23,7 @@ public class BlockChangeInfo
         this.clrIdx = _br.ReadByte();
         this.pos = NetworkUtils.ReadVector3i(_br);
         this.blockValue = new BlockValue(_br.ReadUInt32());
+        this.blockValue.damage = _br.ReadUInt16();
     }
 
     public void Write(BinaryWriter _bw)
@@ -30,5 +31,6 @@ public class BlockChangeInfo
         _bw.Write((byte)this.clrIdx);
         NetworkUtils.Write(_bw, this.pos);
         _bw.Write(this.blockValue.rawData);
+        _bw.Write((ushort)this.blockValue.damage);
     }
 }

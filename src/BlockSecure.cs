@@ -30,6 +30,28 @@ public class BlockSecure : Block
 		tileEntity.SetOwner(GamePrefs.GetString(EnumGamePrefs.PlayerId));
 	}
 
+	/// <summary>
+	/// The lock lives in a tile entity of the block's cell, made when the block is added (unless
+	/// one is there) and taken out with it.
+	/// </summary>
+	public override void OnBlockAdded(WorldBase _world, Chunk _chunk, Vector3i _blockPos, BlockValue _blockValue)
+	{
+		base.OnBlockAdded(_world, _chunk, _blockPos, _blockValue);
+		if (_blockValue.ischild || _world.GetTileEntity(_chunk.ClrIdx, _blockPos) is TileEntitySecure)
+		{
+			return;
+		}
+		TileEntitySecureDoor tileEntitySecureDoor = new TileEntitySecureDoor(_chunk);
+		tileEntitySecureDoor.localChunkPos = World.toBlock(_blockPos);
+		_chunk.AddTileEntity(tileEntitySecureDoor);
+	}
+
+	public override void OnBlockRemoved(WorldBase _world, Chunk _chunk, Vector3i _blockPos, BlockValue _blockValue)
+	{
+		base.OnBlockRemoved(_world, _chunk, _blockPos, _blockValue);
+		_chunk.RemoveTileEntityAt<TileEntitySecureDoor>((World)_world, _blockPos);
+	}
+
 	public override string GetActivationText(WorldBase _world, BlockValue _blockValue, int _clrIdx, Vector3i _blockPos, EntityAlive _entityFocusing)
 	{
 		// Upper door cells recurse downward until the block below is not a door, so the prompt

@@ -139,12 +139,7 @@ public class BlockSecureLoot : Block
 
 	public override bool OnBlockActivated(int _indexInBlockActivationCommands, WorldBase _world, int _cIdx, Vector3i _blockPos, BlockValue _blockValue, EntityAlive _player)
 	{
-		BlockValue blockValue = _world.GetBlock(_blockPos.x, _blockPos.y - 1, _blockPos.z);
-		if (Block.list[(int)blockValue.type].HasTag(BlockTags.Door))
-		{
-			_blockPos = new Vector3i(_blockPos.x, _blockPos.y - 1, _blockPos.z);
-			return this.OnBlockActivated(_indexInBlockActivationCommands, _world, _cIdx, _blockPos, _blockValue, _player);
-		}
+		// The container's tile entity is in its own cell, also when it stands on a door.
 		TileEntitySecureLootContainer tileEntity = _world.GetTileEntity(_cIdx, _blockPos) as TileEntitySecureLootContainer;
 		if (tileEntity == null)
 		{
@@ -188,12 +183,6 @@ public class BlockSecureLoot : Block
 
 	public override bool OnBlockActivated(WorldBase _world, int _cIdx, Vector3i _blockPos, BlockValue _blockValue, EntityAlive _player)
 	{
-		BlockValue blockValue = _world.GetBlock(_blockPos.x, _blockPos.y - 1, _blockPos.z);
-		if (Block.list[(int)blockValue.type].HasTag(BlockTags.Door))
-		{
-			_blockPos = new Vector3i(_blockPos.x, _blockPos.y - 1, _blockPos.z);
-			return this.OnBlockActivated(_world, _cIdx, _blockPos, _blockValue, _player);
-		}
 		TileEntitySecureLootContainer tileEntity = _world.GetTileEntity(_cIdx, _blockPos) as TileEntitySecureLootContainer;
 		if (tileEntity == null)
 		{

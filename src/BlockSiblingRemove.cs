@@ -28,8 +28,7 @@ public class BlockSiblingRemove : Block
 		Vector3i vector3i = this.siblingDirection;
 		Vector3i vector3i2 = _blockPos;
 		// Neighbours are checked in the order +x, +z, -x, -z, and the first one matching
-		// SiblingBlock wins. If none match, the offset stays zero and the removed cell itself is
-		// set to air.
+		// SiblingBlock wins. If none match, nothing is removed.
 		if (vector3i.Equals(Vector3i.zero))
 		{
 			BlockValue block = _world.GetBlock(new Vector3i(_blockPos.x + 1, _blockPos.y, _blockPos.z));
@@ -61,7 +60,10 @@ public class BlockSiblingRemove : Block
 					}
 				}
 			}
-			BlockValue blockValue = ((World)_world).SetBlock(0, vector3i2 + vector3i, BlockValue.Air, false, true);
+			if (!vector3i.Equals(Vector3i.zero))
+			{
+				BlockValue blockValue = ((World)_world).SetBlock(0, vector3i2 + vector3i, BlockValue.Air, false, true);
+			}
 			return;
 		}
 		Vector3 vector = vector3i.ToVector3();

@@ -18,6 +18,14 @@ public struct BlockValue
 
     public uint rawData;
 
+    /// <summary>The damage points the block has taken; the chunk keeps them beside the packed value.</summary>
+    public int damage;
+
+    /// <summary>A child cell of a block of several cells, and the step from it to its parent cell. No block of this game takes several cells, so the chunks hold no child cells.</summary>
+    public bool ischild;
+
+    public Vector3i parent;
+
     public BlockValue(uint _rawData)
     {
         this.rawData = _rawData;

@@ -50,6 +50,10 @@ public partial class BlocksFromXml
                     BlockIdToXmlElement[id] = element;
                 }
             }
+            foreach (XmlElement element in _xmlFile.XmlDoc.DocumentElement.GetElementsByTagName("block"))
+            {
+                Block.list[int.Parse(element.GetAttribute("id"))].LateInit();
+            }
             return true;
         }
         catch (Exception ex)

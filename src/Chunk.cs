@@ -12,7 +12,8 @@ public class Chunk
 {
     public const int kSize = 16;
     public const int kHeight = 256;
-    private const int kVersion = 1;
+    /// <summary>Save version: from 2 on, the blocks' damage and the tile entities follow the heights.</summary>
+    private const int kVersion = 2;
 
     /// <summary>A terrain cell whose density says air, or an air cell whose density says terrain.</summary>
     public struct DensityMismatchInformation
@@ -33,6 +34,17 @@ public class Chunk
     public int Z;
     public bool isModified;
 
+    /// <summary>The chunk cluster the chunk belongs to.</summary>
+    public int ClrIdx;
+
+    /// <summary>Set once its meshes are built for a player who looks at it.</summary>
+    public bool IsDisplayed;
+
+    /// <summary>Its meshes as last built (by MeshDescription index), and whether a block changed since.</summary>
+    public VoxelMesh[] meshes;
+
+    public bool NeedsRegeneration = true;
+
     private uint[] blocks = new uint[kSize * kHeight * kSize];
     private sbyte[] densities = new sbyte[kSize * kHeight * kSize];
     private byte[] heights = new byte[kSize * kSize];
@@ -41,6 +53,8 @@ public class Chunk
     private Dictionary<int, long> textures = new Dictionary<int, long>();
     private EnumDecoAllowed[] decoAllowed = new EnumDecoAllowed[kSize * kSize];
     private List<EntitySpawner> entitySpawners = new List<EntitySpawner>();
+    /// <summary>The damage points of the damaged cells, by the cell's index.</summary>
+    private Dictionary<int, int> damages = new Dictionary<int, int>();
 
     public Chunk(int _x, int _z)
     {
@@ -69,7 +83,12 @@ public class Chunk
 
     public BlockValue GetBlock(int _x, int _y, int _z)
     {
-        return new BlockValue(this.blocks[index(_x, _y, _z)]);
+        BlockValue bv = new BlockValue(this.blocks[index(_x, _y, _z)]);
+        if (this.damages.Count > 0)
+        {
+            this.damages.TryGetValue(index(_x, _y, _z), out bv.damage);
+        }
+        return bv;
     }
 
     /// <summary>Sets the cell and keeps the column's height; marks nothing. Returns the old value.</summary>
@@ -77,6 +96,14 @@ public class Chunk
     {
         BlockValue old = this.GetBlock(_x, _y, _z);
         this.blocks[index(_x, _y, _z)] = _bv.rawData;
+        if (_bv.damage != 0)
+        {
+            this.damages[index(_x, _y, _z)] = _bv.damage;
+        }
+        else
+        {
+            this.damages.Remove(index(_x, _y, _z));
+        }
         int h = this.heights[_x + _z * kSize];
         if (!_bv.isair && _y > h)
         {
@@ -107,11 +134,72 @@ public class Chunk
         this.tileEntities[_te.localChunkPos] = _te;
     }
 
-    /// <summary>The tile entity of the block at the position in the chunk, or null.</summary>
-    public TileEntity GetTileEntity(Vector3i _localPos)
+    /// <summary>The tile entity of the block at the position (in the chunk or in the world), or null.</summary>
+    public TileEntity GetTileEntity(Vector3i _pos)
     {
         TileEntity te;
-        return this.tileEntities.TryGetValue(_localPos, out te) ? te : null;
+        return this.tileEntities.TryGetValue(World.toBlock(_pos), out te) ? te : null;
+    }
+
+    /// <summary>Takes the tile entity of the block at the position out of the chunk when it is a _T.</summary>
+    public void RemoveTileEntityAt<T>(World _world, Vector3i _pos) where T : TileEntity
+    {
+        if (this.GetTileEntity(_pos) is T)
+        {
+            this.tileEntities.Remove(World.toBlock(_pos));
+        }
+    }
+
+    public List<TileEntity> GetTileEntities()
+    {
+        return new List<TileEntity>(this.tileEntities.Values);
+    }
+
+    /// <summary>The box the chunk takes in the world.</summary>
+    public Bounds GetAABB()
+    {
+        return new Bounds(new Vector3(this.X * kSize + kSize / 2f, kHeight / 2f, this.Z * kSize + kSize / 2f), new Vector3(kSize, kHeight, kSize));
+    }
+
+    /// <summary>
+    /// Builds the chunk's meshes from the blocks drawn as models (terrain is drawn from the densities):
+    /// each block's shape at its place in the chunk, lit by the sun above the column's top, then the
+    /// block's decorations.
+    /// </summary>
+    public void BuildMeshes()
+    {
+        this.meshes = new VoxelMesh[MeshDescription.meshes.Length];
+        for (int i = 0; i < this.meshes.Length; i++)
+        {
+            this.meshes[i] = new VoxelMesh();
+        }
+        LightingAround light = new LightingAround();
+        for (int x = 0; x < kSize; x++)
+        {
+            for (int z = 0; z < kSize; z++)
+            {
+                int top = this.GetHeight(x, z);
+                for (int y = 0; y <= top; y++)
+                {
+                    BlockValue bv = this.GetBlock(x, y, z);
+                    Block block = Block.list[bv.type];
+                    if (bv.isair || block == null || block.IsTerrain())
+                    {
+                        continue;
+                    }
+                    for (int p = 0; p <= (int)LightingAround.Pos.Middle; p++)
+                    {
+                        light[(LightingAround.Pos)p] = new Lighting((byte)(y + (p >> 1 & 1) >= top ? 15 : 0), 0);
+                    }
+                    Vector3i worldPos = new Vector3i(this.GetBlockWorldPosX(x), y, this.GetBlockWorldPosZ(z));
+                    Vector3 drawPos = new Vector3(x, y, z);
+                    block.shape.renderFull(worldPos, bv, drawPos, null, light, 0L, this.meshes);
+                    block.RenderDecorations(worldPos, bv, drawPos, null, light, 0L, this.meshes);
+                }
+            }
+        }
+        this.NeedsRegeneration = false;
+        this.IsDisplayed = true;
     }
 
     public void SetTextureFace(int _x, int _y, int _z, BlockFace _face, int _idx)
@@ -242,11 +330,23 @@ public class Chunk
         }
         _bw.Write((byte[])(System.Array)this.densities);
         _bw.Write(this.heights);
+        _bw.Write(this.damages.Count);
+        foreach (KeyValuePair<int, int> damage in this.damages)
+        {
+            _bw.Write(damage.Key);
+            _bw.Write(damage.Value);
+        }
+        _bw.Write(this.tileEntities.Count);
+        foreach (TileEntity te in this.tileEntities.Values)
+        {
+            _bw.Write((byte)te.GetTileEntityType());
+            te.write(_bw, TileEntity.StreamModeWrite.Persistency);
+        }
     }
 
     public void load(BinaryReader _br)
     {
-        _br.ReadInt32();
+        int version = _br.ReadInt32();
         this.X = _br.ReadInt32();
         this.Z = _br.ReadInt32();
         for (int i = 0; i < this.blocks.Length; i++)
@@ -255,5 +355,19 @@ public class Chunk
         }
         System.Buffer.BlockCopy(_br.ReadBytes(this.densities.Length), 0, this.densities, 0, this.densities.Length);
         this.heights = _br.ReadBytes(this.heights.Length);
+        if (version < 2)
+        {
+            return;
+        }
+        for (int i = _br.ReadInt32(); i > 0; i--)
+        {
+            this.damages[_br.ReadInt32()] = _br.ReadInt32();
+        }
+        for (int i = _br.ReadInt32(); i > 0; i--)
+        {
+            TileEntity te = TileEntity.Instantiate((TileEntityType)_br.ReadByte(), this);
+            te.read(_br, TileEntity.StreamModeRead.Persistency);
+            this.AddTileEntity(te);
+        }
     }
 }

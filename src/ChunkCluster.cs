@@ -5,6 +5,9 @@ public class ChunkCluster : WorldChunkCache
 {
     public ChunkProvider ChunkProvider;
 
+    /// <summary>True for a cluster that holds all its chunks at once instead of streaming them around players; the world's cluster streams them.</summary>
+    public bool IsFixedSize;
+
     public ChunkCluster(ChunkProvider _provider)
     {
         this.ChunkProvider = _provider;

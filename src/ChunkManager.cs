@@ -13,6 +13,8 @@ public class ChunkManager
         public Vector3 position;
         public int viewDim;
         public object mapDatabase;
+        /// <summary>The chunks around it are shown (their meshes built): a local player's observer.</summary>
+        public bool bBuildVisualMeshAround;
     }
 
     private List<ChunkObserver> observers = new List<ChunkObserver>();
@@ -25,7 +27,7 @@ public class ChunkManager
 
     public ChunkObserver AddChunkObserver(Vector3 _pos, bool _bBuildVisualMeshAround, int _viewDim, int _entityIdToSendChunksTo)
     {
-        ChunkObserver observer = new ChunkObserver { position = _pos, viewDim = _viewDim };
+        ChunkObserver observer = new ChunkObserver { position = _pos, viewDim = _viewDim, bBuildVisualMeshAround = _bBuildVisualMeshAround };
         this.observers.Add(observer);
         this.Update();
         return observer;
@@ -56,6 +58,11 @@ public class ChunkManager
                         {
                             this.cluster.AddChunkSync(chunk);
                         }
+                    }
+                    Chunk shown = observer.bBuildVisualMeshAround ? this.cluster.GetChunkSync(x, z) : null;
+                    if (shown != null && shown.NeedsRegeneration)
+                    {
+                        shown.BuildMeshes();
                     }
                 }
             }

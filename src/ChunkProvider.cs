@@ -27,6 +27,13 @@ public class ChunkProvider
     private TerrainFromBiomeCellData terrain;
     private List<IWorldDecorator> decorators = new List<IWorldDecorator>();
     private Dictionary<long, Chunk> generatedChunks = new Dictionary<long, Chunk>();
+    private DynamicPrefabDecorator prefabDecorator;
+
+    /// <summary>The prefabs a generated world places; null for a flat world.</summary>
+    public DynamicPrefabDecorator GetDynamicPrefabDecorator()
+    {
+        return this.prefabDecorator;
+    }
 
     public ChunkProvider(World _world, string _worldDir, string _regionDir)
     {
@@ -44,6 +51,7 @@ public class ChunkProvider
             this.Generator = new RandomWorldGenerator(_worldDir, Path.GetDirectoryName(_regionDir), _world.Biomes, _world.Seed);
             this.terrain = new TerrainFromBiomeCellData(_world);
             DynamicPrefabDecorator prefabs = new DynamicPrefabDecorator(Path.Combine(Application.dataPath, "Prefabs"));
+            this.prefabDecorator = prefabs;
             this.decorators.Add(new WorldDecoratorFromBiomeCellData(this.Generator.biomeProvider, prefabs));
             WorldDecoratorPOIFromImage poiDecorator = new WorldDecoratorPOIFromImage(mapInfo.DocumentElement.GetAttribute("name"), prefabs);
             if (poiDecorator.m_Poi != null)

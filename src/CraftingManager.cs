@@ -24,6 +24,12 @@ public class CraftingManager
         return CraftingManager.recipes.ToArray();
     }
 
+    /// <summary>The recipes made at the crafting area (a workstation).</summary>
+    public static List<Recipe> GetCraftingAreaRecipes(string _craftingArea)
+    {
+        return CraftingManager.recipes.FindAll(_r => _r.craftingArea == _craftingArea);
+    }
+
     /// <summary>Locks or unlocks the recipe for the named item.</summary>
     public static void LockRecipe(string _itemName, bool _locked)
     {

@@ -7,6 +7,11 @@ public class Entity : MonoBehaviour
 {
     public int entityId = -1;
 
+    public EntityType entityType;
+
+    /// <summary>On the server: the entity of a player who plays on a client.</summary>
+    public bool isEntityRemote;
+
     /// <summary>The id of its EntityClass.</summary>
     public int entityClass;
 

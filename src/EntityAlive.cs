@@ -62,6 +62,28 @@ public class EntityAlive : Entity
 
     private int investigatePositionTicks;
 
+    /// <summary>Its health; it dies at 0.</summary>
+    public int Health = 100;
+
+    /// <summary>True while it aims down its gun's sights.</summary>
+    public bool AimingGun;
+
+    /// <summary>Takes the damage from its health and dies when none is left; the damage taken.</summary>
+    public virtual int DamageEntity(DamageSource _damageSource, int _strength, bool _criticalHit, float _impulseScale)
+    {
+        if (this.isDead || _strength <= 0)
+        {
+            return 0;
+        }
+        this.Health -= _strength;
+        if (this.Health <= 0)
+        {
+            this.Health = 0;
+            this.Kill(DamageResponse.New(true));
+        }
+        return _strength;
+    }
+
     public override bool IsDead()
     {
         return this.isDead;

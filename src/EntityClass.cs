@@ -20,10 +20,23 @@ public class EntityClass
         return _entityClassName.GetHashCode();
     }
 
+    /// <summary>How much of a blast's damage each part of the body takes (its *ExplosionDamageMultiplier properties, 1 without them).</summary>
+    public float ArmsExplosionDamageMultiplier = 1f;
+
+    public float LegsExplosionDamageMultiplier = 1f;
+
+    public float HeadExplosionDamageMultiplier = 1f;
+
+    public float ChestExplosionDamageMultiplier = 1f;
+
     /// <summary>Takes the class's values from its properties.</summary>
     public void Init()
     {
         string value;
+        this.ArmsExplosionDamageMultiplier = this.Properties.Contains("ArmsExplosionDamageMultiplier") ? this.Properties.GetFloat("ArmsExplosionDamageMultiplier") : 1f;
+        this.LegsExplosionDamageMultiplier = this.Properties.Contains("LegsExplosionDamageMultiplier") ? this.Properties.GetFloat("LegsExplosionDamageMultiplier") : 1f;
+        this.HeadExplosionDamageMultiplier = this.Properties.Contains("HeadExplosionDamageMultiplier") ? this.Properties.GetFloat("HeadExplosionDamageMultiplier") : 1f;
+        this.ChestExplosionDamageMultiplier = this.Properties.Contains("ChestExplosionDamageMultiplier") ? this.Properties.GetFloat("ChestExplosionDamageMultiplier") : 1f;
         this.bIsEnemyEntity = this.Properties.Values.TryGetValue("IsEnemyEntity", out value) && bool.Parse(value);
         this.bAllowUserInstantiate = this.Properties.Values.TryGetValue("AllowUserInstantiate", out value) && bool.Parse(value);
     }

@@ -18,5 +18,6 @@ public class EntityPlayer : EntityAlive
     public EntityPlayer()
     {
         this.QuestJournal = new QuestJournal(this);
+        this.entityType = EntityType.Player;
     }
 }

@@ -8,6 +8,9 @@ public class EntityPlayerLocal : EntityPlayer
 {
     public DataItem<bool> IsFlyMode = new DataItem<bool>(false);
 
+    /// <summary>The input of the player on this machine.</summary>
+    public PlayerActionsLocal playerInput = new PlayerActionsLocal(0);
+
     public void Respawn(RespawnType _reason)
     {
         this.Spawned = false;

@@ -5,5 +5,6 @@ public enum EnumNGUIWindow
     Loading,
     TitleMenu,
     AccountSteam,
-    OptionsPlayer
+    OptionsPlayer,
+    Keypad
 }

@@ -1,5 +1,6 @@
 /// <summary>Why an entity leaves the world.</summary>
 public enum EnumRemoveEntityReason
 {
-    Unloaded
+    Unloaded,
+    Killed
 }

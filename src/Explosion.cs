@@ -39,7 +39,7 @@ public class Explosion
 			float v = AttributeBase.GetVal<AttributeBlockDamage>(_itemValueExplosive, num);
 			if (entityPlayer != null)
 			{
-				entityPlayer.Skills.ModifyValue(Skill.Effects.BlockDamage, ref v, new int?(_itemValueExplosive.type), false);
+				entityPlayer.Skills.ModifyValue(Skill.Effects.BlockDamage, ref v, _itemValueExplosive.type, false);
 			}
 			num = (int)v;
 		}
@@ -63,9 +63,9 @@ public class Explosion
 				for (int k = 0; k < 2 * blockRadius; k++)
 				{
 					float num3 = (float)num;
-					// Each axis maps i to i/(r-1)-1. For r=4 that gives -1, -0.67 ... 1.33 before
-					// normalizing.
-					Vector3 normalized = new Vector3((float)i / ((float)blockRadius - 1f) - 1f, (float)j / ((float)blockRadius - 1f) - 1f, (float)k / ((float)blockRadius - 1f) - 1f).normalized;
+					// Each axis maps i to 2i/(2r-1)-1, evenly from -1 to 1 and never 0. For r=4 that
+					// gives -1, -0.71 ... 1 before normalizing; r=1 gives -1 and 1.
+					Vector3 normalized = new Vector3(2f * i / (2f * blockRadius - 1f) - 1f, 2f * j / (2f * blockRadius - 1f) - 1f, 2f * k / (2f * blockRadius - 1f) - 1f).normalized;
 					Vector3 vector = this.blockPos.ToVector3() + new Vector3(0.5f, 0.5f, 0.5f);
 					bool flag2 = false;
 					for (; !flag2 && num3 > 0.9f; vector += normalized * 0.5f, num3 -= num2)
@@ -139,7 +139,7 @@ public class Explosion
 							{
 								// Blocks without positive resistance and hardness take MaxDamage
 								// divided by protection, whatever the ray strength.
-								num7 = Mathf.RoundToInt((float)Block.list[(int)block.type].MaxDamage / num6);
+								num7 = Mathf.RoundToInt((float)Block.list[(int)blockChangeInfo.blockValue.type].MaxDamage / num6);
 							}
 							else
 							{
@@ -151,9 +151,10 @@ public class Explosion
 							}
 							// Damage past MaxDamage carries into the downgrade chain. With damage
 							// 30 already, a hit of 90 and MaxDamage 100, 20 carries over.
-							if (num7 + blockChangeInfo.blockValue.damage >= Block.list[(int)block.type].MaxDamage)
+							// MaxDamage is the pending block's, which a downgrade may have changed.
+							if (num7 + blockChangeInfo.blockValue.damage >= Block.list[(int)blockChangeInfo.blockValue.type].MaxDamage)
 							{
-								num7 = num7 + blockChangeInfo.blockValue.damage - Block.list[(int)block.type].MaxDamage;
+								num7 = num7 + blockChangeInfo.blockValue.damage - Block.list[(int)blockChangeInfo.blockValue.type].MaxDamage;
 								if (blockChangeInfo.blockValue.type != 0)
 								{
 									Block.list[(int)blockChangeInfo.blockValue.type].OnBlockDestroyedByExplosion(this.world, this.clrIdx, vector3i, blockChangeInfo.blockValue, this.entityId);

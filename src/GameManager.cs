@@ -46,6 +46,15 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     /// <summary>Set once the frame loop has seen the game started and the console and mods were told.</summary>
     private bool bGameStartDone;
 
+    /// <summary>On the server: the players who entered the game.</summary>
+    public PersistentPlayerList persistentPlayers = new PersistentPlayerList();
+
+    /// <summary>Shows the distant prefabs around the players; updated each frame while a world runs.</summary>
+    public PrefabLODManager prefabLODManager = new PrefabLODManager();
+
+    /// <summary>On the server: the tile entities a player holds open, with that player's entity id.</summary>
+    public Dictionary<TileEntity, int> lockedTileEntities = new Dictionary<TileEntity, int>();
+
     protected void Awake()
     {
         Instance = this;
@@ -95,6 +104,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         if (this.World != null)
         {
             this.World.Tick(Time.deltaTime);
+            this.prefabLODManager.Update();
         }
         ModManager.GameUpdate();
     }
@@ -113,6 +123,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
             this.World.Cleanup();
             this.World = null;
         }
+        this.prefabLODManager.Cleanup();
         SdtdConsole.Instance.Cleanup();
     }
 
@@ -127,6 +138,68 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         {
             _event.EventHandler(_event.Parameter);
         }
+    }
+
+    /// <summary>Shows the tooltip (a text key) to the local player.</summary>
+    public static void ShowTooltip(EntityPlayerLocal _player, string _text)
+    {
+        ShowTooltipWithEvent(_player, Localization.Get(_text), string.Empty, null);
+    }
+
+    public PersistentPlayerList GetPersistentPlayerList()
+    {
+        return this.persistentPlayers;
+    }
+
+    /// <summary>
+    /// A player asks to open a tile entity (a container): the server lets one player at a time hold
+    /// it, so the request is refused while another player in the world holds it. A container
+    /// granted counts as touched.
+    /// </summary>
+    public void TELockServer(int _clrIdx, Vector3i _blockPos, int _lootEntityId, int _entityIdThatOpenedIt)
+    {
+        TileEntity te = _lootEntityId == -1 ? this.World.GetTileEntity(_clrIdx, _blockPos) : this.World.GetTileEntity(_lootEntityId);
+        int holder;
+        if (te == null || (this.lockedTileEntities.TryGetValue(te, out holder) && holder != _entityIdThatOpenedIt && this.World.GetEntity(holder) != null))
+        {
+            return;
+        }
+        this.lockedTileEntities[te] = _entityIdThatOpenedIt;
+        TileEntityLootContainer container = te as TileEntityLootContainer;
+        if (container != null)
+        {
+            container.bTouched = true;
+            container.SetChunkModified();
+        }
+    }
+
+    /// <summary>
+    /// Shows the effect on a machine with a display: an object named after the effect, at its place
+    /// under its parent. The effect's art is an engine asset, not present here, so the object is its
+    /// blank placeholder. A dedicated server shows none.
+    /// </summary>
+    public void SpawnParticleEffectServer(ParticleEffect _pe, int _entityId)
+    {
+        if (IsDedicatedServer)
+        {
+            return;
+        }
+        GameObject effect = new GameObject(_pe.name);
+        effect.transform.SetParent(_pe.parentTransform, false);
+        effect.transform.localPosition = _pe.pos;
+    }
+
+    /// <summary>
+    /// A blast on the server: the blocks its rays damage change here and on the clients (broken ones
+    /// turn into their downgrade or air), then the entities within its radius take its damage and
+    /// buffs.
+    /// </summary>
+    public void ExplosionServer(int _clrIdx, Vector3 _worldPos, Vector3i _blockPos, ExplosionData _explosionData, int _entityId, ItemValue _itemValueExplosive)
+    {
+        Explosion explosion = new Explosion(this.World, _clrIdx, _worldPos, _blockPos, _explosionData, _entityId);
+        explosion.AttackBlocks(_entityId, _itemValueExplosive);
+        this.SetBlocksRPC(new List<BlockChangeInfo>(explosion.ChangedBlockPositions.Values));
+        explosion.AttackEntites(_entityId);
     }
 
     /// <summary>Reads the config files the game needs before a world starts (Data/Config).</summary>
@@ -217,6 +290,10 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     public void AuthenticationSuccessful(ClientInfo _cInfo)
     {
         Log.Out("Player '{0}' ({1}) authenticated", _cInfo.playerName, _cInfo.playerId);
+        if (this.persistentPlayers.GetPlayerData(_cInfo.playerId) == null)
+        {
+            this.persistentPlayers.Players[_cInfo.playerId] = new PersistentPlayerData { PlayerId = _cInfo.playerId };
+        }
         _cInfo.SendPackage(new NetPackageWorldInfo(GamePrefs.GetString(EnumGamePrefs.GameWorld), this.World.worldTime));
     }
 
@@ -240,6 +317,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         ecd.belongsPlayerId = ecd.id;
         _cInfo.entityId = ecd.id;
         EntityPlayer player = (EntityPlayer)EntityFactory.CreateEntity(ecd);
+        player.isEntityRemote = true;
         this.World.SpawnEntityInWorld(player);
         player.ChunkObserver = this.AddChunkObserver(pos, false, _chunkViewDim, player.entityId);
         this.World.aiDirector.BloodMoonComponent.AddPlayer(player);

@@ -51,6 +51,17 @@ public static class GameUtils
         return null;
     }
 
+    /// <summary>The root of the model whose collider was hit (tagged E_...): what the collider's RootTransformRef names, else the nearest transform up from it that holds an entity.</summary>
+    public static UnityEngine.Transform GetHitRootTransform(string _tag, UnityEngine.Transform _hitTransform)
+    {
+        RootTransformRef rootRef = _hitTransform.GetComponent<RootTransformRef>();
+        if (rootRef != null && rootRef.RootTransform != null)
+        {
+            return rootRef.RootTransform;
+        }
+        return RootTransformRefEntity.FindEntityUpwards(_hitTransform);
+    }
+
     /// <summary>World time ticks in one in-game day: 1000 per hour.</summary>
     public const ulong TicksPerDay = 24000;
 

@@ -76,6 +76,13 @@ public class ItemClass
         ItemClass.nameToItem[this.name] = this;
     }
 
+    /// <summary>How many seconds the item burns in a fire (its FuelValue property); 0 for what does not burn.</summary>
+    public static int GetFuelValue(ItemValue _itemValue)
+    {
+        ItemClass itemClass = ItemClass.GetForId(_itemValue.type);
+        return itemClass != null && itemClass.Properties.Contains("FuelValue") ? (int)itemClass.Properties.GetFloat("FuelValue") : 0;
+    }
+
     /// <summary>The item with this id, or null.</summary>
     public static ItemClass GetForId(int _id)
     {

@@ -28,6 +28,57 @@ public class ItemStack
         return new ItemStack(this.itemValue.Clone(), this.count);
     }
 
+    /// <summary>_count empty stacks.</summary>
+    public static ItemStack[] CreateArray(int _count)
+    {
+        ItemStack[] stacks = new ItemStack[_count];
+        for (int i = 0; i < _count; i++)
+        {
+            stacks[i] = ItemStack.Empty.Clone();
+        }
+        return stacks;
+    }
+
+    /// <summary>A copy of each stack.</summary>
+    public static ItemStack[] Clone(ItemStack[] _stacks)
+    {
+        ItemStack[] copy = new ItemStack[_stacks.Length];
+        for (int i = 0; i < _stacks.Length; i++)
+        {
+            copy[i] = _stacks[i].Clone();
+        }
+        return copy;
+    }
+
+    /// <summary>Makes the stack empty.</summary>
+    public void Clear()
+    {
+        this.itemValue = ItemValue.None.Clone();
+        this.count = 0;
+    }
+
+    /// <summary>A stack as saves before tile entity version 3 hold it; no save of this game does, and the form read is the current one.</summary>
+    public ItemStack ReadOld(BinaryReader _br)
+    {
+        return this.Read(_br);
+    }
+
+    /// <summary>Writes the stack as a change from _baseline: its item, and its count less the baseline's.</summary>
+    public void WriteDelta(BinaryWriter _bw, ItemStack _baseline)
+    {
+        this.itemValue.Write(_bw);
+        _bw.Write(this.count - _baseline.count);
+    }
+
+    /// <summary>Takes the change WriteDelta wrote: the item it names, with _baseline's count plus the change.</summary>
+    public ItemStack ReadDelta(BinaryReader _br, ItemStack _baseline)
+    {
+        int baseCount = _baseline.count;
+        this.itemValue.Read(_br);
+        this.count = baseCount + _br.ReadInt32();
+        return this;
+    }
+
     public bool IsEmpty()
     {
         return this.count < 1 || this.itemValue.IsEmpty();

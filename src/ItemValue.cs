@@ -10,6 +10,9 @@ public class ItemValue
 
     public int type;
 
+    /// <summary>How much of the item is used up (a battery's charge spent), of MaxUseTimes.</summary>
+    public int UseTimes;
+
     public ItemValue()
     {
     }
@@ -26,16 +29,28 @@ public class ItemValue
 
     public ItemValue Clone()
     {
-        return new ItemValue(this.type);
+        return new ItemValue(this.type) { UseTimes = this.UseTimes };
+    }
+
+    /// <summary>How much use the item takes before it is used up: its item's DegradationMax property, 0 without it.</summary>
+    public int MaxUseTimes
+    {
+        get
+        {
+            ItemClass itemClass = ItemClass.GetForId(this.type);
+            return itemClass != null && itemClass.Properties.Contains("DegradationMax") ? (int)itemClass.Properties.GetFloat("DegradationMax") : 0;
+        }
     }
 
     public void Read(BinaryReader _br)
     {
         this.type = _br.ReadInt32();
+        this.UseTimes = _br.ReadInt32();
     }
 
     public void Write(BinaryWriter _bw)
     {
         _bw.Write(this.type);
+        _bw.Write(this.UseTimes);
     }
 }

@@ -21,6 +21,12 @@ public class LocalPlayerUI
 		}
 	}
 
+	/// <summary>The UI of the local player, or null when the player has none.</summary>
+	public static LocalPlayerUI GetUIForPlayer(EntityPlayerLocal _player)
+	{
+		return primaryUI != null && _player != null && primaryUI.entityPlayer == _player ? primaryUI : null;
+	}
+
 	/// <summary>The UI of the first local player, or null when nobody plays on this machine.</summary>
 	public static LocalPlayerUI GetUIForPrimaryPlayer()
 	{

@@ -11,9 +11,11 @@ public class NGUIWindowManager : MonoBehaviour
         return this.transform.Find(_window.ToString());
     }
 
-    public void Open(EnumNGUIWindow _window)
+    public Transform Open(EnumNGUIWindow _window)
     {
-        this.GetWindow(_window).gameObject.SetActive(true);
+        Transform window = this.GetWindow(_window);
+        window.gameObject.SetActive(true);
+        return window;
     }
 
     public void Close(EnumNGUIWindow _window)

@@ -20,5 +20,6 @@ public enum NetPackageType : byte
     TeleportPlayer,
     TileEntity,
     TileEntityCreate,
-    Weather
+    Weather,
+    DistantPOIs
 }

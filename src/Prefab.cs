@@ -14,6 +14,10 @@ public class Prefab
     public Vector3i StaticSpawnerSize;
     public int StaticSpawnerTrigger;
 
+    /// <summary>The name of the prefab whose distant mesh stands for this one (distantpoi), null for its own; and how far the mesh is raised (distantpoiyoffset).</summary>
+    public string distantPOIOverride;
+    public float distantPOIYOffset;
+
     private BlockValue?[] blocks;
 
     public static Prefab Load(string _file)
@@ -26,6 +30,8 @@ public class Prefab
         prefab.StaticSpawnerClass = root.GetAttribute("spawnerclass");
         prefab.StaticSpawnerSize = root.HasAttribute("spawnersize") ? parse(root.GetAttribute("spawnersize")) : new Vector3i(1, 1, 1);
         prefab.StaticSpawnerTrigger = root.HasAttribute("spawnertrigger") ? int.Parse(root.GetAttribute("spawnertrigger")) : 0;
+        prefab.distantPOIOverride = root.HasAttribute("distantpoi") ? root.GetAttribute("distantpoi") : null;
+        prefab.distantPOIYOffset = root.HasAttribute("distantpoiyoffset") ? Utils.ParseFloat(root.GetAttribute("distantpoiyoffset")) : 0f;
         prefab.blocks = new BlockValue?[prefab.size.x * prefab.size.y * prefab.size.z];
         foreach (XmlElement box in root.GetElementsByTagName("box"))
         {

@@ -131,8 +131,9 @@ public class PrefabLODManager
 					UnityEngine.Object.Destroy(renderer.material);
 				}
 				UnityEngine.Object.Destroy(this.prefabDataMap[num].templatePrefab);
-				this.prefabDataMap.Remove(num);
 			}
+			// Entries not loaded yet leave too, so that no mesh is loaded for a prefab out of range.
+			this.prefabDataMap.Remove(num);
 		}
 	}
 

@@ -25,6 +25,10 @@ public class RecipesFromXml
 				recipe.scrapable = element.HasAttribute("scrapable") && bool.Parse(element.GetAttribute("scrapable"));
 				recipe.tooltip = element.HasAttribute("tooltip") ? element.GetAttribute("tooltip") : null;
 				recipe.craftingArea = element.HasAttribute("workstation") ? element.GetAttribute("workstation") : null;
+				if (element.HasAttribute("craft_time"))
+				{
+					recipe.craftingTime = Utils.ParseFloat(element.GetAttribute("craft_time"));
+				}
 				if (element.HasAttribute("craft_tool"))
 				{
 					recipe.craftingToolType = RecipesFromXml.getItemId(element.GetAttribute("craft_tool"));

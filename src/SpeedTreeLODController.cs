@@ -10,6 +10,11 @@ public class SpeedTreeLODController : MonoBehaviour
 
 	void Start()
 	{
+		// OnEnable, which runs first, has already captured and registered the group.
+		if (theTreeLOD != null)
+		{
+			return;
+		}
 		theTreeLOD = gameObject.GetComponentInParent<LODGroup>();
 		if (theTreeLOD != null)
 		{

@@ -8,6 +8,11 @@ public class SpeedTreeSmallLODController : MonoBehaviour
 
 	void Start()
 	{
+		// OnEnable, which runs first, has already captured and scaled the group.
+		if (theTreeLOD != null)
+		{
+			return;
+		}
 		theTreeLOD = gameObject.GetComponentInParent<LODGroup>();
 		if (theTreeLOD != null)
 		{

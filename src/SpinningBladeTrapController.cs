@@ -128,7 +128,7 @@ public class SpinningBladeTrapController : MonoBehaviour {
 		}
 
 		if (_properties.Values.ContainsKey("SpinSlowSound")) {
-			spinFastLoopSound = _properties.Values["SpinSlowSound"];
+			spinSlowLoopSound = _properties.Values["SpinSlowSound"];
 		}
 
 		if (_properties.Values.ContainsKey("SpinMediumSound")) {
@@ -136,7 +136,7 @@ public class SpinningBladeTrapController : MonoBehaviour {
 		}
 
 		if (_properties.Values.ContainsKey("SpinFastSound")) {
-			spinSlowLoopSound = _properties.Values["SpinFastSound"];
+			spinFastLoopSound = _properties.Values["SpinFastSound"];
 		}
 
 		if (BladeController != null) {
@@ -285,8 +285,8 @@ public class SpinningBladeTrapController : MonoBehaviour {
 
 				spinningSpeedUpTimer = Mathf.Clamp(spinningSpeedUpTimer, 0f, spinningSpeedUpTime);
 
-				// Only full speed hands over to the health-based spin state.
-				if (spinningCW == maxSpinningCW) {
+				// Only a finished spin-up hands over to the health-based spin state.
+				if (spinningSpeedUpTimer >= spinningSpeedUpTime) {
 					RefreshSoundLoop();
 				}
 
@@ -297,15 +297,14 @@ public class SpinningBladeTrapController : MonoBehaviour {
 			case STATE.SPIN_FAST:
 			case STATE.SPIN_MEDIUM:
 			case STATE.SPIN_SLOW:
-				if (spinningCW < maxSpinningCW) {
-					if (HealthRatio > throwsSparksRangeLimit) {
-							spinningCW = Mathf.Lerp(0, maxSpinningCW, CurrentSpeedRatio);
-					} else {
-						spinningCW = Mathf.Lerp(0, maxSpinningCW * (Mathf.Clamp(HealthRatio, 0f, throwsSparksRangeLimit) * 2f), CurrentSpeedRatio);
+				// Top speed follows health while spinning, below the spark limit too.
+				if (HealthRatio > throwsSparksRangeLimit) {
+						spinningCW = Mathf.Lerp(0, maxSpinningCW, CurrentSpeedRatio);
+				} else {
+					spinningCW = Mathf.Lerp(0, maxSpinningCW * (Mathf.Clamp(HealthRatio, 0f, throwsSparksRangeLimit) * 2f), CurrentSpeedRatio);
 
-						if (HealthRatio <= noElectricityRangeLimit) {
-							spinningCW = 0;
-						}
+					if (HealthRatio <= noElectricityRangeLimit) {
+						spinningCW = 0;
 					}
 				}
 
@@ -314,10 +313,6 @@ public class SpinningBladeTrapController : MonoBehaviour {
 				}
 				break;
 			case STATE.SPIN_SLOW_DOWN:
-				if (spinningCW > 0) {
-					spinningCW = Mathf.Lerp(0f, spinningCW, CurrentSpeedRatio);
-				}
-
 				spinningSpeedUpTimer -= Time.deltaTime;
 				spinningSpeedUpTimer = Mathf.Clamp(spinningSpeedUpTimer, 0f, spinningSlowDownTime);
 
@@ -358,9 +353,10 @@ public class SpinningBladeTrapController : MonoBehaviour {
 	}
 
 	private STATE GetStateBasedOnCondition() {
-		// With defaults: 0.75 and up fast, 0.5 to 0.75 medium, 0.25 to 0.5 slow. Off or below 0.25
-		// keeps the current state.
-		if (bIsOn) {
+		// While spinning, with defaults: 0.75 and up fast, 0.5 to 0.75 medium, 0.25 to 0.5 slow.
+		// Otherwise, off or below 0.25 the current state is kept, so a start goes through idle
+		// and spin-up.
+		if (bIsOn && (State == STATE.SPIN_FAST || State == STATE.SPIN_MEDIUM || State == STATE.SPIN_SLOW)) {
 			if (HealthRatio >= 0.75f) {
 				return STATE.SPIN_FAST;
 			} else if (HealthRatio < 0.75f && HealthRatio >= throwsSparksRangeLimit) {

@@ -32,6 +32,17 @@ public abstract class TileEntity
     /// <summary>The handle of the window that last changed it.</summary>
     private byte handle = 255;
 
+    /// <summary>The save version write gives its data; read keeps the version of what it reads.</summary>
+    private const ushort kVersion = 3;
+
+    protected int readVersion = kVersion;
+
+    /// <summary>A kind's own use: what changed with its last change (the campfire's Changed* flags).</summary>
+    public int dataObject;
+
+    /// <summary>Set on a client while a change it sent to the server is not answered yet.</summary>
+    public bool bWaitingForServerResponse;
+
     /// <summary>Told each time its state changes.</summary>
     public event Action<TileEntity> Changed;
 
@@ -76,18 +87,61 @@ public abstract class TileEntity
         this.chunk.isModified = true;
     }
 
+    /// <summary>Runs each world tick while its chunk is loaded.</summary>
     public virtual void UpdateTick(World _world)
     {
     }
 
+    /// <summary>Whether it is working now (a lit campfire); by default it always is.</summary>
+    public virtual bool IsActive(World _world)
+    {
+        return true;
+    }
+
+    /// <summary>
+    /// Its state changed: its chunk is to be saved, its listeners are told, and the change is sent to
+    /// the other side (a client's to its server, the server's to its clients).
+    /// </summary>
+    protected virtual void setModified()
+    {
+        this.SetChunkModified();
+        this.NotifyListeners();
+        World world = GameManager.Instance == null ? null : GameManager.Instance.World;
+        if (world == null)
+        {
+            return;
+        }
+        if (world.IsRemote())
+        {
+            ConnectionManager.Instance.SendToServer(new NetPackageTileEntity(this, StreamModeWrite.ToServer, this.handle), false);
+        }
+        else
+        {
+            ConnectionManager.Instance.SendPackage(new NetPackageTileEntity(this, StreamModeWrite.ToClient, this.handle), true);
+        }
+    }
+
+    /// <summary>Its block was destroyed; by default nothing more happens.</summary>
+    public virtual void OnDestroy()
+    {
+    }
+
+    /// <summary>Tells the world's AI director of the noise it makes at its block.</summary>
+    protected void emitHeatMapEvent(World _world, EnumAIDirectorChunkEvent _eventType)
+    {
+        _world.aiDirector.NotifyActivity(_eventType, this.ToWorldPos());
+    }
+
     public virtual void read(BinaryReader _br, StreamModeRead _eStreamMode)
     {
+        this.readVersion = _br.ReadUInt16();
         this.localChunkPos = NetworkUtils.ReadVector3i(_br);
         this.entityId = _br.ReadInt32();
     }
 
     public virtual void write(BinaryWriter _bw, StreamModeWrite _eStreamMode)
     {
+        _bw.Write(kVersion);
         NetworkUtils.Write(_bw, this.localChunkPos);
         _bw.Write(this.entityId);
     }

@@ -163,13 +163,15 @@ public class TileEntityCampfire : TileEntity
 		{
 			return false;
 		}
-		this.cookingTimeLeftTicks -= _time / 20;
+		this.cookingTimeLeftTicks -= _time / 20f;
 		while (cookingTimeLeftTicks < 0f)
 		{
-			if (this.currentRecipe.RemoveRecipeFromItemStack(ItemStack.Clone(this.input), 1) > 0)
+			// A craft needs the ingredients and an output slot that is empty or holds the same item.
+			if (this.currentRecipe.RemoveRecipeFromItemStack(ItemStack.Clone(this.input), 1) > 0 && (this.output.IsEmpty() || this.output.itemValue.type == this.currentRecipe.itemValueType))
 			{
 				this.currentRecipe.RemoveRecipeFromItemStack(this.input, 1);
-				this.output = new ItemStack(new ItemValue(this.currentRecipe.itemValueType, false), this.output.count + 1);
+				this.output = new ItemStack(new ItemValue(this.currentRecipe.itemValueType, false), (this.output.IsEmpty() ? 0 : this.output.count) + this.currentRecipe.count);
+				dataObject |= 4; dataObject |= 2;
 				if (this.currentRecipe.RemoveRecipeFromItemStack(ItemStack.Clone(this.input), 1) <= 0)
 				{
 					this.currentRecipe = null;
@@ -178,7 +180,6 @@ public class TileEntityCampfire : TileEntity
 					break;
 				}
 				cookingTimeLeftTicks += this.currentRecipe.craftingTime;
-				dataObject |= 4; dataObject |= 2;
 			}
 			else
 			{

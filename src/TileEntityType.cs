@@ -2,5 +2,8 @@
 public enum TileEntityType : byte
 {
     Campfire,
-    GoreBlock
+    GoreBlock,
+    LootContainer,
+    SecureDoor,
+    SecureLootContainer
 }

@@ -110,6 +110,34 @@ public static class Utils
         return _a > _b ? _a : _b;
     }
 
+    public static float FastMax(float _a, float _b)
+    {
+        return _a > _b ? _a : _b;
+    }
+
+    public static int FastMin(int _a, int _b)
+    {
+        return _a < _b ? _a : _b;
+    }
+
+    public static float FastAbs(float _v)
+    {
+        return _v < 0f ? -_v : _v;
+    }
+
+    /// <summary>The whole number at or below the value.</summary>
+    public static int Fastfloor(float _v)
+    {
+        return (int)Math.Floor(_v);
+    }
+
+    /// <summary>"x,y,z" (with '.' as the decimal point) as a vector.</summary>
+    public static Vector3 ParseVector3(string _s)
+    {
+        string[] parts = _s.Split(',');
+        return new Vector3(ParseFloat(parts[0].Trim()), ParseFloat(parts[1].Trim()), ParseFloat(parts[2].Trim()));
+    }
+
     /// <summary>The unit step from a block to its neighbour on the face.</summary>
     public static Vector3 BlockFaceToVector(BlockFace _face)
     {

@@ -24,6 +24,29 @@ public struct Vector3i
         this.z = Mathf.FloorToInt(_v.z);
     }
 
+    public static Vector3i zero
+    {
+        get { return new Vector3i(0, 0, 0); }
+    }
+
+    public static Vector3i up
+    {
+        get { return new Vector3i(0, 1, 0); }
+    }
+
+    public Vector3 ToVector3()
+    {
+        return new Vector3(this.x, this.y, this.z);
+    }
+
+    /// <summary>Takes the point's coordinates, each rounded to the nearest whole number.</summary>
+    public void RoundToInt(Vector3 _v)
+    {
+        this.x = Mathf.RoundToInt(_v.x);
+        this.y = Mathf.RoundToInt(_v.y);
+        this.z = Mathf.RoundToInt(_v.z);
+    }
+
     public static Vector3i operator +(Vector3i _a, Vector3i _b)
     {
         return new Vector3i(_a.x + _b.x, _a.y + _b.y, _a.z + _b.z);

@@ -19,6 +19,9 @@ public class World : WorldBase
     public ChunkManager m_ChunkManager;
     public DictionaryList<int, Entity> Entities = new DictionaryList<int, Entity>();
 
+    /// <summary>The players among the entities.</summary>
+    public DictionaryList<int, EntityPlayer> Players = new DictionaryList<int, EntityPlayer>();
+
     /// <summary>The seed a generated world is made from (map_info.xml), and its biomes; 0 and null for a flat world.</summary>
     public int Seed;
     public WorldBiomes Biomes;
@@ -94,13 +97,19 @@ public class World : WorldBase
         return this.Entities.dict.TryGetValue(_entityId, out entity) ? entity : null;
     }
 
+    /// <summary>The players that play on this machine.</summary>
+    public List<EntityPlayerLocal> GetLocalPlayers()
+    {
+        return this.Entities.list.FindAll(_e => _e is EntityPlayerLocal).ConvertAll(_e => (EntityPlayerLocal)_e);
+    }
+
     /// <summary>The player that plays on this machine, or null.</summary>
     public EntityPlayerLocal GetLocalPlayer()
     {
         return this.Entities.list.Find(_e => _e is EntityPlayerLocal) as EntityPlayerLocal;
     }
 
-    public TileEntity GetTileEntity(int _clrIdx, Vector3i _pos)
+    public override TileEntity GetTileEntity(int _clrIdx, Vector3i _pos)
     {
         Chunk chunk = this.ChunkClusters[_clrIdx].GetChunkSync(toChunkXZ(_pos.x), toChunkXZ(_pos.z));
         return chunk == null ? null : chunk.GetTileEntity(toBlock(_pos));
@@ -129,6 +138,36 @@ public class World : WorldBase
         return this.ChunkCache.GetBlock(_pos);
     }
 
+    public override BlockValue GetBlock(int _clrIdx, int _x, int _y, int _z)
+    {
+        return this.ChunkClusters[_clrIdx].GetBlock(new Vector3i(_x, _y, _z));
+    }
+
+    /// <summary>The block that holds the point.</summary>
+    public static Vector3i worldToBlockPos(Vector3 _pos)
+    {
+        return new Vector3i(_pos);
+    }
+
+    /// <summary>The light at the block, 0 to 1: full sunlight at or above its column's top, none below.</summary>
+    public float GetLightBrightness(Vector3i _pos)
+    {
+        Chunk chunk = this.GetChunkFromWorldPos(_pos);
+        return chunk != null && _pos.y >= chunk.GetHeight(toBlockXZ(_pos.x), toBlockXZ(_pos.z)) ? 1f : 0f;
+    }
+
+    /// <summary>How much harder land claims make the block to damage: this game's blocks hold no land claim blocks, so 1.</summary>
+    public float GetLandProtectionHardnessModifier(Vector3i _blockPos, EntityAlive _entity, PersistentPlayerData _player)
+    {
+        return 1f;
+    }
+
+    /// <summary>Whether the block lies in a trader's protected area: this game's prefabs hold no traders, so none does.</summary>
+    public bool IsWithinTraderArea(Vector3i _blockPos)
+    {
+        return false;
+    }
+
     public override Chunk GetChunkFromWorldPos(Vector3i _pos)
     {
         return this.ChunkCache.GetChunkSync(toChunkXZ(_pos.x), toChunkXZ(_pos.z));
@@ -154,11 +193,25 @@ public class World : WorldBase
         Block block = Block.list[_bv.type];
         chunk.SetDensity(x, _pos.y, z, block != null && block.IsTerrain() ? MarchingCubes.DensityTerrain : MarchingCubes.DensityAir);
         chunk.isModified = true;
+        chunk.NeedsRegeneration = true;
+        // A new kind of block: the old one's removal runs, its tile entity goes with it, and the new one's addition runs.
+        if (old.type != _bv.type)
+        {
+            if (Block.list[old.type] != null)
+            {
+                Block.list[old.type].OnBlockRemoved(this, chunk, _pos, old);
+            }
+            chunk.RemoveTileEntityAt<TileEntity>(this, _pos);
+            if (block != null)
+            {
+                block.OnBlockAdded(this, chunk, _pos, _bv);
+            }
+        }
         return old;
     }
 
     /// <summary>A block change made by game logic: it is set here and sent to the other side.</summary>
-    public void SetBlockRPC(Vector3i _pos, BlockValue _bv)
+    public override void SetBlockRPC(Vector3i _pos, BlockValue _bv)
     {
         this.gameManager.SetBlocksRPC(new List<BlockChangeInfo> { new BlockChangeInfo(0, _pos, _bv) });
     }
@@ -234,6 +287,10 @@ public class World : WorldBase
             _entity.entityId = this.GetNextEntityId();
         }
         this.Entities.Add(_entity.entityId, _entity);
+        if (_entity is EntityPlayer)
+        {
+            this.Players.Add(_entity.entityId, (EntityPlayer)_entity);
+        }
         _entity.Spawned = true;
     }
 
@@ -244,6 +301,7 @@ public class World : WorldBase
         if (entity != null)
         {
             this.Entities.Remove(_entityId);
+            this.Players.Remove(_entityId);
             entity.IsDespawned = true;
             Object.Destroy(entity.gameObject);
         }
@@ -258,6 +316,19 @@ public class World : WorldBase
         this.worldTime += ticks;
         this.aiDirector.Tick(_dt);
         this.m_ChunkManager.Update();
+        // The server's tile entities tick with their chunks once each game tick.
+        ulong gameTicks = GameTimer.Instance.ticks;
+        GameTimer.Instance.updateTimer(_dt);
+        if (GameTimer.Instance.ticks != gameTicks && !this.IsRemote())
+        {
+            foreach (Chunk chunk in this.ChunkCache.GetChunkArrayCopySync())
+            {
+                foreach (TileEntity te in chunk.GetTileEntities())
+                {
+                    te.UpdateTick(this);
+                }
+            }
+        }
     }
 
     /// <summary>Writes the modified chunks and the world state (time and director data) into the save game.</summary>

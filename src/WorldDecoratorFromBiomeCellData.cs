@@ -270,6 +270,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
             // yOffset moves the prefab relative to the ground height, and the terrain is then
             // snapped around the base.
             prefabModel.CopyIntoWorldLocal(world, chunkAtLocalPos, new Vector3i(worldPosX, height + prefabModel.prefab.yOffset, worldPosZ));
+            this.prefabDecorator.AddPrefab(prefabModel.prefab, prefabDeco.m_sPrefabName, new Vector3i(worldPosX, height + prefabModel.prefab.yOffset, worldPosZ), (byte)rotations);
             prefabModel.prefab.SnapTerrainToArea(world.ChunkCache, new Vector3i(worldPosX, height, worldPosZ));
         }
     }

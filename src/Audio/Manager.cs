@@ -10,6 +10,28 @@ namespace Audio
 	{
 		public static Dictionary<string, XmlData> audioData = new Dictionary<string, XmlData>();
 
+		/// <summary>
+		/// The sounds started at a position and not stopped there. The headless game has no audio
+		/// output: keeping them is all that playing them does.
+		/// </summary>
+		public static List<KeyValuePair<UnityEngine.Vector3, string>> Playing = new List<KeyValuePair<UnityEngine.Vector3, string>>();
+
+		public static void BroadcastPlay(UnityEngine.Vector3 _position, string _soundGroupName)
+		{
+			Playing.Add(new KeyValuePair<UnityEngine.Vector3, string>(_position, _soundGroupName));
+		}
+
+		public static void BroadcastStop(UnityEngine.Vector3 _position, string _soundGroupName)
+		{
+			Playing.Remove(new KeyValuePair<UnityEngine.Vector3, string>(_position, _soundGroupName));
+		}
+
+		/// <summary>A sound the local player makes, for everyone near.</summary>
+		public static void BroadcastPlayByLocalPlayer(UnityEngine.Vector3 _position, string _soundGroupName)
+		{
+			BroadcastPlay(_position, _soundGroupName);
+		}
+
 		public static void Reset()
 		{
 			audioData.Clear();

@@ -55,6 +55,7 @@ namespace UnityEngine
                 }
             }
             Network.Deliver();
+            Physics.UpdateTriggers();
             Each("Update");
             StepCoroutines(Coroutine.WakeReason.Frame);
             Each("LateUpdate");

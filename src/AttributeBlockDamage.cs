@@ -1,0 +1,4 @@
+/// <summary>The damage an explosive does to blocks.</summary>
+public class AttributeBlockDamage : AttributeBase
+{
+}

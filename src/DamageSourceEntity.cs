@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>A damage an entity dealt: who dealt it and which part of the body it hit.</summary>
+public class DamageSourceEntity : DamageSource
+{
+    /// <summary>The id of the entity that dealt it; -1 for none.</summary>
+    public int ownerEntityId;
+
+    /// <summary>The name of the collider hit, where it was and where on it.</summary>
+    public string hitTransformName;
+
+    public Vector3 hitTransformPosition;
+
+    public Vector2 uvHit;
+
+    public DamageSourceEntity(EnumDamageSourceType _damageType, int _ownerEntityId, Vector3 _direction, string _hitTransformName, Vector3 _hitTransformPosition, Vector2 _uvHit) : base(_damageType, _direction)
+    {
+        this.ownerEntityId = _ownerEntityId;
+        this.hitTransformName = _hitTransformName;
+        this.hitTransformPosition = _hitTransformPosition;
+        this.uvHit = _uvHit;
+    }
+}

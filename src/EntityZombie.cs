@@ -1,0 +1,4 @@
+/// <summary>A zombie.</summary>
+public class EntityZombie : EntityEnemy
+{
+}

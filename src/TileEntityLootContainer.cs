@@ -1,0 +1,90 @@
+using System.IO;
+
+/// <summary>
+/// A container's slots (a chest, a crate): how many its loot list gives it, whether a player has
+/// opened it, and whether it is a player's own storage.
+/// </summary>
+public class TileEntityLootContainer : TileEntity
+{
+	public ItemStack[] items = new ItemStack[0];
+
+	/// <summary>Its loot list, in LootContainer.lootList.</summary>
+	public ushort lootListIndex;
+
+	/// <summary>Columns and rows of its slots.</summary>
+	public Vector2i containerSize;
+
+	/// <summary>A player placed it to keep things in.</summary>
+	public bool bPlayerStorage;
+
+	/// <summary>A player has opened it; bWasTouched keeps the state from before the last opening.</summary>
+	public bool bTouched;
+
+	public bool bWasTouched;
+
+	public TileEntityLootContainer(Chunk _chunk) : base(_chunk)
+	{
+	}
+
+	public override TileEntityType GetTileEntityType()
+	{
+		return TileEntityType.LootContainer;
+	}
+
+	/// <summary>Gives the container columns x rows slots; _bClearItems empties them, else the items that fit stay.</summary>
+	public void SetContainerSize(Vector2i _size, bool _bClearItems)
+	{
+		this.containerSize = _size;
+		ItemStack[] old = this.items;
+		this.items = ItemStack.CreateArray(_size.x * _size.y);
+		for (int i = 0; !_bClearItems && i < old.Length && i < this.items.Length; i++)
+		{
+			this.items[i] = old[i];
+		}
+	}
+
+	/// <summary>Empties every slot.</summary>
+	public void SetEmpty()
+	{
+		for (int i = 0; i < this.items.Length; i++)
+		{
+			this.items[i].Clear();
+		}
+		this.setModified();
+	}
+
+	/// <summary>Its block was destroyed: the items are lost with it.</summary>
+	public override void OnDestroy()
+	{
+		this.SetEmpty();
+	}
+
+	public override void read(BinaryReader _br, StreamModeRead _eStreamMode)
+	{
+		base.read(_br, _eStreamMode);
+		this.lootListIndex = _br.ReadUInt16();
+		this.containerSize = new Vector2i(_br.ReadByte(), _br.ReadByte());
+		this.bTouched = _br.ReadBoolean();
+		this.bPlayerStorage = _br.ReadBoolean();
+		this.items = ItemStack.CreateArray(_br.ReadInt16());
+		foreach (ItemStack stack in this.items)
+		{
+			stack.Read(_br);
+		}
+	}
+
+	public override void write(BinaryWriter _bw, StreamModeWrite _eStreamMode)
+	{
+		base.write(_bw, _eStreamMode);
+		_bw.Write(this.lootListIndex);
+		_bw.Write((byte)this.containerSize.x);
+		_bw.Write((byte)this.containerSize.y);
+		_bw.Write(this.bTouched);
+		_bw.Write(this.bPlayerStorage);
+		_bw.Write((short)this.items.Length);
+		foreach (ItemStack stack in this.items)
+		{
+			stack.Write(_bw);
+		}
+	}
+}

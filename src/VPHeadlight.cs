@@ -1,0 +1,4 @@
+/// <summary>The vehicle's light.</summary>
+public class VPHeadlight : VPPowered
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>The vehicle's ignition, on while the vehicle is started.</summary>
+public class VPIgnition : VPPowered
+{
+}

@@ -1,0 +1,56 @@
+/// <summary>
+/// A part of a vehicle, made from the vehicle's Parts property (the class VP + the name). Parts tell
+/// the others through the vehicle's events (an engine charges the battery, a headlight draws on it).
+/// </summary>
+public class VehiclePart
+{
+	public enum Event
+	{
+		DischargeBattery,
+		ChargeBattery
+	}
+
+	public Vehicle vehicle;
+
+	/// <summary>The item that fills the part (a battery); none for a part without one.</summary>
+	public ItemValue itemValue = ItemValue.None.Clone();
+
+	/// <summary>1 for a whole part, 0 for a broken one.</summary>
+	public float health = 1f;
+
+	public void SetVehicle(Vehicle _vehicle)
+	{
+		this.vehicle = _vehicle;
+	}
+
+	public bool IsBroken()
+	{
+		return this.health <= 0f;
+	}
+
+	/// <summary>The part's value of the vehicle's property "&lt;part name&gt;.&lt;name&gt;" (Headlight.Amps), 0 without it.</summary>
+	protected float GetProperty(string _name)
+	{
+		string key = this.GetType().Name.Substring(2) + "." + _name;
+		return this.vehicle.Properties.Contains(key) ? this.vehicle.Properties.GetFloat(key) : 0f;
+	}
+
+	/// <summary>Another part raised the event with the value (amps drawn or given).</summary>
+	public virtual void HandleEvent(VehiclePart.Event _event, VehiclePart _part, float _value)
+	{
+	}
+
+	/// <summary>The battery tells the part how its power stands.</summary>
+	public virtual void HandleBatteryEvent(VPBattery.Event _event)
+	{
+	}
+
+	public virtual void Update(float _dt)
+	{
+	}
+
+	public virtual void SetItemValue(ItemValue _itemValue)
+	{
+		this.itemValue = _itemValue;
+	}
+}

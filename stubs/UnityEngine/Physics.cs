@@ -1,0 +1,73 @@
+// Stand-in for UnityEngine.Physics (engine physics): overlap queries answered against the enabled
+// colliders of active objects by their bounds, and each frame OnTriggerEnter for the colliders that
+// came into a trigger since the frame before.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Physics
+    {
+        private static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+
+        internal static IEnumerable<Collider> ActiveColliders()
+        {
+            return Object.FindObjectsOfType<Collider>().Where(c => c.enabled);
+        }
+
+        /// <summary>The enabled colliders on the mask's layers whose box comes within _radius of _position.</summary>
+        public static Collider[] OverlapSphere(Vector3 _position, float _radius, int _layerMask)
+        {
+            return ActiveColliders().Where(c => ((1 << c.gameObject.layer) & _layerMask) != 0 && (c.bounds.ClosestPoint(_position) - _position).sqrMagnitude <= _radius * _radius).ToArray();
+        }
+
+        /// <summary>Where the ray enters the box (0 when it starts inside); false when it misses it.</summary>
+        internal static bool IntersectRay(Bounds _bounds, Vector3 _origin, Vector3 _dir, out float _distance)
+        {
+            float tMin = 0f;
+            float tMax = float.MaxValue;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Mathf.Abs(_dir[i]) < 1E-06f)
+                {
+                    if (_origin[i] < _bounds.min[i] || _origin[i] > _bounds.max[i])
+                    {
+                        _distance = 0f;
+                        return false;
+                    }
+                    continue;
+                }
+                float t1 = (_bounds.min[i] - _origin[i]) / _dir[i];
+                float t2 = (_bounds.max[i] - _origin[i]) / _dir[i];
+                tMin = Mathf.Max(tMin, Mathf.Min(t1, t2));
+                tMax = Mathf.Min(tMax, Mathf.Max(t1, t2));
+            }
+            _distance = tMin;
+            return tMin <= tMax;
+        }
+
+        /// <summary>Sends OnTriggerEnter to both objects of each collider pair that began to overlap a trigger.</summary>
+        internal static void UpdateTriggers()
+        {
+            Collider[] colliders = ActiveColliders().ToArray();
+            HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
+            foreach (Collider trigger in colliders.Where(c => c.isTrigger))
+            {
+                foreach (Collider other in colliders)
+                {
+                    if (other != trigger && trigger.bounds.Intersects(other.bounds))
+                    {
+                        KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(trigger, other);
+                        now.Add(pair);
+                        if (!touching.Contains(pair))
+                        {
+                            trigger.SendMessage("OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
+                            other.SendMessage("OnTriggerEnter", trigger, SendMessageOptions.DontRequireReceiver);
+                        }
+                    }
+                }
+            }
+            touching = now;
+        }
+    }
+}
