@@ -41,13 +41,11 @@ public class AutoTurretPitchLerp : MonoBehaviour
 
 	public void UpdatePitch()
 	{
-		int num = (int)this._transform.localRotation.eulerAngles.x;
 		// LerpAngle takes the short way across 360. At the default speed of 11.25 and 60 fps, each
 		// frame closes about 19% of the remaining gap.
 		this._transform.localRotation = Quaternion.Euler(Mathf.LerpAngle(this._transform.localRotation.eulerAngles.x, this.BaseRotation.x + this.Pitch, Time.deltaTime * this._turnSpeed), this.BaseRotation.y, this.BaseRotation.z);
-		// Compares whole degrees, so a frame that moves the pitch less than one degree counts as
-		// settled.
-		this.IsTurning = ((int)this._transform.localRotation.eulerAngles.x != num);
+		// Turning until the pitch is within a tenth of a degree of its target, across the 0/360 wrap too.
+		this.IsTurning = Mathf.Abs(Mathf.DeltaAngle(this._transform.localRotation.eulerAngles.x, this.BaseRotation.x + this.Pitch)) > 0.1f;
 	}
 
 	public Vector3 BaseRotation = Vector3.zero;

@@ -61,6 +61,7 @@ public sealed class TestClient : IDisposable
             SetPlatform("SteamUser", "loggedOn", true);
             SetPlatform("SteamUser", "steamId", new CSteamID(_steamId));
             SetPlatform("SteamFriends", "personaName", _name);
+            GamePrefs.Set(EnumGamePrefs.PlayerId, _steamId.ToString());
             new GameObject("GameManager").AddComponent<GameManager>();
             EngineLoop.RunFrame();
             Steam.User.LoginToSteam((_user, _result, _message) => { });
@@ -107,6 +108,38 @@ public sealed class TestClient : IDisposable
         public void SetBlock(int _x, int _y, int _z, int _type)
         {
             GameManager.Instance.World.SetBlockRPC(new Vector3i(_x, _y, _z), new BlockValue((uint)_type));
+        }
+
+        /// <summary>The local player places the named block as its held item would.</summary>
+        public void PlaceBlock(int _x, int _y, int _z, string _name)
+        {
+            World world = GameManager.Instance.World;
+            BlockValue bv = Block.GetBlockValue(_name);
+            bv.Block.PlaceBlock(world, new BlockPlacement.Result(0, new Vector3i(_x, _y, _z), bv), world.GetLocalPlayer());
+        }
+
+        /// <summary>What the local player sees on the block (its prompt and commands that can be chosen), or, with a command index, the result of choosing it.</summary>
+        public string UseBlock(int _x, int _y, int _z, int _command)
+        {
+            World world = GameManager.Instance.World;
+            Vector3i pos = new Vector3i(_x, _y, _z);
+            BlockValue bv = world.GetBlock(pos);
+            if (_command >= 0)
+            {
+                return bv.Block.OnBlockActivated(_command, world, 0, pos, bv, world.GetLocalPlayer()).ToString();
+            }
+            string text = bv.Block.GetActivationText(world, bv, 0, pos, world.GetLocalPlayer());
+            foreach (BlockActivationCommand cmd in bv.Block.GetBlockActivationCommands(world, bv, 0, pos, world.GetLocalPlayer()))
+            {
+                text += cmd.enabled ? " " + cmd.text : string.Empty;
+            }
+            return text;
+        }
+
+        public bool IsLocked(int _x, int _y, int _z)
+        {
+            TileEntitySecure te = GameManager.Instance.World.GetTileEntity(0, new Vector3i(_x, _y, _z)) as TileEntitySecure;
+            return te != null && te.IsLocked();
         }
 
         public bool HasWorld
