@@ -369,6 +369,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         {
             this.World.Cleanup();
             this.World = null;
+            this.prefabLODManager.Cleanup();
         }
     }
 

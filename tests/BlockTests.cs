@@ -39,6 +39,16 @@ public class BlockTests
         return _condition();
     }
 
+    /// <summary>A campfire with wood in its fuel and raw meat in its input.</summary>
+    public static TileEntityCampfire PlaceCampfire(World _world, Vector3i _pos, int _wood, int _meat)
+    {
+        _world.SetBlockRPC(_pos, Bv("campfire"));
+        TileEntityCampfire fire = (TileEntityCampfire)_world.GetTileEntity(0, _pos);
+        fire.SetFuel(new[] { new ItemStack(ItemClass.GetItem("resourceWood"), _wood), ItemStack.Empty.Clone(), ItemStack.Empty.Clone() });
+        fire.SetInput(new[] { new ItemStack(ItemClass.GetItem("foodRawMeat"), _meat), ItemStack.Empty.Clone(), ItemStack.Empty.Clone(), ItemStack.Empty.Clone() });
+        return fire;
+    }
+
     /// <summary>A zombie with a body collider, as its model has it.</summary>
     public static EntityAlive SpawnZombie(World _world, Vector3 _pos)
     {
@@ -129,6 +139,7 @@ public class BlockTests
             world.SetBlockRPC(new Vector3i(10, 61, 8), Bv("cntStorageSecure"));
             Assert.True(Bv("cntStorageSecure").Block.OnBlockActivated(0, world, 0, new Vector3i(10, 61, 8), Bv("cntStorageSecure"), player));
         }
+        EngineLoop.RunFrame();
         TestClient.SetPlatform("SteamGameServer", "acceptsTickets", false);
         TestWorld.Stop();
     }
@@ -139,10 +150,7 @@ public class BlockTests
         TestWorld.UseTempDataPath();
         World world = StartServer("Camp");
         Vector3i pos = new Vector3i(6, 60, 6);
-        world.SetBlockRPC(pos, Bv("campfire"));
-        TileEntityCampfire fire = (TileEntityCampfire)world.GetTileEntity(0, pos);
-        fire.SetFuel(new[] { new ItemStack(ItemClass.GetItem("resourceWood"), 2), ItemStack.Empty.Clone(), ItemStack.Empty.Clone() });
-        fire.SetInput(new[] { new ItemStack(ItemClass.GetItem("foodRawMeat"), 2), ItemStack.Empty.Clone(), ItemStack.Empty.Clone(), ItemStack.Empty.Clone() });
+        TileEntityCampfire fire = PlaceCampfire(world, pos, 2, 2);
         fire.SetUtensil(new ItemStack(ItemClass.GetItem("toolCookingPot"), 1));
         fire.SetCurrentRecipe(CraftingManager.GetAllRecipes().Single(_r => _r.GetName() == "foodCharredMeat"));
         fire.Cook();

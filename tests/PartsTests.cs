@@ -187,19 +187,48 @@ public class PartsTests
     }
 
     [Fact]
+    public void ServerSendsTheDistantPrefabsAroundAPlayerWhoseClientShowsTheirMeshFiles()
+    {
+        string data = TestWorld.UseTempDataPath();
+        GameObject model = new GameObject("hut");
+        foreach (string piece in new[] { "0,0", "-1,0" })
+        {
+            GameObject go = new GameObject(piece);
+            go.transform.SetParent(model.transform, false);
+            Mesh mesh = new Mesh { vertices = new[] { Vector3.zero, new Vector3(1.234f, 0f, 0f), Vector3.up }, uv = new[] { Vector2.zero, new Vector2(0.25f, 0f), new Vector2(0f, 0.5f) }, triangles = new[] { 0, 1, 2 } };
+            go.AddComponent<MeshFilter>().mesh = mesh;
+        }
+        Directory.CreateDirectory(Path.Combine(data, "GeneratedTextures"));
+        using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(data, "GeneratedTextures", "hut.mesh"))))
+        {
+            SimpleMeshFile.WriteGameObject(writer, model);
+        }
+        TestClient.SetPlatform("SteamGameServer", "acceptsTickets", true);
+        TestWorld.StartDedicated(TestWorld.Config("TelnetEnabled", "false", "GameWorld", "Valley", "GameName", "Lod", "ServerPort", "27111"));
+        Time.timeScale = 20f;
+        using (TestClient carol = new TestClient("Carol", 76561198000000003))
+        {
+            carol.Game.SetViewAndTimeScale(2, 20f);
+            carol.Game.Connect(27111);
+            Assert.True(carol.RunUntil(() => carol.Game.DistantPrefabs().Length > 0));
+            Assert.All(carol.Game.DistantPrefabs().Split(';'), _p => Assert.Equal("hut 2 6", _p));
+        }
+        EngineLoop.RunFrame();
+        Time.timeScale = 1f;
+        TestClient.SetPlatform("SteamGameServer", "acceptsTickets", false);
+        TestWorld.Stop();
+    }
+
+    [Fact]
     public void CampfireAddsTheRecipesCountAndLeavesAnotherItemInItsOutput()
     {
         TestWorld.UseTempDataPath();
         World world = BlockTests.StartServer("Cook");
-        Vector3i pos = new Vector3i(3, 60, 9);
-        world.SetBlockRPC(pos, BlockTests.Bv("campfire"));
-        TileEntityCampfire fire = (TileEntityCampfire)world.GetTileEntity(0, pos);
+        TileEntityCampfire fire = BlockTests.PlaceCampfire(world, new Vector3i(3, 60, 9), 1, 2);
         List<int> changes = new List<int>();
         fire.Changed += _te => changes.Add(_te.dataObject);
         Recipe twoAtOnce = new Recipe { itemValueType = ItemClass.GetItem("foodCharredMeat").type, count = 2, craftingTime = 1f };
         twoAtOnce.AddIngredient(ItemClass.GetItem("foodRawMeat"), 1);
-        fire.SetFuel(new[] { new ItemStack(ItemClass.GetItem("resourceWood"), 1), ItemStack.Empty.Clone(), ItemStack.Empty.Clone() });
-        fire.SetInput(new[] { new ItemStack(ItemClass.GetItem("foodRawMeat"), 2), ItemStack.Empty.Clone(), ItemStack.Empty.Clone(), ItemStack.Empty.Clone() });
         fire.SetOutput(new ItemStack(ItemClass.GetItem("resourceRockSmall"), 3));
         fire.SetCurrentRecipe(twoAtOnce);
         fire.Cook();

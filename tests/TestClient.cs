@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using Steamworks;
 using UnityEngine;
@@ -140,6 +141,19 @@ public sealed class TestClient : IDisposable
         {
             TileEntitySecure te = GameManager.Instance.World.GetTileEntity(0, new Vector3i(_x, _y, _z)) as TileEntitySecure;
             return te != null && te.IsLocked();
+        }
+
+        public void SetViewAndTimeScale(int _viewDistance, float _timeScale)
+        {
+            GamePrefs.Set(EnumGamePrefs.OptionsViewDistance, _viewDistance);
+            Time.timeScale = _timeScale;
+        }
+
+        /// <summary>The distant prefab meshes shown: name, pieces and vertices of each.</summary>
+        public string DistantPrefabs()
+        {
+            GameObject root = GameObject.Find("LODPrefabs");
+            return root == null ? string.Empty : string.Join(";", root.transform.Cast<Transform>().Select(_t => _t.name + " " + _t.childCount + " " + _t.GetComponentsInChildren<MeshFilter>().Sum(_m => _m.mesh.vertexCount)));
         }
 
         public bool HasWorld
