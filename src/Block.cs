@@ -42,6 +42,18 @@ public class Block
 
     private string blockName;
 
+    /// <summary>Solid blocks stop entities; air, plants and liquids do not.</summary>
+    public virtual bool IsMovementBlocked(WorldBase _world, Vector3i _blockPos, BlockValue _blockValue, BlockFace _face)
+    {
+        return this.blockID != 0 && (this.blockMaterial == null || (!this.blockMaterial.IsPlant && !this.blockMaterial.IsLiquid));
+    }
+
+    /// <summary>How high an entity must step to get onto the block: its full height when it blocks movement.</summary>
+    public float MinStepHeight(Vector3i _blockPos, BlockValue _blockValue, UnityEngine.Vector3 _entityPos)
+    {
+        return this.IsMovementBlocked(null, _blockPos, _blockValue, BlockFace.None) ? 1f : 0f;
+    }
+
     /// <summary>Registers the block under its id and name, after its properties are read.</summary>
     public virtual void Init(int _id, string _name)
     {
@@ -72,7 +84,7 @@ public class Block
         this.ActionSkillGroup = value ?? string.Empty;
         this.Properties.Values.TryGetValue("CraftingSkillGroup", out value);
         this.CraftingSkillGroup = value ?? string.Empty;
-        this.MaxDamage = this.Properties.Values.TryGetValue("MaxDamage", out value) ? int.Parse(value) : 1;
+        this.MaxDamage = this.Properties.Values.TryGetValue("MaxDamage", out value) ? int.Parse(value) : 100;
         this.MeshIndex = this.Properties.Values.TryGetValue("MeshIndex", out value) ? byte.Parse(value) : (byte)0;
         if (this.Properties.Values.TryGetValue("Tags", out value))
         {
@@ -99,7 +111,7 @@ public class Block
         this.shape.LateInit();
     }
 
-    /// <summary>How many damage points the block takes before it breaks (its MaxDamage property, 1 without it).</summary>
+    /// <summary>How many damage points the block takes before it breaks (its MaxDamage property, 100 without it).</summary>
     public int MaxDamage;
 
     /// <summary>The mesh of the chunk the block is drawn into (MeshDescription.MESH_*).</summary>
@@ -116,6 +128,7 @@ public class Block
 
     private BlockTags tags;
 
+    /// <summary>Whether the block has the tag ("Tags" lists them, comma separated).</summary>
     public bool HasTag(BlockTags _tag)
     {
         return (this.tags & _tag) != 0;
@@ -133,13 +146,6 @@ public class Block
     {
         string value;
         return this.Properties.Values.TryGetValue("ExplosionResistance", out value) ? Utils.ParseFloat(value) : 1f;
-    }
-
-    /// <summary>How hard the block is to damage (its Hardness property, 1 without it).</summary>
-    public float GetHardness()
-    {
-        string value;
-        return this.Properties.Values.TryGetValue("Hardness", out value) ? Utils.ParseFloat(value) : 1f;
     }
 
     /// <summary>A player places the block as the placement found it: it is set in the world and sent on.</summary>
@@ -245,5 +251,57 @@ public class Block
             value.type = block.blockID;
         }
         return value;
+    }
+
+    /// <summary>What a trader pays for one bundle of the block (its EconomicValue property).</summary>
+    public float EconomicValue
+    {
+        get { return this.PropertyOr("EconomicValue", 0f); }
+    }
+
+    public int EconomicBundleSize
+    {
+        get { return (int)this.PropertyOr("EconomicBundleSize", 1f); }
+    }
+
+    public bool SellableToTrader
+    {
+        get
+        {
+            string value;
+            return !this.Properties.Values.TryGetValue("SellableToTrader", out value) || bool.Parse(value);
+        }
+    }
+
+    public string DescriptionKey
+    {
+        get { return this.blockName + "Desc"; }
+    }
+
+    /// <summary>Seconds the block burns in a fire.</summary>
+    public int FuelValue
+    {
+        get { return (int)this.PropertyOr("FuelValue", 0f); }
+    }
+
+    /// <summary>How hard the block is to damage (its Hardness property, 1 without it).</summary>
+    public float GetHardness()
+    {
+        return this.PropertyOr("Hardness", 1f);
+    }
+
+    public int GetWeight()
+    {
+        return (int)this.PropertyOr("Weight", 0f);
+    }
+
+    public string GetLocalizedBlockName()
+    {
+        return Localization.Get(this.blockName, string.Empty);
+    }
+
+    private float PropertyOr(string _name, float _default)
+    {
+        return this.Properties.Contains(_name) ? this.Properties.GetFloat(_name) : _default;
     }
 }

@@ -53,7 +53,7 @@ public class Chunk
     private Dictionary<int, long> textures = new Dictionary<int, long>();
     private EnumDecoAllowed[] decoAllowed = new EnumDecoAllowed[kSize * kSize];
     private List<EntitySpawner> entitySpawners = new List<EntitySpawner>();
-    /// <summary>The damage points of the damaged cells, by the cell's index.</summary>
+    /// <summary>The damage points of the damaged cells, by the cell's index; a block set anew takes its value's damage.</summary>
     private Dictionary<int, int> damages = new Dictionary<int, int>();
 
     public Chunk(int _x, int _z)
@@ -269,6 +269,17 @@ public class Chunk
     public void SetDecoAllowedAt(int _x, int _z, EnumDecoAllowed _allowed)
     {
         this.decoAllowed[_x + _z * kSize] = _allowed;
+    }
+
+    public int GetBlockDamage(int _x, int _y, int _z)
+    {
+        int damage;
+        return this.damages.TryGetValue(index(_x, _y, _z), out damage) ? damage : 0;
+    }
+
+    public void SetBlockDamage(int _x, int _y, int _z, int _damage)
+    {
+        this.damages[index(_x, _y, _z)] = _damage;
     }
 
     public List<EntitySpawner> GetEntitySpawners()

@@ -1,5 +1,10 @@
+using UnityEngine;
+
 /// <summary>
-/// A player's entity, with the player's journal and quests.
+/// A player's entity, with the player's journal and quests, toolbelt (the entity's inventory), backpack
+/// and worn equipment, stealth (light and noise, ticked by the player and saved with it) and bedroll
+/// positions. Its position comes from the player's side, so
+/// the world does not move it.
 /// </summary>
 public class EntityPlayer : EntityAlive
 {
@@ -9,15 +14,65 @@ public class EntityPlayer : EntityAlive
 
     public QuestJournal QuestJournal;
 
+    public Bag bag = new Bag();
+
+    public Equipment equipment = new Equipment();
+
+    public int Level = 1;
+
     /// <summary>The blood moon party the player is in tonight; null outside one.</summary>
     public AIDirectorBloodMoonParty bloodMoonParty;
 
     /// <summary>Keeps the chunks around the player loaded.</summary>
     public ChunkManager.ChunkObserver ChunkObserver;
 
+    /// <summary>A field, as the stealth state is changed in place.</summary>
+    public PlayerStealth Stealth;
+
+    /// <summary>0 standing, 1 walking, 2 running.</summary>
+    public int MovementState;
+
+    public bool IsCrouching;
+
+    public int gameStage = 1;
+
+    /// <summary>Where the player's bedrolls lie.</summary>
+    public EntityBedrollPositionList SpawnPoints;
+
     public EntityPlayer()
     {
         this.QuestJournal = new QuestJournal(this);
         this.entityType = EntityType.Player;
+        this.SpawnPoints = new EntityBedrollPositionList(this);
+        this.Skills = new Skills();
+        this.Skills.playerEntity = this;
+    }
+
+    /// <summary>Where an item the player drops lands: a little in front of the player.</summary>
+    public Vector3 GetDropPosition()
+    {
+        return this.position + new Vector3(0f, 0.5f, 1f);
+    }
+
+    public override void OnUpdateEntity()
+    {
+        if (this.world != null && !this.IsDead())
+        {
+            this.Stealth.Tick(this, 1);
+        }
+    }
+
+    public int GetModelLayer()
+    {
+        return this.gameObject.layer;
+    }
+
+    /// <summary>Puts the player's object (and, unless _bOnlyRoot, its children) on the layer.</summary>
+    public void SetModelLayer(int _layer, bool _bOnlyRoot)
+    {
+        foreach (Transform t in _bOnlyRoot ? new[] { this.transform } : this.GetComponentsInChildren<Transform>(true))
+        {
+            t.gameObject.layer = _layer;
+        }
     }
 }

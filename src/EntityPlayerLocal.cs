@@ -2,10 +2,15 @@ using UnityEngine;
 
 /// <summary>
 /// The player that plays on this machine. After a (re)spawn it counts as spawned once the chunk it
-/// stands in is loaded; a client then tells the server.
+/// stands in is loaded; a client then tells the server. It has skill points to spend.
 /// </summary>
 public class EntityPlayerLocal : EntityPlayer
 {
+    public int SkillPoints;
+
+    /// <summary>Set when the player's stats changed and are to be sent on.</summary>
+    public bool bPlayerStatsChanged;
+
     public DataItem<bool> IsFlyMode = new DataItem<bool>(false);
 
     /// <summary>The input of the player on this machine.</summary>
@@ -14,6 +19,15 @@ public class EntityPlayerLocal : EntityPlayer
     public void Respawn(RespawnType _reason)
     {
         this.Spawned = false;
+    }
+
+    /// <summary>The local player is the one the primary UI shows.</summary>
+    protected void Start()
+    {
+        if (LocalPlayerUI.primaryUI != null)
+        {
+            LocalPlayerUI.primaryUI.entityPlayer = this;
+        }
     }
 
     protected void Update()

@@ -1,5 +1,7 @@
-/// <summary>The kinds of noise that raise the activity the AI director keeps per area of chunks.</summary>
+/// <summary>What made noise in an area of the heat map (saved as a byte).</summary>
 public enum EnumAIDirectorChunkEvent : byte
 {
-    Campfire
+    Sound,
+    Campfire,
+    Explosion
 }

@@ -1,14 +1,14 @@
-/// <summary>What dealt a damage.</summary>
+/// <summary>Where damage comes from.</summary>
 public enum EnumDamageSourceType
 {
-    Bullet,
-    Melee,
-    FallingBlock,
-    Fall,
-    Explosion,
-    BlockDamage,
-    Corrosive,
-    Electrical,
-    Fire,
-    Radiation
+	Melee,
+	Bullet,
+	Explosion,
+	Fall,
+	FallingBlock,
+	BlockDamage,
+	Corrosive,
+	Electrical,
+	Fire,
+	Radiation
 }

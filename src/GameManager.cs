@@ -17,6 +17,9 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     /// <summary>How far from the world's centre a joining player spawns, in blocks.</summary>
     private const int kPlayerSpawnRange = 16;
 
+    /// <summary>On a client that runs its own game: the local player's connection, which no network carries.</summary>
+    private ClientInfo localClient;
+
     public static GameManager Instance;
 
     /// <summary>True when the process was started with -dedicated.</summary>
@@ -64,6 +67,15 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         this.waitForTargetFPS.TargetFPS = IsDedicatedServer ? 20 : 0;
         // The platform singleton and its subsystems (Steam.Network starts the server's game).
         Steam steam = Steam.Instance;
+        if (!IsDedicatedServer)
+        {
+            // The client's startup options come from its command line; its players' input and
+            // platform profile are set up before the menu runs.
+            this.gameStartup.Init();
+            this.gameStartup.ParseCommandLine(Environment.GetCommandLineArgs());
+            PlayerInputManager.Init();
+            UserProfileManager<UserProfileManagerSteam>.Init();
+        }
         ModManager.LoadMods();
         SdtdConsole.Instance.RegisterCommands();
         ModManager.GameAwake();
@@ -106,6 +118,11 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
             this.World.Tick(Time.deltaTime);
             this.prefabLODManager.Update();
         }
+        if (QuestEventManager.HasInstance)
+        {
+            QuestEventManager.Current.Update(Time.deltaTime);
+        }
+        XUiUpdateHandler.Update();
         ModManager.GameUpdate();
     }
 
@@ -113,6 +130,13 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     protected void OnApplicationQuit()
     {
         Log.Out("Shutting down");
+        if (Steam.Network.IsServer)
+        {
+            foreach (ClientInfo cInfo in ConnectionManager.Instance.Clients.List)
+            {
+                this.PlayerDisconnected(cInfo, true);
+            }
+        }
         ModManager.GameShutdown();
         if (this.World != null)
         {
@@ -125,6 +149,10 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         }
         this.prefabLODManager.Cleanup();
         SdtdConsole.Instance.Cleanup();
+        if (QuestEventManager.HasInstance)
+        {
+            QuestEventManager.Current.Cleanup();
+        }
     }
 
     /// <summary>
@@ -140,10 +168,13 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         }
     }
 
-    /// <summary>Shows the tooltip (a text key) to the local player.</summary>
+    /// <summary>
+    /// Shows a tooltip (a text, or a text key) to the local player. The headless game has no screen
+    /// to hold it: the text goes to the log.
+    /// </summary>
     public static void ShowTooltip(EntityPlayerLocal _player, string _text)
     {
-        ShowTooltipWithEvent(_player, Localization.Get(_text), string.Empty, null);
+        Log.Out("Tooltip: " + Localization.Get(_text));
     }
 
     public PersistentPlayerList GetPersistentPlayerList()
@@ -202,11 +233,33 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         explosion.AttackEntites(_entityId);
     }
 
-    /// <summary>Reads the config files the game needs before a world starts (Data/Config).</summary>
+    /// <summary>
+    /// Reads the config files the game needs before a world starts (Data/Config); a client also
+    /// reads its UI's XML (Data/XUi), which XUiFromXml keeps for the player UIs to build.
+    /// </summary>
     private void LoadStaticData()
     {
         StaticDataLoader.LoadAll(Path.Combine(Application.dataPath, "Config"));
+        if (!IsDedicatedServer)
+        {
+            foreach (string file in new[] { "styles", "templates", "controllers", "windows" })
+            {
+                this.CurrentLoadAction = file;
+                Log.Out("Loading XUi/" + file + ".xml");
+                XUiFromXml.Load(new XmlFile(Path.Combine(Application.dataPath, "XUi"), file));
+            }
+            this.CurrentLoadAction = string.Empty;
+        }
         this.bStaticDataLoaded = true;
+    }
+
+    /// <summary>Puts the stack into the world at the position, as an item entity that anyone can pick up.</summary>
+    public void ItemDropServer(ItemStack vItemStack, Vector3 _dropPos, Vector3 _motion, int _entityThatKilledMe = -1, float _removeDelay = 60f, bool _bDropPositionIsExact = false)
+    {
+        EntityItem item = new GameObject("item").AddComponent<EntityItem>();
+        item.itemStack = vItemStack;
+        item.position = _dropPos;
+        this.World.SpawnEntityInWorld(item);
     }
 
     public ChunkManager.ChunkObserver AddChunkObserver(Vector3 _pos, bool _bBuildVisualMeshAround, int _viewDim, int _entityIdToSendChunksTo)
@@ -289,17 +342,28 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     /// <summary>The client passed every check: it is told the world to load.</summary>
     public void AuthenticationSuccessful(ClientInfo _cInfo)
     {
-        Log.Out("Player '{0}' ({1}) authenticated", _cInfo.playerName, _cInfo.playerId);
         if (this.persistentPlayers.GetPlayerData(_cInfo.playerId) == null)
         {
             this.persistentPlayers.Players[_cInfo.playerId] = new PersistentPlayerData { PlayerId = _cInfo.playerId };
         }
+        if (_cInfo == this.localClient)
+        {
+            // The local player's machine already runs the world: it asks to spawn at once.
+            this.RequestToSpawnPlayer(_cInfo, GamePrefs.GetInt(EnumGamePrefs.OptionsViewDistance), new PlayerProfile());
+            return;
+        }
+        Log.Out("Player '{0}' ({1}) authenticated", _cInfo.playerName, _cInfo.playerId);
         _cInfo.SendPackage(new NetPackageWorldInfo(GamePrefs.GetString(EnumGamePrefs.GameWorld), this.World.worldTime));
     }
 
     /// <summary>Puts the client off the server.</summary>
     public void KickPlayer(ClientInfo _cInfo, GameUtils.KickPlayerData _kickData)
     {
+        if (_cInfo == this.localClient)
+        {
+            Log.Out("The local player may not enter the game: {0}", _kickData);
+            return;
+        }
         Log.Out("Kicking player '{0}' ({1}): {2}", _cInfo.playerName, _cInfo.playerId, _kickData);
         ConnectionManager.Instance.DisconnectClient(_cInfo);
     }
@@ -326,11 +390,30 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         ModManager.PlayerSpawnedInWorld(_cInfo, RespawnType.NewGame, new Vector3i(pos));
     }
 
-    /// <summary>A client left: its player leaves the world.</summary>
-    public void PlayerDisconnected(ClientInfo _cInfo)
+    /// <summary>
+    /// On a client that started its own game: the local player, whose id is its platform login's,
+    /// logs in with the platform's ticket and enters and spawns as a joining player does, on a
+    /// connection that is not a connected client's.
+    /// </summary>
+    public void JoinLocalPlayer()
+    {
+        byte[] ticket = new byte[1024];
+        uint length;
+        Steamworks.SteamUser.GetAuthSessionTicket(ticket, ticket.Length, out length);
+        Array.Resize(ref ticket, (int)length);
+        string playerId = GamePrefs.GetString(EnumGamePrefs.PlayerLoginNameID);
+        GamePrefs.Set(EnumGamePrefs.PlayerId, playerId);
+        ulong steamId;
+        ulong.TryParse(playerId, out steamId);
+        this.localClient = new ClientInfo { playerName = GamePrefs.GetString(EnumGamePrefs.PlayerName), playerId = playerId, ownerId = playerId, steamId = new Steamworks.CSteamID(steamId), authTicket = ticket, networkPlayer = Network.player };
+        this.RequestToEnterGame(this.localClient);
+    }
+
+    /// <summary>A client left, or the server shuts down: its player leaves the world.</summary>
+    public void PlayerDisconnected(ClientInfo _cInfo, bool _bShutdown)
     {
         Log.Out("Player '{0}' ({1}) disconnected", _cInfo.playerName, _cInfo.playerId);
-        ModManager.PlayerDisconnected(_cInfo, false);
+        ModManager.PlayerDisconnected(_cInfo, _bShutdown);
         EACServer.Instance.FreeUser(_cInfo);
         Steam.Authentication.Server.EndSession(_cInfo);
         EntityPlayer player = this.World == null ? null : this.World.GetEntity(_cInfo.entityId) as EntityPlayer;

@@ -23,11 +23,6 @@ public class ItemStack
         this.count = _count;
     }
 
-    public ItemStack Clone()
-    {
-        return new ItemStack(this.itemValue.Clone(), this.count);
-    }
-
     /// <summary>_count empty stacks.</summary>
     public static ItemStack[] CreateArray(int _count)
     {
@@ -37,6 +32,11 @@ public class ItemStack
             stacks[i] = ItemStack.Empty.Clone();
         }
         return stacks;
+    }
+
+    public ItemStack Clone()
+    {
+        return new ItemStack(this.itemValue.Clone(), this.count);
     }
 
     /// <summary>A copy of each stack.</summary>
@@ -77,6 +77,12 @@ public class ItemStack
         this.itemValue.Read(_br);
         this.count = baseCount + _br.ReadInt32();
         return this;
+    }
+
+    /// <summary>The same number of the same item.</summary>
+    public bool Equals(ItemStack _other)
+    {
+        return _other != null && this.count == _other.count && this.itemValue.type == _other.itemValue.type;
     }
 
     public bool IsEmpty()

@@ -2,7 +2,7 @@ using System.IO;
 
 /// <summary>
 /// One item or block as it sits in a stack: its type (a block id below Block.ItemsStartHere, an
-/// item id from there on). Type 0 is no item.
+/// item id from there on), its quality, its wear and what is fitted to it. Type 0 is no item.
 /// </summary>
 public class ItemValue
 {
@@ -10,8 +10,20 @@ public class ItemValue
 
     public int type;
 
-    /// <summary>How much of the item is used up (a battery's charge spent), of MaxUseTimes.</summary>
+    public int Quality;
+
+    /// <summary>How many times the item was used; it breaks at MaxUseTimes.</summary>
     public int UseTimes;
+
+    /// <summary>The ammunition loaded (for a gun) or kept (for other items).</summary>
+    public int Meta;
+
+    public byte SelectedAmmoTypeIndex;
+
+    /// <summary>The parts it is assembled from, or null for an item that has none.</summary>
+    public ItemValue[] Parts;
+
+    public ItemValue[] Attachments = new ItemValue[0];
 
     public ItemValue()
     {
@@ -22,24 +34,44 @@ public class ItemValue
         this.type = _type;
     }
 
+    public ItemClass ItemClass
+    {
+        get { return ItemClass.GetForId(this.type); }
+    }
+
+    public bool HasQuality
+    {
+        get { return this.ItemClass != null && this.ItemClass.HasQuality; }
+    }
+
+    /// <summary>The uses the item lasts (its class's DegradationMax); 0 for an item that does not wear.</summary>
+    public int MaxUseTimes
+    {
+        get
+        {
+            string value;
+            return this.ItemClass != null && this.ItemClass.Properties.Values.TryGetValue("DegradationMax", out value) ? int.Parse(value) : 0;
+        }
+    }
+
     public bool IsEmpty()
     {
         return this.type == 0;
     }
 
-    public ItemValue Clone()
+    public BlockValue ToBlockValue()
     {
-        return new ItemValue(this.type) { UseTimes = this.UseTimes };
+        BlockValue value = BlockValue.Air;
+        value.type = this.type;
+        return value;
     }
 
-    /// <summary>How much use the item takes before it is used up: its item's DegradationMax property, 0 without it.</summary>
-    public int MaxUseTimes
+    public ItemValue Clone()
     {
-        get
-        {
-            ItemClass itemClass = ItemClass.GetForId(this.type);
-            return itemClass != null && itemClass.Properties.Contains("DegradationMax") ? (int)itemClass.Properties.GetFloat("DegradationMax") : 0;
-        }
+        ItemValue clone = (ItemValue)this.MemberwiseClone();
+        clone.Parts = this.Parts == null ? null : (ItemValue[])this.Parts.Clone();
+        clone.Attachments = (ItemValue[])this.Attachments.Clone();
+        return clone;
     }
 
     public void Read(BinaryReader _br)

@@ -1,7 +1,7 @@
 using System.IO;
 
 /// <summary>
-/// A container's slots (a chest, a crate): how many its loot list gives it, whether a player has
+/// A container's slots (a chest, a crate, a loot bag): how many its loot list gives it, whether a player has
 /// opened it, and whether it is a player's own storage.
 /// </summary>
 public class TileEntityLootContainer : TileEntity
@@ -41,6 +41,44 @@ public class TileEntityLootContainer : TileEntity
 		{
 			this.items[i] = old[i];
 		}
+	}
+
+	public void UpdateSlot(int _idx, ItemStack _stack)
+	{
+		this.items[_idx] = _stack;
+	}
+
+	/// <summary>
+	/// Moves as much of the stack as fits onto the stacks of its item from slot _startIdx on,
+	/// taking it from the stack; true when all of it was stored.
+	/// </summary>
+	public bool TryStackItem(int _startIdx, ItemStack _stack)
+	{
+		int max = ItemClass.GetForId(_stack.itemValue.type).Stacknumber.Value;
+		for (int i = _startIdx; i < this.items.Length && _stack.count > 0; i++)
+		{
+			if (!this.items[i].IsEmpty() && this.items[i].itemValue.type == _stack.itemValue.type)
+			{
+				int moved = Utils.FastMin(_stack.count, max - this.items[i].count);
+				this.items[i].count += moved;
+				_stack.count -= moved;
+			}
+		}
+		return _stack.count == 0;
+	}
+
+	/// <summary>Puts the stack into the first empty slot; false when there is none.</summary>
+	public bool AddItem(ItemStack _stack)
+	{
+		for (int i = 0; i < this.items.Length; i++)
+		{
+			if (this.items[i].IsEmpty())
+			{
+				this.items[i] = _stack.Clone();
+				return true;
+			}
+		}
+		return false;
 	}
 
 	/// <summary>Empties every slot.</summary>

@@ -5,5 +5,7 @@ public enum TileEntityType : byte
     GoreBlock,
     LootContainer,
     SecureDoor,
-    SecureLootContainer
+    SecureLootContainer,
+    Trader,
+    VendingMachine
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -13,16 +14,6 @@ public static class Utils
     public static string GetApplicationPath()
     {
         return Path.GetDirectoryName(Application.dataPath);
-    }
-
-    public static string ToCultureInvariantString(this float _value)
-    {
-        return _value.ToString(CultureInfo.InvariantCulture);
-    }
-
-    public static string ToCultureInvariantString(this UnityEngine.Vector3 _value)
-    {
-        return "(" + _value.x.ToCultureInvariantString() + ", " + _value.y.ToCultureInvariantString() + ", " + _value.z.ToCultureInvariantString() + ")";
     }
 
     /// <summary>Copies _length bytes from the source's position to the target through _buffer.</summary>
@@ -87,6 +78,30 @@ public static class Utils
         _max = dash < 0 ? _min : (T)Convert.ChangeType(_s.Substring(dash + 1).Trim(), typeof(T), CultureInfo.InvariantCulture);
     }
 
+    /// <summary>"r,g,b" or "r,g,b,a" in bytes; alpha defaults to 255.</summary>
+    public static Color32 ParseColor32(string _s)
+    {
+        string[] parts = _s.Split(',');
+        byte a = parts.Length > 3 ? byte.Parse(parts[3].Trim()) : (byte)255;
+        return new Color32(byte.Parse(parts[0].Trim()), byte.Parse(parts[1].Trim()), byte.Parse(parts[2].Trim()), a);
+    }
+
+    /// <summary>The colour as six hex digits, red first.</summary>
+    public static string ColorToHex(Color32 _color)
+    {
+        return string.Format("{0:X2}{1:X2}{2:X2}", _color.r, _color.g, _color.b);
+    }
+
+    public static int FastMin(int _a, int _b)
+    {
+        return _a < _b ? _a : _b;
+    }
+
+    public static float ToCelsius(float _fahrenheit)
+    {
+        return (_fahrenheit - 32f) * 5f / 9f;
+    }
+
     /// <summary>A hash of the position and seed, the same in every run.</summary>
     public static int HashOfPos(int _x, int _z, int _seed)
     {
@@ -113,11 +128,6 @@ public static class Utils
     public static float FastMax(float _a, float _b)
     {
         return _a > _b ? _a : _b;
-    }
-
-    public static int FastMin(int _a, int _b)
-    {
-        return _a < _b ? _a : _b;
     }
 
     public static float FastAbs(float _v)
@@ -157,5 +167,15 @@ public static class Utils
                 return -Vector3.right;
         }
         return Vector3.zero;
+    }
+
+    public static int Fastfloor(double _v)
+    {
+        return (int)Math.Floor(_v);
+    }
+
+    public static bool IsCollectionEmpty<T>(ICollection<T> _collection)
+    {
+        return _collection == null || _collection.Count == 0;
     }
 }

@@ -24,15 +24,9 @@ public struct Vector3i
         this.z = Mathf.FloorToInt(_v.z);
     }
 
-    public static Vector3i zero
-    {
-        get { return new Vector3i(0, 0, 0); }
-    }
+    public static readonly Vector3i zero = new Vector3i(0, 0, 0);
 
-    public static Vector3i up
-    {
-        get { return new Vector3i(0, 1, 0); }
-    }
+    public static readonly Vector3i up = new Vector3i(0, 1, 0);
 
     public Vector3 ToVector3()
     {
@@ -45,6 +39,11 @@ public struct Vector3i
         this.x = Mathf.RoundToInt(_v.x);
         this.y = Mathf.RoundToInt(_v.y);
         this.z = Mathf.RoundToInt(_v.z);
+    }
+
+    public static Vector3i operator -(Vector3i _a, Vector3i _b)
+    {
+        return new Vector3i(_a.x - _b.x, _a.y - _b.y, _a.z - _b.z);
     }
 
     public static Vector3i operator +(Vector3i _a, Vector3i _b)

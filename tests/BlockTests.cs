@@ -149,6 +149,7 @@ public class BlockTests
     {
         TestWorld.UseTempDataPath();
         World world = StartServer("Camp");
+        GameStats.Set(EnumGameStats.ZombieHordeMeter, true);
         Vector3i pos = new Vector3i(6, 60, 6);
         TileEntityCampfire fire = PlaceCampfire(world, pos, 2, 2);
         fire.SetUtensil(new ItemStack(ItemClass.GetItem("toolCookingPot"), 1));
@@ -162,6 +163,8 @@ public class BlockTests
         Assert.True(fire.IsInputEmpty());
         Assert.Equal(1, fire.GetFuel().Sum(_s => _s.count));
         Assert.False(fire.isCooking);
+        Assert.True(world.aiDirector.GetComponent<AIDirectorChunkEventComponent>().GetChunkActivityLevel(pos) > 0f);
+        GameStats.Set(EnumGameStats.ZombieHordeMeter, false);
         TestWorld.Stop();
 
         world = StartServer("Camp");

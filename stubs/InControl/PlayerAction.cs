@@ -1,5 +1,5 @@
-// Stand-in for InControl's PlayerAction (input library): one action of a set with the bindings that
-// trigger it.
+// Stand-in for InControl's PlayerAction (input library): one action of a set, such as "submit", with the
+// bindings that trigger it. Nothing is pressed here unless the input reports it, and no input does.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
@@ -15,6 +15,8 @@ namespace InControl
         {
             this.Name = _name;
         }
+
+        public bool WasReleased { get; private set; }
 
         public ReadOnlyCollection<BindingSource> Bindings
         {

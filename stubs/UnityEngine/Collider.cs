@@ -1,22 +1,24 @@
-// Stand-in for UnityEngine.Collider (engine physics): a shape on its object that the physics queries
-// find by its bounds; a trigger tells the objects that come into it.
+// Stand-in for UnityEngine.Collider (engine physics): a shape on its object that physics queries
+// answer against while it is enabled, by its world bounds; a trigger tells the objects that come into it.
 namespace UnityEngine
 {
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool enabled { get; set; } = true;
 
         public bool isTrigger { get; set; }
 
-        /// <summary>The world box the collider takes; a plain collider is a point at its object.</summary>
-        public virtual Bounds bounds
-        {
-            get { return new Bounds(transform.position, Vector3.zero); }
-        }
+        /// <summary>The box around the shape in world space.</summary>
+        public abstract Bounds bounds { get; }
 
         public Rigidbody attachedRigidbody
         {
             get { return GetComponentInParent<Rigidbody>(); }
+        }
+
+        protected Bounds WorldBox(Vector3 _center, Vector3 _size)
+        {
+            return new Bounds(transform.TransformPoint(_center), Vector3.Scale(_size, transform.lossyScale));
         }
     }
 }

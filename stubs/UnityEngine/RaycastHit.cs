@@ -1,13 +1,15 @@
-// Stand-in for UnityEngine.RaycastHit (engine physics): what a ray or sweep hit and how far along.
+// Stand-in for UnityEngine.RaycastHit (engine physics): where a ray met a collider.
 namespace UnityEngine
 {
     public struct RaycastHit
     {
-        public Collider collider { get; set; }
+        public Vector3 point { get; set; }
 
         public float distance { get; set; }
 
-        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+
+        public Collider collider { get; set; }
 
         public Transform transform
         {

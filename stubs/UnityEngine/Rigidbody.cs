@@ -15,7 +15,7 @@ namespace UnityEngine
             Vector3 dir = _direction.normalized;
             Collider[] own = GetComponentsInChildren<Collider>().Where(c => c.enabled && !c.isTrigger).ToArray();
             List<RaycastHit> hits = new List<RaycastHit>();
-            foreach (Collider other in Physics.ActiveColliders())
+            foreach (Collider other in Physics.Colliders())
             {
                 if (other.isTrigger || own.Contains(other))
                 {
