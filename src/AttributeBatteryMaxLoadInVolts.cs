@@ -1,4 +1,4 @@
-/// <summary>The item's battery max load in volts attribute.</summary>
+/// <summary>The load a battery can carry at once.</summary>
 public class AttributeBatteryMaxLoadInVolts : AttributeBase
 {
 }

@@ -1,6 +1,8 @@
-/// <summary>Tags a block may carry in its "Tags" property.</summary>
+/// <summary>What a block is, as its Tags property lists it (comma separated).</summary>
+[System.Flags]
 public enum BlockTags
 {
-    Door,
-    Window
+    None = 0,
+    Door = 1,
+    Window = 2
 }

@@ -290,6 +290,9 @@ public class EntityAlive : Entity
         get { return EntityClass.list[this.entityClass].entityClassName; }
     }
 
+    /// <summary>True while it aims down its gun's sights.</summary>
+    public bool AimingGun;
+
     public override bool IsDead()
     {
         return this.isDead;

@@ -47,6 +47,7 @@ public class EntityPlayer : EntityAlive
     public EntityPlayer()
     {
         this.QuestJournal = new QuestJournal(this);
+        this.entityType = EntityType.Player;
         this.SpawnPoints = new EntityBedrollPositionList(this);
         this.Skills = new Skills();
         this.Skills.playerEntity = this;

@@ -1,4 +1,4 @@
-/// <summary>A window that a GUIWindowManager opens and closes by its id.</summary>
+/// <summary>A window (of the immediate-mode GUI, or a window group of the XUi) that a GUIWindowManager opens and closes by its id.</summary>
 public class GUIWindow
 {
     public string Id;
@@ -7,9 +7,21 @@ public class GUIWindow
 
     public bool isShowing;
 
+    /// <summary>The menu's windows the window opens and closes.</summary>
+    protected NGUIWindowManager nguiWindowManager;
+
+    public GUIWindow()
+    {
+    }
+
     public GUIWindow(string _id)
     {
         this.Id = _id;
+    }
+
+    public GUIWindow(string _id, int _width, int _height, bool _bDrawBackground) : this(_id)
+    {
+        this.nguiWindowManager = UnityEngine.Object.FindObjectOfType<NGUIWindowManager>();
     }
 
     public virtual void OnOpen()

@@ -63,6 +63,15 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     /// <summary>Set once the frame loop has seen the game started and the console and mods were told.</summary>
     private bool bGameStartDone;
 
+    /// <summary>On the server: the players who entered the game.</summary>
+    public PersistentPlayerList persistentPlayers = new PersistentPlayerList();
+
+    /// <summary>Shows the distant prefabs around the players; updated each frame while a world runs.</summary>
+    public PrefabLODManager prefabLODManager = new PrefabLODManager();
+
+    /// <summary>On the server: the tile entities a player holds open, with that player's entity id.</summary>
+    public Dictionary<TileEntity, int> lockedTileEntities = new Dictionary<TileEntity, int>();
+
     protected void Awake()
     {
         Instance = this;
@@ -121,6 +130,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         if (this.World != null)
         {
             this.World.Tick(Time.deltaTime);
+            this.prefabLODManager.Update();
         }
         if (QuestEventManager.HasInstance)
         {
@@ -151,6 +161,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
             this.World.Cleanup();
             this.World = null;
         }
+        this.prefabLODManager.Cleanup();
         SdtdConsole.Instance.Cleanup();
         if (QuestEventManager.HasInstance)
         {
@@ -187,12 +198,74 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     }
 
     /// <summary>
-    /// Shows a tooltip to the local player. The headless game has no screen to hold it: the text
-    /// goes to the log.
+    /// Shows a tooltip (a text, or a text key) to the local player. The headless game has no screen
+    /// to hold it: the text goes to the log.
     /// </summary>
     public static void ShowTooltip(EntityPlayerLocal _player, string _text)
     {
-        Log.Out("Tooltip: " + _text);
+        Log.Out("Tooltip: " + Localization.Get(_text));
+    }
+
+    public PersistentPlayerList GetPersistentPlayerList()
+    {
+        return this.persistentPlayers;
+    }
+
+    /// <summary>
+    /// A player asks to open a tile entity (a container): the server lets one player at a time hold
+    /// it, so the request is refused while another player in the world holds it. A container
+    /// granted counts as touched, and the local player's UI opens it in its loot window.
+    /// </summary>
+    public void TELockServer(int _clrIdx, Vector3i _blockPos, int _lootEntityId, int _entityIdThatOpenedIt)
+    {
+        TileEntity te = _lootEntityId == -1 ? this.World.GetTileEntity(_clrIdx, _blockPos) : this.World.GetTileEntity(_lootEntityId);
+        int holder;
+        if (te == null || (this.lockedTileEntities.TryGetValue(te, out holder) && holder != _entityIdThatOpenedIt && this.World.GetEntity(holder) != null))
+        {
+            return;
+        }
+        this.lockedTileEntities[te] = _entityIdThatOpenedIt;
+        TileEntityLootContainer container = te as TileEntityLootContainer;
+        if (container != null)
+        {
+            container.bTouched = true;
+            container.SetChunkModified();
+            LocalPlayerUI ui = LocalPlayerUI.GetUIForPrimaryPlayer();
+            if (ui != null && ui.entityPlayer != null && ui.entityPlayer.entityId == _entityIdThatOpenedIt)
+            {
+                ((XUiC_LootWindowGroup)ui.xui.FindWindowGroupByName(XUiC_LootWindowGroup.ID)).SetTileEntityChest(this.World.GetBlock(te.ToWorldPos()).Block.GetLocalizedBlockName(), container);
+                ui.windowManager.Open(XUiC_LootWindowGroup.ID, true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Shows the effect on a machine with a display: an object named after the effect, at its place
+    /// under its parent. The effect's art is an engine asset, not present here, so the object is its
+    /// blank placeholder. A dedicated server shows none.
+    /// </summary>
+    public void SpawnParticleEffectServer(ParticleEffect _pe, int _entityId)
+    {
+        if (IsDedicatedServer)
+        {
+            return;
+        }
+        GameObject effect = new GameObject(_pe.name);
+        effect.transform.SetParent(_pe.parentTransform, false);
+        effect.transform.localPosition = _pe.pos;
+    }
+
+    /// <summary>
+    /// A blast on the server: the blocks its rays damage change here and on the clients (broken ones
+    /// turn into their downgrade or air), then the entities within its radius take its damage and
+    /// buffs.
+    /// </summary>
+    public void ExplosionServer(int _clrIdx, Vector3 _worldPos, Vector3i _blockPos, ExplosionData _explosionData, int _entityId, ItemValue _itemValueExplosive)
+    {
+        Explosion explosion = new Explosion(this.World, _clrIdx, _worldPos, _blockPos, _explosionData, _entityId);
+        explosion.AttackBlocks(_entityId, _itemValueExplosive);
+        this.SetBlocksRPC(new List<BlockChangeInfo>(explosion.ChangedBlockPositions.Values));
+        explosion.AttackEntites(_entityId);
     }
 
     /// <summary>
@@ -289,39 +362,13 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         return this.World != null && this.World.bEditorMode;
     }
 
-    /// <summary>
-    /// The local player asks to open a tile entity (a container's block, or _lootEntityId's own
-    /// container): while nobody has it open, the player's UI opens it; else the player is told it
-    /// is in use.
-    /// </summary>
-    public void TELockServer(int _clrIdx, Vector3i _blockPos, int _lootEntityId, int _entityIdThatOpenedIt)
-    {
-        TileEntity te = _lootEntityId == -1 ? this.World.GetTileEntity(_clrIdx, _blockPos) : this.World.GetTileEntity(_lootEntityId);
-        LocalPlayerUI ui = LocalPlayerUI.GetUIForPrimaryPlayer();
-        if (te == null || ui == null || ui.entityPlayer == null || ui.entityPlayer.entityId != _entityIdThatOpenedIt)
-        {
-            return;
-        }
-        if (te.IsUserAccessing())
-        {
-            GameManager.ShowTooltip(ui.entityPlayer, "ttNoInteractItem");
-            return;
-        }
-        TileEntityLootContainer container = te as TileEntityLootContainer;
-        if (container != null)
-        {
-            XUiC_LootWindowGroup looting = (XUiC_LootWindowGroup)ui.xui.FindWindowGroupByName(XUiC_LootWindowGroup.ID);
-            looting.SetTileEntityChest(this.World.GetBlock(_blockPos).Block.GetLocalizedBlockName(), container);
-            ui.windowManager.Open(XUiC_LootWindowGroup.ID, true);
-        }
-    }
-
     /// <summary>The player closed the tile entity: others may open it again.</summary>
     public void TEUnlockServer(int _clrIdx, Vector3i _blockPos, int _lootEntityId, bool _bAllowContainerDestroy = true)
     {
-        TileEntity te = this.World == null ? null : this.World.GetTileEntity(_clrIdx, _blockPos);
+        TileEntity te = this.World == null ? null : (_lootEntityId == -1 ? this.World.GetTileEntity(_clrIdx, _blockPos) : this.World.GetTileEntity(_lootEntityId));
         if (te != null)
         {
+            this.lockedTileEntities.Remove(te);
             te.SetUserAccessing(false);
         }
     }
@@ -352,6 +399,10 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     /// <summary>The client passed every check: it is told the world to load.</summary>
     public void AuthenticationSuccessful(ClientInfo _cInfo)
     {
+        if (this.persistentPlayers.GetPlayerData(_cInfo.playerId) == null)
+        {
+            this.persistentPlayers.Players[_cInfo.playerId] = new PersistentPlayerData { PlayerId = _cInfo.playerId };
+        }
         if (_cInfo == this.localClient)
         {
             // The local player's machine already runs the world: it asks to spawn at once.
@@ -387,6 +438,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         ecd.belongsPlayerId = ecd.id;
         _cInfo.entityId = ecd.id;
         EntityPlayer player = (EntityPlayer)EntityFactory.CreateEntity(ecd);
+        player.isEntityRemote = true;
         this.World.SpawnEntityInWorld(player);
         player.ChunkObserver = this.AddChunkObserver(pos, false, _chunkViewDim, player.entityId);
         this.World.aiDirector.BloodMoonComponent.AddPlayer(player);
@@ -457,6 +509,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         {
             this.World.Cleanup();
             this.World = null;
+            this.prefabLODManager.Cleanup();
         }
     }
 

@@ -135,6 +135,10 @@ public class ItemClass
         {
             this.UmaSlotData.EquipmentLayer = int.Parse(value);
         }
+        if (this.Properties.Values.TryGetValue("FuelValue", out value))
+        {
+            this.FuelValue = new DataItem<int>(int.Parse(value));
+        }
         if (this.Properties.Values.TryGetValue("Insulation", out value))
         {
             this.Insulation = Utils.ParseFloat(value);
@@ -197,6 +201,13 @@ public class ItemClass
     public string GetItemDescriptionKey()
     {
         return this.DescriptionKey;
+    }
+
+    /// <summary>How many seconds the item burns in a fire (its FuelValue property); 0 for what does not burn.</summary>
+    public static int GetFuelValue(ItemValue _itemValue)
+    {
+        ItemClass itemClass = ItemClass.GetForId(_itemValue.type);
+        return itemClass != null && itemClass.FuelValue != null ? itemClass.FuelValue.Value : 0;
     }
 
     public string GetIconName()

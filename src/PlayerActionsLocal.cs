@@ -8,6 +8,8 @@ public class PlayerActionsLocal : PlayerActionSet
 {
 	public readonly uint PlayerId;
 
+	public readonly PlayerAction Activate;
+
 	public readonly PlayerActionsGUI GUIActions = new PlayerActionsGUI();
 
 	public readonly PlayerActionsPermanent PermanentActions = new PlayerActionsPermanent();
@@ -15,6 +17,8 @@ public class PlayerActionsLocal : PlayerActionSet
 	public PlayerActionsLocal(uint _playerId)
 	{
 		this.PlayerId = _playerId;
+		this.Activate = new PlayerAction("Activate", this);
+		this.Activate.AddDefaultBinding(Key.E);
 	}
 
 	/// <summary>The player's sets, its own first.</summary>

@@ -1,10 +1,15 @@
-// Stand-in for InControl's PlayerAction (input library): one action of a set, such as "submit". Nothing
-// is pressed here unless the input reports it, and no input does.
+// Stand-in for InControl's PlayerAction (input library): one action of a set, such as "submit", with the
+// bindings that trigger it. Nothing is pressed here unless the input reports it, and no input does.
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
 namespace InControl
 {
     public class PlayerAction
     {
         public readonly string Name;
+
+        private readonly List<BindingSource> bindings = new List<BindingSource>();
 
         public PlayerAction(string _name, PlayerActionSet _owner)
         {
@@ -14,5 +19,15 @@ namespace InControl
         public bool IsPressed { get; private set; }
 
         public bool WasReleased { get; private set; }
+
+        public ReadOnlyCollection<BindingSource> Bindings
+        {
+            get { return bindings.AsReadOnly(); }
+        }
+
+        public void AddDefaultBinding(Key _key)
+        {
+            bindings.Add(new KeyBindingSource(_key));
+        }
     }
 }
