@@ -11,6 +11,11 @@ public class QuestJournal
 
 	public Quest TrackedQuest;
 
+	/// <summary>Told of each quest taken into the journal, and of each taken out.</summary>
+	public event QuestJournal_QuestEvent QuestAccepted;
+
+	public event QuestJournal_QuestEvent QuestRemoved;
+
 	public QuestJournal(EntityPlayer _owner)
 	{
 		this.OwnerPlayer = _owner;
@@ -34,6 +39,10 @@ public class QuestJournal
 		_quest.OwnerJournal = this;
 		this.quests.Add(_quest);
 		_quest.StartQuest();
+		if (this.QuestAccepted != null)
+		{
+			this.QuestAccepted(_quest);
+		}
 	}
 
 	/// <summary>The journal's quest of that id, or null.</summary>

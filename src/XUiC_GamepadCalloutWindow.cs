@@ -53,6 +53,18 @@ public class XUiC_GamepadCalloutWindow : XUiController
 		this.enabled.Add(_type);
 	}
 
+	public void SetCalloutsEnabled(XUiC_GamepadCalloutWindow.CalloutType _type, bool _enabled)
+	{
+		if (_enabled)
+		{
+			this.EnableCallouts(_type, 0f);
+		}
+		else
+		{
+			this.DisableCallouts(_type);
+		}
+	}
+
 	public void DisableCallouts(XUiC_GamepadCalloutWindow.CalloutType _type)
 	{
 		this.enabled.Remove(_type);

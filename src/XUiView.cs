@@ -35,6 +35,9 @@ public class XUiView
 
 	public bool EventOnPress;
 
+	/// <summary>Whether a click on the view plays the click sound.</summary>
+	public bool SoundPlayOnClick;
+
 	/// <summary>The text shown while the pointer is over the view.</summary>
 	public string ToolTip = string.Empty;
 

@@ -11,6 +11,16 @@ namespace UniLinq
             return System.Linq.Enumerable.ToList(_source);
         }
 
+        public static IEnumerable<T> Where<T>(this IEnumerable<T> _source, Func<T, bool> _predicate)
+        {
+            return System.Linq.Enumerable.Where(_source, _predicate);
+        }
+
+        public static IEnumerable<T> OrderByDescending<T, TKey>(this IEnumerable<T> _source, Func<T, TKey> _keySelector)
+        {
+            return System.Linq.Enumerable.OrderByDescending(_source, _keySelector);
+        }
+
         public static bool All<T>(this IEnumerable<T> _source, Func<T, bool> _predicate)
         {
             return System.Linq.Enumerable.All(_source, _predicate);
