@@ -10,6 +10,10 @@ public class AIDirector
     /// <summary>Save version: from 4 on, the wandering horde component keeps its own feral horde time; from 5 on the heat map and the air drop times are kept.</summary>
     private const int kVersion = 5;
 
+    private const float kActivityValue = 0.05f;
+
+    private const ulong kActivityDuration = 1000UL;
+
     public World World;
 
     public AIDirectorBloodMoonComponent BloodMoonComponent { get; private set; }
@@ -67,6 +71,16 @@ public class AIDirector
         {
             component.PostTick();
         }
+    }
+
+    /// <summary>
+    /// Noise at a block (a burning campfire, which tells it each game tick it burns): an event on the
+    /// heat map (AIDirectorChunkEventComponent) weighing kActivityValue for one game hour, so a second
+    /// of burning adds 1 to its area's activity.
+    /// </summary>
+    public void NotifyActivity(EnumAIDirectorChunkEvent _type, Vector3i _position)
+    {
+        this.GetComponent<AIDirectorChunkEventComponent>().NotifyEvent(new AIDirectorChunkEvent(_type, _position, kActivityValue, this.World.worldTime + kActivityDuration));
     }
 
     public void Write(BinaryWriter _bw)

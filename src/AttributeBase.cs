@@ -24,4 +24,12 @@ public class AttributeBase
 	{
 		return string.Format("[$colorStatNames]{0}:[-] {1}", Localization.Get("Attribute" + this.Name, string.Empty), this.GetValue(_itemValue).ToCultureInvariantString("0.##"));
 	}
+
+	/// <summary>The item's value of the attribute _T at its quality, or _default when its item does not have it.</summary>
+	public static float GetVal<T>(ItemValue _itemValue, float _default) where T : AttributeBase
+	{
+		ItemClass itemClass = ItemClass.GetForId(_itemValue.type);
+		AttributeBase attribute = itemClass == null ? null : itemClass.Attributes.Find(_a => _a is T);
+		return attribute != null ? attribute.GetValue(_itemValue) : _default;
+	}
 }

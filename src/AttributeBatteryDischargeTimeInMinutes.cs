@@ -1,4 +1,4 @@
-/// <summary>The item's battery discharge time in minutes attribute.</summary>
+/// <summary>How long a full battery lasts at its full load.</summary>
 public class AttributeBatteryDischargeTimeInMinutes : AttributeBase
 {
 }

@@ -1,4 +1,4 @@
-/// <summary>The item's block damage attribute.</summary>
+/// <summary>The damage an explosive does to blocks.</summary>
 public class AttributeBlockDamage : AttributeBase
 {
 }

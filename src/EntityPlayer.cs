@@ -38,6 +38,11 @@ public class EntityPlayer : EntityAlive
     /// <summary>The minutes of the player's longest life.</summary>
     public float longestLife;
 
+    public int GetLevel()
+    {
+        return this.Level;
+    }
+
     /// <summary>The blood moon party the player is in tonight; null outside one.</summary>
     public AIDirectorBloodMoonParty bloodMoonParty;
 
@@ -60,6 +65,7 @@ public class EntityPlayer : EntityAlive
     public EntityPlayer()
     {
         this.QuestJournal = new QuestJournal(this);
+        this.entityType = EntityType.Player;
         this.SpawnPoints = new EntityBedrollPositionList(this);
         this.Skills = new Skills();
         this.Skills.playerEntity = this;

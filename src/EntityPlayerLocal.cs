@@ -19,6 +19,9 @@ public class EntityPlayerLocal : EntityPlayer
     /// <summary>The places the player marked on the map.</summary>
     public System.Collections.Generic.List<Waypoint> Waypoints = new System.Collections.Generic.List<Waypoint>();
 
+    /// <summary>The input of the player on this machine.</summary>
+    public PlayerActionsLocal playerInput = new PlayerActionsLocal(0);
+
     public void Respawn(RespawnType _reason)
     {
         this.Spawned = false;

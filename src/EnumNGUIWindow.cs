@@ -6,5 +6,6 @@ public enum EnumNGUIWindow
     TitleMenu,
     AccountSteam,
     OptionsPlayer,
-    FocusHealthState
+    FocusHealthState,
+    Keypad
 }

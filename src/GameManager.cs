@@ -30,6 +30,20 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
 
     public bool bStaticDataLoaded;
 
+    /// <summary>What the world editor shows: unpaintable and paintable blocks, terrain, decoration and loot blocks.</summary>
+    public static bool bShowUnpaintables = true;
+
+    public static bool bShowPaintables = true;
+
+    public static bool bShowTerrain = true;
+
+    public static bool bShowDecorBlocks = true;
+
+    public static bool bShowLootBlocks = true;
+
+    /// <summary>The world editor's block tool in the player's hand; none while playing.</summary>
+    private IBlockTool activeBlockTool;
+
     /// <summary>What the start is loading now, shown while static data loads.</summary>
     public string CurrentLoadAction = string.Empty;
 
@@ -48,6 +62,15 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
 
     /// <summary>Set once the frame loop has seen the game started and the console and mods were told.</summary>
     private bool bGameStartDone;
+
+    /// <summary>On the server: the players who entered the game.</summary>
+    public PersistentPlayerList persistentPlayers = new PersistentPlayerList();
+
+    /// <summary>Shows the distant prefabs around the players; updated each frame while a world runs.</summary>
+    public PrefabLODManager prefabLODManager = new PrefabLODManager();
+
+    /// <summary>On the server: the tile entities a player holds open, with that player's entity id.</summary>
+    public Dictionary<TileEntity, int> lockedTileEntities = new Dictionary<TileEntity, int>();
 
     protected void Awake()
     {
@@ -107,6 +130,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         if (this.World != null)
         {
             this.World.Tick(Time.deltaTime);
+            this.prefabLODManager.Update();
         }
         if (QuestEventManager.HasInstance)
         {
@@ -137,6 +161,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
             this.World.Cleanup();
             this.World = null;
         }
+        this.prefabLODManager.Cleanup();
         SdtdConsole.Instance.Cleanup();
         if (QuestEventManager.HasInstance)
         {
@@ -165,13 +190,82 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         }
     }
 
+    /// <summary>Shows a tooltip to the local player with an alert sound.</summary>
+    public static void ShowTooltipWithAlert(EntityPlayerLocal _player, string _text, string _sound)
+    {
+        Audio.Manager.PlayInsidePlayerHead(_sound);
+        GameManager.ShowTooltip(_player, _text);
+    }
+
     /// <summary>
-    /// Shows a tooltip to the local player. The headless game has no screen to hold it: the text
-    /// goes to the log.
+    /// Shows a tooltip (a text, or a text key) to the local player. The headless game has no screen
+    /// to hold it: the text goes to the log.
     /// </summary>
     public static void ShowTooltip(EntityPlayerLocal _player, string _text)
     {
-        Log.Out("Tooltip: " + _text);
+        Log.Out("Tooltip: " + Localization.Get(_text));
+    }
+
+    public PersistentPlayerList GetPersistentPlayerList()
+    {
+        return this.persistentPlayers;
+    }
+
+    /// <summary>
+    /// A player asks to open a tile entity (a container): the server lets one player at a time hold
+    /// it, so the request is refused while another player in the world holds it. A container
+    /// granted counts as touched, and the local player's UI opens it in its loot window.
+    /// </summary>
+    public void TELockServer(int _clrIdx, Vector3i _blockPos, int _lootEntityId, int _entityIdThatOpenedIt)
+    {
+        TileEntity te = _lootEntityId == -1 ? this.World.GetTileEntity(_clrIdx, _blockPos) : this.World.GetTileEntity(_lootEntityId);
+        int holder;
+        if (te == null || (this.lockedTileEntities.TryGetValue(te, out holder) && holder != _entityIdThatOpenedIt && this.World.GetEntity(holder) != null))
+        {
+            return;
+        }
+        this.lockedTileEntities[te] = _entityIdThatOpenedIt;
+        TileEntityLootContainer container = te as TileEntityLootContainer;
+        if (container != null)
+        {
+            container.bTouched = true;
+            container.SetChunkModified();
+            LocalPlayerUI ui = LocalPlayerUI.GetUIForPrimaryPlayer();
+            if (ui != null && ui.entityPlayer != null && ui.entityPlayer.entityId == _entityIdThatOpenedIt)
+            {
+                ((XUiC_LootWindowGroup)ui.xui.FindWindowGroupByName(XUiC_LootWindowGroup.ID)).SetTileEntityChest(this.World.GetBlock(te.ToWorldPos()).Block.GetLocalizedBlockName(), container);
+                ui.windowManager.Open(XUiC_LootWindowGroup.ID, true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Shows the effect on a machine with a display: an object named after the effect, at its place
+    /// under its parent. The effect's art is an engine asset, not present here, so the object is its
+    /// blank placeholder. A dedicated server shows none.
+    /// </summary>
+    public void SpawnParticleEffectServer(ParticleEffect _pe, int _entityId)
+    {
+        if (IsDedicatedServer)
+        {
+            return;
+        }
+        GameObject effect = new GameObject(_pe.name);
+        effect.transform.SetParent(_pe.parentTransform, false);
+        effect.transform.localPosition = _pe.pos;
+    }
+
+    /// <summary>
+    /// A blast on the server: the blocks its rays damage change here and on the clients (broken ones
+    /// turn into their downgrade or air), then the entities within its radius take its damage and
+    /// buffs.
+    /// </summary>
+    public void ExplosionServer(int _clrIdx, Vector3 _worldPos, Vector3i _blockPos, ExplosionData _explosionData, int _entityId, ItemValue _itemValueExplosive)
+    {
+        Explosion explosion = new Explosion(this.World, _clrIdx, _worldPos, _blockPos, _explosionData, _entityId);
+        explosion.AttackBlocks(_entityId, _itemValueExplosive);
+        this.SetBlocksRPC(new List<BlockChangeInfo>(explosion.ChangedBlockPositions.Values));
+        explosion.AttackEntites(_entityId);
     }
 
     /// <summary>
@@ -257,6 +351,28 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         Log.Out("Settings file read: " + Path.GetFullPath(_path));
     }
 
+    public IBlockTool GetActiveBlockTool()
+    {
+        return this.activeBlockTool;
+    }
+
+    /// <summary>The world is edited, not played.</summary>
+    public bool IsEditMode()
+    {
+        return this.World != null && this.World.bEditorMode;
+    }
+
+    /// <summary>The player closed the tile entity: others may open it again.</summary>
+    public void TEUnlockServer(int _clrIdx, Vector3i _blockPos, int _lootEntityId, bool _bAllowContainerDestroy = true)
+    {
+        TileEntity te = this.World == null ? null : (_lootEntityId == -1 ? this.World.GetTileEntity(_clrIdx, _blockPos) : this.World.GetTileEntity(_lootEntityId));
+        if (te != null)
+        {
+            this.lockedTileEntities.Remove(te);
+            te.SetUserAccessing(false);
+        }
+    }
+
     /// <summary>A client asks to enter: its ticket must pass the platform's check and, when the whitelist holds players, it must be on it; then the anti-cheat server checks it where it runs.</summary>
     public void RequestToEnterGame(ClientInfo _cInfo)
     {
@@ -283,6 +399,10 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     /// <summary>The client passed every check: it is told the world to load.</summary>
     public void AuthenticationSuccessful(ClientInfo _cInfo)
     {
+        if (this.persistentPlayers.GetPlayerData(_cInfo.playerId) == null)
+        {
+            this.persistentPlayers.Players[_cInfo.playerId] = new PersistentPlayerData { PlayerId = _cInfo.playerId };
+        }
         if (_cInfo == this.localClient)
         {
             // The local player's machine already runs the world: it asks to spawn at once.
@@ -318,6 +438,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         ecd.belongsPlayerId = ecd.id;
         _cInfo.entityId = ecd.id;
         EntityPlayer player = (EntityPlayer)EntityFactory.CreateEntity(ecd);
+        player.isEntityRemote = true;
         this.World.SpawnEntityInWorld(player);
         player.ChunkObserver = this.AddChunkObserver(pos, false, _chunkViewDim, player.entityId);
         this.World.aiDirector.BloodMoonComponent.AddPlayer(player);
@@ -388,6 +509,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         {
             this.World.Cleanup();
             this.World = null;
+            this.prefabLODManager.Cleanup();
         }
     }
 
@@ -478,18 +600,5 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     public void GameMessageClient(EnumGameMessages _type, string _msg, string _mainName)
     {
         Log.Out("{0} (from '{1}'): {2}", _type, string.IsNullOrEmpty(_mainName) ? "Server" : _mainName, _msg);
-    }
-
-    /// <summary>The tile entities that a player has open, with the player's entity id: nobody else may open them meanwhile.</summary>
-    public readonly Dictionary<TileEntity, int> lockedTileEntities = new Dictionary<TileEntity, int>();
-
-    /// <summary>The player let go of the tile entity (of the entity, or else of the block at the position): others may open it again.</summary>
-    public void TEUnlockServer(int _clrIdx, Vector3i _blockPos, int _lootEntityId, bool _allowContainerDestroy = false)
-    {
-        TileEntity te = _lootEntityId != -1 ? this.World.GetTileEntity(_lootEntityId) : this.World.GetTileEntity(_clrIdx, _blockPos);
-        if (te != null)
-        {
-            this.lockedTileEntities.Remove(te);
-        }
     }
 }

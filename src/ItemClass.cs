@@ -61,6 +61,9 @@ public class ItemClass
 
     public string localizedName = string.Empty;
 
+    /// <summary>Where the creative menu lists the item (EnumCreativeMode): empty for always.</summary>
+    public string CreativeMode = string.Empty;
+
     public Color32 CustomIconTint = new Color32(255, 255, 255, 255);
 
     public MaterialBlock MadeOfMaterial;
@@ -132,6 +135,10 @@ public class ItemClass
         {
             this.UmaSlotData.EquipmentLayer = int.Parse(value);
         }
+        if (this.Properties.Values.TryGetValue("FuelValue", out value))
+        {
+            this.FuelValue = new DataItem<int>(int.Parse(value));
+        }
         if (this.Properties.Values.TryGetValue("Insulation", out value))
         {
             this.Insulation = Utils.ParseFloat(value);
@@ -144,6 +151,8 @@ public class ItemClass
         {
             this.Groups = value.Split(',');
         }
+        this.Properties.Values.TryGetValue("CreativeMode", out this.CreativeMode);
+        this.CreativeMode = this.CreativeMode ?? string.Empty;
         this.Properties.Values.TryGetValue("DescriptionKey", out this.DescriptionKey);
         this.DescriptionKey = this.DescriptionKey ?? string.Empty;
         this.localizedName = Localization.Get(this.name, string.Empty);
@@ -170,6 +179,20 @@ public class ItemClass
         ItemClass.nameToItem[this.name] = this;
     }
 
+    public string Name
+    {
+        get
+        {
+            return this.name;
+        }
+    }
+
+    /// <summary>The metadata a new item of the class starts with: none (no ammunition loaded).</summary>
+    public int GetInitialMetadata(ItemValue _itemValue)
+    {
+        return 0;
+    }
+
     public string GetLocalizedItemName()
     {
         return this.localizedName;
@@ -178,6 +201,13 @@ public class ItemClass
     public string GetItemDescriptionKey()
     {
         return this.DescriptionKey;
+    }
+
+    /// <summary>How many seconds the item burns in a fire (its FuelValue property); 0 for what does not burn.</summary>
+    public static int GetFuelValue(ItemValue _itemValue)
+    {
+        ItemClass itemClass = ItemClass.GetForId(_itemValue.type);
+        return itemClass != null && itemClass.FuelValue != null ? itemClass.FuelValue.Value : 0;
     }
 
     public string GetIconName()

@@ -23,6 +23,9 @@ public class LocalPlayerUI : MonoBehaviour
 
 	private EntityPlayerLocal m_entityPlayer;
 
+	/// <summary>Raised when the UI goes away, for its controllers to let go of what they listen to.</summary>
+	public event System.Action OnUIShutdown;
+
 	protected void Awake()
 	{
 		if (primaryUI == null)
@@ -50,6 +53,10 @@ public class LocalPlayerUI : MonoBehaviour
 
 	protected void OnDestroy()
 	{
+		if (this.OnUIShutdown != null)
+		{
+			this.OnUIShutdown();
+		}
 		if (primaryUI == this)
 		{
 			primaryUI = null;
@@ -69,6 +76,12 @@ public class LocalPlayerUI : MonoBehaviour
 			this.xui.PlayerInventory = new XUiM_PlayerInventory(this.xui, value);
 			this.xui.PlayerEquipment = new XUiM_PlayerEquipment(this.xui, value);
 		}
+	}
+
+	/// <summary>The UI of the local player, or null when the player has none.</summary>
+	public static LocalPlayerUI GetUIForPlayer(EntityPlayerLocal _player)
+	{
+		return primaryUI != null && _player != null && primaryUI.entityPlayer == _player ? primaryUI : null;
 	}
 
 	/// <summary>The UI of the first local player, or null when nobody plays on this machine.</summary>

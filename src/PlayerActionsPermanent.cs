@@ -5,8 +5,11 @@ public class PlayerActionsPermanent : PlayerActionSet
 {
 	public readonly PlayerAction Activate;
 
+	public readonly PlayerAction Reload;
+
 	public PlayerActionsPermanent()
 	{
 		this.Activate = new PlayerAction("Activate", this);
+		this.Reload = new PlayerAction("Reload", this);
 	}
 }

@@ -12,12 +12,13 @@ public class QuestJournal
 
 	public Quest TrackedQuest;
 
-	public event Action<Quest> QuestAccepted;
+	/// <summary>Told of each quest taken into the journal, and of each taken out.</summary>
+	public event QuestJournal_QuestEvent QuestAccepted;
 
-	public event Action<Quest> QuestRemoved;
+	public event QuestJournal_QuestEvent QuestRemoved;
 
 	/// <summary>A quest of the journal changed (an objective was met).</summary>
-	public event Action<Quest> QuestChanged;
+	public event QuestJournal_QuestEvent QuestChanged;
 
 	public QuestJournal(EntityPlayer _owner)
 	{

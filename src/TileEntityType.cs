@@ -4,6 +4,8 @@ public enum TileEntityType : byte
     Campfire,
     GoreBlock,
     LootContainer,
+    SecureDoor,
+    SecureLootContainer,
     Trader,
     VendingMachine,
     Powered,

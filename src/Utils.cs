@@ -16,6 +16,16 @@ public static class Utils
         return Path.GetDirectoryName(Application.dataPath);
     }
 
+    /// <summary>Puts the object and everything below it on the layer.</summary>
+    public static void SetLayerRecursively(GameObject _go, int _layer)
+    {
+        _go.layer = _layer;
+        foreach (Transform child in _go.transform)
+        {
+            Utils.SetLayerRecursively(child.gameObject, _layer);
+        }
+    }
+
     /// <summary>A folder of the game's data (Worlds, GeneratedWorlds...).</summary>
     public static string GetGameDir(string _relative)
     {
@@ -129,6 +139,29 @@ public static class Utils
     public static int FastMax(int _a, int _b)
     {
         return _a > _b ? _a : _b;
+    }
+
+    public static float FastMax(float _a, float _b)
+    {
+        return _a > _b ? _a : _b;
+    }
+
+    public static float FastAbs(float _v)
+    {
+        return _v < 0f ? -_v : _v;
+    }
+
+    /// <summary>The whole number at or below the value.</summary>
+    public static int Fastfloor(float _v)
+    {
+        return (int)Math.Floor(_v);
+    }
+
+    /// <summary>"x,y,z" (with '.' as the decimal point) as a vector.</summary>
+    public static Vector3 ParseVector3(string _s)
+    {
+        string[] parts = _s.Split(',');
+        return new Vector3(ParseFloat(parts[0].Trim()), ParseFloat(parts[1].Trim()), ParseFloat(parts[2].Trim()));
     }
 
     /// <summary>The unit step from a block to its neighbour on the face.</summary>

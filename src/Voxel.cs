@@ -11,6 +11,12 @@ public static class Voxel
 
     public static float HitDistance;
 
+    /// <summary>The same ray; the hit mask names no other kind of hit here.</summary>
+    public static bool Raycast(World _world, Ray _ray, float _distance, int _layerMask, int _hitMask, float _radius)
+    {
+        return Raycast(_world, _ray, _distance, _layerMask, _radius);
+    }
+
     public static bool Raycast(World _world, Ray _ray, float _distance, int _layerMask, float _radius)
     {
         if (_world == null || _layerMask == 0)

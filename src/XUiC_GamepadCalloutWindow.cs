@@ -13,7 +13,9 @@ public class XUiC_GamepadCalloutWindow : XUiController
 		Menu,
 		MenuHoverItem,
 		MenuHoverAir,
-		MenuPaging
+		MenuPaging,
+		MenuCategory,
+		MenuLoot
 	}
 
 	/// <summary>A button and the action it does.</summary>
@@ -51,21 +53,21 @@ public class XUiC_GamepadCalloutWindow : XUiController
 		this.enabled.Add(_type);
 	}
 
-	public void DisableCallouts(XUiC_GamepadCalloutWindow.CalloutType _type)
-	{
-		this.enabled.Remove(_type);
-	}
-
 	public void SetCalloutsEnabled(XUiC_GamepadCalloutWindow.CalloutType _type, bool _enabled)
 	{
 		if (_enabled)
 		{
-			this.enabled.Add(_type);
+			this.EnableCallouts(_type, 0f);
 		}
 		else
 		{
-			this.enabled.Remove(_type);
+			this.DisableCallouts(_type);
 		}
+	}
+
+	public void DisableCallouts(XUiC_GamepadCalloutWindow.CalloutType _type)
+	{
+		this.enabled.Remove(_type);
 	}
 
 	/// <summary>The hints that show now: those of the enabled groups.</summary>

@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A grid of stack slots over a player's backpack or toolbelt: SetStacks shows the stacks, and a
-/// slot's change is written back to the player's items; a subclass hands the grid's stacks to its
-/// own owner (UpdateBackend).
+/// A grid of stack slots: over the player's backpack (or toolbelt) SetStacks shows the stacks as
+/// the grid opens, and a slot's change is written back to the player's items. Grids over other
+/// stacks (a container, a combine grid, a trap's ammo) override where their stacks come from and go
+/// (UpdateBackend hands the grid's stacks to their owner).
 /// </summary>
 public class XUiC_ItemStackGrid : XUiController
 {
@@ -38,9 +39,24 @@ public class XUiC_ItemStackGrid : XUiController
 	public override void OnOpen()
 	{
 		base.OnOpen();
-		if (this.StackLocation == XUiC_ItemStack.StackLocationTypes.ToolBelt || this.StackLocation == XUiC_ItemStack.StackLocationTypes.Backpack)
+		ItemStack[] stacks = this.GetSlots();
+		if (stacks != null)
 		{
-			this.SetStacks(this.StackLocation == XUiC_ItemStack.StackLocationTypes.ToolBelt ? this.xui.PlayerInventory.Toolbelt.GetSlots() : this.xui.playerUI.entityPlayer.bag.GetSlots());
+			this.SetStacks(stacks);
+		}
+	}
+
+	/// <summary>The stacks shown as the grid opens: the toolbelt's or the backpack's; null for other grids.</summary>
+	protected virtual ItemStack[] GetSlots()
+	{
+		switch (this.StackLocation)
+		{
+			case XUiC_ItemStack.StackLocationTypes.ToolBelt:
+				return this.xui.PlayerInventory.Toolbelt.GetSlots();
+			case XUiC_ItemStack.StackLocationTypes.Backpack:
+				return this.xui.playerUI.entityPlayer.bag.GetSlots();
+			default:
+				return null;
 		}
 	}
 

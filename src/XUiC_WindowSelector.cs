@@ -3,23 +3,24 @@ public class XUiC_WindowSelector : XUiController
 {
 	public const string ID = "windowpaging";
 
+	/// <summary>Highlights the tab (a button named after its window) of the named window.</summary>
+	public void SetSelected(string _name)
+	{
+		foreach (XUiController child in this.GetChildrenByType<XUiController>())
+		{
+			XUiV_Button tab = child.ViewComponent as XUiV_Button;
+			if (tab != null)
+			{
+				tab.Selected = tab.ID == _name;
+			}
+		}
+	}
+
 	/// <summary>Opens the menu header and the named window beside it.</summary>
 	public static void OpenSelectorAndWindow(EntityPlayerLocal _localPlayer, string _selectedPage)
 	{
 		GUIWindowManager windowManager = LocalPlayerUI.GetUIForPrimaryPlayer().windowManager;
 		windowManager.Open(XUiC_WindowSelector.ID, true, false, true);
 		windowManager.Open(_selectedPage, false, false, false);
-	}
-
-	/// <summary>The tab of the named window shows as selected, the others not.</summary>
-	public void SetSelected(string _page)
-	{
-		foreach (XUiController tab in this.children)
-		{
-			if (tab.ViewComponent is XUiV_Button)
-			{
-				((XUiV_Button)tab.ViewComponent).Selected = tab.ViewComponent.ID == _page;
-			}
-		}
 	}
 }

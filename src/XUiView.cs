@@ -35,13 +35,13 @@ public class XUiView
 
 	public bool EventOnPress;
 
+	/// <summary>Whether a click on the view plays the click sound.</summary>
+	public bool SoundPlayOnClick;
+
 	/// <summary>The text shown while the pointer is over the view.</summary>
 	public string ToolTip = string.Empty;
 
 	public bool EventOnHover;
-
-	/// <summary>A click on the view plays the click sound.</summary>
-	public bool SoundPlayOnClick;
 
 	public XUiView(string _id)
 	{

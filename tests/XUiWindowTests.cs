@@ -465,7 +465,7 @@ public class XUiWindowTests
             EntityVehicle vehicle = new GameObject("minibike").AddComponent<EntityVehicle>();
             vehicle.entityClass = EntityClass.FromString("minibike");
             vehicle.PopulatePartData();
-            vehicle.GetVehicle().Parts.Add(new VehiclePart { itemValue = ItemClass.GetItem("resourceRockSmall") });
+            vehicle.GetVehicle().FindPart<VPBattery>().SetItemValue(ItemClass.GetItem("resourceRockSmall"));
             vehicle.bag.SetSlot(0, LocalGame.Stack("resourceWood", 3));
             XUiC_VehicleWindowGroup group = LocalGame.Group<XUiC_VehicleWindowGroup>(XUiC_VehicleWindowGroup.ID);
             XUiC_WindowNonPagingHeader header = Header(group);
@@ -473,13 +473,15 @@ public class XUiWindowTests
             XUiC_VehicleContainer bag = LocalGame.Add<XUiC_VehicleContainer>(group, "bag");
             XUiC_ItemStack[] slots = { LocalGame.Add<XUiC_ItemStack>(bag, "slot0"), LocalGame.Add<XUiC_ItemStack>(bag, "slot1") };
             XUiV_Label speed = Label(LocalGame.Add<XUiC_VehicleStats>(group, "stats"), "speed", "{maxspeed}");
-            XUiC_BasePartStack part = LocalGame.Add<XUiC_BasePartStack>(LocalGame.Add<XUiC_VehiclePartStackGrid>(group, "parts"), "part0");
+            XUiC_VehiclePartStackGrid partGrid = LocalGame.Add<XUiC_VehiclePartStackGrid>(group, "parts");
+            XUiC_BasePartStack[] parts = vehicle.GetVehicle().Parts.Select(_p => LocalGame.Add<XUiC_BasePartStack>(partGrid, "part")).ToArray();
             Xui.AddWindowGroup(group.WindowGroup);
             group.CurrentVehicleEntity = vehicle;
             Windows.Open(XUiC_VehicleWindowGroup.ID, true);
             Assert.Equal("xuiVehicle", ((XUiV_Label)header.GetChildById("lblName").ViewComponent).Text);
             Assert.Equal("9", speed.Text);
-            Assert.Equal("resourceRockSmall", part.ItemStack.itemValue.ItemClass.GetItemName());
+            Assert.Equal(new[] { true, true, true, true, false }, parts.Select(_p => _p.ItemStack.IsEmpty()));
+            Assert.Equal("resourceRockSmall", parts[4].ItemStack.itemValue.ItemClass.GetItemName());
             Assert.Equal(3, slots[0].ItemStack.count);
             Assert.Same(player, vehicle.InteractingPlayer);
             slots[1].ItemStack = LocalGame.Stack("resourceRockSmall", 2);

@@ -2,7 +2,7 @@ using InControl;
 
 namespace GUI_2
 {
-	/// <summary>The controller button icons and the input style (keyboard and mouse, or a gamepad) they follow.</summary>
+	/// <summary>Helpers of the in-game UI: the controller button icons and the input style (keyboard and mouse, or a gamepad) they follow, and the keys bound to actions.</summary>
 	public static class UIUtils
 	{
 		public enum ButtonIcon
@@ -12,7 +12,10 @@ namespace GUI_2
 			FaceButtonWest,
 			FaceButtonNorth,
 			CancelButton,
-			RightStickLeftRight
+			LeftStick,
+			RightStickLeftRight,
+			LeftTrigger,
+			RightTrigger
 		}
 
 		public enum InputStyle
@@ -30,6 +33,12 @@ namespace GUI_2
 			return _playerInput != null && _playerInput.GUIActions.LastInputType == BindingSourceType.DeviceBindingSource ? UIUtils.InputStyle.Gamepad : UIUtils.InputStyle.Keyboard;
 		}
 
+		/// <summary>The font of the button glyphs for the input style: a bitmap font, which this UI does not use (every font is TrueType).</summary>
+		public static UIFont GetGamepadFont(UIUtils.InputStyle _style)
+		{
+			return null;
+		}
+
 		/// <summary>The button's sprite in the button icon atlases: named after the button.</summary>
 		public static string GetSpriteName(UIUtils.ButtonIcon _icon)
 		{
@@ -39,6 +48,19 @@ namespace GUI_2
 		public static string GetButtonIconAtlasName(UIUtils.InputStyle _style)
 		{
 			return "ButtonIcons" + _style;
+		}
+
+		/// <summary>The key bound to the action as the UI shows it ("[E]"), from the second action when the first has none; empty without a binding.</summary>
+		public static string GetKeybindString(PlayerAction _action, PlayerAction _secondaryAction)
+		{
+			foreach (PlayerAction action in new[] { _action, _secondaryAction })
+			{
+				if (action != null && action.Bindings.Count > 0)
+				{
+					return "[" + action.Bindings[0].Name + "]";
+				}
+			}
+			return string.Empty;
 		}
 	}
 }

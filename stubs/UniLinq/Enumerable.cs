@@ -31,6 +31,11 @@ namespace UniLinq
             return System.Linq.Enumerable.ThenByDescending(_source, _key);
         }
 
+        public static IEnumerable<T> OrderByDescending<T, TKey>(this IEnumerable<T> _source, Func<T, TKey> _keySelector)
+        {
+            return System.Linq.Enumerable.OrderByDescending(_source, _keySelector);
+        }
+
         public static bool All<T>(this IEnumerable<T> _source, Func<T, bool> _predicate)
         {
             return System.Linq.Enumerable.All(_source, _predicate);

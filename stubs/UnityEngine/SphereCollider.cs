@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.SphereCollider (engine physics): a sphere that keeps its centre and radius.
+// Stand-in for UnityEngine.SphereCollider (engine physics): a sphere about a point of its object, taken
+// by the physics queries as the box around it.
 namespace UnityEngine
 {
     public class SphereCollider : Collider
@@ -9,7 +10,12 @@ namespace UnityEngine
 
         public override Bounds bounds
         {
-            get { return WorldBox(center, Vector3.one * (2f * radius)); }
+            get
+            {
+                Vector3 scale = transform.lossyScale;
+                float r = radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Max(Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
+                return new Bounds(transform.TransformPoint(center), Vector3.one * (2f * r));
+            }
         }
     }
 }
