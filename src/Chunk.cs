@@ -216,6 +216,19 @@ public class Chunk
         this.textures[i] = (faces & ~(0xFFL << shift)) | ((long)(_idx & 0xFF) << shift);
     }
 
+    /// <summary>The texture indices of all six faces of the cell, 8 bits a face (face j in bits j*8 to j*8+7).</summary>
+    public long GetTextureFull(int _x, int _y, int _z)
+    {
+        long faces;
+        this.textures.TryGetValue(index(_x, _y, _z), out faces);
+        return faces;
+    }
+
+    public void SetTextureFull(int _x, int _y, int _z, long _faces)
+    {
+        this.textures[index(_x, _y, _z)] = _faces;
+    }
+
     public int GetTextureFace(int _x, int _y, int _z, BlockFace _face)
     {
         long faces;
@@ -226,6 +239,25 @@ public class Chunk
     public sbyte GetDensity(int _x, int _y, int _z)
     {
         return this.densities[index(_x, _y, _z)];
+    }
+
+    /// <summary>Calls the action for each cell that holds a block (no air), skipping the child cells of blocks of several cells unless _bIncludeChilds.</summary>
+    public void LoopOverAllNoneEmptyNoneChilds(System.Action<int, int, int, BlockValue> _action, bool _bIncludeChilds)
+    {
+        for (int y = 0; y < kHeight; y++)
+        {
+            for (int z = 0; z < kSize; z++)
+            {
+                for (int x = 0; x < kSize; x++)
+                {
+                    BlockValue bv = this.GetBlock(x, y, z);
+                    if (!bv.isair && (_bIncludeChilds || !bv.ischild))
+                    {
+                        _action(x, y, z, bv);
+                    }
+                }
+            }
+        }
     }
 
     /// <summary>Sets the cell's density; returns the old one.</summary>

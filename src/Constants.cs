@@ -10,4 +10,6 @@ public static class Constants
     public const int cEnemySenseMemory = 60;
     public const float cDefaultCameraFieldOfView = 65f;
     public static readonly bool IsWebPlayer = false;
+    /// <summary>The block a prefab's cells hold where the terrain is to fill them (terrainFiller, id 27 in blocks.xml).</summary>
+    public static readonly BlockValue cTerrainFillerBlockValue = new BlockValue(27u);
 }

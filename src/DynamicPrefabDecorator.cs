@@ -11,6 +11,11 @@ public class DynamicPrefabDecorator
     /// <summary>The prefabs placed in the world so far.</summary>
     private List<PrefabInstance> instances = new List<PrefabInstance>();
 
+    public List<PrefabInstance> GetPrefabs()
+    {
+        return this.instances;
+    }
+
     /// <summary>Places the named prefab at the position (its box's lowest corner) with the quarter turns.</summary>
     public PrefabInstance AddPrefab(Prefab _prefab, string _name, Vector3i _position, byte _rotation)
     {

@@ -38,6 +38,14 @@ public class Entity : MonoBehaviour
     /// <summary>What the entity rides, or null.</summary>
     public Entity AttachedToEntity;
 
+    /// <summary>What spawned the entity.</summary>
+    private EnumSpawnerSource spawnerSource;
+
+    public void SetSpawnerSource(EnumSpawnerSource _spawnerSource)
+    {
+        this.spawnerSource = _spawnerSource;
+    }
+
     public Vector3 GetPosition()
     {
         return this.position;

@@ -9,13 +9,6 @@ public class EntityEnemy : EntityAlive
     /// <summary>Keeps the chunks around it loaded while set.</summary>
     public bool bIsChunkObserver;
 
-    private EnumSpawnerSource spawnerSource;
-
-    public void SetSpawnerSource(EnumSpawnerSource _spawnerSource)
-    {
-        this.spawnerSource = _spawnerSource;
-    }
-
     /// <summary>How it walks (its class's "WalkType"); sleeper blocks may exclude some.</summary>
     public int GetWalkType()
     {

@@ -5,5 +5,6 @@ public enum EnumSpawnerSource
 {
     Unknown,
     Dynamic,
+    StaticSpawner,
     Biome
 }

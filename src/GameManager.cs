@@ -72,6 +72,9 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     /// <summary>On the server: the tile entities a player holds open, with that player's entity id.</summary>
     public Dictionary<TileEntity, int> lockedTileEntities = new Dictionary<TileEntity, int>();
 
+    /// <summary>The places where players may spawn in the world.</summary>
+    private SpawnPointList spawnPointList = new SpawnPointList();
+
     protected void Awake()
     {
         Instance = this;
@@ -600,5 +603,10 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     public void GameMessageClient(EnumGameMessages _type, string _msg, string _mainName)
     {
         Log.Out("{0} (from '{1}'): {2}", _type, string.IsNullOrEmpty(_mainName) ? "Server" : _mainName, _msg);
+    }
+
+    public SpawnPointList GetSpawnPointList()
+    {
+        return this.spawnPointList;
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 /// <summary>
@@ -85,6 +86,12 @@ public static class GameUtils
     public static ulong DayTimeToWorldTime(int _day, int _hour, int _min)
     {
         return (ulong)(_day - 1) * TicksPerDay + (ulong)_hour * 1000 + ((ulong)_min * 1000 + 59) / 60;
+    }
+
+    /// <summary>The placed prefab whose box holds the block, or null.</summary>
+    public static PrefabInstance FindPrefabForBlockPos(List<PrefabInstance> _prefabs, Vector3i _pos)
+    {
+        return _prefabs.Find(_p => _pos.x >= _p.boundingBoxPosition.x && _pos.x < _p.boundingBoxPosition.x + _p.boundingBoxSize.x && _pos.y >= _p.boundingBoxPosition.y && _pos.y < _p.boundingBoxPosition.y + _p.boundingBoxSize.y && _pos.z >= _p.boundingBoxPosition.z && _pos.z < _p.boundingBoxPosition.z + _p.boundingBoxSize.z);
     }
 
     /// <summary>

@@ -22,5 +22,6 @@ public enum NetPackageType : byte
     TileEntityCreate,
     Weather,
     DistantPOIs,
-    EntitySetSkillLevelServer
+    EntitySetSkillLevelServer,
+    ConsoleCmdServer
 }

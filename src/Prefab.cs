@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Xml;
 
 /// <summary>
@@ -18,7 +19,24 @@ public class Prefab
     public string distantPOIOverride;
     public float distantPOIYOffset;
 
+    /// <summary>The prefab's sleeper volumes: each one's corner within the prefab, size and game stage group.</summary>
+    public List<Vector3i> SleeperVolumesStart = new List<Vector3i>();
+    public List<Vector3i> SleeperVolumesSize = new List<Vector3i>();
+    public List<string> SleeperVolumesGroup = new List<string>();
+
     private BlockValue?[] blocks;
+
+    /// <summary>
+    /// A sleeper volume at _relPos within the prefab (placed at _bbPos as _prefabInstanceName) with the
+    /// size and group; the world editor gets a box round it.
+    /// </summary>
+    public void AddSleeperVolume(string _prefabInstanceName, Vector3i _bbPos, Vector3i _relPos, Vector3i _size, string _groupName)
+    {
+        this.SleeperVolumesStart.Add(_relPos);
+        this.SleeperVolumesSize.Add(_size);
+        this.SleeperVolumesGroup.Add(_groupName);
+        SelectionBoxManager.Instance.AddSelectionBox("SleeperVolume", _prefabInstanceName + "_" + (this.SleeperVolumesStart.Count - 1), _bbPos + _relPos, _size, false);
+    }
 
     public static Prefab Load(string _file)
     {

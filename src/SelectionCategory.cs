@@ -4,4 +4,6 @@ public class SelectionCategory
 	public string name;
 
 	public bool visible = true;
+
+	public System.Collections.Generic.Dictionary<string, SelectionBox> boxes = new System.Collections.Generic.Dictionary<string, SelectionBox>();
 }

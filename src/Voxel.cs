@@ -3,13 +3,16 @@ using UnityEngine;
 /// <summary>
 /// Rays through the world's blocks: a walk from cell to cell along the ray (all blocks lie on one
 /// layer, which any mask but 0 includes). A hit is a block that blocks movement; HitBlockPos and
-/// HitDistance tell where the last ray met it.
+/// HitDistance (and voxelRayHitInfo, with the point) tell where the last ray met it.
 /// </summary>
 public static class Voxel
 {
     public static Vector3i HitBlockPos;
 
     public static float HitDistance;
+
+    /// <summary>The point and block the last ray hit.</summary>
+    public static WorldRayHitInfo voxelRayHitInfo = new WorldRayHitInfo();
 
     /// <summary>The same ray; the hit mask names no other kind of hit here.</summary>
     public static bool Raycast(World _world, Ray _ray, float _distance, int _layerMask, int _hitMask, float _radius)
@@ -44,6 +47,8 @@ public static class Voxel
             {
                 HitBlockPos = cell;
                 HitDistance = travelled;
+                voxelRayHitInfo.hit.blockPos = cell;
+                voxelRayHitInfo.hit.pos = origin + dir * travelled;
                 return true;
             }
             int axis = next[0] < next[1] ? (next[0] < next[2] ? 0 : 2) : (next[1] < next[2] ? 1 : 2);

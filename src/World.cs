@@ -130,6 +130,25 @@ public class World : WorldBase
         return this.Entities.list.Find(_e => _e is EntityPlayerLocal) as EntityPlayerLocal;
     }
 
+    /// <summary>Sets the density of the cell at the position, in its loaded chunk, and marks the chunk modified.</summary>
+    public void SetDensity(int _clrIdx, Vector3i _pos, sbyte _density, bool _bForceDensity)
+    {
+        Chunk chunk = this.GetChunkFromWorldPos(_pos);
+        if (chunk != null)
+        {
+            Vector3i local = World.toBlock(_pos);
+            chunk.SetDensity(local.x, local.y, local.z, _density);
+            chunk.isModified = true;
+        }
+    }
+
+    /// <summary>The entity id of the player on this machine, -1 without one.</summary>
+    public int GetLocalPlayerId()
+    {
+        EntityPlayerLocal player = this.GetLocalPlayer();
+        return player == null ? -1 : player.entityId;
+    }
+
     public override TileEntity GetTileEntity(int _clrIdx, Vector3i _pos)
     {
         Chunk chunk = this.ChunkClusters[_clrIdx].GetChunkSync(toChunkXZ(_pos.x), toChunkXZ(_pos.z));

@@ -131,10 +131,13 @@ public class XUiC_PrefabList : XUiController
         // The flag is flipped here rather than read from the new value. Update copies it back to
         // the button every frame.
         isTestSphereEnabled = !isTestSphereEnabled;
-        // The layer sits one below 4 minus the loaded prefab's yOffset. For example, yOffset 1
-        // gives 2, and with no prefab loaded it is 3.
-        layerTestY = ((ConsoleCmdPrefab.LoadedPrefab != null) ? (4 - ConsoleCmdPrefab.LoadedPrefab.yOffset) : 4);
-        layerTestY--;
+        // Turned on, the layer sits one below 4 minus the loaded prefab's yOffset. For example,
+        // yOffset 1 gives 2, and with no prefab loaded it is 3. Turned off, it goes from where it is.
+        if (isTestSphereEnabled)
+        {
+            layerTestY = ((ConsoleCmdPrefab.LoadedPrefab != null) ? (4 - ConsoleCmdPrefab.LoadedPrefab.yOffset) : 4);
+            layerTestY--;
+        }
         TestCircleLayer(isTestSphereEnabled);
     }
 
@@ -170,7 +173,11 @@ public class XUiC_PrefabList : XUiController
     private void layerUpPressed(XUiController _sender, OnPressEventArgs _e)
     {
         // The layer moves by removing it at the old height, changing the height, then adding it at
-        // the new height.
+        // the new height; there is none to move while it is off.
+        if (!isTestSphereEnabled)
+        {
+            return;
+        }
         TestCircleLayer(false);
         layerTestY++;
         TestCircleLayer(true);
@@ -178,6 +185,10 @@ public class XUiC_PrefabList : XUiController
 
     private void layerDownPressed(XUiController _sender, OnPressEventArgs _e)
     {
+        if (!isTestSphereEnabled)
+        {
+            return;
+        }
         TestCircleLayer(false);
         layerTestY--;
         TestCircleLayer(true);
@@ -214,11 +225,12 @@ public class XUiC_PrefabList : XUiController
                     for (int j = 0; j < 6; j++)
                     {
                         // Each slot is masked to 8 bits, so a source value outside 0 to 255 never
-                        // matches.
+                        // matches, and the destination is masked the same way so that it stays in
+                        // its slot.
                         if ((textureFull >> j * 8 & 0xFF) == sourceType)
                         {
                             textureFull &= ~(255L << (j * 8 & 63));
-                            textureFull |= (long)destType << (j * 8 & 63);
+                            textureFull |= (long)(destType & 0xFF) << (j * 8 & 63);
                             flag = true;
                         }
                     }

@@ -99,7 +99,7 @@ public class XUiC_SpawnMenu : XUiController
             // spans -7..+7. The position is relative to the prefab's box: a hit at (107,40,207)
             // with the box at (100,38,200) gives (0,2,0).
             Vector3i size = new Vector3i(15, 3, 15);
-            prefabInstance.prefab.AddSleeperVolume(prefabInstance.name, prefabInstance.boundingBoxPosition, blockPosition - prefabInstance.boundingBoxPosition - new Vector3i(size.x / 2, 0, size.z / 2), size, GameStageGroup.defaultGroupName);
+            prefabInstance.prefab.AddSleeperVolume(prefabInstance.filename, prefabInstance.boundingBoxPosition, blockPosition - prefabInstance.boundingBoxPosition - new Vector3i(size.x / 2, 0, size.z / 2), size, GameStageGroup.defaultGroupName);
         }
     }
 
