@@ -126,9 +126,9 @@ public class XUiC_CreativeWindow : XUiController
         windowLabelCounter = (XUiV_Label)GetChildById("windowLabelCounter").ViewComponent;
         totalResultsLabel = (XUiV_Label)GetChildById("totalResultsLabel").ViewComponent;
         XUiController childById1 = GetChildById("btnBack");
-        childById1.OnPress += new XUiEvent_OnPressEventHandler(this.btnForward_OnPress);
+        childById1.OnPress += new XUiEvent_OnPressEventHandler(this.btnBack_OnPress);
         XUiController childById2 = GetChildById("btnForward");
-        childById2.OnPress += new XUiEvent_OnPressEventHandler(this.btnBack_OnPress);
+        childById2.OnPress += new XUiEvent_OnPressEventHandler(this.btnForward_OnPress);
         // Created once so that Update passes the same delegates to HandlePaging every frame
         // instead of building new ones.
         pageBackDelegate = PageBackward;
@@ -210,6 +210,7 @@ public class XUiC_CreativeWindow : XUiController
         this.Page = 0;
         this.stackGrid.Page = 0;
         this.SearchType = SearchTypes.All;
+        currentCategoryIndex = 0;
         FilterByType(this.searchInput.Text);
         this.stackGrid.SetSlots(DisplayItemList.ToArray());
     }

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The controller button hints at the bottom of the screen, in groups by what the pointer is over;
-/// a group shows while it is enabled.
+/// a group shows while it is enabled. The window's callout rows show the hints that show; the
+/// window becomes the UI's callout window as it is built.
 /// </summary>
 public class XUiC_GamepadCalloutWindow : XUiController
 {
@@ -29,6 +30,27 @@ public class XUiC_GamepadCalloutWindow : XUiController
 	private readonly Dictionary<XUiC_GamepadCalloutWindow.CalloutType, List<XUiC_GamepadCalloutWindow.Callout>> callouts = new Dictionary<XUiC_GamepadCalloutWindow.CalloutType, List<XUiC_GamepadCalloutWindow.Callout>>();
 
 	private readonly HashSet<XUiC_GamepadCalloutWindow.CalloutType> enabled = new HashSet<XUiC_GamepadCalloutWindow.CalloutType>();
+
+	public override void Init()
+	{
+		base.Init();
+		this.xui.calloutWindow = this;
+	}
+
+	public override void Update(float _dt)
+	{
+		base.Update(_dt);
+		List<XUiC_GamepadCalloutWindow.Callout> shown = this.GetShownCallouts();
+		XUiC_GamepadCallout[] rows = this.GetChildrenByType<XUiC_GamepadCallout>();
+		for (int i = 0; i < rows.Length; i++)
+		{
+			rows[i].ViewComponent.IsVisible = i < shown.Count;
+			if (i < shown.Count)
+			{
+				rows[i].SetupCallout(shown[i].Icon, shown[i].Action);
+			}
+		}
+	}
 
 	public void AddCallout(GUI_2.UIUtils.ButtonIcon _icon, string _action, XUiC_GamepadCalloutWindow.CalloutType _type)
 	{

@@ -209,11 +209,11 @@ public class XUiC_ItemInfoWindow : XUiC_InfoWindow
 					int num6 = this.xui.Trader.Trader.GetMarkupByIndex(this.lastStackClickedForTrader.SlotIndex) * 20;
 					if (num6 > 0)
 					{
-						value = string.Format("xuiTraderItemCostIncreases", num6);
+						value = string.Format(Localization.Get("xuiTraderItemCostIncreases", string.Empty), num6);
 					}
 					else if (num6 < 0)
 					{
-						value = string.Format("xuiTraderItemCostDecreases", num6);
+						value = string.Format(Localization.Get("xuiTraderItemCostDecreases", string.Empty), num6);
 					}
 				}
 				return true;

@@ -1,7 +1,7 @@
 /// <summary>
-/// A text box: it keeps the text typed into it and tells the listeners of OnChangeHandler of each
-/// change (a change from code too). The keys that submit or abort the input belong to the UI
-/// library's input widget.
+/// A text box: it keeps the text typed into it and tells the listeners of OnChangeHandler when the
+/// text changes (from code too; the same text again is no change). The keys that submit or abort
+/// the input belong to the UI library's input widget.
 /// </summary>
 public class XUiC_TextInput : XUiController
 {
@@ -26,6 +26,10 @@ public class XUiC_TextInput : XUiController
 		}
 		set
 		{
+			if (this.text == (value ?? string.Empty))
+			{
+				return;
+			}
 			this.text = value ?? string.Empty;
 			XUiV_Label label = XUiC_SimpleButton.FindView<XUiV_Label>(this);
 			if (label != null)

@@ -60,7 +60,7 @@ public class XUiC_TraderItemList : XUiController {
                 InfoWindow.SetItemStack(selectedEntry);
                 CurrentItem = selectedEntry.Item;
             } else {
-                InfoWindow.SetItemStack(null);
+                InfoWindow.SetItemStack((XUiC_TraderItemEntry)null);
                 CurrentItem = null;
             }
         }
