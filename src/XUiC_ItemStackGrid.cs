@@ -34,6 +34,7 @@ public class XUiC_ItemStackGrid : XUiController
 			slots.Add(slot);
 		}
 		this.itemControllers = slots.ToArray();
+		this.items = slots.ConvertAll(_slot => _slot.ItemStack).ToArray();
 	}
 
 	public override void OnOpen()

@@ -3,25 +3,17 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The game's windows of the second part (map to world list), each opened in the local game and used as a player would.</summary>
+/// <summary>The player's XUi windows, built as the loader would (their controllers in code) and driven in the local game.</summary>
 public class XUiWindowTests
 {
-    private static XUi Xui
-    {
-        get { return LocalGame.Xui; }
-    }
+    private static readonly List<string> log = new List<string>();
 
-    private static GUIWindowManager Windows
+    private static void Capture(string _text, string _trace, LogType _type)
     {
-        get { return LocalPlayerUI.primaryUI.windowManager; }
-    }
-
-    /// <summary>A window of the group whose controller is T.</summary>
-    private static T Window<T>(XUiController _group, string _id) where T : XUiController, new()
-    {
-        XUiV_Window window = LocalGame.Add<T, XUiV_Window>(_group, _id);
-        window.ParseAttribute("anchor", "CenterCenter", _group);
-        return (T)window.Controller;
+        lock (log)
+        {
+            log.Add(_text);
+        }
     }
 
     private static XUiV_Label Label(XUiController _parent, string _id, string _binding = null)
@@ -34,752 +26,798 @@ public class XUiWindowTests
         return label;
     }
 
-    private static XUiV_Sprite Sprite(XUiController _parent, string _id)
+    private static XUiV_Button Button(XUiController _parent, string _id)
     {
-        return LocalGame.Add<XUiController, XUiV_Sprite>(_parent, _id);
+        return LocalGame.Add<XUiController, XUiV_Button>(_parent, _id);
     }
 
-    /// <summary>A tile entity of type T for the block at the player's feet, in the world's chunk there.</summary>
-    private static T BlockEntity<T>(EntityPlayer _player) where T : TileEntity
+    private static void Frames(int _count)
     {
-        Vector3i pos = new Vector3i((int)_player.position.x, 59, (int)_player.position.z);
-        Chunk chunk = GameManager.Instance.World.GetChunkFromWorldPos(pos.x, pos.y, pos.z);
-        T te = (T)System.Activator.CreateInstance(typeof(T), chunk);
-        te.localChunkPos = World.toBlock(pos);
-        chunk.AddTileEntity(te);
-        GameManager.Instance.lockedTileEntities[te] = _player.entityId;
-        return te;
-    }
-
-    private static XUiC_WindowNonPagingHeader Header(XUiController _group)
-    {
-        Xui.dragAndDrop = new XUiC_DragAndDropWindow { xui = Xui };
-        XUiC_WindowNonPagingHeader header = LocalGame.Add<XUiC_WindowNonPagingHeader>(_group, "header");
-        Label(header, "lblName");
-        return header;
-    }
-
-    /// <summary>The player presses and lets go of the activate key, a frame each.</summary>
-    private static void PressActivate()
-    {
-        InControl.PlayerAction activate = LocalPlayerUI.primaryUI.playerInput.PermanentActions.Activate;
-        foreach (bool pressed in new[] { false, true, false })
+        for (int i = 0; i < _count; i++)
         {
-            activate.UpdateWithState(pressed);
             EngineLoop.RunFrame();
         }
     }
 
+    /// <summary>The dragged stack's window, as the UI's drag and drop.</summary>
+    private static XUiC_DragAndDropWindow DragAndDrop()
+    {
+        XUiController group = LocalGame.Group<XUiController>("dragAndDrop");
+        XUiC_DragAndDropWindow drag = (XUiC_DragAndDropWindow)LocalGame.Add<XUiC_DragAndDropWindow, XUiV_Window>(group, "drag").Controller;
+        drag.ViewComponent.ParseAttribute("anchor", "CenterCenter", group);
+        LocalGame.Add<XUiC_ItemStack>(drag, "stack");
+        LocalGame.Xui.dragAndDrop = drag;
+        LocalGame.Open(group);
+        drag.InMenu = true;
+        return drag;
+    }
+
+    /// <summary>An item info window with the views it looks up.</summary>
+    private static XUiC_ItemInfoWindow ItemInfo(XUiController _parent, string _id)
+    {
+        XUiC_ItemInfoWindow info = LocalGame.Add<XUiC_ItemInfoWindow>(_parent, _id);
+        LocalGame.Add<XUiController, XUiV_Sprite>(info, "itemIconBacker");
+        LocalGame.Add<XUiController, XUiV_Sprite>(info, "nameIcon");
+        foreach (string label in new[] { "itemName", "itemType", "timeLeft", "expMultiplier" })
+        {
+            Label(info, label);
+        }
+        LocalGame.Add<XUiC_ItemActionList>(info, "itemActions");
+        LocalGame.Add<XUiC_ItemActionList>(info, "itemActionsTrading");
+        LocalGame.Add<XUiC_PartList>(info, "part_list");
+        LocalGame.Add<XUiC_Counter>(info, "counter");
+        return info;
+    }
+
     [Fact]
-    public void WaypointRowsSelectPageAndInviteRowsMarkTheMapUnderTheirOwnKeys()
+    public void SelectingAnActiveBuffShowsItsNameCuresHeldAndCausesNotHeld()
     {
         try
         {
             EntityPlayerLocal player = LocalGame.Start();
-            player.position = new Vector3(10f, 60f, 10f);
+            player.bag.SetSlot(0, LocalGame.Stack("foodCanBeef", 1));
+            XUiController stats = LocalGame.Group<XUiController>("windowStats");
+            XUiC_InfoWindow statsWindow = LocalGame.Add<XUiC_InfoWindow>(stats, "statsWindow");
+            ItemInfo(stats, "winItemInfoWindow");
+            LocalGame.Xui.AddWindowGroup(stats.WindowGroup);
+            XUiC_CharacterSheetWindowGroup sheet = LocalGame.Group<XUiC_CharacterSheetWindowGroup>("character");
+            XUiC_ActiveBuffList buffs = LocalGame.Add<XUiC_ActiveBuffList>(sheet, "buffs");
+            XUiV_Button buffEntry = LocalGame.Add<XUiC_ActiveBuffEntry, XUiV_Button>(buffs, "buff0");
+            XUiC_BuffInfoWindow info = LocalGame.Add<XUiC_BuffInfoWindow>(sheet, "buffInfo");
+            XUiV_Label name = Label(info, "buffName", "{buffname}");
+            LocalGame.Add<XUiC_ItemActionList>(info, "actionList");
+            XUiC_BuffItemList items = LocalGame.Add<XUiC_BuffItemList>(info, "items");
+            XUiV_Label cure = Label(LocalGame.Add<XUiC_BuffItemEntry>(items, "item0"), "amount0", "{cure} {amount}");
+            XUiC_BuffItemEntry causeEntry = LocalGame.Add<XUiC_BuffItemEntry>(items, "item1");
+            causeEntry.ParseAttribute("cost_color_not_enough", "[ff0000]{0}", items);
+            XUiV_Label cause = Label(causeEntry, "amount1", "{cure} {amount}");
+
+            // Without buffs the sheet's first selection is none: the stats window shows instead.
+            LocalGame.Open(sheet);
+            Frames(1);
+            Assert.True(statsWindow.ViewComponent.IsVisible);
+            Assert.True(LocalGame.Xui.PlayerEquipment.IsOpen);
+
+            MultiBuff buff = new MultiBuff(MultiBuffClass.FindClass("infection"));
+            player.Stats.Buffs.Add(buff);
+            player.Stats.Notifications.Add(new EntityUINotification { Buff = buff });
+            Frames(1);
+            LocalGame.Press(buffEntry);
+            Frames(1);
+            Assert.True(((XUiC_ActiveBuffEntry)buffEntry.Controller).Selected);
+            Assert.Equal("Infection", name.Label.text);
+            Assert.Equal("$ITEM_BUFFCURE 1", cure.Label.text);
+            Assert.Equal("$ITEM_BUFFCAUSES [ff0000]0", cause.Label.text);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    /// <summary>A crafting window group: categories, recipe list, header, recipe details with ingredients.</summary>
+    private class Crafting
+    {
+        public XUiC_CraftingWindowGroup Group;
+        public XUiC_CategoryList Categories;
+        public XUiV_Button[] Tabs = new XUiV_Button[2];
+        public XUiC_RecipeList Recipes;
+        public XUiV_Button[] Entries = new XUiV_Button[2];
+        public XUiV_Label Category;
+        public XUiV_Label Page;
+        public XUiV_Label Unlocked;
+        public XUiV_Label Name;
+        public XUiV_Label Time;
+        public XUiV_Label[] Ingredients = new XUiV_Label[2];
+
+        public Crafting()
+        {
+            this.Group = LocalGame.Group<XUiC_CraftingWindowGroup>("crafting");
+            XUiC_CraftingListInfo header = LocalGame.Add<XUiC_CraftingListInfo>(this.Group, "listInfo");
+            this.Categories = (XUiC_CategoryList)LocalGame.Add<XUiC_CategoryList, XUiV_Rect>(header, "categories").Controller;
+            string[] names = { "Tools", "Food" };
+            for (int i = 0; i < 2; i++)
+            {
+                XUiC_CategoryEntry tab = LocalGame.Add<XUiC_CategoryEntry>(this.Categories, "tab" + i);
+                this.Tabs[i] = Button(tab, "icoCategory");
+                tab.CategoryName = tab.CategoryDisplayName = names[i];
+                tab.SpriteName = "ui_game_symbol_" + names[i];
+            }
+            this.Recipes = LocalGame.Add<XUiC_RecipeList>(header, "recipes");
+            for (int i = 0; i < 2; i++)
+            {
+                this.Entries[i] = LocalGame.Add<XUiC_RecipeEntry, XUiV_Button>(this.Recipes, "entry" + i);
+                LocalGame.Add<XUiController, XUiV_Sprite>(this.Entries[i].Controller, "background");
+            }
+            this.Category = Label(header, "category");
+            LocalGame.Add<XUiController, XUiV_Sprite>(header, "icon");
+            this.Page = Label(header, "pageNumber");
+            this.Unlocked = Label(header, "recipesUnlocked");
+
+            XUiController craftInfo = LocalGame.Group<XUiController>("itemActionEntryCraftInfo");
+            LocalGame.Add<XUiC_InfoWindow>(craftInfo, "entityDescriptionInfo");
+            ItemInfo(craftInfo, "itemInfo");
+            LocalGame.Xui.AddWindowGroup(craftInfo.WindowGroup);
+            XUiC_CraftingInfoWindow info = LocalGame.Add<XUiC_CraftingInfoWindow>(this.Group, "info");
+            LocalGame.Add<XUiController, XUiV_Sprite>(info, "icon");
+            LocalGame.Add<XUiController, XUiV_Sprite>(info, "category");
+            Label(info, "description");
+            this.Name = Label(info, "name", "{label}");
+            this.Time = Label(info, "timer", "{itemtime}");
+            LocalGame.Add<XUiController>(info, "craftingtools");
+            LocalGame.Add<XUiController, XUiV_Sprite>(info, "WsToolName");
+            Label(info, "ToolName");
+            LocalGame.Add<XUiC_ItemActionList>(info, "itemActions");
+            LocalGame.Add<XUiC_RecipeCraftCount>(info, "count").Count = 1;
+            XUiC_IngredientList ingredients = LocalGame.Add<XUiC_IngredientList>(info, "ingredients");
+            for (int i = 0; i < 2; i++)
+            {
+                this.Ingredients[i] = Label(LocalGame.Add<XUiC_IngredientEntry>(ingredients, "ingredient" + i), "line", "{ingredientname} {itemcontrols-storeditemcount}/{itemcontrols-needitemcount}");
+            }
+            LocalGame.Open(this.Group);
+            this.Recipes.SetRecipeDataByIngredientStack(ItemStack.Empty);
+        }
+
+        public string[] Shown
+        {
+            get
+            {
+                return this.Entries.Select(_e => ((XUiC_RecipeEntry)_e.Controller).Recipe).Where(_r => _r != null).Select(_r => _r.GetName()).ToArray();
+            }
+        }
+    }
+
+    [Fact]
+    public void ACategoryTabShowsItsRecipesAndNamesTheCategoryInTheHeader()
+    {
+        try
+        {
+            LocalGame.Start();
+            Crafting crafting = new Crafting();
+            Assert.Equal(2, crafting.Shown.Length);
+            LocalGame.Press(crafting.Tabs[0]);
+            Frames(1);
+            Assert.Equal("Tools", crafting.Categories.GetCategory());
+            Assert.True(crafting.Tabs[0].Selected);
+            Assert.Equal(new[] { "meleeToolStoneAxe" }, crafting.Shown);
+            Assert.Equal("Tools", crafting.Category.Text);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void TheRecipeListHeaderCountsUnlockedRecipesAndShowsThePage()
+    {
+        try
+        {
+            LocalGame.Start();
+            Crafting crafting = new Crafting();
+            CraftingManager.LockRecipe("terrStone", true);
+            crafting.Recipes.Page = 1;
+            Frames(1);
+            Assert.Equal("2", crafting.Page.Text);
+            Assert.Equal("2/1", crafting.Unlocked.Text);
+            CraftingManager.LockRecipe("terrStone", false);
+            Frames(1);
+            Assert.Equal("3/0", crafting.Unlocked.Text);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void PressingARecipeShowsItsNameCraftTimeAndIngredientsHeld()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            player.bag.SetSlot(0, LocalGame.Stack("resourceWood", 1));
+            Crafting crafting = new Crafting();
+            LocalGame.Press(crafting.Entries.First(_e => ((XUiC_RecipeEntry)_e.Controller).Recipe.GetName() == "meleeToolStoneAxe"));
+            Frames(2);
+            Assert.Equal("MELEETOOLSTONEAXE", crafting.Name.Text);
+            Assert.Equal("00 01", crafting.Time.Text);
+            Assert.Equal(new[] { "resourceWood 1/2", "resourceRockSmall 0/3" }, crafting.Ingredients.Select(_l => _l.Text));
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    /// <summary>The character frame with the labels it looks up.</summary>
+    private static XUiC_CharacterFrameWindow Frame(XUiController _group, out XUiV_Label _name, out XUiV_Label _concussive, out XUiV_Button _preview)
+    {
+        XUiC_CharacterFrameWindow frame = LocalGame.Add<XUiC_CharacterFrameWindow>(_group, "frame");
+        _preview = Button(frame, "characterPreview");
+        Label(frame, "itemLevel");
+        _name = Label(frame, "itemName");
+        LocalGame.Add<XUiController, XUiV_Texture>(frame, "characterPreviewTexture");
+        _concussive = Label(frame, "text-concussive");
+        foreach (string id in new[] { "text-puncture", "text-radiant", "text-moldy", "text-insulation", "text-fireproof", "text-electrical" })
+        {
+            Label(frame, id);
+        }
+        return frame;
+    }
+
+    [Fact]
+    public void TheCharacterSheetShowsThePlayerAndEquipsTheItemDroppedOnThePreview()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            XUiC_WindowSelector selector = LocalGame.Add<XUiC_WindowSelector>(LocalGame.Xui.FindWindowGroupByName(XUiC_WindowSelector.ID), "selector");
+            XUiV_Button tab = Button(selector, "character");
+            selector.Init();
+            XUiC_DragAndDropWindow drag = DragAndDrop();
+            XUiC_CharacterSheetWindowGroup sheet = LocalGame.Group<XUiC_CharacterSheetWindowGroup>("character");
+            XUiV_Label name;
+            XUiV_Label concussive;
+            XUiV_Button preview;
+            Frame(sheet, out name, out concussive, out preview);
+            LocalGame.Open(sheet);
+            Frames(1);
+            GUIWindowManager windows = LocalPlayerUI.primaryUI.windowManager;
+            Assert.True(windows.IsWindowOpen("character") && windows.IsWindowOpen(XUiC_WindowSelector.ID) && windows.IsWindowOpen("backpack"));
+            Assert.True(tab.Selected);
+            Assert.Equal(player.EntityName.ToUpper(), name.Text);
+            Assert.Equal("0%", concussive.Text);
+
+            drag.CurrentStack = LocalGame.Stack("apparelShirt", 1);
+            LocalGame.Press(preview);
+            Frames(1);
+            Assert.True(drag.CurrentStack.IsEmpty());
+            Assert.Equal("apparelShirt", player.equipment.GetSlotItem(Equipment.GetSlotIndex(3, 1)).ItemClass.GetItemName());
+            Assert.Equal("5%", concussive.Text);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    /// <summary>The worn-equipment grid: ten stacks, one a body slot.</summary>
+    private static XUiC_EquipmentStackGrid EquipmentGrid(XUiController _group, out XUiV_Button[] _stacks)
+    {
+        XUiC_EquipmentStackGrid grid = LocalGame.Add<XUiC_EquipmentStackGrid>(_group, "equipment");
+        _stacks = new XUiV_Button[10];
+        for (int i = 0; i < _stacks.Length; i++)
+        {
+            _stacks[i] = LocalGame.Add<XUiC_EquipmentStack, XUiV_Button>(grid, "slot" + i);
+        }
+        return grid;
+    }
+
+    [Fact]
+    public void TheEquipmentGridShowsWornItemsAndWearsTheStackDroppedInASlot()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            XUiC_DragAndDropWindow drag = DragAndDrop();
+            XUiC_CharacterSheetWindowGroup sheet = LocalGame.Group<XUiC_CharacterSheetWindowGroup>("character");
+            XUiV_Label name;
+            XUiV_Label concussive;
+            XUiV_Button preview;
+            Frame(sheet, out name, out concussive, out preview);
+            XUiV_Button[] stacks;
+            XUiC_EquipmentStackGrid grid = EquipmentGrid(sheet, out stacks);
+            player.equipment.SetSlotItem(Equipment.GetSlotIndex(3, 2), ItemClass.GetItem("armorChest"), true);
+            LocalGame.Open(sheet);
+            Frames(1);
+            XUiC_EquipmentStack chest = (XUiC_EquipmentStack)stacks[(int)EquipmentSlots.ChestArmor].Controller;
+            XUiC_EquipmentStack shirt = (XUiC_EquipmentStack)stacks[(int)EquipmentSlots.Shirt].Controller;
+            Assert.Equal("armorChest", chest.ItemValue.ItemClass.GetItemName());
+            Assert.True(shirt.ItemStack.IsEmpty());
+
+            // A stack that is not worn there stays dragged; a shirt goes on in the shirt slot.
+            drag.CurrentStack = LocalGame.Stack("apparelShirt", 1);
+            LocalGame.Press(chest.ViewComponent);
+            Assert.Equal("apparelShirt", drag.CurrentStack.itemValue.ItemClass.GetItemName());
+            LocalGame.Press(shirt.ViewComponent);
+            Assert.True(drag.CurrentStack.IsEmpty());
+            Assert.Equal("apparelShirt", player.equipment.GetSlotItem(Equipment.GetSlotIndex(3, 1)).ItemClass.GetItemName());
+            shirt.Hovered(true);
+            Assert.Equal("5%", concussive.Text);
+
+            // Taking the armour off empties its slot.
+            LocalGame.Press(chest.ViewComponent);
+            Assert.Equal("armorChest", drag.CurrentStack.itemValue.ItemClass.GetItemName());
+            Assert.True(player.equipment.GetSlotItem(Equipment.GetSlotIndex(3, 2)).IsEmpty());
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void TheEquipmentGridKeepsOneStackPerSlotAcrossRefreshes()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            XUiC_CharacterSheetWindowGroup sheet = LocalGame.Group<XUiC_CharacterSheetWindowGroup>("character");
+            XUiV_Button[] stacks;
+            XUiC_EquipmentStackGrid grid = EquipmentGrid(sheet, out stacks);
+            LocalGame.Open(sheet);
             for (int i = 0; i < 3; i++)
             {
-                player.Waypoints.Add(new Waypoint { pos = new Vector3i(20 + 10 * i, 60, 10), name = "wp" + i, icon = "ui_game_symbol_bed" });
+                LocalGame.Xui.PlayerEquipment.RefreshEquipment();
+                Frames(1);
             }
-            XUiController group = LocalGame.Group<XUiController>("map");
-            XUiController grid = LocalGame.Add<XUiController>(group, "waypoints");
-            XUiC_MapWaypointList list = LocalGame.Add<XUiC_MapWaypointList>(grid, "waypointTabList");
-            XUiC_MapWaypointListEntry[] rows = new XUiC_MapWaypointListEntry[2];
-            for (int i = 0; i < rows.Length; i++)
-            {
-                rows[i] = LocalGame.Add<XUiC_MapWaypointListEntry>(grid, "row" + i);
-                LocalGame.Add<XUiController, XUiV_Button>(rows[i], "background").EventOnPress = true;
-                foreach (string id in new[] { "sprite", "tracking" })
-                {
-                    Sprite(rows[i], id);
-                }
-                Label(rows[i], "name");
-                Label(rows[i], "distance");
-            }
-            XUiController invites = LocalGame.Add<XUiController>(group, "invites");
-            XUiC_MapInvitesList inviteList = LocalGame.Add<XUiC_MapInvitesList>(invites, "invitesTabList");
-            XUiC_MapInvitesListEntry[] inviteRows = new XUiC_MapInvitesListEntry[2];
-            for (int i = 0; i < inviteRows.Length; i++)
-            {
-                inviteRows[i] = LocalGame.Add<XUiC_MapInvitesListEntry>(invites, "invite" + i);
-                LocalGame.Add<XUiController, XUiV_Button>(inviteRows[i], "background").EventOnPress = true;
-                Sprite(inviteRows[i], "icon");
-                Label(inviteRows[i], "name");
-                Label(inviteRows[i], "distance");
-            }
+            Assert.Equal(10, grid.GetSlots().Length);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void TheLayerSelectorStepsThroughTheFourLayersBothWays()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiController group = LocalGame.Group<XUiController>("layers");
+            XUiC_LayerSelector selector = LocalGame.Add<XUiC_LayerSelector>(group, "selector");
+            XUiV_Label value = Label(selector, "currentValue");
+            XUiV_Button back = Button(selector, "btnBack");
+            XUiV_Button forward = Button(selector, "btnForward");
+            List<int> layers = new List<int>();
+            selector.OnSelectedLayerChanged += layers.Add;
+            LocalGame.Open(group);
+            Assert.Equal("Base", value.Text);
+            LocalGame.Press(back);
+            Assert.Equal("Outer", value.Text);
+            LocalGame.Press(forward);
+            LocalGame.Press(forward);
+            Assert.Equal("Clothes", value.Text);
+            Assert.Equal(new[] { 3, 0, 1 }, layers);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void TheColourPickerShowsTheColourSetAndSamplesThePixelPressedOn()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiController group = LocalGame.Group<XUiController>("colours");
+            XUiC_ColorPicker picker = LocalGame.Add<XUiC_ColorPicker>(group, "picker");
+            XUiV_Texture spectrum = LocalGame.Add<XUiController, XUiV_Texture>(picker, "spectrum");
+            spectrum.Size = new Vector2i(10, 10);
+            spectrum.EventOnPress = true;
+            LocalGame.Add<XUiController, XUiV_Texture>(picker, "selector").Size = new Vector2i(4, 20);
+            XUiV_Sprite preview = LocalGame.Add<XUiController, XUiV_Sprite>(picker, "previewSprite");
+            XUiV_Sprite marker = LocalGame.Add<XUiController, XUiV_Sprite>(picker, "pickerSpr");
+            List<Color> picked = new List<Color>();
+            picker.OnSelectedColorChanged += picked.Add;
             LocalGame.Open(group);
 
-            Assert.Equal(new[] { "wp0", "wp1" }, rows.Select(_r => _r.Name.Text));
-            Assert.Equal("10m", rows[0].Distance.Text);
-            LocalGame.Press(rows[1].Background);
-            Assert.Same(player.Waypoints[1], list.SelectedWaypoint);
-            Assert.True(rows[1].Selected && !rows[0].Selected);
-            rows[0].Background.Controller.Scrolled(-1f);
-            Assert.Equal(new[] { "wp2", string.Empty }, rows.Select(_r => _r.Name.Text));
-            LocalGame.Press(rows[1].Background);
-            Assert.Same(player.Waypoints[1], list.SelectedWaypoint);
-            Assert.False(rows[1].Selected);
-            rows[0].Background.Controller.Scrolled(1f);
-            Assert.Equal("wp0", rows[0].Name.Text);
+            picker.SelectedColor = new Color(0f, 0f, 1f);
+            Assert.Equal(new Vector2i(10, -10), marker.Position);
+            Assert.Equal(new Color(0f, 0f, 1f), preview.Color);
+            Color corner = spectrum.Texture.GetPixel(9, 0);
+            Assert.Equal(0.9f, corner.b, 2);
+            Assert.Equal(0f, corner.r + corner.g, 2);
+            Assert.Empty(picked);
+
+            // Nothing is drawn on the screen here, so the pixel under the pointer is black.
+            LocalGame.Press(spectrum);
+            Frames(2);
+            Assert.Equal(new[] { new Color(0f, 0f, 0f, 1f) }, picked);
+            Assert.Equal(new Vector2i(0, 0), marker.Position);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    /// <summary>A combine grid of two input slots and the output slot.</summary>
+    private static XUiV_Button[] CombineGrid()
+    {
+        XUiController group = LocalGame.Group<XUiController>("combine");
+        XUiC_CombineGrid grid = LocalGame.Add<XUiC_CombineGrid>(group, "grid");
+        XUiV_Button[] slots = new XUiV_Button[3];
+        for (int i = 0; i < slots.Length; i++)
+        {
+            slots[i] = LocalGame.Add<XUiC_RequiredItemStack, XUiV_Button>(grid, "slot" + i);
+        }
+        ItemInfo(group, "info");
+        LocalGame.Open(group);
+        return slots;
+    }
+
+    private static ItemStack Axe(int _useTimes, int _quality = 0)
+    {
+        ItemStack axe = LocalGame.Stack("meleeToolStoneAxe", 1);
+        axe.itemValue.UseTimes = _useTimes;
+        axe.itemValue.Quality = _quality;
+        return axe;
+    }
+
+    [Fact]
+    public void CombiningTwoWornToolsRepairsTheBetterOneAndTakingItUsesBoth()
+    {
+        Logger.Main.LogCallbacks += Capture;
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            XUiC_DragAndDropWindow drag = DragAndDrop();
+            XUiV_Button[] slots = CombineGrid();
+            drag.CurrentStack = LocalGame.Stack("resourceWood", 1);
+            LocalGame.Press(slots[0]);
+            Assert.Equal("resourceWood", drag.CurrentStack.itemValue.ItemClass.GetItemName());
+            lock (log)
+            {
+                Assert.Contains(log, _l => _l.EndsWith("Tooltip: ttRepairableOnly"));
+            }
+
+            drag.CurrentStack = Axe(50);
+            LocalGame.Press(slots[0]);
+            drag.CurrentStack = Axe(30);
+            LocalGame.Press(slots[1]);
+            Assert.True(drag.CurrentStack.IsEmpty());
+            ItemValue result = ((XUiC_RequiredItemStack)slots[2].Controller).ItemStack.itemValue;
+            Assert.Equal(0, result.UseTimes);
+            Assert.Equal(1, result.Quality);
+
+            LocalGame.Press(slots[2]);
+            Assert.Same(result, drag.CurrentStack.itemValue);
+            Assert.True(((XUiC_RequiredItemStack)slots[0].Controller).ItemStack.IsEmpty());
+            Assert.True(((XUiC_RequiredItemStack)slots[1].Controller).ItemStack.IsEmpty());
+            Assert.Equal(1, player.Skills.GetSkillByName("Toolsmithing").Experience);
+        }
+        finally
+        {
+            Logger.Main.LogCallbacks -= Capture;
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void AWornOutToolFullyRepairedGivesFiniteExperience()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            XUiC_DragAndDropWindow drag = DragAndDrop();
+            XUiV_Button[] slots = CombineGrid();
+            // The better quality is repaired, so a worn-out one takes all of a new one's durability.
+            drag.CurrentStack = Axe(100, 5);
+            LocalGame.Press(slots[0]);
+            drag.CurrentStack = Axe(0, 1);
+            LocalGame.Press(slots[1]);
+            drag.CurrentStack = ItemStack.Empty.Clone();
+            LocalGame.Press(slots[2]);
+            Assert.Equal(0, drag.CurrentStack.itemValue.UseTimes);
+            Skill skill = player.Skills.GetSkillByName("Toolsmithing");
+            Assert.Equal(1, skill.Level);
+            Assert.Equal(0, skill.Experience);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    private static XUiC_CompassWindow Compass(out XUiV_Texture _strip, out XUiV_Label _clock)
+    {
+        XUiController group = LocalGame.Group<XUiController>("compass");
+        XUiC_CompassWindow compass = LocalGame.Add<XUiC_CompassWindow>(group, "compass");
+        compass.ViewComponent.Size = new Vector2i(200, 40);
+        _strip = LocalGame.Add<XUiController, XUiV_Texture>(compass, "compassTexture");
+        _clock = Label(compass, "clock", "{clock}");
+        LocalGame.Open(group);
+        return compass;
+    }
+
+    [Fact]
+    public void TheCompassTurnsWithTheCameraAndMarksTheBedrollAhead()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            player.playerCamera = new GameObject("camera").AddComponent<Camera>();
+            player.playerCamera.transform.SetParent(player.transform, false);
+            player.playerCamera.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+            player.SpawnPoints.Add(new Vector3i(player.GetPosition() + new Vector3(20f, 0f, 0f)));
+            player.SpawnPoints.Add(new Vector3i(player.GetPosition() + new Vector3(-20f, 0f, 0f)));
+            XUiV_Texture strip;
+            XUiV_Label clock;
+            XUiC_CompassWindow compass = Compass(out strip, out clock);
+            Frames(1);
+            Assert.Equal(0.625f, strip.UVRect.x, 3);
+            UISprite marker = compass.waypointSpriteList[0];
+            Assert.Equal("ui_game_symbol_map_sleepingbag", marker.spriteName);
+            Assert.True(marker.color.a > 0f);
+            Assert.InRange(marker.transform.localPosition.x, 95f, 105f);
+            Assert.Equal(Color.clear, compass.waypointSpriteList[1].color);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void TheCompassClockShowsDayHourAndMinutes()
+    {
+        try
+        {
+            LocalGame.Start().playerCamera = new GameObject("camera").AddComponent<Camera>();
+            GameManager.Instance.World.worldTime = GameUtils.TicksPerDay + 7100;
+            XUiV_Texture strip;
+            XUiV_Label clock;
+            Compass(out strip, out clock);
+            Frames(1);
+            Assert.Equal("lblDay 2  lblHour 7:06", clock.Text);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void TheCreateWorldDialogGivesWayToTheUnsupportedServerWindow()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiC_CreateWorld dialog = LocalGame.Group<XUiC_CreateWorld>("createWorld");
+            foreach (string id in new[] { "allWorldsToggle", "createToggle" })
+            {
+                Button(LocalGame.Add<XUiC_ToggleButton>(LocalGame.Add<XUiController>(dialog, id), "toggle"), "button");
+            }
+            XUiC_WorldList worlds = LocalGame.Add<XUiC_WorldList>(dialog, "worlds");
+            LocalGame.Add<XUiC_TextInput>(worlds, "search");
+            LocalGame.Add<XUiC_WorldListEntry, XUiV_Button>(worlds, "world0");
+            LocalGame.Add<XUiC_TextInput>(dialog, "inputName");
+            LocalGame.Add<XUiC_TextInput>(dialog, "inputSize");
+            Button(LocalGame.Add<XUiC_SimpleButton>(dialog, "clickCancel"), "button");
+            XUiV_Button ok = Button(LocalGame.Add<XUiC_SimpleButton>(dialog, "clickOk"), "button");
+            LocalGame.Open(dialog);
+            Assert.False(ok.Enabled);
+            GUIWindowManager windows = LocalPlayerUI.primaryUI.windowManager;
+            Assert.False(windows.IsWindowOpen("createWorld"));
+            Assert.True(windows.IsWindowOpen("ServerUnsupported"));
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    /// <summary>The creative menu: its window with the buttons it looks up, a two-stack grid and the search box.</summary>
+    private static XUiC_CreativeWindow Creative(out XUiV_Button[] _stacks)
+    {
+        GameStats.Set(EnumGameStats.IsCreativeMenuEnabled, true);
+        XUiC_WindowSelector selector = LocalGame.Add<XUiC_WindowSelector>(LocalGame.Xui.FindWindowGroupByName(XUiC_WindowSelector.ID), "selector");
+        selector.Init();
+        XUiC_CreativeWindowGroup group = LocalGame.Group<XUiC_CreativeWindowGroup>("creative");
+        XUiC_CreativeWindow window = LocalGame.Add<XUiC_CreativeWindow>(group, "creativeWindow");
+        LocalGame.Add<XUiController, XUiV_Sprite>(window, "viewChange");
+        foreach (string id in new[] { "windowLabelCounter", "totalResultsLabel", "currentPageText" })
+        {
+            Label(window, id);
+        }
+        foreach (string id in new[] { "btnBack", "btnForward", "clearSearch", "btnItems", "btnBlocks", "clearFilters", "btnView" })
+        {
+            Button(window, id);
+        }
+        LocalGame.Add<XUiC_TextInput>(group, "searchInput");
+        XUiC_CreativeStackGrid grid = LocalGame.Add<XUiC_CreativeStackGrid>(group, "stacks");
+        _stacks = new[] { LocalGame.Add<XUiC_CreativeStack, XUiV_Button>(grid, "stack0"), LocalGame.Add<XUiC_CreativeStack, XUiV_Button>(grid, "stack1") };
+        LocalGame.Open(group);
+        return window;
+    }
+
+    private static string Shown(XUiV_Button _stack)
+    {
+        ItemStack stack = ((XUiC_CreativeStack)_stack.Controller).ItemStack;
+        return stack.IsEmpty() ? string.Empty : stack.itemValue.ItemClass.GetItemName();
+    }
+
+    [Fact]
+    public void TheCreativeMenuListsFiltersAndHandsOutFullStacks()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiC_DragAndDropWindow drag = DragAndDrop();
+            XUiV_Button[] stacks;
+            XUiC_CreativeWindow window = Creative(out stacks);
+            Assert.True(LocalPlayerUI.primaryUI.windowManager.IsWindowOpen("backpack"));
+            LocalGame.Press((XUiV_Button)window.GetChildById("btnItems").ViewComponent);
+            Assert.Equal("resourceWood", Shown(stacks[0]));
+            ((XUiC_TextInput)window.WindowGroup.Controller.GetChildById("searchInput")).Text = "axe";
+            Assert.Equal(new[] { "meleeToolStoneAxe", string.Empty }, stacks.Select(Shown));
+            LocalGame.Press(stacks[0]);
+            Assert.Equal(ItemClass.GetItemClass("meleeToolStoneAxe").Stacknumber.Value, drag.CurrentStack.count);
+            Assert.Equal("meleeToolStoneAxe", drag.CurrentStack.itemValue.ItemClass.GetItemName());
+        }
+        finally
+        {
+            GameStats.Set(EnumGameStats.IsCreativeMenuEnabled, false);
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void TheCreativeMenuPagesForwardAndBackWithItsButtons()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiV_Button[] stacks;
+            XUiC_CreativeWindow window = Creative(out stacks);
+            string first = Shown(stacks[0]);
+            LocalGame.Press((XUiV_Button)window.GetChildById("btnForward").ViewComponent);
+            Assert.Equal(1, window.Page);
+            Assert.NotEqual(first, Shown(stacks[0]));
+            LocalGame.Press((XUiV_Button)window.GetChildById("btnBack").ViewComponent);
+            Assert.Equal(0, window.Page);
+            Assert.Equal(first, Shown(stacks[0]));
+        }
+        finally
+        {
+            GameStats.Set(EnumGameStats.IsCreativeMenuEnabled, false);
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void TheCalloutWindowShowsTheEnabledHintsInItsRows()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiC_GamepadCalloutWindow callouts = LocalGame.Group<XUiC_GamepadCalloutWindow>(XUiC_GamepadCalloutWindow.ID);
+            XUiV_Sprite[] icons = new XUiV_Sprite[2];
+            XUiV_Label[] actions = new XUiV_Label[2];
+            for (int i = 0; i < 2; i++)
+            {
+                XUiC_GamepadCallout row = LocalGame.Add<XUiC_GamepadCallout>(callouts, "callout" + i);
+                icons[i] = LocalGame.Add<XUiController, XUiV_Sprite>(row, "icon");
+                actions[i] = Label(row, "action");
+            }
+            LocalGame.Open(callouts);
+            Assert.Same(callouts, LocalGame.Xui.calloutWindow);
+            callouts.AddCallout(GUI_2.UIUtils.ButtonIcon.FaceButtonSouth, "igcoSelect", XUiC_GamepadCalloutWindow.CalloutType.Menu);
+            callouts.EnableCallouts(XUiC_GamepadCalloutWindow.CalloutType.Menu, 0f);
+            Frames(1);
+            Assert.Equal("FaceButtonSouth", icons[0].SpriteName);
+            Assert.Equal("ButtonIconsKeyboard", icons[0].UIAtlas);
+            Assert.Equal("igcoSelect", actions[0].Text);
+            Assert.False(actions[1].Controller.Parent.ViewComponent.IsVisible);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void TheItemInfoPanelShowsTheSelectedStackOrTheResearchWindowForNone()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            player.bag.SetSlot(0, LocalGame.Stack("foodCanBeef", 3));
+            XUiController research = LocalGame.Group<XUiController>("windowResearch");
+            XUiC_InfoWindow result = LocalGame.Add<XUiC_InfoWindow>(research, "resultWindow");
+            LocalGame.Xui.AddWindowGroup(research.WindowGroup);
+            XUiC_ItemStack[] slots;
+            LocalGame.OpenBackpack(out slots);
+            XUiController group = LocalGame.Group<XUiController>("itemInfo");
+            XUiC_ItemInfoWindow info = ItemInfo(group, "info");
+            XUiV_Label name = Label(info, "name", "{itemname}");
+            LocalGame.Open(group);
+            info.SetItemStack(slots[0]);
+            Frames(1);
+            Assert.Equal("FOODCANBEEF", name.Text);
+            info.SetItemStack(slots[1]);
+            Assert.True(result.ViewComponent.IsVisible);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void ActivatingAStorageBoxSearchesItThenShowsSortsAndReleasesItsItems()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            DragAndDrop();
+            XUiC_LootWindowGroup group = LocalGame.Group<XUiC_LootWindowGroup>(XUiC_LootWindowGroup.ID);
+            XUiC_LootWindow window = LocalGame.Add<XUiC_LootWindow>(group, "windowLoot");
+            Label(window, "lblTileEntityName");
+            LocalGame.Add<XUiController, XUiV_Panel>(window, "panelTileEntityName");
+            foreach (string id in new[] { "spriteBorder", "spriteBack", "spriteBoxLine", "ctrlHints" })
+            {
+                LocalGame.Add<XUiController, XUiV_Sprite>(window, id);
+            }
+            LocalGame.Add<XUiController>(window, "containerGrid");
+            Label(window, "lblHint");
+            XUiV_Button sort = Button(window, "sortButton");
+            XUiC_LootContainer grid = LocalGame.Add<XUiC_LootContainer>(window, "grid");
+            XUiC_ItemStack[] slots = { LocalGame.Add<XUiC_ItemStack>(grid, "slot0"), LocalGame.Add<XUiC_ItemStack>(grid, "slot1") };
+            XUiV_Label header = Label(LocalGame.Add<XUiC_WindowNonPagingHeader>(group, "header"), "lblName");
+            LocalGame.Xui.AddWindowGroup(group.WindowGroup);
 
             World world = GameManager.Instance.World;
-            for (int i = 0; i < inviteRows.Length; i++)
+            Vector3i pos = new Vector3i(player.GetPosition()) + new Vector3i(2, 0, 0);
+            BlockValue box = Block.GetBlockValue("cntStorageSecure");
+            world.SetBlockRPC(pos, box);
+            TileEntityLootContainer te = (TileEntityLootContainer)world.GetTileEntity(0, pos);
+            te.UpdateSlot(1, LocalGame.Stack("resourceWood", 4));
+            Assert.True(box.Block.OnBlockActivated(world, 0, pos, box, player));
+            Assert.True(LocalPlayerUI.primaryUI.windowManager.IsWindowOpen(XUiC_LootWindowGroup.ID));
+            Assert.False(window.ViewComponent.UiTransform.gameObject.activeSelf);
+            Assert.Equal("Opening...", header.Text);
+            Frames(1);
+            Assert.False(window.ViewComponent.UiTransform.gameObject.activeSelf);
+
+            // The search takes the loot list's open time (one second); then the items show.
+            Time.timeScale = 10f;
+            for (int i = 0; i < 100 && !window.ViewComponent.UiTransform.gameObject.activeSelf; i++)
             {
-                inviteRows[i].Index = i;
-                inviteRows[i].Waypoint = new Waypoint { pos = new Vector3i(100 * i, 60, 0), name = "invite" + i };
-            }
-            LocalGame.Press(inviteRows[0].Background);
-            LocalGame.Press(inviteRows[1].Background);
-            Assert.Same(inviteRows[1].Waypoint, inviteList.SelectedInvite);
-            Assert.Equal(new[] { int.MaxValue - 1 }, world.GetObjectOnMapList(EnumMapObjectType.MapMarker).Select(_o => _o.entityId));
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void MapStatsShowTheDayTheWeatherInTheChosenUnitAndTheHeight()
-    {
-        try
-        {
-            EntityPlayerLocal player = LocalGame.Start();
-            XUiC_MapStats stats = LocalGame.Group<XUiC_MapStats>("mapStats");
-            XUiV_Label time = Label(stats, "time", "{time}");
-            XUiV_Label temperature = Label(stats, "temperature", "{temperature}");
-            XUiV_Label wind = Label(stats, "wind", "{windspeed}");
-            XUiV_Label elevation = Label(stats, "elevation", "{elevation}");
-            Localization.dictionary["xuiDay"] = "Day {0}, {1:00}:{2:00}";
-            WeatherPackage weather = new WeatherPackage();
-            weather.param[(int)WeatherCondition.WeatherParam.Temperature] = 72f;
-            weather.param[(int)WeatherCondition.WeatherParam.Wind] = 12.4f;
-            WeatherManager.ProcessServerPackages(new[] { weather });
-            GameManager.Instance.World.worldTime = 24000 * 2 + 1000 * 7 + 500;
-            player.position.y = 60.4f;
-            LocalGame.Open(stats);
-            EngineLoop.RunFrame();
-            Assert.StartsWith("Day 3, 07:3", time.Text);
-            Assert.Equal("72°F", temperature.Text);
-            Assert.Equal("12", wind.Text);
-            Assert.Equal("60.00m", elevation.Text);
-            GamePrefs.Set(EnumGamePrefs.OptionsTempCelsius, true);
-            EngineLoop.RunFrame();
-            Assert.Equal("22°C", temperature.Text);
-        }
-        finally
-        {
-            GamePrefs.Set(EnumGamePrefs.OptionsTempCelsius, false);
-            Localization.dictionary.Remove("xuiDay");
-            WeatherManager.biomeWeather[0] = null;
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void PlayerStatsWindowReadsThePlayerItOpenedWithWhoseDeathsCount()
-    {
-        try
-        {
-            EntityPlayerLocal player = LocalGame.Start();
-            XUiController group = LocalGame.Group<XUiController>("playerStats");
-            Window<XUiC_PlayerStatsWindow>(group, "stats");
-            LocalGame.Open(group);
-            EngineLoop.RunFrame();
-            player.Kill(DamageResponse.New(true));
-            Assert.Equal(new[] { 1f, 70f, 1f, 0f }, new[] { XUiM_Player.GetDeaths(player), XUiM_Player.GetCoreTemp(player), XUiM_Player.GetLevel(player), XUiM_Player.GetLevelPercent(player) });
-            Assert.Equal(1f, XUiM_Player.GetWellnessPercent(player));
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void MaterialInfoShowsThePaintTextureOfTheAtlasAndItsPerk()
-    {
-        try
-        {
-            LocalGame.Start();
-            XUiC_MaterialInfoWindow info = LocalGame.Group<XUiC_MaterialInfoWindow>("materialInfo");
-            XUiV_Texture texture = LocalGame.Add<XUiController, XUiV_Texture>(info, "materialTexture");
-            XUiV_Label cost = Label(info, "cost", "{paintcost}");
-            XUiV_Label perk = Label(info, "perk", "{materialskill} {perkpaintstate}");
-            LocalGame.Open(info);
-            TextureAtlas atlas = MeshDescription.meshes[MeshDescription.MESH_OPAQUE].textureAtlas;
-            atlas.diffuseTexture = new Texture2D(4, 4);
-            atlas.uvMapping = new UVRectTiling[3];
-            atlas.uvMapping[2].uv = new Rect(0.5f, 0f, 0.5f, 0.5f);
-            info.SetMaterial(new BlockTextureData { TextureID = 2, PaintCost = 3, LockedByPerk = "Miner69r" });
-            Assert.Same(atlas.diffuseTexture, texture.Texture);
-            Assert.Equal(0.5f, texture.UVRect.x);
-            Assert.Equal(new[] { "3", "Miner69r True" }, new[] { cost.Text, perk.Text });
-            info.SetMaterial(new BlockTextureData { TextureID = 0 });
-            Assert.Equal(WorldConstants.uvRectZero, texture.UVRect);
-            info.SetMaterial(null);
-            Assert.Null(texture.Texture);
-            Assert.Equal(new[] { string.Empty, " False" }, new[] { cost.Text, perk.Text });
-        }
-        finally
-        {
-            MeshDescription.meshes[MeshDescription.MESH_OPAQUE].textureAtlas = new TextureAtlas();
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void PopupMenuFitsItsRowsRunsTheClickedEntryAndClosesOnAClickOutside()
-    {
-        try
-        {
-            LocalGame.Start();
-            XUiController group = LocalGame.Group<XUiController>("popupMenu");
-            XUiC_PopupMenu menu = Window<XUiC_PopupMenu>(group, "popup");
-            XUiController content = LocalGame.Add<XUiController, XUiV_Grid>(LocalGame.Add<XUiController, XUiV_Grid>(menu, "content").Controller, "content").Controller;
-            XUiC_PopupMenuItem[] rows = new XUiC_PopupMenuItem[3];
-            for (int i = 0; i < rows.Length; i++)
-            {
-                rows[i] = LocalGame.Add<XUiC_PopupMenuItem, XUiV_Button>(content, "item" + i).Controller as XUiC_PopupMenuItem;
-                rows[i].ViewComponent.EventOnPress = true;
-                Label(rows[i], "textLabel", "{style}{text}");
-                Sprite(rows[i], "icon");
-            }
-            LocalGame.Add<XUiController>(menu, "frameOutline");
-            LocalGame.Add<XUiController>(menu, "frame");
-            LocalGame.Open(group);
-            List<string> clicked = new List<string>();
-            List<MenuItemEntry> items = new List<MenuItemEntry>
-            {
-                new MenuItemEntry { Text = "Drop", IsEnabled = true },
-                new MenuItemEntry { Text = "Examine", IsEnabled = false }
-            };
-            items.ForEach(_i => _i.ItemClicked += _e => clicked.Add(_e.Text));
-            menu.SetupItems(items, new Vector2i(5, 5));
-            EngineLoop.RunFrame();
-            Assert.True(menu.ViewComponent.IsVisible);
-            Assert.Equal(new[] { true, true, false }, rows.Select(_r => _r.ViewComponent.IsVisible));
-            Assert.Equal(new Vector2i(menu.MenuWidth + 66, 2 * 43 + 6), menu.ViewComponent.Size);
-            Assert.Equal("[FFFFFFFF]Drop", ((XUiV_Label)rows[0].GetChildById("textLabel").ViewComponent).Text);
-            Assert.StartsWith("[808080FF]", ((XUiV_Label)rows[1].GetChildById("textLabel").ViewComponent).Text);
-            LocalGame.Press(rows[1].ViewComponent);
-            Assert.Empty(clicked);
-            Assert.Empty(items);
-
-            items.Add(new MenuItemEntry { Text = "Drop", IsEnabled = true });
-            items[0].ItemClicked += _e => clicked.Add(_e.Text);
-            menu.SetupItems(items, new Vector2i(0, 0));
-            menu.SetupItems(items, new Vector2i(0, 0));
-            EngineLoop.RunFrame();
-            LocalGame.Press(rows[0].ViewComponent);
-            Assert.Equal(new[] { "Drop" }, clicked);
-            EngineLoop.RunFrame();
-            Assert.False(menu.ViewComponent.IsVisible);
-
-            menu.SetupItems(new List<MenuItemEntry> { new MenuItemEntry { Text = "Drop" } }, new Vector2i(0, 0));
-            EngineLoop.RunFrame();
-            LocalPlayerUI.primaryUI.uiCamera.buttonsUp.Add(UICamera.MouseButton.LeftButton);
-            EngineLoop.RunFrame();
-            EngineLoop.RunFrame();
-            Assert.False(menu.ViewComponent.IsVisible);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void TriggerWindowHoldsTheTriggerUntilActivateClosesIt()
-    {
-        try
-        {
-            EntityPlayerLocal player = LocalGame.Start();
-            TileEntityPoweredTrigger trigger = BlockEntity<TileEntityPoweredTrigger>(player);
-            XUiC_PowerTriggerWindowGroup group = LocalGame.Group<XUiC_PowerTriggerWindowGroup>("powerTrigger");
-            XUiC_WindowNonPagingHeader header = Header(group);
-            XUiC_CameraWindow camera = LocalGame.Add<XUiC_CameraWindow>(group, "camera");
-            LocalGame.Add<XUiC_PowerTriggerOptions>(group, "options");
-            Xui.AddWindowGroup(group.WindowGroup);
-            group.TileEntity = trigger;
-            Windows.Open("powerTrigger", true);
-            Assert.True(trigger.IsUserAccessing());
-            Assert.Same(trigger, camera.TileEntity);
-            Assert.Equal(Localization.Get(A.US.ZZ(282095)), ((XUiV_Label)header.GetChildById("lblName").ViewComponent).Text);
-            Assert.True(Xui.dragAndDrop.InMenu);
-
-            PressActivate();
-            Assert.False(Windows.IsWindowOpen("powerTrigger"));
-            Assert.False(trigger.IsUserAccessing());
-            Assert.False(GameManager.Instance.lockedTileEntities.ContainsKey(trigger));
-            Assert.False(Xui.dragAndDrop.InMenu);
-
-            Windows.Open("powerTrigger", true);
-            UICamera.inputHasFocus = true;
-            PressActivate();
-            Assert.True(Windows.IsWindowOpen("powerTrigger"));
-        }
-        finally
-        {
-            UICamera.inputHasFocus = false;
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void SpotlightWindowNamesItsBlockAndLetsGoOfItOnClose()
-    {
-        try
-        {
-            EntityPlayerLocal player = LocalGame.Start();
-            TileEntityPowered spotlight = BlockEntity<TileEntityPowered>(player);
-            XUiC_PoweredSpotlightWindowGroup group = LocalGame.Group<XUiC_PoweredSpotlightWindowGroup>("spotlight");
-            XUiC_WindowNonPagingHeader header = Header(group);
-            Xui.AddWindowGroup(group.WindowGroup);
-            group.TileEntity = spotlight;
-            Windows.Open("spotlight", true);
-            Assert.Equal("terrGrass", ((XUiV_Label)header.GetChildById("lblName").ViewComponent).Text);
-            Assert.True(spotlight.IsUserAccessing());
-            Windows.Close("spotlight");
-            Assert.False(spotlight.IsUserAccessing());
-            Assert.False(GameManager.Instance.lockedTileEntities.ContainsKey(spotlight));
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void RadialSlotHighlightsCaptionsAndScalesOverItsTween()
-    {
-        try
-        {
-            LocalGame.Start();
-            XUiController group = LocalGame.Group<XUiController>("radial");
-            XUiC_RadialEntry slot = Window<XUiC_RadialEntry>(group, "slot");
-            Sprite(slot, "navbg");
-            Sprite(slot, "backing").Color = Color.gray;
-            XUiV_Label caption = Label(slot, "selectedText");
-            slot.ParseAttribute("highlightedcolor", "255,0,0,255", group);
-            LocalGame.Open(group);
-            XUiV_Sprite backing = (XUiV_Sprite)slot.GetChildById("backing").ViewComponent;
-            slot.SetHighlighted(true);
-            Assert.Equal(Color.red, backing.Color);
-            slot.SetHighlighted(false);
-            Assert.Equal(Color.gray, backing.Color);
-            slot.SetText("Eat");
-            Assert.True(caption.IsVisible);
-            slot.SetText(string.Empty);
-            Assert.False(caption.IsVisible);
-            Transform transform = slot.ViewComponent.UiTransform;
-            slot.SetScale(2f, true);
-            Assert.Equal(Vector3.one * 2f, transform.localScale);
-            slot.SetScale(1f);
-            EngineLoop.RunFrame();
-            Assert.True(transform.localScale.x > 1f);
-            float end = Time.time + 0.3f;
-            while (Time.time < end)
-            {
-                System.Threading.Thread.Sleep(20);
+                System.Threading.Thread.Sleep(5);
                 EngineLoop.RunFrame();
             }
-            Assert.Equal(Vector3.one, transform.localScale);
+            Time.timeScale = 1f;
+            Assert.True(window.ViewComponent.UiTransform.gameObject.activeSelf);
+            Assert.Equal("xuiPuzzle", header.Text);
+            Assert.Equal(4, slots[1].ItemStack.count);
+            LocalGame.Press(sort);
+            Frames(1);
+            Assert.Equal(4, slots[0].ItemStack.count);
+            Assert.True(te.bTouched);
+
+            LocalPlayerUI.primaryUI.windowManager.Close(XUiC_LootWindowGroup.ID);
+            Assert.False(GameManager.Instance.lockedTileEntities.ContainsKey(te));
+            Assert.False(te.IsUserAccessing());
         }
         finally
         {
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void SliderBarJumpsToTheClickAndTheWheelStepsAtMostAStep()
-    {
-        try
-        {
-            LocalGame.Start();
-            XUiController group = LocalGame.Group<XUiController>("slider");
-            XUiC_Slider slider = Window<XUiC_Slider>(group, "slider");
-            XUiV_Rect bar = LocalGame.Add<XUiC_SliderBar, XUiV_Rect>(slider, "bar");
-            bar.Position = new Vector2i(100, 0);
-            bar.Size = new Vector2i(200, 20);
-            bar.EventOnPress = true;
-            LocalGame.Add<XUiController>(slider, "thumb");
-            LocalGame.Open(group);
-            LocalPlayerUI.primaryUI.uiCamera.mousePosition = new Vector2(Screen.width / 2f + 150f * XUi.GetPixelRatioFactor(), Screen.height / 2f);
-            LocalGame.Press(bar);
-            Assert.Equal(0.25f, slider.Value, 3);
-            Assert.Equal(150, slider.GetChildById("thumb").ViewComponent.Position.x);
-            bar.Controller.Scrolled(5f);
-            Assert.Equal(0.35f, slider.Value, 3);
-            bar.Controller.Scrolled(-0.05f);
-            Assert.Equal(0.3f, slider.Value, 3);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void ServiceInfoShowsTheServicesStatsAndActionsAndTellsItOfItsVisibility()
-    {
-        try
-        {
-            LocalGame.Start();
-            TileEntityVendingMachine machine = new TileEntityVendingMachine(null);
-            machine.TraderData.TraderID = 2;
-            Xui.Trader.TraderTileEntity = machine;
-            XUiController group = LocalGame.Group<XUiController>("service");
-            XUiC_ServiceInfoWindow info = Window<XUiC_ServiceInfoWindow>(group, "info");
-            foreach (string id in new[] { "icon", "price", "quality", "description" })
-            {
-                LocalGame.Add<XUiController>(info, id);
-            }
-            XUiV_Label name = Label(info, "name", "{name}: {price}");
-            XUiV_Label stats = Label(info, "stats", "{stats}");
-            XUiC_ItemActionList actions = LocalGame.Add<XUiC_ItemActionList>(info, "itemActions");
-            LocalGame.Add<XUiC_ItemActionEntry, XUiV_Button>(actions, "action0");
-            Xui.AddWindowGroup(group.WindowGroup);
-            List<bool> shown = new List<bool>();
-            InGameService rent = new InGameService { ServiceType = InGameService.InGameServiceTypes.VendingRent, Name = "rent", Price = 100, VisibleChangedHandler = shown.Add };
-            info.SetInfo(rent, info);
-            Windows.Open("service", true);
-            Assert.Equal("rent: 100", name.Text);
-            Assert.Equal(XUiM_InGameService.GetServiceStats(Xui, rent), stats.Text);
-            Assert.IsType<ServiceActionEntryRent>(actions.ItemActionEntries.Single());
-            Assert.Equal(new[] { true }, shown);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void VehicleWindowShowsTheVehicleItsPartsAndBagAndClosesWhenMounted()
-    {
-        try
-        {
-            EntityPlayerLocal player = LocalGame.Start();
-            EntityVehicle vehicle = new GameObject("minibike").AddComponent<EntityVehicle>();
-            vehicle.entityClass = EntityClass.FromString("minibike");
-            vehicle.PopulatePartData();
-            vehicle.GetVehicle().FindPart<VPBattery>().SetItemValue(ItemClass.GetItem("resourceRockSmall"));
-            vehicle.bag.SetSlot(0, LocalGame.Stack("resourceWood", 3));
-            XUiC_VehicleWindowGroup group = LocalGame.Group<XUiC_VehicleWindowGroup>(XUiC_VehicleWindowGroup.ID);
-            XUiC_WindowNonPagingHeader header = Header(group);
-            LocalGame.Add<XUiC_VehicleFrameWindow>(group, "frame");
-            XUiC_VehicleContainer bag = LocalGame.Add<XUiC_VehicleContainer>(group, "bag");
-            XUiC_ItemStack[] slots = { LocalGame.Add<XUiC_ItemStack>(bag, "slot0"), LocalGame.Add<XUiC_ItemStack>(bag, "slot1") };
-            XUiV_Label speed = Label(LocalGame.Add<XUiC_VehicleStats>(group, "stats"), "speed", "{maxspeed}");
-            XUiC_VehiclePartStackGrid partGrid = LocalGame.Add<XUiC_VehiclePartStackGrid>(group, "parts");
-            XUiC_BasePartStack[] parts = vehicle.GetVehicle().Parts.Select(_p => LocalGame.Add<XUiC_BasePartStack>(partGrid, "part")).ToArray();
-            Xui.AddWindowGroup(group.WindowGroup);
-            group.CurrentVehicleEntity = vehicle;
-            Windows.Open(XUiC_VehicleWindowGroup.ID, true);
-            Assert.Equal("xuiVehicle", ((XUiV_Label)header.GetChildById("lblName").ViewComponent).Text);
-            Assert.Equal("9", speed.Text);
-            Assert.Equal(new[] { true, true, true, true, false }, parts.Select(_p => _p.ItemStack.IsEmpty()));
-            Assert.Equal("resourceRockSmall", parts[4].ItemStack.itemValue.ItemClass.GetItemName());
-            Assert.Equal(3, slots[0].ItemStack.count);
-            Assert.Same(player, vehicle.InteractingPlayer);
-            slots[1].ItemStack = LocalGame.Stack("resourceRockSmall", 2);
-            Assert.Equal(2, vehicle.bag.GetSlots()[1].count);
-            Assert.True(player.bag.GetSlots()[1].IsEmpty());
-
-            vehicle.AttachedEntities = player;
-            EngineLoop.RunFrame();
-            Assert.False(Windows.IsWindowOpen(XUiC_VehicleWindowGroup.ID));
-            Assert.Null(Xui.vehicle);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
-    }
-
-    /// <summary>The player presses and lets go of the menu's submit key, a frame each.</summary>
-    private static void PressSubmit()
-    {
-        InControl.PlayerAction submit = LocalPlayerUI.primaryUI.playerInput.GUIActions.Submit;
-        foreach (bool pressed in new[] { true, false })
-        {
-            submit.UpdateWithState(pressed);
-            EngineLoop.RunFrame();
-        }
-    }
-
-    private static void SetMouse(float _x, float _y)
-    {
-        float factor = XUi.GetPixelRatioFactor();
-        LocalPlayerUI.primaryUI.uiCamera.mousePosition = new Vector2(Screen.width / 2f + _x * factor, Screen.height / 2f + _y * factor);
-    }
-
-    [Fact]
-    public void MapPopupSetsTheMarkerOrMakesANamedWaypointWithTheChosenIcon()
-    {
-        try
-        {
-            EntityPlayerLocal player = LocalGame.Start();
-            player.position = new Vector3(10f, 60f, 10f);
-            XUiController group = LocalGame.Group<XUiController>("map");
-            XUiV_Window area = LocalGame.Add<XUiC_MapArea, XUiV_Window>(group, "mapArea");
-            area.ParseAttribute("anchor", "CenterCenter", group);
-            area.EventOnPress = true;
-            XUiController popup = Window<XUiController>(group, "mapPopupWindow");
-            XUiController list = LocalGame.Add<XUiC_MapPopupList, XUiV_Grid>(popup, "list").Controller;
-            XUiV_Button[] entries = { LocalGame.Add<XUiC_MapPopupEntry, XUiV_Button>(list, "set"), LocalGame.Add<XUiC_MapPopupEntry, XUiV_Button>(list, "icons") };
-            XUiController subPopup = Window<XUiController>(group, "mapSubPopupWindow");
-            subPopup.ViewComponent.Size = new Vector2i(200, 100);
-            XUiController icons = LocalGame.Add<XUiC_MapSubPopupList>(subPopup, "icons");
-            XUiV_Button[] iconRows = new XUiV_Button[2];
-            for (int i = 0; i < iconRows.Length; i++)
-            {
-                XUiController row = LocalGame.Add<XUiController>(icons, "row" + i);
-                iconRows[i] = LocalGame.Add<XUiC_MapSubPopupEntry, XUiV_Button>(row, "entry");
-                Sprite(row, "icon");
-            }
-            XUiController nameBox = Window<XUiController>(group, "enterWaypointName");
-            LocalGame.Add<XUiC_MapEnterWaypoint>(nameBox, "enter");
-            XUiC_TextInput input = LocalGame.Add<XUiC_TextInput>(nameBox, "searchText");
-            foreach (XUiV_Button button in entries.Concat(iconRows))
-            {
-                button.EventOnPress = true;
-            }
-            LocalGame.Open(group);
-            Assert.False(popup.ViewComponent.IsVisible);
-            Assert.Equal("ui_game_symbol_saw", ((XUiV_Sprite)iconRows[1].Controller.Parent.GetChildById("icon").ViewComponent).SpriteName);
-
-            SetMouse(100f, 50f);
-            LocalPlayerUI.primaryUI.uiCamera.buttonsUp.Add(UICamera.MouseButton.RightButton);
-            LocalGame.Press(area);
-            Assert.True(popup.ViewComponent.IsVisible);
-            Assert.Equal(new Vector2i(100, 50), popup.ViewComponent.Position);
-            LocalGame.Press(entries[0]);
-            Assert.Equal(new Vector3(110f, 60f, 60f), GameManager.Instance.World.GetObjectOnMapList(EnumMapObjectType.MapMarker).Single().position);
-            Assert.False(popup.ViewComponent.IsVisible);
-
-            LocalGame.Press(area);
-            LocalGame.Press(entries[1]);
-            Assert.Equal(new Vector2i(299, 4), subPopup.ViewComponent.Position);
-            LocalGame.Press(iconRows[1]);
-            Assert.Equal(new Vector2i(342, -39), nameBox.ViewComponent.Position);
-            input.Text = "Cache";
-            PressSubmit();
-            Waypoint waypoint = player.Waypoints.Single();
-            Assert.Equal(new[] { "Cache", "ui_game_symbol_saw", "110, 60, 60" }, new[] { waypoint.name, waypoint.icon, waypoint.pos.ToString() });
-            Assert.False(nameBox.ViewComponent.IsVisible || subPopup.ViewComponent.IsVisible);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void RoadParametersShowAndTakeOnlyWhatParses()
-    {
-        string axiom = RWG2.MathUtils.RoadCreator.Axiom;
-        int level = RWG2.MathUtils.RoadCreator.Level;
-        try
-        {
-            LocalGame.Start();
-            XUiController group = LocalGame.Group<XUiController>("rwg");
-            XUiC_RWGLSystem window = Window<XUiC_RWGLSystem>(group, "lsystem");
-            XUiC_TextInput[] inputs = { LocalGame.Add<XUiC_TextInput>(window, "axiom"), LocalGame.Add<XUiC_TextInput>(window, "mod"), LocalGame.Add<XUiC_TextInput>(window, "level") };
-            LocalGame.Open(group);
-            Assert.Equal(axiom, inputs[0].Text);
-            inputs[0].Text = "F+F-F";
-            inputs[2].Text = "4";
-            inputs[2].Text = "4x";
-            Assert.Equal("F+F-F", RWG2.MathUtils.RoadCreator.Axiom);
-            Assert.Equal(4, RWG2.MathUtils.RoadCreator.Level);
-        }
-        finally
-        {
-            RWG2.MathUtils.RoadCreator.Axiom = axiom;
-            RWG2.MathUtils.RoadCreator.Level = level;
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void SignEditorWritesThroughToTheSignAndLetsItGoOnClose()
-    {
-        try
-        {
-            EntityPlayerLocal player = LocalGame.Start();
-            TileEntitySign sign = BlockEntity<TileEntitySign>(player);
-            sign.SetText("Hi", false);
-            sign.SetUserAccessing(true);
-            XUiController group = LocalGame.Group<XUiController>("signEditor");
-            XUiC_SignWindow editor = Window<XUiC_SignWindow>(group, "sign");
-            XUiV_Button ok = LocalGame.Add<XUiController, XUiV_Button>(editor, "clickable");
-            ok.EventOnPress = true;
-            XUiC_TextInput input = LocalGame.Add<XUiC_TextInput>(editor, "text");
-            Xui.AddWindowGroup(group.WindowGroup);
-            editor.SetTileEntitySign(sign);
-            Windows.Open("signEditor", true);
-            Assert.Equal("Hi", input.Text);
-            input.Text = "Keep out";
-            Assert.Equal("Keep out", sign.GetText());
-            sign.GetChunk().isModified = false;
-            LocalGame.Press(ok);
-            Assert.False(Windows.IsWindowOpen("signEditor"));
-            Assert.True(sign.GetChunk().isModified);
-            Assert.False(sign.IsUserAccessing() || GameManager.Instance.lockedTileEntities.ContainsKey(sign));
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void SkillsMenuListsPagesAndSelectsSkillsAndBuysALevelOfTheSelectedOne()
-    {
-        try
-        {
-            EntityPlayerLocal player = LocalGame.Start();
-            Localization.dictionary["xuiSkillRequirementFull"] = "{0} {1}";
-            XUiC_SkillWindowGroup group = LocalGame.Group<XUiC_SkillWindowGroup>("skills");
-            XUiC_SkillListWindow listWindow = Window<XUiC_SkillListWindow>(group, "skillList");
-            XUiC_Paging pager = LocalGame.Add<XUiC_Paging>(listWindow, "pager");
-            LocalGame.Add<XUiC_CategoryList>(listWindow, "categories");
-            XUiC_SkillList list = LocalGame.Add<XUiC_SkillList>(listWindow, "list");
-            XUiC_SkillEntry row = LocalGame.Add<XUiC_SkillEntry, XUiV_Button>(list, "row").Controller as XUiC_SkillEntry;
-            row.ViewComponent.EventOnPress = true;
-            XUiV_Label phrase = Label(row, "phrase", "{barrelname} {skillcostphrase} {missingrequirementsstring}");
-            XUiC_SkillInfoWindow info = Window<XUiC_SkillInfoWindow>(group, "skillInfo");
-            Label(info, "levelLabel");
-            LocalGame.Add<XUiController, XUiV_Button>(info, "btnIncrement");
-            LocalGame.Add<XUiController, XUiV_Button>(info, "btnDecrement");
-            XUiC_ItemActionList actions = LocalGame.Add<XUiC_ItemActionList>(info, "actions");
-            LocalGame.Add<XUiC_ItemActionEntry, XUiV_Button>(actions, "action0");
-            Skill mining = player.Skills.GetSkillByName("Mining");
-            mining.IsPassive = true;
-            LocalGame.Open(group);
-            Assert.Same(mining, row.Skill);
-            Assert.Equal("Mining xuiSkillCostPassive xuiSkillSomethingMissing", phrase.Text);
-            pager.PageUp();
-            pager.PageUp();
-            Assert.Equal(1, pager.CurrentPageNumber);
-            Assert.Equal("Miner69r xuiSkillCostPerk Mining 1", phrase.Text);
-            LocalGame.Press(row.ViewComponent);
-            EngineLoop.RunFrame();
-            Assert.Equal("Miner69r", info.CurrentSkill.Name);
-            mining.IsPassive = false;
-            mining.IsCrafting = true;
-            pager.PageDown();
-            Assert.Equal("Mining xuiSkillCostCraft xuiSkillSomethingMissing", phrase.Text);
-            LocalGame.Press(row.ViewComponent);
-            EngineLoop.RunFrame();
-            player.SkillPoints = 1;
-            actions.RefreshActionList();
-            LocalGame.Press<SkillActionEntryPurchase>(actions);
-            Assert.Equal(1, mining.Level);
-        }
-        finally
-        {
-            Localization.dictionary.Remove("xuiSkillRequirementFull");
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void SpawnerListShowsTheGroupsSortedAndFilteredBySearch()
-    {
-        try
-        {
-            LocalGame.Start();
-            XUiController group = LocalGame.Group<XUiController>("spawners");
-            XUiC_SpawnersList list = Window<XUiC_SpawnersList>(group, "list");
-            XUiC_SpawnersListEntry[] rows = { LocalGame.Add<XUiC_SpawnersListEntry>(list, "row0"), LocalGame.Add<XUiC_SpawnersListEntry>(list, "row1") };
-            XUiC_TextInput search = LocalGame.Add<XUiC_TextInput>(list, "search");
-            LocalGame.Open(group);
-            EngineLoop.RunFrame();
-            System.Func<string[]> shown = () => rows.Select(_r => _r.GetEntry() == null ? null : ((XUiC_SpawnersList.SpawnerEntry)_r.GetEntry()).name).ToArray();
-            Assert.Equal(new[] { "GroupBloodMoon", "GroupGenericZombie" }, shown());
-            search.Text = "zomb";
-            EngineLoop.RunFrame();
-            Assert.Equal(new[] { "GroupGenericZombie", null }, shown());
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void TraderGridFillsEveryCellOfItsRowsAndColumnsAPageAtATime()
-    {
-        try
-        {
-            LocalGame.Start();
-            XUiController research = LocalGame.Group<XUiController>("windowResearch");
-            LocalGame.Add<XUiC_InfoWindow>(research, "resultWindow");
-            Xui.AddWindowGroup(research.WindowGroup);
-            XUiController group = LocalGame.Group<XUiController>("trader");
-            XUiV_Grid grid = LocalGame.Add<XUiC_TraderItemList, XUiV_Grid>(Window<XUiController>(group, "stock"), "grid");
-            grid.Rows = 2;
-            grid.Columns = 2;
-            XUiC_TraderItemList list = (XUiC_TraderItemList)grid.Controller;
-            XUiC_TraderItemEntry[] cells = new XUiC_TraderItemEntry[4];
-            for (int i = 0; i < cells.Length; i++)
-            {
-                cells[i] = LocalGame.Add<XUiC_TraderItemEntry, XUiV_Button>(list, "cell" + i).Controller as XUiC_TraderItemEntry;
-                cells[i].ViewComponent.EventOnPress = true;
-            }
-            XUiC_ItemInfoWindow info = LocalGame.Add<XUiC_ItemInfoWindow>(group, "info");
-            XUiC_Counter counter = LocalGame.Add<XUiC_Counter>(info, "counter");
-            LocalGame.Add<XUiC_ItemActionList>(info, "itemActionsTrading");
-            LocalGame.Open(group);
-            ItemStack[] stock = Enumerable.Range(0, 8).Select(_i => LocalGame.Stack("foodCanBeef", _i + 1)).ToArray();
-            list.SetItems(stock, Enumerable.Range(0, 8).ToList());
-            Assert.Equal(new[] { 1, 2, 3, 4 }, cells.Select(_c => _c.Item.count));
-            Input.keysHeld.Add(KeyCode.LeftShift);
-            counter.MaxCount = 3;
-            LocalGame.Press(cells[1].ViewComponent);
-            Assert.Same(stock[1], list.CurrentItem);
-            Assert.Equal(3, counter.Count);
-            list.Page = 1;
-            list.SetItems(stock, Enumerable.Range(0, 8).ToList());
-            Assert.Equal(new[] { 5, 6, 7, 8 }, cells.Select(_c => _c.Item.count));
-            Assert.Null(list.SelectedEntry);
-        }
-        finally
-        {
-            Input.keysHeld.Clear();
-            LocalGame.Stop();
-        }
-    }
-
-    [Fact]
-    public void WorldListShowsTheWorldsOfTheWorldsFolderAndSelectsByName()
-    {
-        try
-        {
-            LocalGame.Start();
-            XUiController group = LocalGame.Group<XUiController>("worlds");
-            XUiC_WorldList list = Window<XUiC_WorldList>(group, "list");
-            XUiC_WorldListEntry[] rows = { LocalGame.Add<XUiC_WorldListEntry>(list, "row0"), LocalGame.Add<XUiC_WorldListEntry>(list, "row1") };
-            XUiV_Label name = Label(rows[0], "name", "{name}");
-            XUiC_TextInput search = LocalGame.Add<XUiC_TextInput>(list, "search");
-            GameUtils.CreateEmptyFlatLevel("Atoll", 512);
-            LocalGame.Open(group);
-            EngineLoop.RunFrame();
-            Assert.Equal(new[] { "Atoll", "Flatland" }, rows.Select(_r => ((XUiC_WorldList.WorldListEntry)_r.GetEntry()).name));
-            Assert.True(list.SelectByName("valley"));
-            Assert.Equal("Valley", name.Text);
-            search.Text = "land";
-            EngineLoop.RunFrame();
-            Assert.False(list.SelectByName("Valley"));
-            Assert.Null(rows[1].GetEntry());
-            Assert.Equal("Flatland", name.Text);
-        }
-        finally
-        {
+            Time.timeScale = 1f;
             LocalGame.Stop();
         }
     }
