@@ -157,6 +157,7 @@ public class XUiWindowPart2Tests
             WeatherManager.ProcessServerPackages(new[] { weather });
             GameManager.Instance.World.worldTime = 24000 * 2 + 1000 * 7 + 500;
             player.position.y = 60.4f;
+            GamePrefs.Set(EnumGamePrefs.OptionsTempCelsius, false);
             LocalGame.Open(stats);
             EngineLoop.RunFrame();
             Assert.StartsWith("Day 3, 07:3", time.Text);
