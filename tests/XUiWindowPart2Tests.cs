@@ -784,4 +784,34 @@ public class XUiWindowPart2Tests
             LocalGame.Stop();
         }
     }
+
+    [Fact]
+    public void RecipeRowShowsItsRecipeItsFavouriteAndTheStationThatMakesIt()
+    {
+        try
+        {
+            LocalGame.Start();
+            XUiC_CraftingWindowGroup group = LocalGame.Group<XUiC_CraftingWindowGroup>("crafting");
+            XUiC_RecipeList recipes = LocalGame.Add<XUiC_RecipeList>(group, "recipes");
+            XUiV_Label[] texts = new XUiV_Label[2];
+            for (int i = 0; i < texts.Length; i++)
+            {
+                XUiC_RecipeEntry entry = LocalGame.Add<XUiC_RecipeEntry>(recipes, "entry" + i);
+                Sprite(entry, "background");
+                texts[i] = Label(entry, "text", "{name} {isfavorite} {unlock_requirement}");
+            }
+            LocalGame.Open(group);
+            recipes.SetRecipeDataByIngredientStack(LocalGame.Stack("resourceRockSmall", 1));
+            Assert.Equal("terrStone False xuiSmelt", texts[1].Text);
+            Recipe stone = recipes.CurrentRecipes.Find(_r => _r.GetName() == "terrStone");
+            CraftingManager.ToggleFavoriteRecipe(stone);
+            recipes.RefreshCurrentRecipes();
+            Assert.Equal("terrStone True xuiSmelt", texts[0].Text);
+            CraftingManager.ToggleFavoriteRecipe(stone);
+        }
+        finally
+        {
+            LocalGame.Stop();
+        }
+    }
 }
