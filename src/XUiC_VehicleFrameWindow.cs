@@ -15,14 +15,4 @@ public class XUiC_VehicleFrameWindow : XUiController
 			this.RefreshBindings(true);
 		}
 	}
-
-	public override bool GetBindingValue(ref string value, BindingItem binding)
-	{
-		if (binding.FieldName == "vehiclename")
-		{
-			value = this.vehicle == null || this.vehicle.GetVehicle() == null ? string.Empty : Localization.Get(this.vehicle.GetVehicle().Name);
-			return true;
-		}
-		return false;
-	}
 }
