@@ -16,6 +16,23 @@ public class XUiWindowTests
         }
     }
 
+    /// <summary>Runs the test in the local game, with the log captured, and stops the game after it.</summary>
+    private static void InLocalGame(System.Action<EntityPlayerLocal> _test)
+    {
+        Logger.Main.LogCallbacks += Capture;
+        try
+        {
+            _test(LocalGame.Start());
+        }
+        finally
+        {
+            Logger.Main.LogCallbacks -= Capture;
+            Time.timeScale = 1f;
+            GameStats.Set(EnumGameStats.IsCreativeMenuEnabled, false);
+            LocalGame.Stop();
+        }
+    }
+
     private static XUiV_Label Label(XUiController _parent, string _id, string _binding = null)
     {
         XUiV_Label label = LocalGame.Add<XUiController, XUiV_Label>(_parent, _id);
@@ -72,9 +89,8 @@ public class XUiWindowTests
     [Fact]
     public void SelectingAnActiveBuffShowsItsNameCuresHeldAndCausesNotHeld()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             player.bag.SetSlot(0, LocalGame.Stack("foodCanBeef", 1));
             XUiController stats = LocalGame.Group<XUiController>("windowStats");
             XUiC_InfoWindow statsWindow = LocalGame.Add<XUiC_InfoWindow>(stats, "statsWindow");
@@ -108,11 +124,7 @@ public class XUiWindowTests
             Assert.Equal("Infection", name.Label.text);
             Assert.Equal("$ITEM_BUFFCURE 1", cure.Label.text);
             Assert.Equal("$ITEM_BUFFCAUSES [ff0000]0", cause.Label.text);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     /// <summary>A crafting window group: categories, recipe list, header, recipe details with ingredients.</summary>
@@ -190,9 +202,8 @@ public class XUiWindowTests
     [Fact]
     public void ACategoryTabShowsItsRecipesAndNamesTheCategoryInTheHeader()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             Crafting crafting = new Crafting();
             Assert.Equal(2, crafting.Shown.Length);
             LocalGame.Press(crafting.Tabs[0]);
@@ -201,19 +212,14 @@ public class XUiWindowTests
             Assert.True(crafting.Tabs[0].Selected);
             Assert.Equal(new[] { "meleeToolStoneAxe" }, crafting.Shown);
             Assert.Equal("Tools", crafting.Category.Text);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void TheRecipeListHeaderCountsUnlockedRecipesAndShowsThePage()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             Crafting crafting = new Crafting();
             CraftingManager.LockRecipe("terrStone", true);
             crafting.Recipes.Page = 1;
@@ -223,19 +229,14 @@ public class XUiWindowTests
             CraftingManager.LockRecipe("terrStone", false);
             Frames(1);
             Assert.Equal("3/0", crafting.Unlocked.Text);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void PressingARecipeShowsItsNameCraftTimeAndIngredientsHeld()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             player.bag.SetSlot(0, LocalGame.Stack("resourceWood", 1));
             Crafting crafting = new Crafting();
             LocalGame.Press(crafting.Entries.First(_e => ((XUiC_RecipeEntry)_e.Controller).Recipe.GetName() == "meleeToolStoneAxe"));
@@ -243,11 +244,7 @@ public class XUiWindowTests
             Assert.Equal("MELEETOOLSTONEAXE", crafting.Name.Text);
             Assert.Equal("00 01", crafting.Time.Text);
             Assert.Equal(new[] { "resourceWood 1/2", "resourceRockSmall 0/3" }, crafting.Ingredients.Select(_l => _l.Text));
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     /// <summary>The character frame with the labels it looks up.</summary>
@@ -269,9 +266,8 @@ public class XUiWindowTests
     [Fact]
     public void TheCharacterSheetShowsThePlayerAndEquipsTheItemDroppedOnThePreview()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             XUiC_WindowSelector selector = LocalGame.Add<XUiC_WindowSelector>(LocalGame.Xui.FindWindowGroupByName(XUiC_WindowSelector.ID), "selector");
             XUiV_Button tab = Button(selector, "character");
             selector.Init();
@@ -295,11 +291,7 @@ public class XUiWindowTests
             Assert.True(drag.CurrentStack.IsEmpty());
             Assert.Equal("apparelShirt", player.equipment.GetSlotItem(Equipment.GetSlotIndex(3, 1)).ItemClass.GetItemName());
             Assert.Equal("5%", concussive.Text);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     /// <summary>The worn-equipment grid: ten stacks, one a body slot.</summary>
@@ -317,9 +309,8 @@ public class XUiWindowTests
     [Fact]
     public void TheEquipmentGridShowsWornItemsAndWearsTheStackDroppedInASlot()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             XUiC_DragAndDropWindow drag = DragAndDrop();
             XUiC_CharacterSheetWindowGroup sheet = LocalGame.Group<XUiC_CharacterSheetWindowGroup>("character");
             XUiV_Label name;
@@ -350,19 +341,14 @@ public class XUiWindowTests
             LocalGame.Press(chest.ViewComponent);
             Assert.Equal("armorChest", drag.CurrentStack.itemValue.ItemClass.GetItemName());
             Assert.True(player.equipment.GetSlotItem(Equipment.GetSlotIndex(3, 2)).IsEmpty());
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void TheEquipmentGridKeepsOneStackPerSlotAcrossRefreshes()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             XUiC_CharacterSheetWindowGroup sheet = LocalGame.Group<XUiC_CharacterSheetWindowGroup>("character");
             XUiV_Button[] stacks;
             XUiC_EquipmentStackGrid grid = EquipmentGrid(sheet, out stacks);
@@ -373,19 +359,14 @@ public class XUiWindowTests
                 Frames(1);
             }
             Assert.Equal(10, grid.GetSlots().Length);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void TheLayerSelectorStepsThroughTheFourLayersBothWays()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             XUiController group = LocalGame.Group<XUiController>("layers");
             XUiC_LayerSelector selector = LocalGame.Add<XUiC_LayerSelector>(group, "selector");
             XUiV_Label value = Label(selector, "currentValue");
@@ -401,19 +382,14 @@ public class XUiWindowTests
             LocalGame.Press(forward);
             Assert.Equal("Clothes", value.Text);
             Assert.Equal(new[] { 3, 0, 1 }, layers);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void TheColourPickerShowsTheColourSetAndSamplesThePixelPressedOn()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             XUiController group = LocalGame.Group<XUiController>("colours");
             XUiC_ColorPicker picker = LocalGame.Add<XUiC_ColorPicker>(group, "picker");
             XUiV_Texture spectrum = LocalGame.Add<XUiController, XUiV_Texture>(picker, "spectrum");
@@ -439,11 +415,7 @@ public class XUiWindowTests
             Frames(2);
             Assert.Equal(new[] { new Color(0f, 0f, 0f, 1f) }, picked);
             Assert.Equal(new Vector2i(0, 0), marker.Position);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     /// <summary>A combine grid of two input slots and the output slot.</summary>
@@ -472,10 +444,8 @@ public class XUiWindowTests
     [Fact]
     public void CombiningTwoWornToolsRepairsTheBetterOneAndTakingItUsesBoth()
     {
-        Logger.Main.LogCallbacks += Capture;
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             XUiC_DragAndDropWindow drag = DragAndDrop();
             XUiV_Button[] slots = CombineGrid();
             drag.CurrentStack = LocalGame.Stack("resourceWood", 1);
@@ -500,20 +470,14 @@ public class XUiWindowTests
             Assert.True(((XUiC_RequiredItemStack)slots[0].Controller).ItemStack.IsEmpty());
             Assert.True(((XUiC_RequiredItemStack)slots[1].Controller).ItemStack.IsEmpty());
             Assert.Equal(1, player.Skills.GetSkillByName("Toolsmithing").Experience);
-        }
-        finally
-        {
-            Logger.Main.LogCallbacks -= Capture;
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void AWornOutToolFullyRepairedGivesFiniteExperience()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             XUiC_DragAndDropWindow drag = DragAndDrop();
             XUiV_Button[] slots = CombineGrid();
             // The better quality is repaired, so a worn-out one takes all of a new one's durability.
@@ -527,11 +491,7 @@ public class XUiWindowTests
             Skill skill = player.Skills.GetSkillByName("Toolsmithing");
             Assert.Equal(1, skill.Level);
             Assert.Equal(0, skill.Experience);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     private static XUiC_CompassWindow Compass(out XUiV_Texture _strip, out XUiV_Label _clock)
@@ -548,9 +508,8 @@ public class XUiWindowTests
     [Fact]
     public void TheCompassTurnsWithTheCameraAndMarksTheBedrollAhead()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             player.playerCamera = new GameObject("camera").AddComponent<Camera>();
             player.playerCamera.transform.SetParent(player.transform, false);
             player.playerCamera.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
@@ -566,38 +525,29 @@ public class XUiWindowTests
             Assert.True(marker.color.a > 0f);
             Assert.InRange(marker.transform.localPosition.x, 95f, 105f);
             Assert.Equal(Color.clear, compass.waypointSpriteList[1].color);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void TheCompassClockShowsDayHourAndMinutes()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start().playerCamera = new GameObject("camera").AddComponent<Camera>();
+            player.playerCamera = new GameObject("camera").AddComponent<Camera>();
             GameManager.Instance.World.worldTime = GameUtils.TicksPerDay + 7100;
             XUiV_Texture strip;
             XUiV_Label clock;
             Compass(out strip, out clock);
             Frames(1);
             Assert.Equal("lblDay 2  lblHour 7:06", clock.Text);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void TheCreateWorldDialogGivesWayToTheUnsupportedServerWindow()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             XUiC_CreateWorld dialog = LocalGame.Group<XUiC_CreateWorld>("createWorld");
             foreach (string id in new[] { "allWorldsToggle", "createToggle" })
             {
@@ -615,11 +565,7 @@ public class XUiWindowTests
             GUIWindowManager windows = LocalPlayerUI.primaryUI.windowManager;
             Assert.False(windows.IsWindowOpen("createWorld"));
             Assert.True(windows.IsWindowOpen("ServerUnsupported"));
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     /// <summary>The creative menu: its window with the buttons it looks up, a two-stack grid and the search box.</summary>
@@ -655,9 +601,8 @@ public class XUiWindowTests
     [Fact]
     public void TheCreativeMenuListsFiltersAndHandsOutFullStacks()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             XUiC_DragAndDropWindow drag = DragAndDrop();
             XUiV_Button[] stacks;
             XUiC_CreativeWindow window = Creative(out stacks);
@@ -669,20 +614,14 @@ public class XUiWindowTests
             LocalGame.Press(stacks[0]);
             Assert.Equal(ItemClass.GetItemClass("meleeToolStoneAxe").Stacknumber.Value, drag.CurrentStack.count);
             Assert.Equal("meleeToolStoneAxe", drag.CurrentStack.itemValue.ItemClass.GetItemName());
-        }
-        finally
-        {
-            GameStats.Set(EnumGameStats.IsCreativeMenuEnabled, false);
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void TheCreativeMenuPagesForwardAndBackWithItsButtons()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             XUiV_Button[] stacks;
             XUiC_CreativeWindow window = Creative(out stacks);
             string first = Shown(stacks[0]);
@@ -692,20 +631,14 @@ public class XUiWindowTests
             LocalGame.Press((XUiV_Button)window.GetChildById("btnBack").ViewComponent);
             Assert.Equal(0, window.Page);
             Assert.Equal(first, Shown(stacks[0]));
-        }
-        finally
-        {
-            GameStats.Set(EnumGameStats.IsCreativeMenuEnabled, false);
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void TheCalloutWindowShowsTheEnabledHintsInItsRows()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             XUiC_GamepadCalloutWindow callouts = LocalGame.Group<XUiC_GamepadCalloutWindow>(XUiC_GamepadCalloutWindow.ID);
             XUiV_Sprite[] icons = new XUiV_Sprite[2];
             XUiV_Label[] actions = new XUiV_Label[2];
@@ -724,19 +657,14 @@ public class XUiWindowTests
             Assert.Equal("ButtonIconsKeyboard", icons[0].UIAtlas);
             Assert.Equal("igcoSelect", actions[0].Text);
             Assert.False(actions[1].Controller.Parent.ViewComponent.IsVisible);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void TheItemInfoPanelShowsTheSelectedStackOrTheResearchWindowForNone()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             player.bag.SetSlot(0, LocalGame.Stack("foodCanBeef", 3));
             XUiController research = LocalGame.Group<XUiController>("windowResearch");
             XUiC_InfoWindow result = LocalGame.Add<XUiC_InfoWindow>(research, "resultWindow");
@@ -752,19 +680,14 @@ public class XUiWindowTests
             Assert.Equal("FOODCANBEEF", name.Text);
             info.SetItemStack(slots[1]);
             Assert.True(result.ViewComponent.IsVisible);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void ActivatingAStorageBoxSearchesItThenShowsSortsAndReleasesItsItems()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             DragAndDrop();
             XUiC_LootWindowGroup group = LocalGame.Group<XUiC_LootWindowGroup>(XUiC_LootWindowGroup.ID);
             XUiC_LootWindow window = LocalGame.Add<XUiC_LootWindow>(group, "windowLoot");
@@ -814,11 +737,6 @@ public class XUiWindowTests
             LocalPlayerUI.primaryUI.windowManager.Close(XUiC_LootWindowGroup.ID);
             Assert.False(GameManager.Instance.lockedTileEntities.ContainsKey(te));
             Assert.False(te.IsUserAccessing());
-        }
-        finally
-        {
-            Time.timeScale = 1f;
-            LocalGame.Stop();
-        }
+        });
     }
 }
