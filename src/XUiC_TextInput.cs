@@ -1,7 +1,8 @@
 /// <summary>
-/// A text box: it keeps the text typed into it and tells the listeners of OnChangeHandler when the
-/// text changes (from code too; the same text again is no change). The keys that submit or abort
-/// the input belong to the UI library's input widget.
+/// A text box: it keeps the text typed into it and tells the listeners of OnChangeHandler of each
+/// change (a change from code too). While it has the focus, the player's submit key (the menu's
+/// Submit action) hands its text to the listeners of OnSubmitHandler; the key that aborts the input
+/// belongs to the UI library's input widget.
 /// </summary>
 public class XUiC_TextInput : XUiController
 {
@@ -61,6 +62,15 @@ public class XUiC_TextInput : XUiController
 		if (_isSplitScreen)
 		{
 			this.SetSelected(false);
+		}
+	}
+
+	public override void Update(float _dt)
+	{
+		base.Update(_dt);
+		if (this.selected && this.OnSubmitHandler != null && this.xui.playerUI.playerInput.GUIActions.Submit.WasReleased)
+		{
+			this.OnSubmitHandler(this, this.text);
 		}
 	}
 }
