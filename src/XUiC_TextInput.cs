@@ -1,8 +1,8 @@
 /// <summary>
-/// A text box: it keeps the text typed into it and tells the listeners of OnChangeHandler of each
-/// change (a change from code too). While it has the focus, the player's submit key (the menu's
-/// Submit action) hands its text to the listeners of OnSubmitHandler; the key that aborts the input
-/// belongs to the UI library's input widget.
+/// A text box: it keeps the text typed into it and tells the listeners of OnChangeHandler when the
+/// text changes (from code too; the same text again is no change). While it has the focus, the
+/// player's submit key (the menu's Submit action) hands its text to the listeners of OnSubmitHandler;
+/// the key that aborts the input belongs to the UI library's input widget.
 /// </summary>
 public class XUiC_TextInput : XUiController
 {
