@@ -19,8 +19,6 @@ public class XUiC_RequiredItemStack : XUiC_ItemStack
 
 	public bool TakeOnly;
 
-	public bool ToolLock;
-
 	public XUiC_ItemInfoWindow InfoWindow;
 
 	public event Action<ItemStack> FailedSwap;

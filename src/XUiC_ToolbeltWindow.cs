@@ -2,6 +2,9 @@ using System;
 using UnityEngine;
 
 public class XUiC_ToolbeltWindow : XUiController {
+    /// <summary>The toolbelt window's name (hidden, as the trigger window names it).</summary>
+    public static string ID = A.US.ZZ(265285);
+
     private Vector3 originalPosition = Vector3.zero;
     private float splitScreenOffset = 0.05f;
     private EntityPlayer localPlayer;
