@@ -16,6 +16,26 @@ public class XUiWindowPart2Tests
         get { return LocalPlayerUI.primaryUI.windowManager; }
     }
 
+    /// <summary>Runs the test in the local game and stops the game after it, undoing what the tests set beside it.</summary>
+    private static void InLocalGame(System.Action<EntityPlayerLocal> _test)
+    {
+        try
+        {
+            _test(LocalGame.Start());
+        }
+        finally
+        {
+            Localization.dictionary.Remove("xuiDay");
+            Localization.dictionary.Remove("xuiSkillRequirementFull");
+            GamePrefs.Set(EnumGamePrefs.OptionsTempCelsius, false);
+            WeatherManager.biomeWeather[0] = null;
+            MeshDescription.meshes[MeshDescription.MESH_OPAQUE].textureAtlas = new TextureAtlas();
+            Input.keysHeld.Clear();
+            UICamera.inputHasFocus = false;
+            LocalGame.Stop();
+        }
+    }
+
     /// <summary>A window of the group whose controller is T.</summary>
     private static T Window<T>(XUiController _group, string _id) where T : XUiController, new()
     {
@@ -73,9 +93,8 @@ public class XUiWindowPart2Tests
     [Fact]
     public void WaypointRowsSelectPageAndInviteRowsMarkTheMapUnderTheirOwnKeys()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             player.position = new Vector3(10f, 60f, 10f);
             for (int i = 0; i < 3; i++)
             {
@@ -132,19 +151,14 @@ public class XUiWindowPart2Tests
             LocalGame.Press(inviteRows[1].Background);
             Assert.Same(inviteRows[1].Waypoint, inviteList.SelectedInvite);
             Assert.Equal(new[] { int.MaxValue - 1 }, world.GetObjectOnMapList(EnumMapObjectType.MapMarker).Select(_o => _o.entityId));
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void MapStatsShowTheDayTheWeatherInTheChosenUnitAndTheHeight()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             XUiC_MapStats stats = LocalGame.Group<XUiC_MapStats>("mapStats");
             XUiV_Label time = Label(stats, "time", "{time}");
             XUiV_Label temperature = Label(stats, "temperature", "{temperature}");
@@ -167,22 +181,14 @@ public class XUiWindowPart2Tests
             GamePrefs.Set(EnumGamePrefs.OptionsTempCelsius, true);
             EngineLoop.RunFrame();
             Assert.Equal("22°C", temperature.Text);
-        }
-        finally
-        {
-            GamePrefs.Set(EnumGamePrefs.OptionsTempCelsius, false);
-            Localization.dictionary.Remove("xuiDay");
-            WeatherManager.biomeWeather[0] = null;
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void PlayerStatsWindowReadsThePlayerItOpenedWithWhoseDeathsCount()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             XUiController group = LocalGame.Group<XUiController>("playerStats");
             Window<XUiC_PlayerStatsWindow>(group, "stats");
             LocalGame.Open(group);
@@ -190,19 +196,14 @@ public class XUiWindowPart2Tests
             player.Kill(DamageResponse.New(true));
             Assert.Equal(new[] { 1f, 70f, 1f, 0f }, new[] { XUiM_Player.GetDeaths(player), XUiM_Player.GetCoreTemp(player), XUiM_Player.GetLevel(player), XUiM_Player.GetLevelPercent(player) });
             Assert.Equal(1f, XUiM_Player.GetWellnessPercent(player));
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void MaterialInfoShowsThePaintTextureOfTheAtlasAndItsPerk()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             XUiC_MaterialInfoWindow info = LocalGame.Group<XUiC_MaterialInfoWindow>("materialInfo");
             XUiV_Texture texture = LocalGame.Add<XUiController, XUiV_Texture>(info, "materialTexture");
             XUiV_Label cost = Label(info, "cost", "{paintcost}");
@@ -221,20 +222,14 @@ public class XUiWindowPart2Tests
             info.SetMaterial(null);
             Assert.Null(texture.Texture);
             Assert.Equal(new[] { string.Empty, " False" }, new[] { cost.Text, perk.Text });
-        }
-        finally
-        {
-            MeshDescription.meshes[MeshDescription.MESH_OPAQUE].textureAtlas = new TextureAtlas();
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void PopupMenuFitsItsRowsRunsTheClickedEntryAndClosesOnAClickOutside()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             XUiController group = LocalGame.Group<XUiController>("popupMenu");
             XUiC_PopupMenu menu = Window<XUiC_PopupMenu>(group, "popup");
             XUiController content = LocalGame.Add<XUiController, XUiV_Grid>(LocalGame.Add<XUiController, XUiV_Grid>(menu, "content").Controller, "content").Controller;
@@ -283,19 +278,14 @@ public class XUiWindowPart2Tests
             EngineLoop.RunFrame();
             EngineLoop.RunFrame();
             Assert.False(menu.ViewComponent.IsVisible);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void TriggerWindowHoldsTheTriggerUntilActivateClosesIt()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             TileEntityPoweredTrigger trigger = BlockEntity<TileEntityPoweredTrigger>(player);
             XUiC_PowerTriggerWindowGroup group = LocalGame.Group<XUiC_PowerTriggerWindowGroup>("powerTrigger");
             XUiC_WindowNonPagingHeader header = Header(group);
@@ -319,20 +309,14 @@ public class XUiWindowPart2Tests
             UICamera.inputHasFocus = true;
             PressActivate();
             Assert.True(Windows.IsWindowOpen("powerTrigger"));
-        }
-        finally
-        {
-            UICamera.inputHasFocus = false;
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void SpotlightWindowNamesItsBlockAndLetsGoOfItOnClose()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             TileEntityPowered spotlight = BlockEntity<TileEntityPowered>(player);
             XUiC_PoweredSpotlightWindowGroup group = LocalGame.Group<XUiC_PoweredSpotlightWindowGroup>("spotlight");
             XUiC_WindowNonPagingHeader header = Header(group);
@@ -344,19 +328,14 @@ public class XUiWindowPart2Tests
             Windows.Close("spotlight");
             Assert.False(spotlight.IsUserAccessing());
             Assert.False(GameManager.Instance.lockedTileEntities.ContainsKey(spotlight));
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void RadialSlotHighlightsCaptionsAndScalesOverItsTween()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             XUiController group = LocalGame.Group<XUiController>("radial");
             XUiC_RadialEntry slot = Window<XUiC_RadialEntry>(group, "slot");
             Sprite(slot, "navbg");
@@ -386,19 +365,14 @@ public class XUiWindowPart2Tests
                 EngineLoop.RunFrame();
             }
             Assert.Equal(Vector3.one, transform.localScale);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void SliderBarJumpsToTheClickAndTheWheelStepsAtMostAStep()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             XUiController group = LocalGame.Group<XUiController>("slider");
             XUiC_Slider slider = Window<XUiC_Slider>(group, "slider");
             XUiV_Rect bar = LocalGame.Add<XUiC_SliderBar, XUiV_Rect>(slider, "bar");
@@ -415,19 +389,14 @@ public class XUiWindowPart2Tests
             Assert.Equal(0.35f, slider.Value, 3);
             bar.Controller.Scrolled(-0.05f);
             Assert.Equal(0.3f, slider.Value, 3);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void ServiceInfoShowsTheServicesStatsAndActionsAndTellsItOfItsVisibility()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             TileEntityVendingMachine machine = new TileEntityVendingMachine(null);
             machine.TraderData.TraderID = 2;
             Xui.Trader.TraderTileEntity = machine;
@@ -450,19 +419,14 @@ public class XUiWindowPart2Tests
             Assert.Equal(XUiM_InGameService.GetServiceStats(Xui, rent), stats.Text);
             Assert.IsType<ServiceActionEntryRent>(actions.ItemActionEntries.Single());
             Assert.Equal(new[] { true }, shown);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void VehicleWindowShowsTheVehicleItsPartsAndBagAndClosesWhenMounted()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             EntityVehicle vehicle = new GameObject("minibike").AddComponent<EntityVehicle>();
             vehicle.entityClass = EntityClass.FromString("minibike");
             vehicle.PopulatePartData();
@@ -493,11 +457,7 @@ public class XUiWindowPart2Tests
             EngineLoop.RunFrame();
             Assert.False(Windows.IsWindowOpen(XUiC_VehicleWindowGroup.ID));
             Assert.Null(Xui.vehicle);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     /// <summary>The player presses and lets go of the menu's submit key, a frame each.</summary>
@@ -520,9 +480,8 @@ public class XUiWindowPart2Tests
     [Fact]
     public void MapPopupSetsTheMarkerOrMakesANamedWaypointWithTheChosenIcon()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             player.position = new Vector3(10f, 60f, 10f);
             XUiController group = LocalGame.Group<XUiController>("map");
             XUiV_Window area = LocalGame.Add<XUiC_MapArea, XUiV_Window>(group, "mapArea");
@@ -571,11 +530,7 @@ public class XUiWindowPart2Tests
             Waypoint waypoint = player.Waypoints.Single();
             Assert.Equal(new[] { "Cache", "ui_game_symbol_saw", "110, 60, 60" }, new[] { waypoint.name, waypoint.icon, waypoint.pos.ToString() });
             Assert.False(nameBox.ViewComponent.IsVisible || subPopup.ViewComponent.IsVisible);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
@@ -583,34 +538,34 @@ public class XUiWindowPart2Tests
     {
         string axiom = RWG2.MathUtils.RoadCreator.Axiom;
         int level = RWG2.MathUtils.RoadCreator.Level;
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
-            XUiController group = LocalGame.Group<XUiController>("rwg");
-            XUiC_RWGLSystem window = Window<XUiC_RWGLSystem>(group, "lsystem");
-            XUiC_TextInput[] inputs = { LocalGame.Add<XUiC_TextInput>(window, "axiom"), LocalGame.Add<XUiC_TextInput>(window, "mod"), LocalGame.Add<XUiC_TextInput>(window, "level") };
-            LocalGame.Open(group);
-            Assert.Equal(axiom, inputs[0].Text);
-            inputs[0].Text = "F+F-F";
-            inputs[2].Text = "4";
-            inputs[2].Text = "4x";
-            Assert.Equal("F+F-F", RWG2.MathUtils.RoadCreator.Axiom);
-            Assert.Equal(4, RWG2.MathUtils.RoadCreator.Level);
-        }
-        finally
-        {
-            RWG2.MathUtils.RoadCreator.Axiom = axiom;
-            RWG2.MathUtils.RoadCreator.Level = level;
-            LocalGame.Stop();
-        }
+            try
+            {
+                XUiController group = LocalGame.Group<XUiController>("rwg");
+                XUiC_RWGLSystem window = Window<XUiC_RWGLSystem>(group, "lsystem");
+                XUiC_TextInput[] inputs = { LocalGame.Add<XUiC_TextInput>(window, "axiom"), LocalGame.Add<XUiC_TextInput>(window, "mod"), LocalGame.Add<XUiC_TextInput>(window, "level") };
+                LocalGame.Open(group);
+                Assert.Equal(axiom, inputs[0].Text);
+                inputs[0].Text = "F+F-F";
+                inputs[2].Text = "4";
+                inputs[2].Text = "4x";
+                Assert.Equal("F+F-F", RWG2.MathUtils.RoadCreator.Axiom);
+                Assert.Equal(4, RWG2.MathUtils.RoadCreator.Level);
+            }
+            finally
+            {
+                RWG2.MathUtils.RoadCreator.Axiom = axiom;
+                RWG2.MathUtils.RoadCreator.Level = level;
+            }
+        });
     }
 
     [Fact]
     public void SignEditorWritesThroughToTheSignAndLetsItGoOnClose()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             TileEntitySign sign = BlockEntity<TileEntitySign>(player);
             sign.SetText("Hi", false);
             sign.SetUserAccessing(true);
@@ -630,19 +585,14 @@ public class XUiWindowPart2Tests
             Assert.False(Windows.IsWindowOpen("signEditor"));
             Assert.True(sign.GetChunk().isModified);
             Assert.False(sign.IsUserAccessing() || GameManager.Instance.lockedTileEntities.ContainsKey(sign));
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void SkillsMenuListsPagesAndSelectsSkillsAndBuysALevelOfTheSelectedOne()
     {
-        try
+        InLocalGame(player =>
         {
-            EntityPlayerLocal player = LocalGame.Start();
             Localization.dictionary["xuiSkillRequirementFull"] = "{0} {1}";
             XUiC_SkillWindowGroup group = LocalGame.Group<XUiC_SkillWindowGroup>("skills");
             XUiC_SkillListWindow listWindow = Window<XUiC_SkillListWindow>(group, "skillList");
@@ -680,20 +630,14 @@ public class XUiWindowPart2Tests
             actions.RefreshActionList();
             LocalGame.Press<SkillActionEntryPurchase>(actions);
             Assert.Equal(1, mining.Level);
-        }
-        finally
-        {
-            Localization.dictionary.Remove("xuiSkillRequirementFull");
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void SpawnerListShowsTheGroupsSortedAndFilteredBySearch()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             XUiController group = LocalGame.Group<XUiController>("spawners");
             XUiC_SpawnersList list = Window<XUiC_SpawnersList>(group, "list");
             XUiC_SpawnersListEntry[] rows = { LocalGame.Add<XUiC_SpawnersListEntry>(list, "row0"), LocalGame.Add<XUiC_SpawnersListEntry>(list, "row1") };
@@ -705,19 +649,14 @@ public class XUiWindowPart2Tests
             search.Text = "zomb";
             EngineLoop.RunFrame();
             Assert.Equal(new[] { "GroupGenericZombie", null }, shown());
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void TraderGridFillsEveryCellOfItsRowsAndColumnsAPageAtATime()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             XUiController research = LocalGame.Group<XUiController>("windowResearch");
             LocalGame.Add<XUiC_InfoWindow>(research, "resultWindow");
             Xui.AddWindowGroup(research.WindowGroup);
@@ -748,20 +687,14 @@ public class XUiWindowPart2Tests
             list.SetItems(stock, Enumerable.Range(0, 8).ToList());
             Assert.Equal(new[] { 5, 6, 7, 8 }, cells.Select(_c => _c.Item.count));
             Assert.Null(list.SelectedEntry);
-        }
-        finally
-        {
-            Input.keysHeld.Clear();
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void WorldListShowsTheWorldsOfTheWorldsFolderAndSelectsByName()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             XUiController group = LocalGame.Group<XUiController>("worlds");
             XUiC_WorldList list = Window<XUiC_WorldList>(group, "list");
             XUiC_WorldListEntry[] rows = { LocalGame.Add<XUiC_WorldListEntry>(list, "row0"), LocalGame.Add<XUiC_WorldListEntry>(list, "row1") };
@@ -778,19 +711,14 @@ public class XUiWindowPart2Tests
             Assert.False(list.SelectByName("Valley"));
             Assert.Null(rows[1].GetEntry());
             Assert.Equal("Flatland", name.Text);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 
     [Fact]
     public void RecipeRowShowsItsRecipeItsFavouriteAndTheStationThatMakesIt()
     {
-        try
+        InLocalGame(player =>
         {
-            LocalGame.Start();
             XUiC_CraftingWindowGroup group = LocalGame.Group<XUiC_CraftingWindowGroup>("crafting");
             XUiC_RecipeList recipes = LocalGame.Add<XUiC_RecipeList>(group, "recipes");
             XUiV_Label[] texts = new XUiV_Label[2];
@@ -808,10 +736,6 @@ public class XUiWindowPart2Tests
             recipes.RefreshCurrentRecipes();
             Assert.Equal("terrStone True xuiSmelt", texts[0].Text);
             CraftingManager.ToggleFavoriteRecipe(stone);
-        }
-        finally
-        {
-            LocalGame.Stop();
-        }
+        });
     }
 }
