@@ -4,7 +4,7 @@
 /// </summary>
 public class XUiC_SimpleButton : XUiController
 {
-	private XUiV_Button button;
+	protected XUiV_Button button;
 
 	private XUiV_Label label;
 

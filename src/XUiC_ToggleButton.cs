@@ -1,13 +1,9 @@
 /// <summary>
-/// A button that is on or off: a press on its button view flips the value and tells the listeners
-/// of OnValueChanged; setting Value from code tells no one.
+/// A button that is on or off: a press while it is enabled flips the value and tells the listeners
+/// of OnValueChanged; setting Value from code tells no one. Its button shows the value as selected.
 /// </summary>
-public class XUiC_ToggleButton : XUiController
+public class XUiC_ToggleButton : XUiC_SimpleButton
 {
-	private XUiV_Button button;
-
-	private XUiV_Label label;
-
 	private bool value;
 
 	public event XUiEvent_ToggleButtonValueChanged OnValueChanged;
@@ -28,42 +24,19 @@ public class XUiC_ToggleButton : XUiController
 		}
 	}
 
-	public string Label
-	{
-		get
-		{
-			return this.label != null ? this.label.Text : string.Empty;
-		}
-		set
-		{
-			if (this.label != null)
-			{
-				this.label.Text = value;
-			}
-		}
-	}
-
 	public override void Init()
 	{
 		base.Init();
-		this.button = this.viewComponent as XUiV_Button ?? XUiC_SimpleButton.FindView<XUiV_Button>(this);
-		this.label = XUiC_SimpleButton.FindView<XUiV_Label>(this);
-		if (this.button != null)
-		{
-			this.button.Selected = this.value;
-			this.button.Controller.OnPress += this.Button_OnPress;
-		}
+		this.Value = this.value;
+		this.OnPressed += this.Toggle;
 	}
 
-	private void Button_OnPress(XUiController _sender, OnPressEventArgs _e)
+	private void Toggle(XUiController _sender, OnPressEventArgs _e)
 	{
-		if (this.button.Enabled)
+		this.Value = !this.value;
+		if (this.OnValueChanged != null)
 		{
-			this.Value = !this.value;
-			if (this.OnValueChanged != null)
-			{
-				this.OnValueChanged(this, this.value);
-			}
+			this.OnValueChanged(this, this.value);
 		}
 	}
 }
