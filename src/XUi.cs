@@ -41,6 +41,9 @@ public class XUi : MonoBehaviour
 	public XUiC_PopupMenu currentPopupMenu;
 
 
+	/// <summary>The ammo slots of the trap window that is open, or null.</summary>
+	public XUiC_ItemStackGrid powerAmmoSlots;
+
 	/// <summary>The vehicle whose window is open, or null.</summary>
 	public EntityVehicle vehicle;
 

@@ -71,7 +71,7 @@ public class XUiC_PowerRangedAmmoSlots : XUiC_ItemStackGrid
 		if (!flag)
 		{
 			Audio.Manager.PlayInsidePlayerHead("ui_denied", 0);
-			GameManager.ShowTooltip(this.xui.playerUI.localPlayer.entityPlayerLocal, Localization.Get("xuiRequestToolsLockError", string.Empty));
+			GameManager.ShowTooltip(this.xui.playerUI.entityPlayer, Localization.Get("xuiRequestToolsLockError", string.Empty));
 			return;
 		}
 		this.tileEntity.IsLocked = !this.tileEntity.IsLocked;

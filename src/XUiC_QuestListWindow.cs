@@ -141,12 +141,12 @@ public class XUiC_QuestListWindow : XUiController
 
 	private void HandleNextPage(XUiController _sender, OnPressEventArgs _e)
 	{
-		HandlePageDown();
+		HandlePageUp();
 	}
 
 	private void HandlePrevPage(XUiController _sender, OnPressEventArgs _e)
 	{
-		HandlePageUp();
+		HandlePageDown();
 	}
 
 	public void HandlePageDown()

@@ -250,12 +250,17 @@ public class XUiController
 		}
 	}
 
-	public void SetAllChildrenDirty()
+	/// <summary>Marks the controller and those below it dirty; with _includeViews their built views redraw too.</summary>
+	public void SetAllChildrenDirty(bool _includeViews = false)
 	{
 		this.IsDirty = true;
+		if (_includeViews && this.viewComponent != null && this.viewComponent.UiTransform != null)
+		{
+			this.viewComponent.UpdateData();
+		}
 		for (int i = 0; i < this.children.Count; i++)
 		{
-			this.children[i].SetAllChildrenDirty();
+			this.children[i].SetAllChildrenDirty(_includeViews);
 		}
 	}
 

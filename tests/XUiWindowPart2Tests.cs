@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The game's windows of the second part (map to world list), each opened in the local game and used as a player would.</summary>
-public class XUiWindowPart2Tests
+public partial class XUiWindowPart2Tests
 {
     private static XUi Xui
     {

@@ -1,28 +1,27 @@
-// Stand-in for UnityEngine.Camera (engine rendering): a camera over the whole screen. It maps screen
-// pixels to world points by its position and size as an orthographic camera does, and to rays from its
-// position through its field of view as a perspective one does; main is the first active camera tagged
-// "MainCamera". Nothing is drawn.
+// Stand-in for UnityEngine.Camera (engine rendering): an orthographic camera over the whole screen. It
+// maps screen pixels to world points by its position and size, and keeps its viewport rect, field of
+// view and depth; a screen point's ray goes from its position through its field of view. Nothing is
+// drawn.
+using System.Linq;
+
 namespace UnityEngine
 {
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 1f;
 
-        /// <summary>The vertical field of view, in degrees.</summary>
+        /// <summary>The part of the screen it draws to, in screen fractions.</summary>
+        public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
+
         public float fieldOfView { get; set; } = 60f;
 
+        /// <summary>Cameras draw in the order of their depth.</summary>
+        public float depth { get; set; }
+
+        /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main
         {
-            get { return System.Array.Find(Object.FindObjectsOfType<Camera>(), _c => _c.isActiveAndEnabled && _c.gameObject.CompareTag("MainCamera")); }
-        }
-
-        /// <summary>The ray from the camera through the screen point.</summary>
-        public Ray ScreenPointToRay(Vector3 _position)
-        {
-            float tan = (float)System.Math.Tan(this.fieldOfView * 0.5f * Mathf.Deg2Rad);
-            float x = (_position.x - this.pixelWidth * 0.5f) / (this.pixelHeight * 0.5f) * tan;
-            float y = (_position.y - this.pixelHeight * 0.5f) / (this.pixelHeight * 0.5f) * tan;
-            return new Ray(this.transform.position, this.transform.rotation * new Vector3(x, y, 1f));
+            get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(_c => _c.enabled && _c.CompareTag("MainCamera")); }
         }
 
         public int pixelWidth
@@ -38,6 +37,15 @@ namespace UnityEngine
         public Rect pixelRect
         {
             get { return new Rect(0f, 0f, this.pixelWidth, this.pixelHeight); }
+        }
+
+        /// <summary>The ray from the camera through the screen point, as a perspective camera casts it.</summary>
+        public Ray ScreenPointToRay(Vector3 _position)
+        {
+            float tan = (float)System.Math.Tan(this.fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float x = (_position.x - this.pixelWidth * 0.5f) / (this.pixelHeight * 0.5f) * tan;
+            float y = (_position.y - this.pixelHeight * 0.5f) / (this.pixelHeight * 0.5f) * tan;
+            return new Ray(this.transform.position, this.transform.rotation * new Vector3(x, y, 1f));
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 _position)
