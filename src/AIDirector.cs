@@ -7,6 +7,15 @@ using System.IO;
 /// </summary>
 public class AIDirector
 {
+    /// <summary>How the enemies around sense a player: not at all, not seeing a hidden player, alerted, attacking.</summary>
+    public enum StealthState
+    {
+        None,
+        Hidden,
+        Alert,
+        Attack
+    }
+
     /// <summary>Save version: from 4 on, the wandering horde component keeps its own feral horde time.</summary>
     private const int kVersion = 4;
 

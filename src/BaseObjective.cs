@@ -25,6 +25,10 @@ public class BaseObjective
 	{
 	}
 
+	public virtual void RemoveHooks()
+	{
+	}
+
 	/// <summary>A copy for a quest a player holds, not yet complete.</summary>
 	public BaseObjective Clone()
 	{

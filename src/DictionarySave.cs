@@ -35,4 +35,27 @@ public class DictionarySave<TKey, TValue>
     {
         this.dict.Clear();
     }
+
+    public bool Remove(TKey _key)
+    {
+        return this.dict.Remove(_key);
+    }
+
+    private readonly List<TKey> marked = new List<TKey>();
+
+    /// <summary>The key is to be removed later, when it is safe to change the dictionary.</summary>
+    public void MarkToRemove(TKey _key)
+    {
+        this.marked.Add(_key);
+    }
+
+    /// <summary>Hands each marked key to _remove (which removes it) and forgets the marks.</summary>
+    public void RemoveAllMarked(System.Action<TKey> _remove)
+    {
+        foreach (TKey key in this.marked.ToArray())
+        {
+            _remove(key);
+        }
+        this.marked.Clear();
+    }
 }

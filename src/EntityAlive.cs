@@ -13,8 +13,18 @@ public class EntityAlive : Entity
     /// <summary>The names of the utility AI packages the entity decides with.</summary>
     public List<string> AIPackages = new List<string>();
 
+    public Inventory inventory;
+
+    public EntityAlive()
+    {
+        this.inventory = new Inventory(this);
+    }
+
     /// <summary>True while the entity knows of an enemy near it.</summary>
     public bool IsAlert;
+
+    /// <summary>Ticks since it was last attacked, counting down to 0.</summary>
+    public int hasBeenAttackedTime;
 
     public float speedWander = 1f;
 

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// An entity type from entityclasses.xml. EntityClass.list holds them by id, the hash of the name.
 /// </summary>
@@ -14,6 +16,27 @@ public class EntityClass
     /// <summary>Whether players may spawn it from the spawn menu.</summary>
     public bool bAllowUserInstantiate;
 
+    /// <summary>The UMA race its model is built on and the name the built model gets.</summary>
+    public string UMARace;
+
+    public string UMAGeneratedModelName;
+
+    /// <summary>The archetype its UMA model is built from.</summary>
+    public string ArchetypeName;
+
+    /// <summary>Where its model sits under the entity's model object.</summary>
+    public Vector3 ModelTransformAdjust;
+
+    /// <summary>The ragdoll asset that gives its model's bones their colliders.</summary>
+    public string CollidersRagdollAsset;
+
+    /// <summary>Its model prefab; none for a model built at run time.</summary>
+    public Transform mesh;
+
+    public float RagdollOnDeathChance;
+
+    public bool HasRagdoll;
+
     /// <summary>The id of the named class (whether it exists or not).</summary>
     public static int FromString(string _entityClassName)
     {
@@ -26,5 +49,9 @@ public class EntityClass
         string value;
         this.bIsEnemyEntity = this.Properties.Values.TryGetValue("IsEnemyEntity", out value) && bool.Parse(value);
         this.bAllowUserInstantiate = this.Properties.Values.TryGetValue("AllowUserInstantiate", out value) && bool.Parse(value);
+        this.Properties.Values.TryGetValue("UMARace", out this.UMARace);
+        this.Properties.Values.TryGetValue("UMAGeneratedModelName", out this.UMAGeneratedModelName);
+        this.Properties.Values.TryGetValue("Archetype", out this.ArchetypeName);
+        this.HasRagdoll = this.Properties.Values.TryGetValue("HasRagdoll", out value) && bool.Parse(value);
     }
 }

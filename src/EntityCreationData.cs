@@ -11,6 +11,15 @@ public class EntityCreationData
     /// <summary>The entity id of the player the entity belongs to, or -1.</summary>
     public int belongsPlayerId = -1;
 
+    /// <summary>Saved entity data (the biomes a player discovered) and the version it was read at.</summary>
+    public byte[] entityData;
+
+    public int readFileVersion;
+
+    public PlayerProfile playerProfile;
+
+    public string skinTexture;
+
     public void read(BinaryReader _br, bool _bNetworkRead)
     {
         this.entityClass = _br.ReadInt32();

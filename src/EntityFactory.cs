@@ -33,6 +33,7 @@ public static class EntityFactory
             entity = create(_ecd.entityClass, _ecd.pos, remote ? typeof(EntityPlayer) : typeof(EntityPlayerLocal));
         }
         entity.entityId = _ecd.id;
+        entity.rotation = _ecd.rot;
         return entity;
     }
 
@@ -43,6 +44,17 @@ public static class EntityFactory
         Entity entity = (Entity)go.AddComponent(_type);
         entity.entityClass = _et;
         entity.position = _pos;
+        if (entity is EntityPlayerLocal)
+        {
+            // What the local player's prefab holds: the camera the player looks through, which
+            // hears for the player, and the component that sets the player's cameras up.
+            GameObject eyes = new GameObject("Camera");
+            eyes.tag = "MainCamera";
+            eyes.transform.SetParent(go.transform, false);
+            ((EntityPlayerLocal)entity).playerCamera = eyes.AddComponent<Camera>();
+            eyes.AddComponent<AudioListener>();
+            go.AddComponent<LocalPlayer>();
+        }
         return entity;
     }
 }

@@ -12,7 +12,6 @@ public class EntityPlayer : EntityAlive
     public QuestJournal QuestJournal;
 
     /// <summary>The toolbelt, whose focused slot is the item held.</summary>
-    public Inventory inventory;
 
     public Bag bag = new Bag();
 
@@ -26,10 +25,14 @@ public class EntityPlayer : EntityAlive
     /// <summary>Keeps the chunks around the player loaded.</summary>
     public ChunkManager.ChunkObserver ChunkObserver;
 
+    public bool IsCrouching;
+
+    /// <summary>How the enemies around sense the player, as the player's stealth reports it.</summary>
+    public AIDirector.StealthState StealthState;
+
     public EntityPlayer()
     {
         this.QuestJournal = new QuestJournal(this);
-        this.inventory = new Inventory(this);
         this.Skills = new Skills();
         this.Skills.playerEntity = this;
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -11,20 +12,57 @@ public class EntityPlayerLocal : EntityPlayer
     /// <summary>Set when the player's stats changed and are to be sent on.</summary>
     public bool bPlayerStatsChanged;
 
-    public DataItem<bool> IsFlyMode = new DataItem<bool>(false);
+    /// <summary>The camera the player looks through (a child of the player's object).</summary>
+    public Camera playerCamera;
+
+    /// <summary>The name the player goes by on this machine.</summary>
+    public string EntityName = string.Empty;
+
+    /// <summary>The other local players whose markers this player sees.</summary>
+    public List<int> trackedFriendEntityIds = new List<int>();
+
+    public PersistentPlayerData persistentPlayerData;
+
+    /// <summary>The experience still to earn for the next level.</summary>
+    public int ExpToNextLevel;
+
+    public EntityPlayerLocal()
+    {
+        this.ExpToNextLevel = this.GetExpForNextLevel();
+    }
+
+    /// <summary>The experience the next level takes in all.</summary>
+    public int GetExpForNextLevel()
+    {
+        return (int)(Skills.BaseExpToLevel * System.Math.Pow(Skills.ExpMultiplier, this.Level));
+    }
+
+    /// <summary>Adds experience; each level's worth raises the player's level.</summary>
+    public void AddExp(int _exp)
+    {
+        this.ExpToNextLevel -= _exp;
+        while (this.ExpToNextLevel <= 0)
+        {
+            this.Level++;
+            this.ExpToNextLevel += this.GetExpForNextLevel();
+        }
+        this.bPlayerStatsChanged = true;
+    }
 
     public void Respawn(RespawnType _reason)
     {
         this.Spawned = false;
     }
 
-    /// <summary>The local player is the one the primary UI shows.</summary>
+    /// <summary>The local player is the one its UI shows (the primary UI's for the first).</summary>
     protected void Start()
     {
-        if (LocalPlayerUI.primaryUI != null)
+        LocalPlayerUI ui = LocalPlayerUI.GetUIForPlayer(this);
+        if (ui != null)
         {
-            LocalPlayerUI.primaryUI.entityPlayer = this;
+            ui.entityPlayer = this;
         }
+        GameManager.Instance.LocalPlayerChanged(this);
     }
 
     protected void Update()

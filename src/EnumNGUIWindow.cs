@@ -5,5 +5,14 @@ public enum EnumNGUIWindow
     Loading,
     TitleMenu,
     AccountSteam,
-    OptionsPlayer
+    OptionsPlayer,
+    Bag,
+    Character,
+    InventoryMenu,
+    Campfire,
+    CampfireEditor,
+    Forge,
+    Timer,
+    LootContainer,
+    Keypad
 }

@@ -27,6 +27,11 @@ public static class Extensions
         return _value.ToString(CultureInfo.InvariantCulture);
     }
 
+    public static string ToCultureInvariantString(this decimal _value)
+    {
+        return _value.ToString(CultureInfo.InvariantCulture);
+    }
+
     public static string ToCultureInvariantString(this decimal _value, string _format)
     {
         return _value.ToString(_format, CultureInfo.InvariantCulture);

@@ -1,23 +1,15 @@
 using UnityEngine;
 
-/// <summary>
-/// Base for debug GUI widgets. rect holds position and size, and SetPosition changes only the
-/// position.
-/// </summary>
+/// <summary>A piece of an immediate-mode window, laid out in its rect or in the window's layout.</summary>
 public abstract class GUIComp
 {
-    public Rect rect;
+    protected Rect rect;
 
-
-    public abstract void OnGUI();
-
-    public virtual void OnGUILayout()
+    public virtual void OnGUI()
     {
     }
 
-    public void SetPosition(int _x, int _y)
+    public virtual void OnGUILayout()
     {
-        rect.x = _x;
-        rect.y = _y;
     }
 }

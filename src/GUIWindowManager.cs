@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Opens and closes the windows by name, the last opened on top: the windows added to it, and the
-/// menu's NGUI windows that the NGUIWindowManager beside it holds.
+/// Opens and closes windows by id: the windows added to it (the legacy windows and the XUi's window
+/// groups), else the NGUI menu window of that name. Open windows are updated each frame and laid out
+/// in each GUI pass.
 /// </summary>
 public class GUIWindowManager : MonoBehaviour
 {
@@ -19,13 +21,15 @@ public class GUIWindowManager : MonoBehaviour
         this.nguiWindowManager = this.GetComponent<NGUIWindowManager>();
     }
 
+    /// <summary>Adds the window under its id, with this manager, the NGUI windows and the player UI that uses this manager.</summary>
     public void Add(GUIWindow _window)
     {
         _window.windowManager = this;
+        _window.nguiWindowManager = this.nguiWindowManager;
+        _window.playerUI = UnityEngine.Object.FindObjectsOfType<LocalPlayerUI>().FirstOrDefault(_ui => _ui.windowManager == this);
         this.windows[_window.Id] = _window;
     }
 
-    /// <summary>The window registered under the id, or null.</summary>
     public GUIWindow GetWindow(string _windowName)
     {
         GUIWindow window;
@@ -43,7 +47,14 @@ public class GUIWindowManager : MonoBehaviour
         return this.openWindows.Contains(_windowName);
     }
 
-    /// <summary>Opens the named window on top; _bCloseAllOpenWindows closes the others first.</summary>
+    public void Open(GUIWindow _window, bool _bModal, bool _bIsNotEscClosable = false, bool _bCloseAllOpenWindows = true)
+    {
+        if (_window != null)
+        {
+            this.Open(_window.Id, _bModal, _bIsNotEscClosable, _bCloseAllOpenWindows);
+        }
+    }
+
     public void Open(string _windowName, bool _bModal, bool _bIsNotEscClosable = false, bool _bCloseAllOpenWindows = true)
     {
         if (_bCloseAllOpenWindows)
@@ -73,6 +84,14 @@ public class GUIWindowManager : MonoBehaviour
         }
     }
 
+    public void Close(GUIWindow _window)
+    {
+        if (_window != null)
+        {
+            this.Close(_window.Id);
+        }
+    }
+
     public void Close(string _windowName)
     {
         if (!this.openWindows.Remove(_windowName))
@@ -88,6 +107,41 @@ public class GUIWindowManager : MonoBehaviour
         else if (this.nguiWindowManager != null && Enum.TryParse(_windowName, out nguiWindow))
         {
             this.nguiWindowManager.Close(nguiWindow);
+        }
+    }
+
+    /// <summary>Opens the player's bag beside the windows already open.</summary>
+    public void OpenBag(bool _bShowCraftingQueue)
+    {
+        this.Open(EnumNGUIWindow.Bag.ToString(), false, false, false);
+    }
+
+    public void CloseBag()
+    {
+        this.Close(EnumNGUIWindow.Bag.ToString());
+    }
+
+    protected void Update()
+    {
+        foreach (string open in this.openWindows.ToArray())
+        {
+            GUIWindow window;
+            if (this.openWindows.Contains(open) && this.windows.TryGetValue(open, out window))
+            {
+                window.Update();
+            }
+        }
+    }
+
+    protected void OnGUI()
+    {
+        foreach (string open in this.openWindows.ToArray())
+        {
+            GUIWindow window;
+            if (this.openWindows.Contains(open) && this.windows.TryGetValue(open, out window))
+            {
+                window.OnGUI(true);
+            }
         }
     }
 }

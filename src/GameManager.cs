@@ -46,6 +46,25 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
 
     public GameStateManager gameStateManager = new GameStateManager();
 
+    /// <summary>What the game keeps of the players who entered it (and of this machine's extra local players).</summary>
+    public PersistentPlayerList persistentPlayers = new PersistentPlayerList();
+
+    /// <summary>Shows gizmos at the scene's lights (the light viewer).</summary>
+    public bool DebugLightViewerEnabled;
+
+    private bool gamePaused;
+
+    /// <summary>On a client: shows the chat's messages in the chat window.</summary>
+    private GUIWindowMessageView messageView;
+
+    public delegate void OnWorldChangedEvent(World _world);
+
+    /// <summary>Told when the world is left (null) or another starts.</summary>
+    public event OnWorldChangedEvent OnWorldChanged;
+
+    /// <summary>Told when a player of this machine starts playing.</summary>
+    public event Action<EntityPlayerLocal> OnLocalPlayerChanged;
+
     /// <summary>Set once the frame loop has seen the game started and the console and mods were told.</summary>
     private bool bGameStartDone;
 
@@ -66,6 +85,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
             this.gameStartup.ParseCommandLine(Environment.GetCommandLineArgs());
             PlayerInputManager.Init();
             UserProfileManager<UserProfileManagerSteam>.Init();
+            LocalPlayerManager.Init();
         }
         ModManager.LoadMods();
         SdtdConsole.Instance.RegisterCommands();
@@ -80,6 +100,10 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
             this.LoadServerConfig(this.gameStartup.sConfigFile);
         }
         this.LoadStaticData();
+        if (!IsDedicatedServer && LocalPlayerUI.primaryUI != null)
+        {
+            this.addLegacyWindows(LocalPlayerUI.primaryUI.windowManager);
+        }
         if (IsDedicatedServer)
         {
             // MainMenuMono.Start starts the server's game; Update then finishes the start.
@@ -120,6 +144,10 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     protected void OnApplicationQuit()
     {
         Log.Out("Shutting down");
+        if (!IsDedicatedServer)
+        {
+            LocalPlayerManager.Destroy();
+        }
         if (Steam.Network.IsServer)
         {
             foreach (ClientInfo cInfo in ConnectionManager.Instance.Clients.List)
@@ -136,6 +164,10 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
             }
             this.World.Cleanup();
             this.World = null;
+            if (this.OnWorldChanged != null)
+            {
+                this.OnWorldChanged(null);
+            }
         }
         SdtdConsole.Instance.Cleanup();
         if (QuestEventManager.HasInstance)
@@ -249,6 +281,62 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         Log.Out("Settings file read: " + Path.GetFullPath(_path));
     }
 
+    /// <summary>The windows of the legacy window system, under their ids; the chat's message view.</summary>
+    private void addLegacyWindows(GUIWindowManager _windowManager)
+    {
+        _windowManager.Add(new GUIWindowNGUI(EnumNGUIWindow.Bag));
+        _windowManager.Add(new GUIWindowCharacter(this));
+        _windowManager.Add(new GUIWindowInventoryMenu(this));
+        _windowManager.Add(new GUIWindowCrafting());
+        _windowManager.Add(new GUIWindowChest(this));
+        _windowManager.Add(new GUIWindowForge(this));
+        _windowManager.Add(new GUIWindowKeypad(this));
+        _windowManager.Add(new GUIWindowChatInputLine(this));
+        _windowManager.Add(new GUIWindowMessageBox(null));
+        this.messageView = new GUIWindowMessageView(this);
+    }
+
+    public bool IsPaused()
+    {
+        return this.gamePaused;
+    }
+
+    public void Pause(bool _bOn)
+    {
+        this.gamePaused = _bOn;
+    }
+
+    /// <summary>The world is edited, not played.</summary>
+    public bool IsEditMode()
+    {
+        return this.World != null && this.World.bEditorMode;
+    }
+
+    /// <summary>The player closed the tile entity: others may open it again.</summary>
+    public void TEUnlockServer(int _clrIdx, Vector3i _blockPos, int _lootEntityId, bool _bAllowContainerDestroy = true)
+    {
+        TileEntity te = this.World == null ? null : this.World.GetTileEntity(_clrIdx, _blockPos);
+        if (te != null)
+        {
+            te.SetUserAccessing(false);
+        }
+    }
+
+    /// <summary>A player of this machine starts playing.</summary>
+    public void LocalPlayerChanged(EntityPlayerLocal _player)
+    {
+        if (this.OnLocalPlayerChanged != null)
+        {
+            this.OnLocalPlayerChanged(_player);
+        }
+    }
+
+    /// <summary>An extra local player gets its persistent data under its name (which it is known by in the others' lists).</summary>
+    public void AddLMPPersistentPlayerData(EntityPlayerLocal _player)
+    {
+        _player.persistentPlayerData = this.persistentPlayers.CreatePlayerData(_player.EntityName, _player.entityId);
+    }
+
     /// <summary>A client asks to enter: its ticket must pass the platform's check and, when the whitelist holds players, it must be on it; then the anti-cheat server checks it where it runs.</summary>
     public void RequestToEnterGame(ClientInfo _cInfo)
     {
@@ -310,6 +398,11 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         ecd.belongsPlayerId = ecd.id;
         _cInfo.entityId = ecd.id;
         EntityPlayer player = (EntityPlayer)EntityFactory.CreateEntity(ecd);
+        PersistentPlayerData ppd = this.persistentPlayers.CreatePlayerData(_cInfo.playerId, player.entityId);
+        if (player is EntityPlayerLocal)
+        {
+            ((EntityPlayerLocal)player).persistentPlayerData = ppd;
+        }
         this.World.SpawnEntityInWorld(player);
         player.ChunkObserver = this.AddChunkObserver(pos, false, _chunkViewDim, player.entityId);
         this.World.aiDirector.BloodMoonComponent.AddPlayer(player);
@@ -464,11 +557,19 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         }
         Log.Out("{0} (from '{1}'): {2}", _type, string.IsNullOrEmpty(_mainName) ? "Server" : _mainName, _msg);
         ConnectionManager.Instance.SendPackage(new NetPackageGameMessage(_type, _msg, _mainName), true);
+        if (!IsDedicatedServer)
+        {
+            this.GameMessageClient(_type, _msg, _mainName);
+        }
     }
 
     /// <summary>On a client: the player is shown a message of the game; here the log shows it.</summary>
     public void GameMessageClient(EnumGameMessages _type, string _msg, string _mainName)
     {
         Log.Out("{0} (from '{1}'): {2}", _type, string.IsNullOrEmpty(_mainName) ? "Server" : _mainName, _msg);
+        if (this.messageView != null)
+        {
+            this.messageView.AddMessage(_msg, 0, _mainName);
+        }
     }
 }

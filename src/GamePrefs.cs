@@ -105,6 +105,12 @@ public class GamePrefs
         get { return Path.Combine(Application.persistentDataPath, "gameprefs.ini"); }
     }
 
+    /// <summary>The value the pref has until it is set.</summary>
+    public static object GetDefault(EnumGamePrefs _eProperty)
+    {
+        return info[(int)_eProperty].defaultValue;
+    }
+
     public static object GetObject(EnumGamePrefs _eProperty)
     {
         return Instance.values[(int)_eProperty];

@@ -41,6 +41,23 @@ public class Inventory
 		return this.slots;
 	}
 
+	/// <summary>Adds the stack to the toolbelt; false (and nothing added) when it does not all fit.</summary>
+	public bool AddItem(ItemStack _stack)
+	{
+		bool added = Bag.AddItemToSlots(this.slots, Inventory.PUBLIC_SLOTS, _stack);
+		if (added)
+		{
+			this.OnUpdate();
+		}
+		return added;
+	}
+
+	/// <summary>The held item is taken up again (after the model was rebuilt).</summary>
+	public void ForceHoldingItemUpdate()
+	{
+		this.OnUpdate();
+	}
+
 	public int GetFocusedItemIdx()
 	{
 		return this.focusedItemIdx;

@@ -57,6 +57,15 @@ public class ItemClass
 
     public string[] Groups = new string[0];
 
+    /// <summary>The names of the items that can be attached to it.</summary>
+    public string[] Attachments = new string[0];
+
+    /// <summary>The kind of vehicle part slot it fills, empty when it is no vehicle part.</summary>
+    public string VehicleSlotType = string.Empty;
+
+    /// <summary>The body slots it leaves no room for while worn (lower case).</summary>
+    public string[] MutedUISlots = new string[0];
+
     public string DescriptionKey = string.Empty;
 
     public string localizedName = string.Empty;
@@ -82,6 +91,22 @@ public class ItemClass
     public void SetName(string _name)
     {
         this.name = _name;
+    }
+
+    public string Name
+    {
+        get { return this.name; }
+    }
+
+    /// <summary>The text that describes the item: its name, then its description.</summary>
+    public string GetItemInfo()
+    {
+        string info = Localization.Get(this.name, string.Empty) + "\n";
+        if (this.DescriptionKey.Length > 0)
+        {
+            info += Localization.Get(this.DescriptionKey, string.Empty) + "\n";
+        }
+        return info;
     }
 
     public string GetItemName()
@@ -143,6 +168,18 @@ public class ItemClass
         if (this.Properties.Values.TryGetValue("Group", out value))
         {
             this.Groups = value.Split(',');
+        }
+        if (this.Properties.Values.TryGetValue("Attachments", out value))
+        {
+            this.Attachments = value.Split(',');
+        }
+        if (this.Properties.Values.TryGetValue("VehicleSlotType", out value))
+        {
+            this.VehicleSlotType = value;
+        }
+        if (this.Properties.Values.TryGetValue("MutedUISlots", out value))
+        {
+            this.MutedUISlots = value.ToLower().Split(',');
         }
         this.Properties.Values.TryGetValue("DescriptionKey", out this.DescriptionKey);
         this.DescriptionKey = this.DescriptionKey ?? string.Empty;

@@ -66,6 +66,17 @@ public class ItemValue
         return value;
     }
 
+    /// <summary>It becomes no item.</summary>
+    public void Clear()
+    {
+        this.type = 0;
+        this.Quality = 0;
+        this.UseTimes = 0;
+        this.Meta = 0;
+        this.Parts = null;
+        this.Attachments = new ItemValue[0];
+    }
+
     public ItemValue Clone()
     {
         ItemValue clone = (ItemValue)this.MemberwiseClone();

@@ -137,8 +137,11 @@ public partial class LocalPlayerManager
     {
         if (GameManager.Instance.gameStateManager.IsGameStarted())
         {
-            if (localPlayerCount < MAX_LOCAL_PLAYER_COUNT)
+            // A user who joins a running game gets a UI of its own and a player; the primary
+            // user's player is the game's own.
+            if (localPlayerCount < MAX_LOCAL_PLAYER_COUNT && profile != Platform.UserProfiles.PrimaryUser)
             {
+                JoinGameForPlayer(CreateUIForUser(profile));
             }
         }
     }
@@ -153,8 +156,11 @@ public partial class LocalPlayerManager
         ui.windowManager.Open("windowNewMapLoading", true, false, true);
     }
 
+    /// <summary>The UI's user enters the running game: its loading window opens, and its player spawns near the primary.</summary>
     public static void JoinGameForPlayer(LocalPlayerUI _playerUI)
     {
+        GameManager.Instance.StartCoroutine(StartClientWithLMP(_playerUI));
+        CreateLocalPlayer(new PlayerDataFile { id = GameManager.Instance.World.GetNextEntityId() }, new MapChunkDatabase());
     }
 
     private static void ClearClientWithLMP(EntityPlayerLocal _playerEntity)

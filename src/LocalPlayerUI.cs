@@ -1,12 +1,20 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The UI root of a player that plays on this machine (a dedicated server has none): its XUi, its
-/// UI camera, and the window managers of the main-menu object. The first one made is the primary UI.
+/// UI camera, the drag-and-drop root and info popup of its NGUI windows, and the window managers of
+/// the main-menu object. The first one made is the primary UI; each local user who joins gets one.
+/// While more than one shows a player the screen is split between them.
 /// </summary>
 public class LocalPlayerUI : MonoBehaviour
 {
 	public static LocalPlayerUI primaryUI;
+
+	private static readonly List<LocalPlayerUI> playerUIs = new List<LocalPlayerUI>();
+
+	/// <summary>Told when the screen starts (true) or stops being split between local players.</summary>
+	public static event System.Action<bool> OnSplitScreenUIChanged;
 
 	public XUi xui;
 
@@ -21,6 +29,13 @@ public class LocalPlayerUI : MonoBehaviour
 	/// <summary>The input of the profile that plays through this UI.</summary>
 	public PlayerActionsLocal playerInput;
 
+	/// <summary>The local user who plays through this UI.</summary>
+	public UserProfile userProfile;
+
+	public NGuiDragAndDropItemRoot nguiDragAndDropItemRoot;
+
+	public NGuiWdwInfoPopup nguiWdwInfoPopup;
+
 	private EntityPlayerLocal m_entityPlayer;
 
 	protected void Awake()
@@ -29,15 +44,19 @@ public class LocalPlayerUI : MonoBehaviour
 		{
 			primaryUI = this;
 		}
+		playerUIs.Add(this);
 		this.xui = this.GetComponentInChildren<XUi>();
 		this.xui.playerUI = this;
 		this.uiCamera = this.GetComponent<UICamera>();
 		this.camera = this.GetComponent<Camera>();
+		this.nguiDragAndDropItemRoot = this.GetComponentInChildren<NGuiDragAndDropItemRoot>(true);
+		this.nguiWdwInfoPopup = this.GetComponentInChildren<NGuiWdwInfoPopup>(true);
 		this.windowManager = (GUIWindowManager)Object.FindObjectOfType(typeof(GUIWindowManager));
 		this.nguiWindowManager = (NGUIWindowManager)Object.FindObjectOfType(typeof(NGUIWindowManager));
 		UserProfileManager profiles = SingletonMonoBehaviour<UserProfileManager>.Instance;
-		if (profiles != null && profiles.PrimaryUser != null)
+		if (this == primaryUI && profiles != null && profiles.PrimaryUser != null)
 		{
+			this.userProfile = profiles.PrimaryUser;
 			this.playerInput = profiles.PrimaryUser.PlayerInput;
 		}
 	}
@@ -50,6 +69,11 @@ public class LocalPlayerUI : MonoBehaviour
 
 	protected void OnDestroy()
 	{
+		if (this.m_entityPlayer != null)
+		{
+			this.entityPlayer = null;
+		}
+		playerUIs.Remove(this);
 		if (primaryUI == this)
 		{
 			primaryUI = null;
@@ -65,9 +89,45 @@ public class LocalPlayerUI : MonoBehaviour
 		}
 		set
 		{
+			bool wasSplit = isSplitScreenUI;
 			this.m_entityPlayer = value;
-			this.xui.PlayerInventory = new XUiM_PlayerInventory(this.xui, value);
-			this.xui.PlayerEquipment = new XUiM_PlayerEquipment(this.xui, value);
+			if (value != null)
+			{
+				this.xui.PlayerInventory = new XUiM_PlayerInventory(this.xui, value);
+				this.xui.PlayerEquipment = new XUiM_PlayerEquipment(this.xui, value);
+			}
+			if (wasSplit != isSplitScreenUI && OnSplitScreenUIChanged != null)
+			{
+				OnSplitScreenUIChanged(isSplitScreenUI);
+			}
+		}
+	}
+
+	/// <summary>This UI's place among the local players' UIs, the primary's 0.</summary>
+	public int playerIndex
+	{
+		get { return playerUIs.IndexOf(this); }
+	}
+
+	/// <summary>How many UIs show a player.</summary>
+	public static int localPlayerCount
+	{
+		get { return playerUIs.FindAll(_ui => _ui.m_entityPlayer != null).Count; }
+	}
+
+	public static bool isSplitScreenUI
+	{
+		get { return localPlayerCount > 1; }
+	}
+
+	/// <summary>The UI's cameras draw in their order, within this player's band.</summary>
+	public void UpdateChildCameraIndices()
+	{
+		LocalPlayerCamera[] cameras = this.GetComponentsInChildren<LocalPlayerCamera>();
+		for (int i = 0; i < cameras.Length; i++)
+		{
+			cameras[i].uiChildIndex = i;
+			cameras[i].SetCameraDepth();
 		}
 	}
 
@@ -77,10 +137,16 @@ public class LocalPlayerUI : MonoBehaviour
 		return primaryUI;
 	}
 
-	/// <summary>The UI of the profile's player: the one local player's UI.</summary>
+	/// <summary>The UI that shows the player, else the first UI that shows nobody yet (which will show it).</summary>
+	public static LocalPlayerUI GetUIForPlayer(EntityPlayerLocal _player)
+	{
+		return playerUIs.Find(_ui => _ui.m_entityPlayer == _player) ?? playerUIs.Find(_ui => _ui.m_entityPlayer == null);
+	}
+
+	/// <summary>The UI of the user, else the primary UI.</summary>
 	public static LocalPlayerUI GetUIForUser(UserProfile _user)
 	{
-		return primaryUI;
+		return playerUIs.Find(_ui => _ui.userProfile == _user) ?? primaryUI;
 	}
 
 	public static Rect GetScreenSpaceCameraRect(Camera _camera)

@@ -31,6 +31,11 @@ public class Localization
         return _key;
     }
 
+    public static bool Exists(string _key)
+    {
+        return _key != null && dictionary.ContainsKey(_key);
+    }
+
     public static string Get(string _key)
     {
         return Localization.Get(_key, false);

@@ -20,6 +20,9 @@ public class LootContainer
 
     public string soundClose;
 
+    /// <summary>Seconds a player searches the container before it opens.</summary>
+    public float openTime;
+
     public List<LootContainer.Entry> items = new List<LootContainer.Entry>();
 
     /// <summary>An item the container may hold: from minCount to maxCount of it, with chance prob.</summary>

@@ -27,6 +27,7 @@ public class LootFromXml
                 container.size = new Vector2i(int.Parse(size[0]), int.Parse(size[1]));
                 container.soundOpen = element.HasAttribute("sound_open") ? element.GetAttribute("sound_open") : null;
                 container.soundClose = element.HasAttribute("sound_close") ? element.GetAttribute("sound_close") : null;
+                container.openTime = element.HasAttribute("open_time") ? Utils.ParseFloat(element.GetAttribute("open_time")) : 0f;
                 foreach (XmlElement item in element.GetElementsByTagName("item"))
                 {
                     LootContainer.Entry entry = new LootContainer.Entry();

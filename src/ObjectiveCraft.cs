@@ -8,6 +8,11 @@ public class ObjectiveCraft : BaseObjective
 		QuestEventManager.Current.CraftItem += this.Current_CraftItem;
 	}
 
+	public override void RemoveHooks()
+	{
+		QuestEventManager.Current.CraftItem -= this.Current_CraftItem;
+	}
+
 	private void Current_CraftItem(ItemStack _stack)
 	{
 		if (_stack.itemValue.ItemClass != null && _stack.itemValue.ItemClass.GetItemName() == this.ID)

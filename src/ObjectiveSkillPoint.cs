@@ -6,6 +6,11 @@ public class ObjectiveSkillPoint : BaseObjective
 		QuestEventManager.Current.SkillPointSpent += this.Current_SkillPointSpent;
 	}
 
+	public override void RemoveHooks()
+	{
+		QuestEventManager.Current.SkillPointSpent -= this.Current_SkillPointSpent;
+	}
+
 	private void Current_SkillPointSpent(string _skillName)
 	{
 		if (_skillName == this.ID)

@@ -6,6 +6,11 @@ public class ObjectiveWear : BaseObjective
 		QuestEventManager.Current.WearItem += this.Current_WearItem;
 	}
 
+	public override void RemoveHooks()
+	{
+		QuestEventManager.Current.WearItem -= this.Current_WearItem;
+	}
+
 	private void Current_WearItem(ItemValue _item)
 	{
 		if (_item.ItemClass != null && _item.ItemClass.GetItemName() == this.ID)

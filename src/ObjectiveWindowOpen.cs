@@ -6,6 +6,11 @@ public class ObjectiveWindowOpen : BaseObjective
 		QuestEventManager.Current.WindowOpened += this.Current_WindowOpened;
 	}
 
+	public override void RemoveHooks()
+	{
+		QuestEventManager.Current.WindowOpened -= this.Current_WindowOpened;
+	}
+
 	private void Current_WindowOpened(string _windowName)
 	{
 		if (_windowName == this.ID)

@@ -1,5 +1,16 @@
-/// <summary>What the server keeps of a player beyond a session: the player's platform id.</summary>
+using System.Collections.Generic;
+
+/// <summary>What the game keeps of a player: its id, its entity and the players it lets at its things (its ACL).</summary>
 public class PersistentPlayerData
 {
     public string PlayerId;
+
+    public int EntityId = -1;
+
+    public HashSet<string> ACL = new HashSet<string>();
+
+    public void AddPlayerToACL(string _playerId)
+    {
+        this.ACL.Add(_playerId);
+    }
 }

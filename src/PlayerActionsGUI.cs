@@ -9,10 +9,14 @@ public class PlayerActionsGUI : PlayerActionSet
 
 	public readonly PlayerAction RightStick;
 
+	public readonly PlayerAction Cancel;
+
 	public PlayerActionsGUI()
 	{
 		this.Submit = new PlayerAction("Submit", this);
 		this.HalfStack = new PlayerAction("HalfStack", this);
 		this.RightStick = new PlayerAction("RightStick", this);
+		this.Cancel = new PlayerAction("Cancel", this);
+		this.Cancel.AddDefaultBinding(Key.Escape);
 	}
 }

@@ -15,9 +15,9 @@ public partial class PlayerInputManager : MonoBehaviour
     //   
 
     //
-    //  Maximum supported number of players.
+    //  Maximum supported number of players: one action set for each local player there may be.
     //
-    public const uint cMaxPlayers = 1;
+    public const uint cMaxPlayers = 4;
     
 
     /// <summary>
@@ -76,7 +76,7 @@ public partial class PlayerInputManager : MonoBehaviour
         //
         m_ActionSets.Add(PlayerActionsGlobal.Instance);
 
-        // With cMaxPlayers at 1 this creates a single player with id 0.
+        // One player per possible local player, with ids 0 to cMaxPlayers - 1.
         for (uint i = 0; i < cMaxPlayers; i++)
         {
             m_Players.Add(new PlayerActionsLocal(i));
@@ -89,8 +89,8 @@ public partial class PlayerInputManager : MonoBehaviour
             // Players start inactive in PlayerId order, which ReleasePlayer keeps.
             m_Inactive.Add(player);
 
-            // Each player adds three sets. With one player, ActionSets holds 4 entries: the global
-            // set at 0, then 1 to 3.
+            // Each player adds three sets after the global set at 0: player 0's at 1 to 3, player
+            // 1's at 4 to 6, and so on.
             m_ActionSets.Add(player);
             m_ActionSets.Add(player.GUIActions);
             m_ActionSets.Add(player.PermanentActions);
@@ -253,7 +253,7 @@ public partial class PlayerInputManager : MonoBehaviour
     {
         get
         {
-            // With cMaxPlayers at 1, this becomes true after a single GetInactivePlayer.
+            // True once every player's set has been handed out.
             return ActivePlayers.Count == m_Players.Count;
         }
     }

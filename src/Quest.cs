@@ -36,4 +36,13 @@ public class Quest
 			objective.AddHooks();
 		}
 	}
+
+	public void CloseQuest()
+	{
+		this.Active = false;
+		foreach (BaseObjective objective in this.Objectives)
+		{
+			objective.RemoveHooks();
+		}
+	}
 }

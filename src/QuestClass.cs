@@ -30,6 +30,13 @@ public class QuestClass
 	}
 
 	/// <summary>A new quest of the class, with its own copy of each objective; null for an unknown id.</summary>
+	/// <summary>The quest class of that id, or null.</summary>
+	public static QuestClass GetQuest(string _id)
+	{
+		QuestClass questClass;
+		return _id != null && QuestClass.s_Quests.TryGetValue(_id, out questClass) ? questClass : null;
+	}
+
 	public static Quest CreateQuest(string _id)
 	{
 		QuestClass questClass;

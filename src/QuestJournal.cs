@@ -41,4 +41,20 @@ public class QuestJournal
 	{
 		return this.quests.Find(_q => _q.ID == _id);
 	}
+
+	/// <summary>Takes the quest of that id out of the journal whatever its state: it is closed and no longer tracked.</summary>
+	public void ForceRemoveQuest(string _id)
+	{
+		Quest quest = this.FindQuest(_id);
+		if (quest == null)
+		{
+			return;
+		}
+		quest.CloseQuest();
+		this.quests.Remove(quest);
+		if (this.TrackedQuest == quest)
+		{
+			this.TrackedQuest = null;
+		}
+	}
 }

@@ -70,13 +70,22 @@ public class Skill
     /// <summary>Adds experience; each full level's worth raises the level, up to the maximum.</summary>
     public void AddExperience(int _exp)
     {
-        this.Experience += (int)(_exp * this.ExpGainMultiplier);
+        this.AddExperience(_exp, true, -1, true);
+    }
+
+    /// <summary>Adds experience (times the skill's multiplier when asked) that the entity earned; the UI is told when asked.</summary>
+    public void AddExperience(int _exp, bool _bApplyMultiplier, int _entityId, bool _bNotify)
+    {
+        this.Experience += _bApplyMultiplier ? (int)(_exp * this.ExpGainMultiplier) : _exp;
         while (this.Level < this.MaxLevel && this.Experience >= this.ExpToNextLevel)
         {
             this.Experience -= this.ExpToNextLevel;
             this.Level++;
         }
-        XUiEventManager.Instance.SkillExperienceAdded(this, _exp);
+        if (_bNotify)
+        {
+            XUiEventManager.Instance.SkillExperienceAdded(this, _exp);
+        }
     }
 
     /// <summary>The points that buy the levels from the current one up to _level.</summary>

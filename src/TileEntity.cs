@@ -29,6 +29,8 @@ public abstract class TileEntity
 
     protected Chunk chunk;
 
+    private bool userAccessing;
+
     /// <summary>The handle of the window that last changed it.</summary>
     private byte handle = 255;
 
@@ -74,6 +76,24 @@ public abstract class TileEntity
     public void SetChunkModified()
     {
         this.chunk.isModified = true;
+    }
+
+    /// <summary>Whether a player has it open now.</summary>
+    public bool IsUserAccessing()
+    {
+        return this.userAccessing;
+    }
+
+    public void SetUserAccessing(bool _bUserAccessing)
+    {
+        this.userAccessing = _bUserAccessing;
+    }
+
+    /// <summary>Its state changed: its chunk is to be saved and its listeners are told.</summary>
+    public void SetModified()
+    {
+        this.SetChunkModified();
+        this.NotifyListeners();
     }
 
     public virtual void UpdateTick(World _world)

@@ -3,6 +3,21 @@ public class TileEntityLootContainer : TileEntity
 {
 	public ItemStack[] items = new ItemStack[0];
 
+	/// <summary>The container's entry in the loot list (its sounds and search time).</summary>
+	public ushort lootListIndex;
+
+	/// <summary>Set once a player opened it; a touched container opens without a search.</summary>
+	public bool bTouched;
+
+	/// <summary>Whether it had been opened before the current opening.</summary>
+	public bool bWasTouched;
+
+	/// <summary>Seconds a player searches it before it opens.</summary>
+	public float GetOpenTime()
+	{
+		return LootContainer.lootList[this.lootListIndex].openTime;
+	}
+
 	public TileEntityLootContainer(Chunk _chunk) : base(_chunk)
 	{
 	}

@@ -5,5 +5,6 @@ public enum TileEntityType : byte
     GoreBlock,
     LootContainer,
     Trader,
-    VendingMachine
+    VendingMachine,
+    Forge
 }

@@ -154,7 +154,7 @@ public abstract class UserProfile
         // Allocate and Assign immediately.
         //
         var player = PlayerInputManager.Instance.GetInactivePlayer();
-        // With cMaxPlayers at 1, a second profile joining while another is active gets null here.
+        // Once every local player's set is in use, a further profile gets null here.
         if (player == null)
         {
             //

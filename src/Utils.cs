@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -13,6 +14,19 @@ public static class Utils
     public static string GetApplicationPath()
     {
         return Path.GetDirectoryName(Application.dataPath);
+    }
+
+    /// <summary>The files of the folder that match the pattern; none when the folder does not exist.</summary>
+    public static IEnumerable<FileInfo> GetDirectory(string _path, string _searchPattern)
+    {
+        DirectoryInfo dir = new DirectoryInfo(_path);
+        return dir.Exists ? dir.GetFiles(_searchPattern) : new FileInfo[0];
+    }
+
+    /// <summary>The name without the extension, when it ends with it.</summary>
+    public static string RemoveExtension(string _name, string _extension)
+    {
+        return _name.EndsWith(_extension) ? _name.Substring(0, _name.Length - _extension.Length) : _name;
     }
 
     /// <summary>Copies _length bytes from the source's position to the target through _buffer.</summary>

@@ -24,6 +24,11 @@ public struct Vector3i
         this.z = Mathf.FloorToInt(_v.z);
     }
 
+    public Vector3 ToVector3()
+    {
+        return new Vector3(this.x, this.y, this.z);
+    }
+
     public static Vector3i operator +(Vector3i _a, Vector3i _b)
     {
         return new Vector3i(_a.x + _b.x, _a.y + _b.y, _a.z + _b.z);

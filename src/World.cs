@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -17,6 +18,8 @@ public class World : WorldBase
     public AIDirector aiDirector;
     public List<ChunkCluster> ChunkClusters = new List<ChunkCluster>();
     public ChunkManager m_ChunkManager;
+
+    private readonly List<MapObject> objectsOnMap = new List<MapObject>();
     public DictionaryList<int, Entity> Entities = new DictionaryList<int, Entity>();
 
     /// <summary>The seed a generated world is made from (map_info.xml), and its biomes; 0 and null for a flat world.</summary>
@@ -98,6 +101,34 @@ public class World : WorldBase
     public EntityPlayerLocal GetLocalPlayer()
     {
         return this.Entities.list.Find(_e => _e is EntityPlayerLocal) as EntityPlayerLocal;
+    }
+
+    /// <summary>The players of this machine, the primary one first.</summary>
+    public List<EntityPlayerLocal> GetLocalPlayers()
+    {
+        return this.Entities.list.OfType<EntityPlayerLocal>().ToList();
+    }
+
+    /// <summary>The first player of this machine.</summary>
+    public EntityPlayerLocal GetPrimaryPlayer()
+    {
+        return this.GetLocalPlayer();
+    }
+
+    /// <summary>The map markers of the kind.</summary>
+    public List<MapObject> GetObjectOnMapList(EnumMapObjectType _type)
+    {
+        return this.objectsOnMap.FindAll(_o => _o.type == _type);
+    }
+
+    public void ObjectOnMapAdd(MapObject _mapObject)
+    {
+        this.objectsOnMap.Add(_mapObject);
+    }
+
+    public void ObjectOnMapRemove(EnumMapObjectType _type, long _key)
+    {
+        this.objectsOnMap.RemoveAll(_o => _o.type == _type && _o.key == _key);
     }
 
     public TileEntity GetTileEntity(int _clrIdx, Vector3i _pos)

@@ -11,6 +11,9 @@ public class XUi : MonoBehaviour
 	/// <summary>Times the loading of the UI's XML.</summary>
 	public static MicroStopwatch Stopwatch;
 
+	/// <summary>How opaque the windows' backgrounds are, 0 to 1.</summary>
+	public float BackgroundGlobalOpacity = 1f;
+
 	/// <summary>The objects the windows hang from, named by the windows' anchor attribute.</summary>
 	private static readonly string[] anchors = new string[]
 	{

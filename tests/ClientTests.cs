@@ -80,6 +80,10 @@ public class ClientTests
         Assert.Equal(new[] { primary }, manager.ActiveUsers);
 
         UserProfileManager.ProfileLoginErrorCode failure = UserProfileManager.ProfileLoginErrorCode.Unknown;
+        for (int i = 1; i < LocalPlayerManager.MAX_LOCAL_PLAYER_COUNT; i++)
+        {
+            Assert.True(new UserProfileSteam().JoinGame(null));
+        }
         Assert.False(new UserProfileSteam().JoinGame(_code => failure = _code));
         Assert.Equal(UserProfileManager.ProfileLoginErrorCode.MaxUsersReached, failure);
 

@@ -64,7 +64,7 @@ public sealed class TestClient : IDisposable
             SetPlatform("SteamUser", "loggedOn", true);
             SetPlatform("SteamUser", "steamId", new CSteamID(_steamId));
             SetPlatform("SteamFriends", "personaName", _name);
-            new GameObject("GameManager").AddComponent<GameManager>();
+            Scene.LayOutClient();
             EngineLoop.RunFrame();
             Steam.User.LoginToSteam((_user, _result, _message) => { });
         }

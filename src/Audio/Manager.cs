@@ -20,9 +20,25 @@ namespace Audio
 		{
 		}
 
+		/// <summary>The sounds broadcast to the players, by name, in order; nothing is heard here.</summary>
+		public static readonly List<string> Broadcast = new List<string>();
+
+		/// <summary>Plays a sound every player hears.</summary>
+		public static void BroadcastPlay(string _soundGroupName)
+		{
+			Broadcast.Add(_soundGroupName);
+		}
+
+		/// <summary>Plays a sound at the position, started by the local player, that every player near hears.</summary>
+		public static void BroadcastPlayByLocalPlayer(UnityEngine.Vector3 _position, string _soundGroupName)
+		{
+			Broadcast.Add(_soundGroupName);
+		}
+
 		public static void Reset()
 		{
 			audioData.Clear();
+			Broadcast.Clear();
 		}
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the game's modified NGUI UICamera (UI library): it keeps the object under the pointer,
-// the fall-through object, the pointer's position and the buttons pressed and released this frame, which the input
-// (or a caller playing it) sets; Notify delivers an event message to an object, as a click does.
+// the fall-through object, the selected object, the pointer's position, the buttons held and those pressed and
+// released this frame, and the button of the current event, which the input (or a caller playing it) sets; Notify delivers an event message to an object, as a click does.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,7 +13,25 @@ public class UICamera : MonoBehaviour
         MiddleButton
     }
 
+    public enum ControlScheme
+    {
+        Mouse,
+        Touch,
+        Controller
+    }
+
     public GameObject fallThrough;
+
+    /// <summary>The button of the current event: -1 the left mouse button, -2 the right, -3 the middle.</summary>
+    public int currentTouchID = -1;
+
+    public GameObject selectedObject;
+
+    public bool inputHasFocus;
+
+    public ControlScheme currentScheme = ControlScheme.Mouse;
+
+    public readonly HashSet<MouseButton> buttonsHeld = new HashSet<MouseButton>();
 
     public GameObject hoveredObject;
 
@@ -36,6 +54,16 @@ public class UICamera : MonoBehaviour
     public bool GetMouseButtonUp(MouseButton _button, bool _ignoreUI)
     {
         return this.buttonsUp.Contains(_button);
+    }
+
+    public bool GetMouseButton(MouseButton _button)
+    {
+        return this.buttonsHeld.Contains(_button);
+    }
+
+    public bool IsHighlighted(GameObject _go)
+    {
+        return _go != null && this.hoveredObject == _go;
     }
 
     public Vector2 GetMousePosition()

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIGrid (UI library): lays its active children out in cells, maxPerLine to a line;
-// a reposition request is carried out in its next frame.
+// a reposition request is carried out in its next frame, Reposition at once.
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
@@ -27,10 +27,15 @@ public class UIGrid : MonoBehaviour
 
     protected void LateUpdate()
     {
-        if (!this.repositionNow)
+        if (this.repositionNow)
         {
-            return;
+            this.Reposition();
         }
+    }
+
+    /// <summary>Lays the children out now.</summary>
+    public void Reposition()
+    {
         this.repositionNow = false;
         int index = 0;
         foreach (Transform child in this.transform)

@@ -2,7 +2,7 @@
 // pivot and colour; its local size and centre follow from them.
 using UnityEngine;
 
-public class UIWidget : MonoBehaviour
+public class UIWidget : UIRect
 {
     public enum Pivot
     {
@@ -26,6 +26,12 @@ public class UIWidget : MonoBehaviour
     public Pivot pivot { get; set; } = Pivot.Center;
 
     public Color color { get; set; } = Color.white;
+
+    public float alpha
+    {
+        get { return this.color.a; }
+        set { Color c = this.color; c.a = value; this.color = c; }
+    }
 
     public Vector2 localSize
     {

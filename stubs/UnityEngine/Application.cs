@@ -58,6 +58,8 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXEditor = 0,
+        OSXWebPlayer = 3,
+        OSXDashboardPlayer = 4,
         OSXPlayer = 1,
         WindowsPlayer = 2,
         WindowsEditor = 7,

@@ -2,10 +2,15 @@
 // and size.
 namespace UnityEngine
 {
-    public class BoxCollider : Component
+    public class BoxCollider : Collider
     {
         public Vector3 center { get; set; }
 
         public Vector3 size { get; set; } = Vector3.one;
+
+        public override Bounds bounds
+        {
+            get { return WorldBox(center, size); }
+        }
     }
 }

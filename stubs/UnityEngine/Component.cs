@@ -83,6 +83,19 @@ namespace UnityEngine
             return m_gameObject.GetComponentInParent<T>();
         }
 
+        public Component GetComponentInParent(Type _type)
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                Component found = t.gameObject.GetComponent(_type);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
         public bool CompareTag(string _tag)
         {
             return m_gameObject.CompareTag(_tag);
@@ -91,6 +104,11 @@ namespace UnityEngine
         public void SendMessage(string _methodName)
         {
             SendMessage(_methodName, null, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string _methodName, SendMessageOptions _options)
+        {
+            SendMessage(_methodName, null, _options);
         }
 
         public void SendMessage(string _methodName, object _value)

@@ -58,6 +58,7 @@ namespace UnityEngine
             Each("Update");
             StepCoroutines(Coroutine.WakeReason.Frame);
             Each("LateUpdate");
+            Render();
             StepCoroutines(Coroutine.WakeReason.EndOfFrame);
             Profiler.RecordFrame();
             float now = Time.time;
@@ -72,6 +73,27 @@ namespace UnityEngine
                 obj.DestroyNow();
             }
             Time.EndFrame();
+        }
+
+        /// <summary>Each enabled camera's scripts get OnPreCull and OnPreRender (nothing is drawn), then the behaviours get OnGUI.</summary>
+        private static void Render()
+        {
+            Camera[] cameras;
+            lock (Object.live)
+            {
+                cameras = Object.live.OfType<Camera>().Where(c => !c.destroyed && c.isActiveAndEnabled).ToArray();
+            }
+            foreach (Camera camera in cameras)
+            {
+                foreach (MonoBehaviour b in camera.GetComponents<MonoBehaviour>().Where(m => m.enabled))
+                {
+                    Invoke(b, "OnPreCull", null);
+                    Invoke(b, "OnPreRender", null);
+                }
+            }
+            Event.current = new Event { type = EventType.Repaint };
+            GUILayout.Drawn.Clear();
+            Each("OnGUI");
         }
 
         /// <summary>OnApplicationQuit on every behaviour, then every object is destroyed.</summary>

@@ -122,6 +122,11 @@ namespace UnityEngine
                 .SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
         }
 
+        public void SendMessage(string _methodName, object _value, SendMessageOptions _options)
+        {
+            transform.SendMessage(_methodName, _value, _options);
+        }
+
         public T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parent)

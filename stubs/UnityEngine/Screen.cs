@@ -7,5 +7,7 @@ namespace UnityEngine
         public static int width { get; set; } = 1920;
 
         public static int height { get; set; } = 1080;
+
+        public static bool fullScreen { get; set; } = true;
     }
 }

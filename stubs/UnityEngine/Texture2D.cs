@@ -13,7 +13,7 @@ namespace UnityEngine
         ARGB32 = 5
     }
 
-    public class Texture2D : Object
+    public class Texture2D : Texture
     {
         private Color32[] pixels;
 
@@ -60,6 +60,16 @@ namespace UnityEngine
                 }
             }
             return true;
+        }
+
+        public Color[] GetPixels()
+        {
+            Color[] colors = new Color[pixels.Length];
+            for (int i = 0; i < colors.Length; i++)
+            {
+                colors[i] = pixels[i];
+            }
+            return colors;
         }
 
         public Color32[] GetPixels32()

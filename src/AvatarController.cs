@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>Drives a model's animations; headless it keeps whether the model's renderers show.</summary>
+public class AvatarController : MonoBehaviour
+{
+    public virtual void SetVisible(bool _visible)
+    {
+        foreach (Renderer renderer in this.GetComponentsInChildren<Renderer>())
+        {
+            renderer.enabled = _visible;
+        }
+    }
+}

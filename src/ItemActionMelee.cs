@@ -1,0 +1,4 @@
+/// <summary>An item's close-combat attack.</summary>
+public class ItemActionMelee : ItemActionAttack
+{
+}

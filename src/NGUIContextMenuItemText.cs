@@ -1,0 +1,4 @@
+/// <summary>An entry of a context menu that shows a text.</summary>
+public class NGUIContextMenuItemText : NGUIContextMenuItem
+{
+}
