@@ -28,6 +28,7 @@ public class ConsoleCmdSelfExp : ConsoleCmdAbstract
         if (GameManager.IsDedicatedServer)
         {
             SdtdConsole.Instance.Output("Execute this command from the ingame console.");
+            return;
         }
         if (_params.Count < 1)
         {

@@ -24,6 +24,7 @@ public class ConsoleCmdSelfSkillExp : ConsoleCmdAbstract
         if (GameManager.IsDedicatedServer)
         {
             SdtdConsole.Instance.Output("Execute this command from the ingame console.");
+            return;
         }
         if (_params.Count < 2)
         {

@@ -80,8 +80,8 @@ public class EModelAnimalUMA : EModelStandard
         umaRecipe.SetRace(RaceLibrary.Instance.GetRace(this.raceName));
         this.BuildUMA();
         UMAGeneratorBuiltin instance = UMAGenerator.Instance;
-        // Every model built here gets the generator's bearController.
-        avatar.animationController = instance.bearController;
+        // The model's own animation controller, else the generator's bearController.
+        avatar.animationController = this.animationController != null ? this.animationController : instance.bearController;
 
         // Subscribe before Dirty and UpdateNewRace so the handler is registered whenever the build
         // completes.

@@ -90,8 +90,8 @@ public class GUICompFileList : GUIComp
             }
             if (this.ignorePrefix != null)
             {
-                // Names ending with ignorePrefix are skipped. A null or empty value skips nothing.
-                if (this.ignorePrefix.Length > 0 && name.EndsWith(this.ignorePrefix))
+                // Names starting with ignorePrefix are skipped. A null or empty value skips nothing.
+                if (this.ignorePrefix.Length > 0 && name.StartsWith(this.ignorePrefix))
                 {
                     continue;
                 }

@@ -9,7 +9,7 @@ public class GUIWindowChatInputLine : GUIWindow
 
     public GUIWindowChatInputLine(GameManager _gm) : base(ID, 0, 0, false)
     {
-        // This is looked up once at construction. If no chat window exists yet, this stays null.
+        // Looked up here, and again on opening while none was found.
         chatWindow = Object.FindObjectOfType(typeof(NGuiWindowChat)) as NGuiWindowChat;
     }
 
@@ -33,6 +33,11 @@ public class GUIWindowChatInputLine : GUIWindow
 
     public override void OnOpen()
     {
+        // The chat window may come after this window was made; it is looked up again then.
+        if (chatWindow == null)
+        {
+            chatWindow = Object.FindObjectOfType(typeof(NGuiWindowChat)) as NGuiWindowChat;
+        }
         // The input is selected before base.OnOpen, so typing goes straight into the chat line.
         chatWindow.ShowAll();
         chatWindow.chatInput.isSelected = true;

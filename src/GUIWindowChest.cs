@@ -8,6 +8,7 @@ public class GUIWindowChest : GUIWindow
     private string lootContainerName;
     private bool bTimerRunning;
     private float openTimeLeft = 0.0f;
+    private float openTimeTotal;
     private Transform timerWindow;
     private UISprite progressBar;
     private UILabel nameLabel;
@@ -76,10 +77,9 @@ public class GUIWindowChest : GUIWindow
                     timeLabel = timerWindow.FindChild("NumberTime").GetComponent<UILabel>();
                 }
 
-                // When crouching the divisor is twice the open time, but OnOpen starts the
-                // crouching timer at 1.5 times. For example, 4 s gives 6 s over 8 s, so the bar
-                // starts at 0.75.
-                progressBar.fillAmount = openTimeLeft / (!playerUI.entityPlayer.IsCrouching ? tileEntity.GetOpenTime() : (tileEntity.GetOpenTime() * 2));
+                // The divisor is the time OnOpen started with (1.5 times when crouching, halved
+                // with LootTimer 2), so the bar starts full: 4 s crouching gives 6 s over 6 s.
+                progressBar.fillAmount = openTimeLeft / openTimeTotal;
                 nameLabel.text = lootContainerName;
                 // Shown as invariant text with two decimals, so 3.14159 becomes "3.14".
                 timeLabel.text = Math.Round((decimal)openTimeLeft, 2).ToCultureInvariantString();
@@ -145,6 +145,7 @@ public class GUIWindowChest : GUIWindow
             openTimeLeft /= 2.0f;
         }
 
+        openTimeTotal = openTimeLeft;
         timerWindow = nguiWindowManager.Open(EnumNGUIWindow.Timer);
         bTimerRunning = true;
     }

@@ -14,7 +14,7 @@ public class GUIWindowMessageBox : GUIWindow
 
 	public override void OnOpen()
 	{
-		// Marks a popup as showing. It is cleared only when OK is pressed with a callback set.
+		// Marks a popup as showing until OK is pressed.
 		GameStats.Set(EnumGameStats.GlobalMessageToShow, "nonepopup");
 	}
 
@@ -49,9 +49,9 @@ public class GUIWindowMessageBox : GUIWindow
 		{
 			// The box closes before the callback runs.
 			this.windowManager.Close(this);
+			GameStats.Set(EnumGameStats.GlobalMessageToShow, string.Empty);
 			if (this.m_callback != null)
 			{
-				GameStats.Set(EnumGameStats.GlobalMessageToShow, string.Empty);
 				this.m_callback.GUIWindowMessageBox_OnOkPressed();
 			}
 		}

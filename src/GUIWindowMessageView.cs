@@ -5,7 +5,7 @@ public class GUIWindowMessageView
 {
 	public GUIWindowMessageView(GameManager _gm)
 	{
-		// Looked up once here. If no chat window exists at that point, AddMessage only logs.
+		// Looked up here, and again by AddMessage while none was found; without one it only logs.
 		this.m_nguiWindow = (UnityEngine.Object.FindObjectOfType(typeof(NGuiWindowChat)) as NGuiWindowChat);
 	}
 
@@ -13,6 +13,10 @@ public class GUIWindowMessageView
 
 	public void AddMessage(string _msg, int _teamNo, string _playerName)
 	{
+		if (this.m_nguiWindow == null)
+		{
+			this.m_nguiWindow = (UnityEngine.Object.FindObjectOfType(typeof(NGuiWindowChat)) as NGuiWindowChat);
+		}
 		if (this.m_nguiWindow == null)
 		{
 			Log.Out("There is no NGUI Window Chat");

@@ -153,9 +153,9 @@ public class LightViewer : MonoBehaviour
 			{
 				if (lights_[i].type == LightType.Directional) continue;
 
-				// Lights casting no shadows go into pointShadow_lights_ and shadow casters into
+				// Shadow casters go into pointShadow_lights_ and lights casting no shadows into
 				// pointNoshadow_lights_.
-				if (lights_[i].shadows == LightShadows.None)
+				if (lights_[i].shadows != LightShadows.None)
 					pointShadow_lights_.Add(lights_[i]);
 				else
 					pointNoshadow_lights_.Add(lights_[i]);
@@ -229,8 +229,8 @@ public class LightViewer : MonoBehaviour
 					_gangle.GetComponent<Renderer>().sortingOrder = i + pointNoshadow_lights_.Count + pointShadow_lights_.Count * 3;
 					objects_.Add(_gangle);
 
-					// Inside the range this picks the shadow arrow, outside the no-shadow arrow.
-					_gangle = GameObject.Instantiate(isIn ? spotShadow_arrow_ : spotNoshadow_arrow_) as GameObject;
+					// The same choice as the spot's: inside the range the no-shadow arrow.
+					_gangle = GameObject.Instantiate(isIn ? spotNoshadow_arrow_ : spotShadow_arrow_) as GameObject;
 					
 					_gangle.transform.position = pointNoshadow_lights_[i].transform.position;
 					_gangle.transform.localScale = Vector3.one * pointNoshadow_lights_[i].range * 2;

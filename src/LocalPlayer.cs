@@ -116,8 +116,17 @@ public class LocalPlayer : MonoBehaviour
 		LocalPlayerManager.LocalPlayerEntityCreated(entityPlayerLocal);
 	}
 
+	/// <summary>The renderers under _t (a muzzle flash, the crosshair dot) draw for every camera of the player; a missing transform is skipped.</summary>
 	private void EnableRendererForAllCameras(Transform _t)
 	{
+		if (_t == null)
+		{
+			return;
+		}
+		foreach (Renderer renderer in _t.GetComponentsInChildren<Renderer>(true))
+		{
+			renderer.enabled = true;
+		}
 	}
 
 	/// <summary>

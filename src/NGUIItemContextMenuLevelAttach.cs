@@ -31,8 +31,7 @@ public class NGUIItemContextMenuLevelAttach : ContextMenuLevel
                 continue;
             }
             ItemClass iClass = ItemClass.GetForId(allItemStacks[i].itemValue.type);
-            // There is no break here, so an attachment name listed twice adds the same stack
-            // twice.
+            // A stack is taken once, even when the gun lists its attachment name twice.
             for (int j = 0; j < itemClass.Attachments.Length; ++j)
             {
                 if (iClass.Name.Equals(itemClass.Attachments[j]))
@@ -40,6 +39,7 @@ public class NGUIItemContextMenuLevelAttach : ContextMenuLevel
                     // The stack's own ItemValue is kept, so each entry carries that stack's value
                     // rather than just its type.
                     inventoryAttachments.Add(allItemStacks[i].itemValue);
+                    break;
                 }
             }
         }

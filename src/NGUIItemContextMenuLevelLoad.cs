@@ -39,7 +39,7 @@ public class NGUIItemContextMenuLevelLoad : ContextMenuLevel
         System.Array.Copy(toolbeltStacks, 0, allItemStacks, bagStacks.Length, toolbeltStacks.Length);
 
         // See if there are any magazine items in the player's inventory/bag
-        string[] ammoItems = null;
+        string[] ammoItems = new string[0];
         for (int i = 0; i < itemClass.Actions.Length; ++i)
         {
             if (itemClass.Actions[i] is ItemActionRanged)

@@ -32,6 +32,10 @@ public class NGuiDragAndDropContainerUMA : MonoBehaviour
         {
             num = Mathf.Max(1, Input.GetKey(KeyCode.LeftShift) ? dadItemRoot.item.GetItemStack().count / 2 : 1);
         }
+        else
+        {
+            return;
+        }
         ItemStack itemstack = ItemStack.Empty.Clone();
 		bool stackable = false;
 
@@ -72,7 +76,7 @@ public class NGuiDragAndDropContainerUMA : MonoBehaviour
 				itemstack = ditem2.GetItemStack();
 			}
 		} else {
-			itemstack = new ItemStack(this.dadItemRoot.item.GetItemStack().itemValue, num);
+			itemstack = new ItemStack(this.dadItemRoot.item.GetItemStack().itemValue.Clone(), num);
 			ditem.SetItemInSlot(k, itemstack);
 			NGuiInvGrid.EnableSlotColliders(this.dadItemRoot, true);
 			stackable = true;

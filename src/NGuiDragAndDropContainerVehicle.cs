@@ -31,12 +31,16 @@ public class NGuiDragAndDropContainerVehicle : MonoBehaviour
         {
             count = Mathf.Max(1, Input.GetKey(KeyCode.LeftShift) ? dadItemRoot.item.GetItemStack().count / 2 : 1);
         }
+        else
+        {
+            return;
+        }
         ItemStack itemstack = ItemStack.Empty.Clone();
 		bool stackable = false;
 		ItemClass itemClass = ItemClass.GetForId(this.dadItemRoot.item.GetItemStack().itemValue.type);
 		int slotIndex = -1;
 		string slotName = NGuiInvGridEquipment.GetUISlot(this.dadItemRoot.item.GetItemStack().itemValue.type);
-        if (itemClass.VehicleSlotType == "" || itemClass.VehicleSlotType == "")
+        if (string.IsNullOrEmpty(itemClass.VehicleSlotType))
         {
             return;
         }

@@ -31,6 +31,11 @@ public class NGuiEditEntityMove : MonoBehaviour
 	{
 		if (this.checkBox.isChecked)
 		{
+			// The player is looked up again after an uncheck or a disable cleared it.
+			if (this.entity == null)
+			{
+				this.entity = base.GetComponentInParent<LocalPlayerUI>().entityPlayer;
+			}
 			this.entity.IsFlyMode.Value = true;
 		}
 		else

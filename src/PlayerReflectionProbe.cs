@@ -67,7 +67,7 @@ public class PlayerReflectionProbe : MonoBehaviour
         SetReflectionSettings(GamePrefs.GetInt(EnumGamePrefs.OptionsReflectionQuality), GamePrefs.GetBool(EnumGamePrefs.OptionsReflectedShadows));
     }
 
-	protected void Destroy()
+	protected void OnDestroy()
     {
         me = null;
         myOldReflectionProbe = null;

@@ -8,6 +8,11 @@ public class UIButtonActivate : MonoBehaviour
 
 	public bool state = true;
 
+	protected void OnClick()
+	{
+		this.ApplyState();
+	}
+
 	private void ApplyState()
 	{
 		// Does nothing without a target; true shows it, false hides it.

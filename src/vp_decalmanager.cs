@@ -187,8 +187,8 @@ public sealed class vp_DecalManager
 		}
 		Debug.Log(
 			"Decals in scene: " + decalObjects.Count + ", "
-			+ "Faded: " + visibleDecals + ", "
-			+ "Unfaded: " + invisibleDecals
+			+ "Unfaded: " + visibleDecals + ", "
+			+ "Faded: " + invisibleDecals
 		);
 
 	}
