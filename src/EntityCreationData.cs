@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>What makes an entity: its class, id, place and turn, and the player it belongs to.</summary>
 public class EntityCreationData
 {
-    public int entityClass;
+    /// <summary>The entity's class; a player's by default.</summary>
+    public int entityClass = EntityClass.FromString(new PlayerProfile().EntityClassName);
     public int id = -1;
     public Vector3 pos;
     public Vector3 rot;

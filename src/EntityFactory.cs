@@ -41,9 +41,21 @@ public static class EntityFactory
     {
         EntityClass entityClass = EntityClass.list[_et];
         GameObject go = new GameObject(entityClass.entityClassName);
+        if (entityClass.UMARace != null)
+        {
+            // An entity whose model UMA builds: its model object and the model component.
+            new GameObject("Model").transform.SetParent(go.transform, false);
+            go.AddComponent<EModelAnimalUMA>();
+        }
         Entity entity = (Entity)go.AddComponent(_type);
         entity.entityClass = _et;
         entity.position = _pos;
+        EModelStandard emodel = go.GetComponent<EModelStandard>();
+        if (emodel != null)
+        {
+            entity.emodel = emodel;
+            emodel.Init(GameManager.Instance.World, entity);
+        }
         if (entity is EntityPlayerLocal)
         {
             // What the local player's prefab holds: the camera the player looks through, which

@@ -79,12 +79,17 @@ namespace UnityEngine
             return (T)FindObjectOfType(typeof(T));
         }
 
+        /// <summary>The live objects of the type, in an array of that type (as the engine gives it).</summary>
         public static Object[] FindObjectsOfType(Type _type)
         {
+            Object[] found;
             lock (live)
             {
-                return live.Where(o => !o.destroyed && _type.IsInstanceOfType(o) && !(o is Component c && !c.gameObject.activeInHierarchy)).ToArray();
+                found = live.Where(o => !o.destroyed && _type.IsInstanceOfType(o) && !(o is Component c && !c.gameObject.activeInHierarchy)).ToArray();
             }
+            Object[] typed = (Object[])Array.CreateInstance(_type, found.Length);
+            Array.Copy(found, typed, found.Length);
+            return typed;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
