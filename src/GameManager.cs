@@ -156,6 +156,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
             }
         }
         ModManager.GameShutdown();
+        GameStats.Set(EnumGameStats.GameState, 0);
         if (this.World != null)
         {
             if (!this.World.IsRemote())

@@ -8,6 +8,7 @@ public class GameStateManager
     public void StartGame()
     {
         this.bGameStarted = true;
+        GameStats.Set(EnumGameStats.GameState, 1);
     }
 
     public bool IsGameStarted()
