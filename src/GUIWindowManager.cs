@@ -55,9 +55,10 @@ public class GUIWindowManager : MonoBehaviour
         }
     }
 
+    /// <summary>Opens the window; a modal one first closes the other open windows when asked, a window that is not modal opens beside them.</summary>
     public void Open(string _windowName, bool _bModal, bool _bIsNotEscClosable = false, bool _bCloseAllOpenWindows = true)
     {
-        if (_bCloseAllOpenWindows)
+        if (_bModal && _bCloseAllOpenWindows)
         {
             foreach (string open in this.openWindows.ToArray())
             {
@@ -113,7 +114,7 @@ public class GUIWindowManager : MonoBehaviour
     /// <summary>Opens the player's bag beside the windows already open.</summary>
     public void OpenBag(bool _bShowCraftingQueue)
     {
-        this.Open(EnumNGUIWindow.Bag.ToString(), false, false, false);
+        this.Open(EnumNGUIWindow.Bag.ToString(), false);
     }
 
     public void CloseBag()

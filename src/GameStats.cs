@@ -30,6 +30,11 @@ public static class GameStats
         return (int)values[(int)_eProperty];
     }
 
+    public static string GetString(EnumGameStats _eProperty)
+    {
+        return (string)values[(int)_eProperty];
+    }
+
     public static float GetFloat(EnumGameStats _eProperty)
     {
         return (float)values[(int)_eProperty];
