@@ -16,8 +16,12 @@ public class AIDirector
         Attack
     }
 
-    /// <summary>Save version: from 4 on, the wandering horde component keeps its own feral horde time.</summary>
-    private const int kVersion = 4;
+    /// <summary>Save version: from 4 on, the wandering horde component keeps its own feral horde time; from 5 on the heat map and the air drop times are kept.</summary>
+    private const int kVersion = 5;
+
+    private const float kActivityValue = 0.05f;
+
+    private const ulong kActivityDuration = 1000UL;
 
     public World World;
 
@@ -32,6 +36,8 @@ public class AIDirector
         this.add(new AIDirectorFeralHordeTimeFixupComponent());
         this.BloodMoonComponent = new AIDirectorBloodMoonComponent();
         this.add(this.BloodMoonComponent);
+        this.add(new AIDirectorChunkEventComponent());
+        this.add(new AIDirectorAirDropComponent());
         foreach (AIDirectorComponent component in this.components)
         {
             component.Connect();
@@ -74,6 +80,16 @@ public class AIDirector
         {
             component.PostTick();
         }
+    }
+
+    /// <summary>
+    /// Noise at a block (a burning campfire, which tells it each game tick it burns): an event on the
+    /// heat map (AIDirectorChunkEventComponent) weighing kActivityValue for one game hour, so a second
+    /// of burning adds 1 to its area's activity.
+    /// </summary>
+    public void NotifyActivity(EnumAIDirectorChunkEvent _type, Vector3i _position)
+    {
+        this.GetComponent<AIDirectorChunkEventComponent>().NotifyEvent(new AIDirectorChunkEvent(_type, _position, kActivityValue, this.World.worldTime + kActivityDuration));
     }
 
     public void Write(BinaryWriter _bw)

@@ -1,12 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// The model of an entity, on the entity's object: the controller of its animations, whether it is
-/// shown, and its ragdoll, which a hit (or death) switches on.
+/// The model of an entity, on the entity's object, with the model itself under the "Model" child:
+/// its bones (the pelvis, "Hips"), the controller of its animations, whether it is shown, and its
+/// ragdoll, which a hit (or death) switches on.
 /// </summary>
 public class EModel : MonoBehaviour
 {
     public Entity entity;
+
+    public Transform bipedPelvisTransform;
 
     public AvatarController avatarController;
 

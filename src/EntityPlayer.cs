@@ -1,7 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// A player's entity, with the player's journal, quests, toolbelt, backpack and worn equipment.
+/// A player's entity, with the player's journal and quests, toolbelt (the entity's inventory), backpack
+/// and worn equipment, stealth (light and noise, ticked by the player and saved with it) and bedroll
+/// positions. Its position comes from the player's side, so
+/// the world does not move it.
 /// </summary>
 public class EntityPlayer : EntityAlive
 {
@@ -10,8 +13,6 @@ public class EntityPlayer : EntityAlive
     public PlayerJournal PlayerJournal = new PlayerJournal();
 
     public QuestJournal QuestJournal;
-
-    /// <summary>The toolbelt, whose focused slot is the item held.</summary>
 
     public Bag bag = new Bag();
 
@@ -25,14 +26,27 @@ public class EntityPlayer : EntityAlive
     /// <summary>Keeps the chunks around the player loaded.</summary>
     public ChunkManager.ChunkObserver ChunkObserver;
 
+    /// <summary>A field, as the stealth state is changed in place.</summary>
+    public PlayerStealth Stealth;
+
+    /// <summary>0 standing, 1 walking, 2 running.</summary>
+    public int MovementState;
+
     public bool IsCrouching;
 
-    /// <summary>How the enemies around sense the player, as the player's stealth reports it.</summary>
+    /// <summary>How the enemies around sense the player, as its stealth's tick sets it.</summary>
     public AIDirector.StealthState StealthState;
+
+    public int gameStage = 1;
+
+    /// <summary>Where the player's bedrolls lie.</summary>
+    public EntityBedrollPositionList SpawnPoints;
 
     public EntityPlayer()
     {
         this.QuestJournal = new QuestJournal(this);
+        this.entityType = EntityType.Player;
+        this.SpawnPoints = new EntityBedrollPositionList(this);
         this.Skills = new Skills();
         this.Skills.playerEntity = this;
     }
@@ -43,8 +57,25 @@ public class EntityPlayer : EntityAlive
         return this.position + new Vector3(0f, 0.5f, 1f);
     }
 
-    /// <summary>Plays a sound at the player. The headless game has no audio output.</summary>
-    public void PlayOneShot(string _sound)
+    public override void OnUpdateEntity()
     {
+        if (this.world != null && !this.IsDead())
+        {
+            this.Stealth.Tick(this, 1);
+        }
+    }
+
+    public int GetModelLayer()
+    {
+        return this.gameObject.layer;
+    }
+
+    /// <summary>Puts the player's object (and, unless _bOnlyRoot, its children) on the layer.</summary>
+    public void SetModelLayer(int _layer, bool _bOnlyRoot)
+    {
+        foreach (Transform t in _bOnlyRoot ? new[] { this.transform } : this.GetComponentsInChildren<Transform>(true))
+        {
+            t.gameObject.layer = _layer;
+        }
     }
 }

@@ -9,14 +9,8 @@ public class EntityPlayerLocal : EntityPlayer
 {
     public int SkillPoints;
 
-    /// <summary>Set when the player's stats changed and are to be sent on.</summary>
-    public bool bPlayerStatsChanged;
-
     /// <summary>The camera the player looks through (a child of the player's object).</summary>
     public Camera playerCamera;
-
-    /// <summary>The name the player goes by on this machine.</summary>
-    public string EntityName = string.Empty;
 
     /// <summary>The other local players whose markers this player sees.</summary>
     public List<int> trackedFriendEntityIds = new List<int>();
@@ -49,14 +43,18 @@ public class EntityPlayerLocal : EntityPlayer
         this.bPlayerStatsChanged = true;
     }
 
+    /// <summary>The input of the player on this machine.</summary>
+    public PlayerActionsLocal playerInput = new PlayerActionsLocal(0);
+
     public void Respawn(RespawnType _reason)
     {
         this.Spawned = false;
     }
 
     /// <summary>The local player is the one its UI shows (the primary UI's for the first).</summary>
-    protected void Start()
+    protected override void Start()
     {
+        base.Start();
         LocalPlayerUI ui = LocalPlayerUI.GetUIForPlayer(this);
         if (ui != null)
         {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A window that the window manager opens and closes by its id: an immediate-mode window of a size
+/// A window that the window manager opens and closes by its id: a window group of the XUi, an immediate-mode window of a size
 /// centred on the screen, or one that shows an NGUI window. The manager hands it the NGUI window
 /// manager and the player UI when it is added, updates it each frame and lays it out while open.
 /// </summary>
@@ -11,6 +11,7 @@ public class GUIWindow
 
     public GUIWindowManager windowManager;
 
+    /// <summary>The menu's windows the window opens and closes.</summary>
     public NGUIWindowManager nguiWindowManager;
 
     public LocalPlayerUI playerUI;

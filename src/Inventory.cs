@@ -1,5 +1,6 @@
 /// <summary>
-/// A player's toolbelt: slots 0 to 7 hold what the player carries at hand, and slot 8 holds an item
+/// What an entity carries at hand: the item it holds and the state of that item's actions. A player's
+/// is its toolbelt too: slots 0 to 7 hold what the player carries at hand, and slot 8 holds an item
 /// while it is being used. The focused slot is the one selected, the holding slot the one in hand.
 /// </summary>
 public class Inventory
@@ -9,6 +10,10 @@ public class Inventory
 	private readonly ItemStack[] slots = new ItemStack[Inventory.PUBLIC_SLOTS + 1];
 
 	private readonly EntityAlive entity;
+
+	public ItemClass holdingItem;
+
+	public ItemInventoryData holdingItemData;
 
 	private int focusedItemIdx;
 
@@ -97,5 +102,12 @@ public class Inventory
 		{
 			itemClass.Actions[_actionIdx].ExecuteAction(new ItemActionData(this.entity, holding), _bReleased);
 		}
+	}
+
+	/// <summary>Takes the item in hand, with fresh data for each of its actions.</summary>
+	public void SetHoldingItem(ItemClass _itemClass)
+	{
+		this.holdingItem = _itemClass;
+		this.holdingItemData = new ItemInventoryData(this.entity, _itemClass);
 	}
 }

@@ -88,10 +88,12 @@ public class ItemValue
     public void Read(BinaryReader _br)
     {
         this.type = _br.ReadInt32();
+        this.UseTimes = _br.ReadInt32();
     }
 
     public void Write(BinaryWriter _bw)
     {
         _bw.Write(this.type);
+        _bw.Write(this.UseTimes);
     }
 }

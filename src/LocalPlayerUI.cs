@@ -137,9 +137,13 @@ public class LocalPlayerUI : MonoBehaviour
 		return primaryUI;
 	}
 
-	/// <summary>The UI that shows the player, else the first UI that shows nobody yet (which will show it).</summary>
+	/// <summary>The UI that shows the player, else the first UI that shows nobody yet (which will show it); null for no local player.</summary>
 	public static LocalPlayerUI GetUIForPlayer(EntityPlayerLocal _player)
 	{
+		if (_player == null)
+		{
+			return null;
+		}
 		return playerUIs.Find(_ui => _ui.m_entityPlayer == _player) ?? playerUIs.Find(_ui => _ui.m_entityPlayer == null);
 	}
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>A marker on the players' maps and compass: its kind, its key among its kind, where it is and how it shows.</summary>
+/// <summary>A marker on the players' maps and compass: its kind, its key among its kind (the owner's entity id for a bedroll), where it is and how it shows.</summary>
 public class MapObject
 {
     public EnumMapObjectType type;

@@ -21,5 +21,6 @@ public enum NetPackageType : byte
     TileEntity,
     TileEntityCreate,
     Weather,
+    DistantPOIs,
     EntitySetSkillLevelServer
 }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-/// <summary>What the game keeps of a player: its id, its entity and the players it lets at its things (its ACL).</summary>
+/// <summary>What the game keeps of a player beyond a session: its platform id, its entity and the players it lets use what it owns (its ACL).</summary>
 public class PersistentPlayerData
 {
     public string PlayerId;

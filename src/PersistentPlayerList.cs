@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-/// <summary>What the game keeps of the players who entered it, by player id.</summary>
+/// <summary>What the game keeps of the players who entered it, by platform id.</summary>
 public class PersistentPlayerList
 {
     public Dictionary<string, PersistentPlayerData> Players = new Dictionary<string, PersistentPlayerData>();
@@ -38,5 +38,12 @@ public class PersistentPlayerList
         {
             data.EntityId = -1;
         }
+    }
+
+    /// <summary>The player's data, or null for a player who never entered.</summary>
+    public PersistentPlayerData GetPlayerData(string _playerId)
+    {
+        PersistentPlayerData data;
+        return _playerId != null && this.Players.TryGetValue(_playerId, out data) ? data : null;
     }
 }

@@ -72,10 +72,12 @@ public struct PlayerStealth
         else if (player.IsCrouching && light < 0.5f)
             lightLevel *= 0.5f; // 12.5 - 18
         this.lightLevel = Mathf.Clamp(lightLevel, 0, 200);
+        // The player is sensed (alert) while an enemy hears its noise this tick.
+        player.StealthState = AIDirector.StealthState.None;
         if (_noise != null)
         {
-            // Iterates backward so the entry RemoveAtSwap moves into slot i has already been
-            // handled.
+            // Iterates backward; RemoveAt keeps the entries in ascending range, which the search
+            // box and the volume walk below rely on.
             for (int i = _noise.Count - 1; i >= 0; i--)
             {
                 var ns = _noise[i];
@@ -87,7 +89,7 @@ public struct PlayerStealth
                 }
                 else
                 {
-                    Utils.RemoveAtSwap(_noise, i);
+                    _noise.RemoveAt(i);
                 }
             }
             if (_noise.Count > 0)
@@ -118,6 +120,10 @@ public struct PlayerStealth
                         entity.noisePlayerVolume = volume;
                         entity.noisePlayerDistance = distance;
                         entity.noisePlayer = player;
+                    }
+                    if (entity.noisePlayer == player)
+                    {
+                        player.StealthState = AIDirector.StealthState.Alert;
                     }
                 }
                 _tmpEntityList.Clear();

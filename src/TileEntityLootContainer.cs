@@ -1,15 +1,25 @@
-/// <summary>A container's slots (a chest, a loot bag).</summary>
+using System.IO;
+
+/// <summary>
+/// A container's slots (a chest, a crate, a loot bag): how many its loot list gives it, whether a player has
+/// opened it, and whether it is a player's own storage.
+/// </summary>
 public class TileEntityLootContainer : TileEntity
 {
 	public ItemStack[] items = new ItemStack[0];
 
-	/// <summary>The container's entry in the loot list (its sounds and search time).</summary>
+	/// <summary>Its loot list, in LootContainer.lootList (its sounds and search time).</summary>
 	public ushort lootListIndex;
 
-	/// <summary>Set once a player opened it; a touched container opens without a search.</summary>
+	/// <summary>Columns and rows of its slots.</summary>
+	public Vector2i containerSize;
+
+	/// <summary>A player placed it to keep things in.</summary>
+	public bool bPlayerStorage;
+
+	/// <summary>A player has opened it; bWasTouched keeps the state from before the last opening.</summary>
 	public bool bTouched;
 
-	/// <summary>Whether it had been opened before the current opening.</summary>
 	public bool bWasTouched;
 
 	/// <summary>Seconds a player searches it before it opens.</summary>
@@ -27,10 +37,16 @@ public class TileEntityLootContainer : TileEntity
 		return TileEntityType.LootContainer;
 	}
 
-	/// <summary>The container gets that many empty slots.</summary>
-	public void SetContainerSize(int _slots)
+	/// <summary>Gives the container columns x rows slots; _bClearItems empties them, else the items that fit stay.</summary>
+	public void SetContainerSize(Vector2i _size, bool _bClearItems)
 	{
-		this.items = ItemStack.CreateArray(_slots);
+		this.containerSize = _size;
+		ItemStack[] old = this.items;
+		this.items = ItemStack.CreateArray(_size.x * _size.y);
+		for (int i = 0; !_bClearItems && i < old.Length && i < this.items.Length; i++)
+		{
+			this.items[i] = old[i];
+		}
 	}
 
 	public void UpdateSlot(int _idx, ItemStack _stack)
@@ -69,5 +85,50 @@ public class TileEntityLootContainer : TileEntity
 			}
 		}
 		return false;
+	}
+
+	/// <summary>Empties every slot.</summary>
+	public void SetEmpty()
+	{
+		for (int i = 0; i < this.items.Length; i++)
+		{
+			this.items[i].Clear();
+		}
+		this.setModified();
+	}
+
+	/// <summary>Its block was destroyed: the items are lost with it.</summary>
+	public override void OnDestroy()
+	{
+		this.SetEmpty();
+	}
+
+	public override void read(BinaryReader _br, StreamModeRead _eStreamMode)
+	{
+		base.read(_br, _eStreamMode);
+		this.lootListIndex = _br.ReadUInt16();
+		this.containerSize = new Vector2i(_br.ReadByte(), _br.ReadByte());
+		this.bTouched = _br.ReadBoolean();
+		this.bPlayerStorage = _br.ReadBoolean();
+		this.items = ItemStack.CreateArray(_br.ReadInt16());
+		foreach (ItemStack stack in this.items)
+		{
+			stack.Read(_br);
+		}
+	}
+
+	public override void write(BinaryWriter _bw, StreamModeWrite _eStreamMode)
+	{
+		base.write(_bw, _eStreamMode);
+		_bw.Write(this.lootListIndex);
+		_bw.Write((byte)this.containerSize.x);
+		_bw.Write((byte)this.containerSize.y);
+		_bw.Write(this.bTouched);
+		_bw.Write(this.bPlayerStorage);
+		_bw.Write((short)this.items.Length);
+		foreach (ItemStack stack in this.items)
+		{
+			stack.Write(_bw);
+		}
 	}
 }

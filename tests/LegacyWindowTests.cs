@@ -10,7 +10,7 @@ public class LegacyWindowTests
         Chunk chunk = GameManager.Instance.World.GetChunkFromWorldPos(new Vector3i(_player.position));
         TileEntityLootContainer te = new TileEntityLootContainer(chunk) { lootListIndex = 1, localChunkPos = new Vector3i(1, 1, 1) };
         chunk.AddTileEntity(te);
-        te.SetContainerSize(2);
+        te.SetContainerSize(new Vector2i(2, 1), true);
         te.UpdateSlot(0, LocalGame.Stack("resourceWood", 3));
         te.SetUserAccessing(true);
         return te;
@@ -53,7 +53,7 @@ public class LegacyWindowTests
             Assert.False(ngui.IsShowing(EnumNGUIWindow.LootContainer));
             Assert.False(windows.IsWindowOpen(EnumNGUIWindow.Bag.ToString()));
             Assert.False(te.IsUserAccessing());
-            Assert.Contains("UseActions/open_crate", Audio.Manager.Broadcast);
+            Assert.Contains(Audio.Manager.Playing, _p => _p.Value == "UseActions/open_crate");
 
             te.bTouched = true;
             te.SetUserAccessing(true);
@@ -69,6 +69,37 @@ public class LegacyWindowTests
         finally
         {
             GameStats.Set(EnumGameStats.LootTimer, 0);
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void TheCampfireWindowBindsItsGridsWhileOpenAndLetsTheFireGoOnClose()
+    {
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            GUIWindowManager windows = LocalPlayerUI.primaryUI.windowManager;
+            NGUIWindowManager ngui = LocalPlayerUI.primaryUI.nguiWindowManager;
+            Transform window = ngui.GetWindow(EnumNGUIWindow.Campfire);
+            NGuiInvGridCampfire input = new GameObject("InputStorage").AddComponent<NGuiInvGridCampfire>();
+            NGuiInvGridCampfire cook = new GameObject("CookStorage").AddComponent<NGuiInvGridCampfire>();
+            input.transform.SetParent(window, false);
+            cook.transform.SetParent(window, false);
+            TileEntityCampfire fire = BlockTests.PlaceCampfire(GameManager.Instance.World, new Vector3i(player.position) + new Vector3i(2, 0, 0), 1, 1);
+            ((GUIWindowCampfire)windows.GetWindow(GUIWindowCampfire.ID)).SetTileEntityCampfire(fire);
+            windows.Open(GUIWindowCampfire.ID, true);
+            Assert.True(ngui.IsShowing(EnumNGUIWindow.Campfire) && windows.IsWindowOpen(EnumNGUIWindow.Bag.ToString()));
+            Assert.True(fire.IsUserAccessing());
+            Assert.Same(fire, input.tileEntity);
+            Assert.Same(input, cook.inputGrid);
+            windows.Close(GUIWindowCampfire.ID);
+            Assert.False(ngui.IsShowing(EnumNGUIWindow.Campfire) || windows.IsWindowOpen(EnumNGUIWindow.Bag.ToString()));
+            Assert.False(fire.IsUserAccessing());
+            Assert.Null(cook.tileEntity);
+        }
+        finally
+        {
             LocalGame.Stop();
         }
     }

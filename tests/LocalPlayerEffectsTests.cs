@@ -60,7 +60,8 @@ public class LocalPlayerEffectsTests
             stealth.m_sensedOverlay = eyes.AddComponent<ScreenOverlay>();
             player.IsCrouching = true;
             Assert.True(LocalPlayerTests.Until(() => stealth.m_hiddenOverlay.intensity == 1f && stealth.m_hiddenOverlay.enabled && !stealth.m_sensedOverlay.enabled));
-            player.StealthState = AIDirector.StealthState.Alert;
+            GameManager.Instance.World.SpawnEntityInWorld(EntityFactory.CreateEntity(EntityClass.FromString("zombieCrawler"), player.position + new Vector3(5f, 0f, 0f)));
+            player.Stealth.NotifyNoise(60f, 20f, 1000);
             Assert.True(LocalPlayerTests.Until(() => stealth.m_sensedOverlay.intensity == 1f && !stealth.m_hiddenOverlay.enabled));
             player.IsCrouching = false;
             Assert.True(LocalPlayerTests.Until(() => !stealth.m_sensedOverlay.enabled && !stealth.m_hiddenOverlay.enabled));

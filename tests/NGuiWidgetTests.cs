@@ -96,23 +96,27 @@ public class NGuiWidgetTests
             Assert.Null(root.item);
 
             NGuiWdwVehicle window = Child<NGuiWdwVehicle>(ui.transform, "Vehicle");
-            window.vehicle = new Vehicle();
-            window.vehicle.GetParts().Add(new VehiclePart("battery", "Battery"));
-            NGuiVehiclePartStatusEntry entry = Child<NGuiVehiclePartStatusEntry>(window.transform, "Entry");
-            entry.lblPartName = entry.gameObject.AddComponent<UILabel>();
+            window.vehicle = new Vehicle("minibike");
+            VehiclePart battery = window.vehicle.FindPart<VPBattery>();
+            NGuiVehiclePartStatusEntry entry = null;
+            foreach (VehiclePart part in window.vehicle.GetParts())
+            {
+                entry = Child<NGuiVehiclePartStatusEntry>(window.transform, part.GetTag());
+                entry.lblPartName = entry.gameObject.AddComponent<UILabel>();
+            }
             NGuiDragAndDropContainerVehicle bay = Child<NGuiDragAndDropContainerVehicle>(window.transform, "Bay");
             bay.vehicleWindow = window;
             EngineLoop.RunFrame();
             Click(NGuiInvGrid.SetItemInSlot(grid, slots[0].gameObject, LocalGame.Stack("carBattery", 1)));
             ui.uiCamera.currentTouchID = -3;
             Click(bay);
-            Assert.Equal(0, window.vehicle.GetParts()[0].GetItemValue().type);
+            Assert.Equal(0, battery.GetItemValue().type);
             ui.uiCamera.currentTouchID = -1;
             Click(bay);
             Assert.Equal("carBattery", entry.lblPartName.text);
             Assert.Null(root.item);
             Click(entry);
-            Assert.Equal(0, window.vehicle.GetParts()[0].GetItemValue().type);
+            Assert.Equal(0, battery.GetItemValue().type);
             Assert.Contains(LocalPlayerUI.primaryUI.entityPlayer.bag.GetSlots(), _s => !_s.IsEmpty() && _s.itemValue.ItemClass.Name == "carBattery");
         }
         finally

@@ -83,7 +83,7 @@ public class XUiTests
             Assert.Equal("1.5 xuiDay", XUiM_PlayerBuffs.GetBuffTimerDurationString(new BuffTimerScheduled(36000, GameManager.Instance.World.worldTime)));
 
             xui.lootContainer = new TileEntityLootContainer(null);
-            xui.lootContainer.SetContainerSize(3);
+            xui.lootContainer.SetContainerSize(new Vector2i(3, 1), true);
             xui.lootContainer.UpdateSlot(2, LocalGame.Stack("resourceWood", 10));
             xui.lootContainer.UpdateSlot(0, LocalGame.Stack("resourceRockSmall", 4));
             Assert.True(XUiM_LootContainer.AddItem(LocalGame.Stack("resourceWood", 5), xui));

@@ -10,6 +10,28 @@ namespace Audio
 	{
 		public static Dictionary<string, XmlData> audioData = new Dictionary<string, XmlData>();
 
+		/// <summary>
+		/// The sounds started at a position and not stopped there. The headless game has no audio
+		/// output: keeping them is all that playing them does.
+		/// </summary>
+		public static List<KeyValuePair<UnityEngine.Vector3, string>> Playing = new List<KeyValuePair<UnityEngine.Vector3, string>>();
+
+		public static void BroadcastPlay(UnityEngine.Vector3 _position, string _soundGroupName)
+		{
+			Playing.Add(new KeyValuePair<UnityEngine.Vector3, string>(_position, _soundGroupName));
+		}
+
+		public static void BroadcastStop(UnityEngine.Vector3 _position, string _soundGroupName)
+		{
+			Playing.Remove(new KeyValuePair<UnityEngine.Vector3, string>(_position, _soundGroupName));
+		}
+
+		/// <summary>A sound the local player makes, for everyone near.</summary>
+		public static void BroadcastPlayByLocalPlayer(UnityEngine.Vector3 _position, string _soundGroupName)
+		{
+			BroadcastPlay(_position, _soundGroupName);
+		}
+
 		/// <summary>Plays a sound only the local player hears; there is no audio output here.</summary>
 		public static void PlayInsidePlayerHead(string _soundGroupName, ulong _delay = 0)
 		{
@@ -20,17 +42,11 @@ namespace Audio
 		{
 		}
 
-		/// <summary>The sounds broadcast to the players, by name, in order; nothing is heard here.</summary>
+		/// <summary>The sounds broadcast to the players without a position, by name, in order; nothing is heard here.</summary>
 		public static readonly List<string> Broadcast = new List<string>();
 
 		/// <summary>Plays a sound every player hears.</summary>
 		public static void BroadcastPlay(string _soundGroupName)
-		{
-			Broadcast.Add(_soundGroupName);
-		}
-
-		/// <summary>Plays a sound at the position, started by the local player, that every player near hears.</summary>
-		public static void BroadcastPlayByLocalPlayer(UnityEngine.Vector3 _position, string _soundGroupName)
 		{
 			Broadcast.Add(_soundGroupName);
 		}

@@ -3,6 +3,7 @@
 // knows whether it went down or up in that update. While it listens for a binding, the set's listen
 // options and the library's listeners watch the input; the binding found is added.
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 
 namespace InControl
 {
@@ -34,7 +35,7 @@ namespace InControl
             get { return this.listeners != null; }
         }
 
-        public IList<BindingSource> Bindings
+        public ReadOnlyCollection<BindingSource> Bindings
         {
             get { return this.bindings.AsReadOnly(); }
         }

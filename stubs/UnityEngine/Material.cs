@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Material (engine rendering): keeps its colour, its integer properties and
-// its textures by property name; a copy starts with the values of its original.
+// Stand-in for UnityEngine.Material (engine rendering): keeps its colour, its integer properties, its
+// textures and their offsets by property name; a copy starts with the values of its original.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,7 +10,13 @@ namespace UnityEngine
 
         private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
+        private readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+
         public Material()
+        {
+        }
+
+        public Material(string _contents)
         {
         }
 
@@ -20,6 +26,7 @@ namespace UnityEngine
             this.color = _source.color;
             this.ints = new Dictionary<string, int>(_source.ints);
             this.textures = new Dictionary<string, Texture>(_source.textures);
+            this.offsets = new Dictionary<string, Vector2>(_source.offsets);
         }
 
         public Color color { get; set; } = Color.white;
@@ -46,6 +53,18 @@ namespace UnityEngine
             Texture texture;
             this.textures.TryGetValue(_name, out texture);
             return texture;
+        }
+
+        public void SetTextureOffset(string _name, Vector2 _offset)
+        {
+            this.offsets[_name] = _offset;
+        }
+
+        public Vector2 GetTextureOffset(string _name)
+        {
+            Vector2 offset;
+            this.offsets.TryGetValue(_name, out offset);
+            return offset;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.MeshRenderer (engine rendering): a renderer of its object's mesh.
+// Stand-in for UnityEngine.MeshRenderer (engine rendering): the renderer of a mesh filter's mesh.
 namespace UnityEngine
 {
     public class MeshRenderer : Renderer

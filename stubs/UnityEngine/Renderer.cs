@@ -32,7 +32,7 @@ namespace UnityEngine
                 {
                     for (int i = 0; i < this.m_shared.Length; i++)
                     {
-                        this.m_shared[i] = new Material(this.m_shared[i]);
+                        this.m_shared[i] = this.m_shared[i] == null ? null : new Material(this.m_shared[i]);
                     }
                     this.m_ownCopies = true;
                 }
