@@ -30,8 +30,6 @@ public class EntityAlive : Entity
 
     public Inventory inventory;
 
-    public EModel emodel;
-
     public System.Random rand = new System.Random();
 
     /// <summary>The id of the entity it attacks, as the server sent it; -1 for none.</summary>
@@ -113,9 +111,8 @@ public class EntityAlive : Entity
     /// <summary>Ticks left during which a hit keeps it from moving on.</summary>
     public int hasBeenAttackedTime;
 
+    /// <summary>Set when the player's stats changed and are to be sent on.</summary>
     public bool bPlayerStatsChanged;
-
-    public bool isEntityRemote;
 
     public PhysicsBodyInstance PhysicsBody;
 
@@ -228,7 +225,7 @@ public class EntityAlive : Entity
         _list.AddTask(_prio, task);
     }
 
-    /// <summary>Binds the body colliders of the class's physics-body layout to the model the object holds now.</summary>
+    /// <summary>Binds the body colliders of the class's physics-body layout to the model the object holds now (under its "Model" child).</summary>
     protected virtual void Start()
     {
         string layoutName;
@@ -236,7 +233,7 @@ public class EntityAlive : Entity
         PhysicsBodyLayout layout = ec != null && ec.Properties.Values.TryGetValue("PhysicsBody", out layoutName) ? PhysicsBodyLayout.Find(layoutName) : null;
         if (layout != null && this.emodel != null)
         {
-            this.PhysicsBody = new PhysicsBodyInstance(this.emodel.transform, layout, this.isDead ? EnumColliderMode.Radgdoll : EnumColliderMode.Collision);
+            this.PhysicsBody = new PhysicsBodyInstance(this.emodel.transform.Find("Model"), layout, this.isDead ? EnumColliderMode.Radgdoll : EnumColliderMode.Collision);
         }
     }
 
@@ -285,9 +282,13 @@ public class EntityAlive : Entity
         return this.seeDistance;
     }
 
+    private string entityName;
+
+    /// <summary>The entity's name: the one set (a local player's, on its machine), else its class's.</summary>
     public string EntityName
     {
-        get { return EntityClass.list[this.entityClass].entityClassName; }
+        get { return this.entityName ?? EntityClass.list[this.entityClass].entityClassName; }
+        set { this.entityName = value; }
     }
 
     /// <summary>True while it aims down its gun's sights.</summary>

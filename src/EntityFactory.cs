@@ -51,6 +51,7 @@ public static class EntityFactory
             entity = create(_ecd.entityClass, _ecd.pos, remote ? typeof(EntityPlayer) : typeof(EntityPlayerLocal));
         }
         entity.entityId = _ecd.id;
+        entity.rotation = _ecd.rot;
         return entity;
     }
 
@@ -61,21 +62,45 @@ public static class EntityFactory
         go.transform.position = _pos;
         if (typeof(EntityAlive).IsAssignableFrom(_type))
         {
-            // What the entity's prefab holds: its body's box and its model with the pelvis bone.
+            // What the entity's prefab holds: its body's box, its model object and the model
+            // component; UMA builds the model of a class with a race, else the model has its pelvis bone.
             BoxCollider box = go.AddComponent<BoxCollider>();
             box.center = new Vector3(0f, 0.9f, 0f);
             box.size = new Vector3(0.6f, 1.8f, 0.6f);
             GameObject model = new GameObject("Model");
             model.transform.SetParent(go.transform, false);
-            EModel emodel = model.AddComponent<EModel>();
-            emodel.avatarController = model.AddComponent<AvatarController>();
-            GameObject hips = new GameObject("Hips");
-            hips.transform.SetParent(model.transform, false);
-            emodel.bipedPelvisTransform = hips.transform;
+            if (entityClass.UMARace != null)
+            {
+                go.AddComponent<EModelAnimalUMA>();
+            }
+            else
+            {
+                EModel emodel = go.AddComponent<EModel>();
+                emodel.avatarController = model.AddComponent<AvatarController>();
+                GameObject hips = new GameObject("Hips");
+                hips.transform.SetParent(model.transform, false);
+                emodel.bipedPelvisTransform = hips.transform;
+            }
         }
         Entity entity = (Entity)go.AddComponent(_type);
         entity.position = _pos;
         entity.Init(_et);
+        EModelStandard emodelStandard = entity.emodel as EModelStandard;
+        if (emodelStandard != null)
+        {
+            emodelStandard.Init(GameManager.Instance.World, entity);
+        }
+        if (entity is EntityPlayerLocal)
+        {
+            // What the local player's prefab holds: the camera the player looks through, which
+            // hears for the player, and the component that sets the player's cameras up.
+            GameObject eyes = new GameObject("Camera");
+            eyes.tag = "MainCamera";
+            eyes.transform.SetParent(go.transform, false);
+            ((EntityPlayerLocal)entity).playerCamera = eyes.AddComponent<Camera>();
+            eyes.AddComponent<AudioListener>();
+            go.AddComponent<LocalPlayer>();
+        }
         return entity;
     }
 }

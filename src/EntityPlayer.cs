@@ -57,6 +57,9 @@ public class EntityPlayer : EntityAlive
 
     public bool IsCrouching;
 
+    /// <summary>How the enemies around sense the player, as its stealth's tick sets it.</summary>
+    public AIDirector.StealthState StealthState;
+
     public int gameStage = 1;
 
     /// <summary>Where the player's bedrolls lie.</summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -11,13 +12,39 @@ public class EntityPlayerLocal : EntityPlayer
     /// <summary>The camera the player looks through (a child of the player's object).</summary>
     public Camera playerCamera;
 
-    /// <summary>Set when the player's stats changed and are to be sent on.</summary>
-    public bool bPlayerStatsChanged;
+    /// <summary>The other local players whose markers this player sees.</summary>
+    public List<int> trackedFriendEntityIds = new List<int>();
 
-    public DataItem<bool> IsFlyMode = new DataItem<bool>(false);
+    public PersistentPlayerData persistentPlayerData;
+
+    /// <summary>The experience still to earn for the next level.</summary>
+    public int ExpToNextLevel;
+
+    public EntityPlayerLocal()
+    {
+        this.ExpToNextLevel = this.GetExpForNextLevel();
+    }
+
+    /// <summary>The experience the next level takes in all.</summary>
+    public int GetExpForNextLevel()
+    {
+        return (int)(Skills.BaseExpToLevel * System.Math.Pow(Skills.ExpMultiplier, this.Level));
+    }
+
+    /// <summary>Adds experience; each level's worth raises the player's level.</summary>
+    public void AddExp(int _exp)
+    {
+        this.ExpToNextLevel -= _exp;
+        while (this.ExpToNextLevel <= 0)
+        {
+            this.Level++;
+            this.ExpToNextLevel += this.GetExpForNextLevel();
+        }
+        this.bPlayerStatsChanged = true;
+    }
 
     /// <summary>The places the player marked on the map.</summary>
-    public System.Collections.Generic.List<Waypoint> Waypoints = new System.Collections.Generic.List<Waypoint>();
+    public List<Waypoint> Waypoints = new List<Waypoint>();
 
     /// <summary>The input of the player on this machine.</summary>
     public PlayerActionsLocal playerInput = new PlayerActionsLocal(0);
@@ -27,13 +54,16 @@ public class EntityPlayerLocal : EntityPlayer
         this.Spawned = false;
     }
 
-    /// <summary>The local player is the one the primary UI shows.</summary>
-    protected void Start()
+    /// <summary>The local player is the one its UI shows (the primary UI's for the first).</summary>
+    protected override void Start()
     {
-        if (LocalPlayerUI.primaryUI != null)
+        base.Start();
+        LocalPlayerUI ui = LocalPlayerUI.GetUIForPlayer(this);
+        if (ui != null)
         {
-            LocalPlayerUI.primaryUI.entityPlayer = this;
+            ui.entityPlayer = this;
         }
+        GameManager.Instance.LocalPlayerChanged(this);
     }
 
     protected void Update()

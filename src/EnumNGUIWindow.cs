@@ -6,6 +6,14 @@ public enum EnumNGUIWindow
     TitleMenu,
     AccountSteam,
     OptionsPlayer,
+    Bag,
+    Character,
+    InventoryMenu,
+    Campfire,
+    CampfireEditor,
+    Forge,
+    Timer,
+    LootContainer,
     FocusHealthState,
     Keypad
 }

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Opens and closes the windows by name, the last opened on top: the windows added to it, and the
-/// menu's NGUI windows that the NGUIWindowManager beside it holds.
+/// Opens and closes windows by id: the windows added to it (the legacy windows and the XUi's window
+/// groups), else the NGUI menu window of that name. Open windows are updated each frame and laid out
+/// in each GUI pass.
 /// </summary>
 public class GUIWindowManager : MonoBehaviour
 {
@@ -22,13 +24,15 @@ public class GUIWindowManager : MonoBehaviour
         this.nguiWindowManager = this.GetComponent<NGUIWindowManager>();
     }
 
+    /// <summary>Adds the window under its id, with this manager, the NGUI windows and the player UI that uses this manager.</summary>
     public void Add(GUIWindow _window)
     {
         _window.windowManager = this;
+        _window.nguiWindowManager = this.nguiWindowManager;
+        _window.playerUI = UnityEngine.Object.FindObjectsOfType<LocalPlayerUI>().FirstOrDefault(_ui => _ui.windowManager == this);
         this.windows[_window.Id] = _window;
     }
 
-    /// <summary>The window registered under the id, or null.</summary>
     public GUIWindow GetWindow(string _windowName)
     {
         GUIWindow window;
@@ -46,10 +50,18 @@ public class GUIWindowManager : MonoBehaviour
         return this.openWindows.Contains(_windowName);
     }
 
-    /// <summary>Opens the named window on top; _bCloseAllOpenWindows closes the others first.</summary>
+    public void Open(GUIWindow _window, bool _bModal, bool _bIsNotEscClosable = false, bool _bCloseAllOpenWindows = true)
+    {
+        if (_window != null)
+        {
+            this.Open(_window.Id, _bModal, _bIsNotEscClosable, _bCloseAllOpenWindows);
+        }
+    }
+
+    /// <summary>Opens the window; a modal one first closes the other open windows when asked (not those whose opening opens it), a window that is not modal opens beside them.</summary>
     public void Open(string _windowName, bool _bModal, bool _bIsNotEscClosable = false, bool _bCloseAllOpenWindows = true)
     {
-        if (_bCloseAllOpenWindows)
+        if (_bModal && _bCloseAllOpenWindows)
         {
             foreach (string open in this.openWindows.ToArray())
             {
@@ -99,6 +111,14 @@ public class GUIWindowManager : MonoBehaviour
         return closed;
     }
 
+    public void Close(GUIWindow _window)
+    {
+        if (_window != null)
+        {
+            this.Close(_window.Id);
+        }
+    }
+
     public void Close(string _windowName)
     {
         if (!this.openWindows.Remove(_windowName))
@@ -120,6 +140,42 @@ public class GUIWindowManager : MonoBehaviour
     /// <summary>A text field has the keyboard: keys type into it rather than act.</summary>
     public bool IsInputActive()
     {
-        return UICamera.inputHasFocus;
+        LocalPlayerUI ui = UnityEngine.Object.FindObjectsOfType<LocalPlayerUI>().FirstOrDefault(_ui => _ui.windowManager == this);
+        return ui != null && ui.uiCamera != null && ui.uiCamera.inputHasFocus;
+    }
+
+    /// <summary>Opens the player's bag beside the windows already open.</summary>
+    public void OpenBag(bool _bShowCraftingQueue)
+    {
+        this.Open(EnumNGUIWindow.Bag.ToString(), false);
+    }
+
+    public void CloseBag()
+    {
+        this.Close(EnumNGUIWindow.Bag.ToString());
+    }
+
+    protected void Update()
+    {
+        foreach (string open in this.openWindows.ToArray())
+        {
+            GUIWindow window;
+            if (this.openWindows.Contains(open) && this.windows.TryGetValue(open, out window))
+            {
+                window.Update();
+            }
+        }
+    }
+
+    protected void OnGUI()
+    {
+        foreach (string open in this.openWindows.ToArray())
+        {
+            GUIWindow window;
+            if (this.openWindows.Contains(open) && this.windows.TryGetValue(open, out window))
+            {
+                window.OnGUI(true);
+            }
+        }
     }
 }

@@ -1,19 +1,21 @@
 using UnityEngine;
 
-/// <summary>A marker on the players' maps and compasses: what it marks, where, and whose it is.</summary>
+/// <summary>A marker on the players' maps and compasses: its kind, its key among its kind (the owner's entity id for a bedroll), where it is and how it shows.</summary>
 public class MapObject
 {
     public EnumMapObjectType type;
 
-    public Vector3 position;
+    public long key;
 
-    public int entityId;
+    protected Vector3 position;
 
-    public MapObject(EnumMapObjectType _type, Vector3 _position, int _entityId)
+    public Color iconColor = Color.white;
+
+    public MapObject(EnumMapObjectType _type, Vector3 _position, long _key)
     {
         this.type = _type;
         this.position = _position;
-        this.entityId = _entityId;
+        this.key = _key;
     }
 
     public Vector3 GetPosition()
@@ -21,10 +23,15 @@ public class MapObject
         return this.position;
     }
 
-    /// <summary>The marker's sprite: named after its kind.</summary>
+    /// <summary>The marker's sprite on the map: named after its kind.</summary>
     public virtual string GetMapIcon()
     {
         return "ui_game_symbol_map_" + this.type.ToString().ToLower();
+    }
+
+    public virtual string GetCompassIcon()
+    {
+        return "ui_game_symbol_" + this.type.ToString().ToLower();
     }
 
     public virtual bool IsOnCompass()
@@ -37,9 +44,9 @@ public class MapObject
         return false;
     }
 
-    public virtual Color GetMapIconColor()
+    public Color GetMapIconColor()
     {
-        return Color.white;
+        return this.iconColor;
     }
 
     /// <summary>The icon shrinks with the distance: full size near, a quarter at 256 blocks and beyond.</summary>

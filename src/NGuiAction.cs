@@ -2,8 +2,8 @@ using System;
 using InControl;
 
 /// <summary>
-/// An entry of an action menu (the level tools, a block tool's actions): its text and hotkey,
-/// whether it is a toggle, what a click does and whether it is checked.
+/// An entry of an NGUI action list: its text, icon, tooltip and hotkey, whether it is a toggle and
+/// checked (by selection or by a delegate), enabled and shown, and what a click does. Its button shows it and is told to update.
 /// </summary>
 public class NGuiAction
 {
@@ -15,13 +15,25 @@ public class NGuiAction
 
     protected bool isToggle;
 
+    protected bool isChecked;
+
+    public string Tooltip;
+
     public PlayerAction Hotkey;
 
     public bool Enabled = true;
 
+    public bool Active = true;
+
+    public string[] ColumnTexts = new string[0];
+
     private Action clickAction;
 
     private Func<bool> isCheckedDelegate;
+
+    public Action DoubleClicked;
+
+    private NGuiActionUIInterface uiInterface;
 
     public NGuiAction(string _text, string _icon, bool _isToggle)
     {
@@ -42,6 +54,29 @@ public class NGuiAction
         return this;
     }
 
+    public void SetUIInterface(NGuiActionUIInterface _ui)
+    {
+        this.uiInterface = _ui;
+    }
+
+    public void UpdateUI()
+    {
+        if (this.uiInterface != null)
+        {
+            this.uiInterface.UpdateUI();
+        }
+    }
+
+    /// <summary>A toggle is checked while selected.</summary>
+    public virtual void OnSelect(bool _bSelected)
+    {
+        if (this.isToggle)
+        {
+            this.isChecked = _bSelected;
+            this.UpdateUI();
+        }
+    }
+
     public virtual void OnClick()
     {
         if (this.clickAction != null)
@@ -50,9 +85,17 @@ public class NGuiAction
         }
     }
 
+    public virtual void OnDoubleClick()
+    {
+        if (this.DoubleClicked != null)
+        {
+            this.DoubleClicked();
+        }
+    }
+
     public bool IsChecked()
     {
-        return this.isCheckedDelegate != null && this.isCheckedDelegate();
+        return this.isCheckedDelegate != null ? this.isCheckedDelegate() : this.isChecked;
     }
 
     public bool IsToggle()
@@ -65,6 +108,21 @@ public class NGuiAction
         return this.Enabled;
     }
 
+    public bool IsActive()
+    {
+        return this.Active;
+    }
+
+    public string GetTooltip()
+    {
+        return this.Tooltip;
+    }
+
+    public string GetIcon()
+    {
+        return this.icon;
+    }
+
     public string GetText()
     {
         return this.text;
@@ -75,9 +133,25 @@ public class NGuiAction
         return this.Hotkey;
     }
 
-    /// <summary>The hotkey as the player presses it; its bindings are not kept here, so its name stands for it.</summary>
+    /// <summary>The hotkey's first binding, as the player presses it.</summary>
     public string GetHotKeyAsString()
     {
-        return this.Hotkey == null ? string.Empty : this.Hotkey.Name;
+        return this.Hotkey == null || this.Hotkey.Bindings.Count == 0 ? string.Empty : this.Hotkey.Bindings[0].Name;
+    }
+
+    public int GetColumnCount()
+    {
+        return this.ColumnTexts.Length;
+    }
+
+    public string GetColumnIcon(int _column)
+    {
+        return null;
+    }
+
+    /// <summary>The text of the column (from 1).</summary>
+    public string GetColumnText(int _column)
+    {
+        return this.ColumnTexts[_column - 1];
     }
 }

@@ -1,10 +1,16 @@
 using System.Collections.Generic;
 
-/// <summary>What the server keeps of a player beyond a session: the player's platform id.</summary>
+/// <summary>What the game keeps of a player beyond a session: its platform id, its entity and the players it lets use what it owns (its ACL).</summary>
 public class PersistentPlayerData
 {
     public string PlayerId;
 
-    /// <summary>The players this player lets use what it owns.</summary>
-    public HashSet<string> ACL;
+    public int EntityId = -1;
+
+    public HashSet<string> ACL = new HashSet<string>();
+
+    public void AddPlayerToACL(string _playerId)
+    {
+        this.ACL.Add(_playerId);
+    }
 }

@@ -1,6 +1,6 @@
 using InControl;
 
-/// <summary>A player's actions in the menus: submit, taking half a stack, the right stick, paging.</summary>
+/// <summary>A player's actions in the menus: submit, taking half a stack, the right stick, paging, cancel.</summary>
 public class PlayerActionsGUI : PlayerActionSet
 {
 	public readonly PlayerAction Submit;
@@ -18,6 +18,8 @@ public class PlayerActionsGUI : PlayerActionSet
 
 	public readonly PlayerAction WindowPagingRight;
 
+	public readonly PlayerAction Cancel;
+
 	public PlayerActionsGUI()
 	{
 		this.Submit = new PlayerAction("Submit", this);
@@ -27,5 +29,7 @@ public class PlayerActionsGUI : PlayerActionSet
 		this.PageDown = new PlayerAction("PageDown", this);
 		this.WindowPagingLeft = new PlayerAction("WindowPagingLeft", this);
 		this.WindowPagingRight = new PlayerAction("WindowPagingRight", this);
+		this.Cancel = new PlayerAction("Cancel", this);
+		this.Cancel.AddDefaultBinding(Key.Escape);
 	}
 }

@@ -72,6 +72,8 @@ public struct PlayerStealth
         else if (player.IsCrouching && light < 0.5f)
             lightLevel *= 0.5f; // 12.5 - 18
         this.lightLevel = Mathf.Clamp(lightLevel, 0, 200);
+        // The player is sensed (alert) while an enemy hears its noise this tick.
+        player.StealthState = AIDirector.StealthState.None;
         if (_noise != null)
         {
             // Iterates backward; RemoveAt keeps the entries in ascending range, which the search
@@ -118,6 +120,10 @@ public struct PlayerStealth
                         entity.noisePlayerVolume = volume;
                         entity.noisePlayerDistance = distance;
                         entity.noisePlayer = player;
+                    }
+                    if (entity.noisePlayer == player)
+                    {
+                        player.StealthState = AIDirector.StealthState.Alert;
                     }
                 }
                 _tmpEntityList.Clear();

@@ -93,4 +93,13 @@ public class Quest
 			return string.Join("\n", lines.ToArray());
 		}
 	}
+
+	public void CloseQuest()
+	{
+		this.Active = false;
+		foreach (BaseObjective objective in this.Objectives)
+		{
+			objective.RemoveHooks();
+		}
+	}
 }

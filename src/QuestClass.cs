@@ -39,12 +39,11 @@ public class QuestClass
 		this.ID = _id;
 	}
 
-	/// <summary>The class of that id, or null.</summary>
+	/// <summary>The quest class of that id, or null.</summary>
 	public static QuestClass GetQuest(string _id)
 	{
 		QuestClass questClass;
-		QuestClass.s_Quests.TryGetValue(_id, out questClass);
-		return questClass;
+		return _id != null && QuestClass.s_Quests.TryGetValue(_id, out questClass) ? questClass : null;
 	}
 
 	/// <summary>A new quest of the class, with its own copy of each objective, requirement and reward; null for an unknown id.</summary>

@@ -8,7 +8,7 @@ public class TileEntityLootContainer : TileEntity
 {
 	public ItemStack[] items = new ItemStack[0];
 
-	/// <summary>Its loot list, in LootContainer.lootList.</summary>
+	/// <summary>Its loot list, in LootContainer.lootList (its sounds and search time).</summary>
 	public ushort lootListIndex;
 
 	/// <summary>Columns and rows of its slots.</summary>

@@ -8,6 +8,7 @@ public enum TileEntityType : byte
     SecureLootContainer,
     Trader,
     VendingMachine,
+    Forge,
     Powered,
     PoweredTrigger,
     PoweredRangedTrap,

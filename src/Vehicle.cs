@@ -34,6 +34,16 @@ public class Vehicle
 		return this.Parts;
 	}
 
+	/// <summary>The part in the slot of the tag takes the item.</summary>
+	public void SetPartInSlot(string _tag, ItemValue _itemValue)
+	{
+		VehiclePart part = this.Parts.Find(_p => _p.GetTag() == _tag);
+		if (part != null)
+		{
+			part.SetItemValue(_itemValue.Clone());
+		}
+	}
+
 	/// <summary>The first part of the kind, or null.</summary>
 	public T FindPart<T>() where T : VehiclePart
 	{

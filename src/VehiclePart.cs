@@ -1,6 +1,10 @@
+using UnityEngine;
+
 /// <summary>
-/// A part of a vehicle, made from the vehicle's Parts property (the class VP + the name). Parts tell
-/// the others through the vehicle's events (an engine charges the battery, a headlight draws on it).
+/// A part of a vehicle, made from the vehicle's Parts property (the class VP + the name, which is also
+/// its slot's tag and the kind of item the slot takes), with the item in it (type 0 when empty) and its
+/// mesh. Parts tell the others through the vehicle's events (an engine charges the battery, a headlight
+/// draws on it).
 /// </summary>
 public class VehiclePart
 {
@@ -15,12 +19,36 @@ public class VehiclePart
 	/// <summary>The item that fills the part (a battery); none for a part without one.</summary>
 	public ItemValue itemValue = ItemValue.None.Clone();
 
+	public GameObject mesh;
+
 	/// <summary>1 for a whole part, 0 for a broken one.</summary>
 	public float health = 1f;
 
 	public void SetVehicle(Vehicle _vehicle)
 	{
 		this.vehicle = _vehicle;
+	}
+
+	/// <summary>The part's name in the vehicle's Parts property.</summary>
+	public string GetTag()
+	{
+		return this.GetType().Name.Substring(2);
+	}
+
+	/// <summary>The kind of item the slot takes (an item's VehicleSlotType): the part's name.</summary>
+	public string GetSlotType()
+	{
+		return this.GetTag();
+	}
+
+	public ItemValue GetItemValue()
+	{
+		return this.itemValue;
+	}
+
+	public GameObject GetMesh()
+	{
+		return this.mesh;
 	}
 
 	public bool IsBroken()
@@ -31,7 +59,7 @@ public class VehiclePart
 	/// <summary>The part's value of the vehicle's property "&lt;part name&gt;.&lt;name&gt;" (Headlight.Amps), 0 without it.</summary>
 	protected float GetProperty(string _name)
 	{
-		string key = this.GetType().Name.Substring(2) + "." + _name;
+		string key = this.GetTag() + "." + _name;
 		return this.vehicle.Properties.Contains(key) ? this.vehicle.Properties.GetFloat(key) : 0f;
 	}
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -17,14 +18,14 @@ public class World : WorldBase
     public AIDirector aiDirector;
     public List<ChunkCluster> ChunkClusters = new List<ChunkCluster>();
     public ChunkManager m_ChunkManager;
+
+    /// <summary>The markers on the players' maps and compass (their bedrolls among them).</summary>
+    private readonly List<MapObject> objectsOnMap = new List<MapObject>();
     public DictionaryList<int, Entity> Entities = new DictionaryList<int, Entity>();
     public DictionaryList<int, EntityPlayer> Players = new DictionaryList<int, EntityPlayer>();
 
     /// <summary>The sleeper volumes of the world's prefabs; a volume ticks while its chunk is loaded.</summary>
     public List<SleeperVolume> sleeperVolumes = new List<SleeperVolume>();
-
-    /// <summary>The markers on the players' maps (their bedrolls).</summary>
-    public List<MapObject> mapObjects = new List<MapObject>();
 
     private SpawnManagerBiomes biomeSpawnManager;
 
@@ -106,22 +107,10 @@ public class World : WorldBase
         get { return GameManager.Instance; }
     }
 
-    /// <summary>The markers of that kind on the map.</summary>
-    public List<MapObject> GetObjectOnMapList(EnumMapObjectType _type)
-    {
-        return this.mapObjects.FindAll(_o => _o.type == _type);
-    }
-
     public Entity GetEntity(int _entityId)
     {
         Entity entity;
         return this.Entities.dict.TryGetValue(_entityId, out entity) ? entity : null;
-    }
-
-    /// <summary>The players that play on this machine.</summary>
-    public List<EntityPlayerLocal> GetLocalPlayers()
-    {
-        return this.Entities.list.FindAll(_e => _e is EntityPlayerLocal).ConvertAll(_e => (EntityPlayerLocal)_e);
     }
 
     /// <summary>The player that plays on this machine, or null.</summary>
@@ -147,6 +136,34 @@ public class World : WorldBase
     {
         EntityPlayerLocal player = this.GetLocalPlayer();
         return player == null ? -1 : player.entityId;
+    }
+
+    /// <summary>The players of this machine, the primary one first.</summary>
+    public List<EntityPlayerLocal> GetLocalPlayers()
+    {
+        return this.Entities.list.OfType<EntityPlayerLocal>().ToList();
+    }
+
+    /// <summary>The first player of this machine.</summary>
+    public EntityPlayerLocal GetPrimaryPlayer()
+    {
+        return this.GetLocalPlayer();
+    }
+
+    /// <summary>The map markers of the kind.</summary>
+    public List<MapObject> GetObjectOnMapList(EnumMapObjectType _type)
+    {
+        return this.objectsOnMap.FindAll(_o => _o.type == _type);
+    }
+
+    public void ObjectOnMapAdd(MapObject _mapObject)
+    {
+        this.objectsOnMap.Add(_mapObject);
+    }
+
+    public void ObjectOnMapRemove(EnumMapObjectType _type, long _key)
+    {
+        this.objectsOnMap.RemoveAll(_o => _o.type == _type && _o.key == _key);
     }
 
     public override TileEntity GetTileEntity(int _clrIdx, Vector3i _pos)
@@ -464,16 +481,6 @@ public class World : WorldBase
     {
         float half = this.ChunkCache.ChunkProvider.WorldSize / 2f - 1f;
         return new Vector3(Mathf.Clamp(_pos.x, -half, half), Mathf.Clamp(_pos.y, 0f, Chunk.kHeight - 1), Mathf.Clamp(_pos.z, -half, half));
-    }
-
-    public void ObjectOnMapAdd(MapObject _mapObject)
-    {
-        this.mapObjects.Add(_mapObject);
-    }
-
-    public void ObjectOnMapRemove(EnumMapObjectType _type, int _entityId)
-    {
-        this.mapObjects.RemoveAll(_o => _o.type == _type && _o.entityId == _entityId);
     }
 
     /// <summary>Damage to the block: it breaks (turns to air, on every side) once its damage reaches its MaxDamage.</summary>

@@ -66,7 +66,7 @@ public sealed class TestClient : IDisposable
             SetPlatform("SteamUser", "steamId", new CSteamID(_steamId));
             SetPlatform("SteamFriends", "personaName", _name);
             GamePrefs.Set(EnumGamePrefs.PlayerId, _steamId.ToString());
-            new GameObject("GameManager").AddComponent<GameManager>();
+            Scene.LayOutClient();
             EngineLoop.RunFrame();
             Steam.User.LoginToSteam((_user, _result, _message) => { });
         }

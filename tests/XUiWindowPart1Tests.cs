@@ -718,7 +718,7 @@ public class XUiWindowPart1Tests
             Frames(1);
             Assert.False(window.ViewComponent.UiTransform.gameObject.activeSelf);
 
-            // The search takes the loot list's open time (one second); then the items show.
+            // The search takes the loot list's open time (a fifth of a second); then the items show.
             Time.timeScale = 10f;
             for (int i = 0; i < 100 && !window.ViewComponent.UiTransform.gameObject.activeSelf; i++)
             {

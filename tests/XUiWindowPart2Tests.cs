@@ -30,8 +30,7 @@ public partial class XUiWindowPart2Tests
             GamePrefs.Set(EnumGamePrefs.OptionsTempCelsius, false);
             WeatherManager.biomeWeather[0] = null;
             MeshDescription.meshes[MeshDescription.MESH_OPAQUE].textureAtlas = new TextureAtlas();
-            Input.keysHeld.Clear();
-            UICamera.inputHasFocus = false;
+            Input.ResetInputAxes();
             LocalGame.Stop();
         }
     }
@@ -79,13 +78,19 @@ public partial class XUiWindowPart2Tests
         return header;
     }
 
-    /// <summary>The player presses and lets go of the activate key, a frame each.</summary>
+    /// <summary>The player lets go of, presses and lets go of the activate key (bound to F here), a frame each.</summary>
     private static void PressActivate()
     {
-        InControl.PlayerAction activate = LocalPlayerUI.primaryUI.playerInput.PermanentActions.Activate;
-        foreach (bool pressed in new[] { false, true, false })
+        PressKey(LocalPlayerUI.primaryUI.playerInput.PermanentActions.Activate, InControl.Key.F, KeyCode.F, false, true, false, false);
+    }
+
+    /// <summary>The action bound to the key; the key held or not, a frame each (the windows see the input's update a frame later).</summary>
+    private static void PressKey(InControl.PlayerAction _action, InControl.Key _key, KeyCode _keyCode, params bool[] _pressed)
+    {
+        _action.AddDefaultBinding(_key);
+        foreach (bool pressed in _pressed)
         {
-            activate.UpdateWithState(pressed);
+            Input.SetKey(_keyCode, pressed);
             EngineLoop.RunFrame();
         }
     }
@@ -150,7 +155,7 @@ public partial class XUiWindowPart2Tests
             LocalGame.Press(inviteRows[0].Background);
             LocalGame.Press(inviteRows[1].Background);
             Assert.Same(inviteRows[1].Waypoint, inviteList.SelectedInvite);
-            Assert.Equal(new[] { int.MaxValue - 1 }, world.GetObjectOnMapList(EnumMapObjectType.MapMarker).Select(_o => _o.entityId));
+            Assert.Equal(new[] { int.MaxValue - 1L }, world.GetObjectOnMapList(EnumMapObjectType.MapMarker).Select(_o => _o.key));
         });
     }
 
@@ -306,7 +311,7 @@ public partial class XUiWindowPart2Tests
             Assert.False(Xui.dragAndDrop.InMenu);
 
             Windows.Open("powerTrigger", true);
-            UICamera.inputHasFocus = true;
+            LocalPlayerUI.primaryUI.uiCamera.inputHasFocus = true;
             PressActivate();
             Assert.True(Windows.IsWindowOpen("powerTrigger"));
         });
@@ -460,15 +465,10 @@ public partial class XUiWindowPart2Tests
         });
     }
 
-    /// <summary>The player presses and lets go of the menu's submit key, a frame each.</summary>
+    /// <summary>The player presses and lets go of the menu's submit key (bound to Return here), a frame each.</summary>
     private static void PressSubmit()
     {
-        InControl.PlayerAction submit = LocalPlayerUI.primaryUI.playerInput.GUIActions.Submit;
-        foreach (bool pressed in new[] { true, false })
-        {
-            submit.UpdateWithState(pressed);
-            EngineLoop.RunFrame();
-        }
+        PressKey(LocalPlayerUI.primaryUI.playerInput.GUIActions.Submit, InControl.Key.Return, KeyCode.Return, true, false, false);
     }
 
     private static void SetMouse(float _x, float _y)
@@ -517,7 +517,7 @@ public partial class XUiWindowPart2Tests
             Assert.True(popup.ViewComponent.IsVisible);
             Assert.Equal(new Vector2i(100, 50), popup.ViewComponent.Position);
             LocalGame.Press(entries[0]);
-            Assert.Equal(new Vector3(110f, 60f, 60f), GameManager.Instance.World.GetObjectOnMapList(EnumMapObjectType.MapMarker).Single().position);
+            Assert.Equal(new Vector3(110f, 60f, 60f), GameManager.Instance.World.GetObjectOnMapList(EnumMapObjectType.MapMarker).Single().GetPosition());
             Assert.False(popup.ViewComponent.IsVisible);
 
             LocalGame.Press(area);
@@ -678,7 +678,7 @@ public partial class XUiWindowPart2Tests
             ItemStack[] stock = Enumerable.Range(0, 8).Select(_i => LocalGame.Stack("foodCanBeef", _i + 1)).ToArray();
             list.SetItems(stock, Enumerable.Range(0, 8).ToList());
             Assert.Equal(new[] { 1, 2, 3, 4 }, cells.Select(_c => _c.Item.count));
-            Input.keysHeld.Add(KeyCode.LeftShift);
+            Input.SetKey(KeyCode.LeftShift, true);
             counter.MaxCount = 3;
             LocalGame.Press(cells[1].ViewComponent);
             Assert.Same(stock[1], list.CurrentItem);

@@ -42,9 +42,19 @@ namespace Audio
 		{
 		}
 
+		/// <summary>The sounds broadcast to the players without a position, by name, in order; nothing is heard here.</summary>
+		public static readonly List<string> Broadcast = new List<string>();
+
+		/// <summary>Plays a sound every player hears.</summary>
+		public static void BroadcastPlay(string _soundGroupName)
+		{
+			Broadcast.Add(_soundGroupName);
+		}
+
 		public static void Reset()
 		{
 			audioData.Clear();
+			Broadcast.Clear();
 		}
 	}
 }

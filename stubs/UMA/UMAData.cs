@@ -1,7 +1,9 @@
-// Stand-in for the game's modified UMAData (character library): a character's recipe, its archetype and
-// its generator. Dirty rebuilds the character, at once (no meshes or atlases are made here): the first
-// build raises OnCharacterCreated, each later one OnCharacterUpdated.
+// Stand-in for the game's modified UMAData (character library): a character's recipe (race and shape
+// values), its archetype and, once its generator has built it, its bone root and animator. Dirty asks
+// the generator to build it; the generator raises OnCharacterCreated the first time and
+// OnCharacterUpdated after.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace UMA
@@ -12,34 +14,65 @@ namespace UMA
 
         public UMAGeneratorBase umaGenerator;
 
+        public GameObject umaRoot;
+
+        public Animator animator;
+
+        public bool isDirty;
+
         public bool ArchetypeIsPlayer;
 
         public string ArchetypeName;
-
-        private bool built;
 
         public event Action<UMAData> OnCharacterCreated;
 
         public event Action<UMAData> OnCharacterUpdated;
 
-        public void Dirty(bool _dna, bool _texture, bool _mesh)
+        public void Dirty()
         {
-            Action<UMAData> handler = this.built ? this.OnCharacterUpdated : this.OnCharacterCreated;
-            this.built = true;
-            if (handler != null)
+            this.isDirty = true;
+            if (this.umaGenerator != null)
             {
-                handler(this);
+                this.umaGenerator.Add(this);
             }
         }
 
-        /// <summary>What the character is made of: its race and the archetype's slots (not shipped here).</summary>
+        /// <summary>Shape, texture and mesh are all rebuilt here: the same as Dirty().</summary>
+        public void Dirty(bool _dna, bool _texture, bool _mesh)
+        {
+            this.Dirty();
+        }
+
+        internal void FireBuilt(bool _created)
+        {
+            Action<UMAData> handler = _created ? this.OnCharacterCreated : this.OnCharacterUpdated;
+            handler?.Invoke(this);
+        }
+
         public class UMARecipe
         {
-            public string raceName;
+            public RaceData raceData;
+
+            public readonly List<UMADnaBase> dna = new List<UMADnaBase>();
+
+            public void AddDna(UMADnaBase _dna)
+            {
+                if (_dna != null)
+                {
+                    this.dna.Add(_dna);
+                }
+            }
+
+            public void SetRace(RaceData _raceData)
+            {
+                this.raceData = _raceData;
+            }
 
             public UMARecipe Mirror()
             {
-                return new UMARecipe { raceName = this.raceName };
+                UMARecipe mirror = new UMARecipe { raceData = this.raceData };
+                mirror.dna.AddRange(this.dna);
+                return mirror;
             }
 
             /// <summary>Overlays that share a slot's texture are merged; this recipe holds no overlays.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for UMA's UMADynamicAvatar (character library): the component that holds a character's data
-// on its object and has it built with the generator and animation controller it is given.
+// on its object and has its generator build it with the animation controller it is given.
 using UnityEngine;
 
 namespace UMA
@@ -14,13 +14,17 @@ namespace UMA
 
         public void Initialize()
         {
-            this.umaData = this.GetComponent<UMAData>() ?? this.gameObject.AddComponent<UMAData>();
+            if (this.umaData == null)
+            {
+                this.umaData = this.GetComponent<UMAData>() ?? this.gameObject.AddComponent<UMAData>();
+            }
         }
 
         /// <summary>The recipe's race changed: the character is built anew.</summary>
         public void UpdateNewRace(bool _oldRaceIsNew)
         {
-            this.umaData.Dirty(true, true, true);
+            this.umaData.umaGenerator = this.umaData.umaGenerator ?? this.umaGenerator;
+            this.umaData.Dirty();
         }
     }
 }

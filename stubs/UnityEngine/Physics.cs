@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics (engine physics): ray and overlap queries answered against the enabled
+// Stand-in for UnityEngine.Physics (engine physics): ray, sphere-sweep and overlap queries answered against the enabled
 // colliders of active objects, by their world bounds, filtered by the objects' layers; and each frame
 // OnTriggerEnter for the colliders that came into a trigger since the frame before.
 using System.Collections.Generic;
@@ -37,6 +37,29 @@ namespace UnityEngine
                 {
                     best = distance;
                     _hitInfo = new RaycastHit { collider = collider, distance = distance, point = _ray.origin + _ray.direction * distance };
+                }
+            }
+            return _hitInfo.collider != null;
+        }
+
+        public static bool SphereCast(Ray _ray, float _radius, out RaycastHit _hitInfo, float _maxDistance, int _layerMask)
+        {
+            return SphereCast(_ray.origin, _radius, _ray.direction, out _hitInfo, _maxDistance, _layerMask);
+        }
+
+        /// <summary>The nearest collider that a sphere of _radius meets moving from _origin along _direction within _maxDistance.</summary>
+        public static bool SphereCast(Vector3 _origin, float _radius, Vector3 _direction, out RaycastHit _hitInfo, float _maxDistance, int _layerMask)
+        {
+            _hitInfo = default(RaycastHit);
+            float best = _maxDistance;
+            foreach (Collider collider in Colliders())
+            {
+                Bounds box = new Bounds(collider.bounds.center, collider.bounds.size + Vector3.one * (2f * _radius));
+                float distance;
+                if ((_layerMask & (1 << collider.gameObject.layer)) != 0 && IntersectRay(box, _origin, _direction.normalized, out distance) && distance <= best)
+                {
+                    best = distance;
+                    _hitInfo = new RaycastHit { collider = collider, distance = distance, point = _origin + _direction.normalized * distance };
                 }
             }
             return _hitInfo.collider != null;

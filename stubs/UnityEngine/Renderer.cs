@@ -1,26 +1,50 @@
-// Stand-in for UnityEngine.Renderer (engine rendering): keeps its materials; nothing is drawn.
+// Stand-in for UnityEngine.Renderer (engine rendering): keeps its shared materials and sorting order;
+// reading material or materials gives this renderer its own copies, as the engine does.
 namespace UnityEngine
 {
     public class Renderer : Component
     {
+        private Material[] m_shared = new Material[] { new Material() };
+
+        private bool m_ownCopies;
+
         public bool enabled { get; set; } = true;
 
-        public Material[] materials { get; set; } = new Material[0];
+        public int sortingOrder { get; set; }
 
-        public Material[] sharedMaterials { get; set; } = new Material[0];
+        public Material sharedMaterial
+        {
+            get { return this.m_shared.Length > 0 ? this.m_shared[0] : null; }
+            set { this.m_shared = new Material[] { value }; this.m_ownCopies = false; }
+        }
 
-        /// <summary>The first material.</summary>
+        public Material[] sharedMaterials
+        {
+            get { return (Material[])this.m_shared.Clone(); }
+            set { this.m_shared = (Material[])value.Clone(); this.m_ownCopies = false; }
+        }
+
         public Material material
         {
-            get { return materials.Length > 0 ? materials[0] : null; }
-            set
+            get { return this.materials[0]; }
+            set { this.m_shared = new Material[] { value }; this.m_ownCopies = true; }
+        }
+
+        public Material[] materials
+        {
+            get
             {
-                if (materials.Length == 0)
+                if (!this.m_ownCopies)
                 {
-                    materials = new Material[1];
+                    for (int i = 0; i < this.m_shared.Length; i++)
+                    {
+                        this.m_shared[i] = this.m_shared[i] == null ? null : new Material(this.m_shared[i]);
+                    }
+                    this.m_ownCopies = true;
                 }
-                materials[0] = value;
+                return (Material[])this.m_shared.Clone();
             }
+            set { this.m_shared = (Material[])value.Clone(); this.m_ownCopies = true; }
         }
     }
 }

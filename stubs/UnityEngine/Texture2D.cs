@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Texture2D and TextureFormat (engine texture): it keeps its size and
 // pixels; LoadImage decodes PNG data (through StbImageSharp) and refuses anything else.
-// GetPixels32 gives the pixels row by row from the bottom row up, as the engine does. SetPixel and
+// GetPixels and GetPixels32 give the pixels row by row from the bottom row up, as the engine does. SetPixel and
 // GetPixel write and read one pixel; ReadPixels copies from the screen, which nothing is drawn on
 // here: its pixels are the cleared black.
 using StbImageSharp;
@@ -15,7 +15,7 @@ namespace UnityEngine
         ARGB32 = 5
     }
 
-    public class Texture2D : Object
+    public class Texture2D : Texture
     {
         private Color32[] pixels;
 
@@ -88,6 +88,16 @@ namespace UnityEngine
                     pixels[(_destY + y) * width + _destX + x] = new Color32(0, 0, 0, 255);
                 }
             }
+        }
+
+        public Color[] GetPixels()
+        {
+            Color[] colors = new Color[pixels.Length];
+            for (int i = 0; i < colors.Length; i++)
+            {
+                colors[i] = pixels[i];
+            }
+            return colors;
         }
 
         public Color32[] GetPixels32()
