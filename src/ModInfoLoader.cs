@@ -5,14 +5,14 @@ namespace ModInfo
 {
     /// <summary>
     /// Reads ModInfo.xml files: each ModInfo element holds Name, Description, Author, Version and
-    /// Website elements with a value attribute.
+    /// Website elements with a value attribute; the game reads Name and Version.
     /// </summary>
     public static class ModInfoLoader
     {
         /// <summary>
-        /// One entry per ModInfo element of the text. An unreadable file gives none; an unknown
-        /// element, or one without a value, is skipped; an entry without a Version is dropped when
-        /// _versionRequired. What is wrong is logged when _logErrors.
+        /// One entry per ModInfo element of the text. An unreadable file gives none; an element
+        /// without a value is skipped; an entry without a Version is dropped when _versionRequired.
+        /// What is wrong is logged when _logErrors.
         /// </summary>
         public static List<ModInfo> ParseXml(string _filename, string _content, bool _logErrors, bool _versionRequired)
         {
@@ -48,20 +48,8 @@ namespace ModInfo
                         case "Name":
                             info.Name = entry;
                             break;
-                        case "Description":
-                            info.Description = entry;
-                            break;
-                        case "Author":
-                            info.Author = entry;
-                            break;
                         case "Version":
                             info.Version = entry;
-                            break;
-                        case "Website":
-                            info.Website = entry;
-                            break;
-                        default:
-                            Warn(_logErrors, _filename + ": unknown element " + child.Name);
                             break;
                     }
                 }

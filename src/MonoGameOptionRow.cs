@@ -42,7 +42,7 @@ public class MonoGameOptionRow : MonoBehaviour
 
     private object defaultValue;
 
-    /// <summary>Shows the option's title; a static option on the new-game screen stays as it is.</summary>
+    /// <summary>Shows the option's title.</summary>
     public void Init(bool _isNewGameScreen, Transform _btnStart, MonoGameOptionPanel _panel)
     {
         if (this.lblTitle != null)

@@ -19,7 +19,7 @@ public class MultiBuffClassAction
 		this.IsDebuffAction = _isDebuffAction;
 	}
 
-	/// <summary>With its chance, the buff becomes active on the target (a debuff) or on the initiator; it shows among that entity's notifications.</summary>
+	/// <summary>With its chance, the buff becomes active on the target (a debuff) or on the initiator, and shows among that entity's notifications.</summary>
 	public void Execute(int _initiatorId, EntityAlive _target, bool _isCritical, EnumBodyPartHit _bodyPart, string _context)
 	{
 		EntityAlive entity = this.IsDebuffAction ? _target : GameManager.Instance.World.GetEntity(_initiatorId) as EntityAlive;
@@ -27,6 +27,8 @@ public class MultiBuffClassAction
 		{
 			return;
 		}
-		entity.Stats.Notifications.Add(new EntityUINotification { Buff = new MultiBuff(this.Class) });
+		MultiBuff buff = new MultiBuff(this.Class);
+		entity.Stats.Buffs.Add(buff);
+		entity.Stats.Notifications.Add(new EntityUINotification { Buff = buff });
 	}
 }

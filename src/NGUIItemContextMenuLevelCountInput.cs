@@ -1,23 +1,11 @@
 /// <summary>A context menu level whose first entry is a count the player enters, within the level's bounds.</summary>
 public abstract class NGUIItemContextMenuLevelCountInput : ContextMenuLevel
 {
-    public virtual bool IsInputDisabled()
-    {
-        return false;
-    }
+    public abstract bool IsInputDisabled();
 
-    public virtual int GetStartInputCount()
-    {
-        return this.GetMinInputCount();
-    }
+    public abstract int GetStartInputCount();
 
-    public virtual int GetMinInputCount()
-    {
-        return 0;
-    }
+    public abstract int GetMinInputCount();
 
-    public virtual int GetMaxInputCount()
-    {
-        return int.MaxValue;
-    }
+    public abstract int GetMaxInputCount();
 }

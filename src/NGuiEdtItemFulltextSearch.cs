@@ -50,13 +50,13 @@ public class NGuiEdtItemFulltextSearch : MonoBehaviour
 			this.allItems.AddRange(allBlocks);
 			this.allItems.AddRange(allItemStacks);
 		}
-		// Case-insensitive substring match on the raw name and, when one exists, the localized
-		// name; an empty query matches every item.
 		// Without the creative menu's grid there is no list to search.
 		if (this.allItems == null)
 		{
 			return;
 		}
+		// Case-insensitive substring match on the raw name and, when one exists, the localized
+		// name; an empty query matches every item.
 		string value = this.uiInput.value.ToLower();
 		List<ItemStack> list = new List<ItemStack>();
 		int i = 0;

@@ -25,11 +25,6 @@ public class NGuiInvGrid : MonoBehaviour
         return this.items;
     }
 
-    public void SetItemStacks(ItemStack[] _items)
-    {
-        this.items = _items;
-    }
-
     public virtual void OnItemAdded(int _idx, ItemStack _stack)
     {
         this.items[_idx] = _stack;

@@ -24,7 +24,7 @@ public class NGuiInvGridCreativeMenu : NGuiInvGrid
         List<ItemStack> stacks = new List<ItemStack>();
         foreach (ItemClass itemClass in ItemClass.list)
         {
-            if (itemClass != null && itemClass.IsBlock() == _bBlocks && (_bShowUserHidden || !itemClass.Properties.Values.ContainsKey("CreativeMode")))
+            if (itemClass != null && itemClass.IsBlock() == _bBlocks && (_bShowUserHidden || itemClass.CreativeMode == string.Empty))
             {
                 stacks.Add(new ItemStack(new ItemValue(itemClass.Id), 1));
             }

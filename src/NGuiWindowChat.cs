@@ -8,8 +8,6 @@ public class NGuiWindowChat : MonoBehaviour
 
     public readonly List<string> lines = new List<string>();
 
-    public bool IsInputShowing { get; private set; }
-
     protected void Awake()
     {
         if (this.chatInput == null)
@@ -20,13 +18,11 @@ public class NGuiWindowChat : MonoBehaviour
 
     public void ShowAll()
     {
-        this.IsInputShowing = true;
         this.chatInput.gameObject.SetActive(true);
     }
 
     public void HideAllButText()
     {
-        this.IsInputShowing = false;
         this.chatInput.isSelected = false;
         this.chatInput.gameObject.SetActive(false);
     }

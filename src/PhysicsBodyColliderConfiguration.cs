@@ -33,10 +33,10 @@ public class PhysicsBodyColliderConfiguration
             Tag = parts[2],
             Type = (EnumColliderType)System.Enum.Parse(typeof(EnumColliderType), parts[3]),
             EnabledFlags = (EnumColliderEnabledFlags)System.Enum.Parse(typeof(EnumColliderEnabledFlags), parts[4]),
-            CollisionScale = vec(parts[5]),
-            CollisionOffset = vec(parts[6]),
-            RagdollScale = vec(parts[7]),
-            RagdollOffset = vec(parts[8]),
+            CollisionScale = Utils.ParseVector3(parts[5]),
+            CollisionOffset = Utils.ParseVector3(parts[6]),
+            RagdollScale = Utils.ParseVector3(parts[7]),
+            RagdollOffset = Utils.ParseVector3(parts[8]),
             RagdollLayer = int.Parse(parts[9])
         };
     }
@@ -44,11 +44,5 @@ public class PhysicsBodyColliderConfiguration
     private static string vec(Vector3 _v)
     {
         return _v.x.ToCultureInvariantString() + "," + _v.y.ToCultureInvariantString() + "," + _v.z.ToCultureInvariantString();
-    }
-
-    private static Vector3 vec(string _s)
-    {
-        string[] xyz = _s.Split(',');
-        return new Vector3(Utils.ParseFloat(xyz[0]), Utils.ParseFloat(xyz[1]), Utils.ParseFloat(xyz[2]));
     }
 }

@@ -19,10 +19,8 @@ public class Prefab
     public string distantPOIOverride;
     public float distantPOIYOffset;
 
-    /// <summary>The prefab's sleeper volumes: each one's corner within the prefab, size and game stage group.</summary>
+    /// <summary>The corner within the prefab of each of its sleeper volumes.</summary>
     public List<Vector3i> SleeperVolumesStart = new List<Vector3i>();
-    public List<Vector3i> SleeperVolumesSize = new List<Vector3i>();
-    public List<string> SleeperVolumesGroup = new List<string>();
 
     private BlockValue?[] blocks;
 
@@ -33,8 +31,6 @@ public class Prefab
     public void AddSleeperVolume(string _prefabInstanceName, Vector3i _bbPos, Vector3i _relPos, Vector3i _size, string _groupName)
     {
         this.SleeperVolumesStart.Add(_relPos);
-        this.SleeperVolumesSize.Add(_size);
-        this.SleeperVolumesGroup.Add(_groupName);
         SelectionBoxManager.Instance.AddSelectionBox("SleeperVolume", _prefabInstanceName + "_" + (this.SleeperVolumesStart.Count - 1), _bbPos + _relPos, _size, false);
     }
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>The colour that marks an item's quality: one for each sixth of the quality range.</summary>
+/// <summary>The colour that marks an item's quality: one for each hundred points of quality (0 to 600).</summary>
 public static class QualityInfo
 {
 	private static readonly Color32[] tierColors = new Color32[]

@@ -35,8 +35,8 @@ public class NGuiWidgetTests
             LocalGame.Start();
             LocalPlayerUI ui = LocalPlayerUI.primaryUI;
             NGuiDragAndDropItemRoot root = ui.nguiDragAndDropItemRoot;
-            NGuiInvGrid grid = Child<NGuiInvGrid>(ui.transform, "Grid");
-            grid.SetItemStacks(ItemStack.CreateArray(3));
+            NGuiInvGridCreativeMenu grid = Child<NGuiInvGridCreativeMenu>(ui.transform, "Grid");
+            grid.SetContent(ItemStack.CreateArray(3), true);
             NGuiDragAndDropContainer[] slots = new NGuiDragAndDropContainer[3];
             for (int i = 0; i < 3; i++)
             {
