@@ -1,5 +1,4 @@
 /// <summary>Read access to the blocks of a world.</summary>
 public interface IBlockAccess
 {
-    BlockValue GetBlock(Vector3i _pos);
 }

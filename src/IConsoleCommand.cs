@@ -5,8 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public interface IConsoleCommand
 {
-    bool IsExecuteOnClient { get; }
-
     int DefaultPermissionLevel { get; }
 
     string[] GetCommands();

@@ -1,9 +1,6 @@
 /// <summary>
-/// An object a memory pool hands out again: Reset readies it for reuse, Cleanup frees it.
+/// An object a memory pool hands out again.
 /// </summary>
 public interface IMemoryPoolableObject
 {
-    void Reset();
-
-    void Cleanup();
 }

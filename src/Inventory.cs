@@ -94,7 +94,7 @@ public class Inventory
 	}
 
 	/// <summary>Runs the held item's action of that index, pressed or released.</summary>
-	public void Execute(int _actionIdx, bool _bReleased, PlayerActionsLocal _playerActions = null)
+	public void Execute(int _actionIdx, bool _bReleased, PlayerActionsLocal _playerActions)
 	{
 		ItemStack holding = this.slots[this.holdingItemIdx];
 		ItemClass itemClass = holding.itemValue.ItemClass;

@@ -265,18 +265,8 @@ public class ItemClass
     public static ItemClass GetItemClass(string _itemName, bool _caseInsensitive = false)
     {
         ItemClass itemClass;
-        if (ItemClass.nameToItem.TryGetValue(_itemName, out itemClass) || !_caseInsensitive)
-        {
-            return itemClass;
-        }
-        foreach (KeyValuePair<string, ItemClass> pair in ItemClass.nameToItem)
-        {
-            if (string.Equals(pair.Key, _itemName, StringComparison.OrdinalIgnoreCase))
-            {
-                return pair.Value;
-            }
-        }
-        return null;
+        ItemClass.nameToItem.TryGetValue(_itemName, out itemClass);
+        return itemClass;
     }
 
     /// <summary>A new value of the named item, or an empty one when no item has that name.</summary>

@@ -12,11 +12,6 @@ public class ItemStack
 
     public int count;
 
-    public ItemStack()
-    {
-        this.itemValue = ItemValue.None.Clone();
-    }
-
     public ItemStack(ItemValue _itemValue, int _count)
     {
         this.itemValue = _itemValue;

@@ -25,10 +25,6 @@ public class ItemValue
 
     public ItemValue[] Attachments = new ItemValue[0];
 
-    public ItemValue()
-    {
-    }
-
     public ItemValue(int _type, bool _bCreateDefaultParts = false)
     {
         this.type = _type;

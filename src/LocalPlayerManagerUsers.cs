@@ -7,7 +7,7 @@ public partial class LocalPlayerManager
     static void HandleUserProfilesOnUserLeftGame(UserProfile profile)
     {
         LocalPlayerUI ui = LocalPlayerUI.GetUIForUser(profile);
-        if (ui == null || ui.userProfile != profile || ui == LocalPlayerUI.primaryUI)
+        if (ui == null || ui == LocalPlayerUI.primaryUI)
         {
             return;
         }

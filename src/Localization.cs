@@ -14,21 +14,7 @@ public class Localization
     public static string Get(string _key, bool _caseInsensitive)
     {
         string text;
-        if (Localization.dictionary.TryGetValue(_key, out text))
-        {
-            return text;
-        }
-        if (_caseInsensitive)
-        {
-            foreach (KeyValuePair<string, string> pair in Localization.dictionary)
-            {
-                if (string.Equals(pair.Key, _key, System.StringComparison.OrdinalIgnoreCase))
-                {
-                    return pair.Value;
-                }
-            }
-        }
-        return _key;
+        return Localization.dictionary.TryGetValue(_key, out text) ? text : _key;
     }
 
     public static bool Exists(string _key)

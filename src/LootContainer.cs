@@ -1,7 +1,5 @@
-using System.Collections.Generic;
-
 /// <summary>
-/// A kind of loot container from loot.xml: its slots and the items it may hold. LootContainer.lootList
+/// A kind of loot container from loot.xml: its slots, sounds and search time. LootContainer.lootList
 /// holds them by id; blocks and tile entities store that id.
 /// </summary>
 public class LootContainer
@@ -22,18 +20,4 @@ public class LootContainer
 
     /// <summary>Seconds a player searches the container before it opens.</summary>
     public float openTime;
-
-    public List<LootContainer.Entry> items = new List<LootContainer.Entry>();
-
-    /// <summary>An item the container may hold: from minCount to maxCount of it, with chance prob.</summary>
-    public class Entry
-    {
-        public ItemValue itemValue;
-
-        public int minCount;
-
-        public int maxCount;
-
-        public float prob;
-    }
 }

@@ -10,10 +10,9 @@ public class LootFromXml
     public LootFromXml() { }
 
     /// <summary>
-    /// One LootContainer per &lt;lootcontainer id size="cols,rows" sound_open sound_close&gt;, with an
-    /// entry per &lt;item name count="min-max" prob&gt; child (count 1 and prob 1 when left out); and
-    /// the placeholder blocks, &lt;lootplaceholder name&gt; with a &lt;block name&gt; child for each block
-    /// that may stand for it.
+    /// One LootContainer per &lt;lootcontainer id size="cols,rows" sound_open sound_close open_time&gt;;
+    /// and the placeholder blocks, &lt;lootplaceholder name&gt; with a &lt;block name&gt; child for each
+    /// block that may stand for it.
     /// </summary>
     public static bool LoadLootContainers(XmlFile _xmlFile)
     {
@@ -28,20 +27,6 @@ public class LootFromXml
                 container.soundOpen = element.HasAttribute("sound_open") ? element.GetAttribute("sound_open") : null;
                 container.soundClose = element.HasAttribute("sound_close") ? element.GetAttribute("sound_close") : null;
                 container.openTime = element.HasAttribute("open_time") ? Utils.ParseFloat(element.GetAttribute("open_time")) : 0f;
-                foreach (XmlElement item in element.GetElementsByTagName("item"))
-                {
-                    LootContainer.Entry entry = new LootContainer.Entry();
-                    entry.itemValue = ItemClass.GetItem(item.GetAttribute("name"));
-                    if (entry.itemValue.IsEmpty())
-                    {
-                        throw new Exception("Unknown item " + item.GetAttribute("name"));
-                    }
-                    string[] count = (item.HasAttribute("count") ? item.GetAttribute("count") : "1").Split('-');
-                    entry.minCount = int.Parse(count[0]);
-                    entry.maxCount = int.Parse(count[count.Length - 1]);
-                    entry.prob = item.HasAttribute("prob") ? Utils.ParseFloat(item.GetAttribute("prob")) : 1f;
-                    container.items.Add(entry);
-                }
                 LootContainer.lootList[container.Id] = container;
             }
             LootContainer.lootPlaceholderMap = new LootPlaceholderMap();

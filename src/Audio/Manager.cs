@@ -42,19 +42,14 @@ namespace Audio
 		{
 		}
 
-		/// <summary>The sounds broadcast to the players without a position, by name, in order; nothing is heard here.</summary>
-		public static readonly List<string> Broadcast = new List<string>();
-
-		/// <summary>Plays a sound every player hears.</summary>
+		/// <summary>Plays a sound every player hears; there is no audio output here.</summary>
 		public static void BroadcastPlay(string _soundGroupName)
 		{
-			Broadcast.Add(_soundGroupName);
 		}
 
 		public static void Reset()
 		{
 			audioData.Clear();
-			Broadcast.Clear();
 		}
 	}
 }

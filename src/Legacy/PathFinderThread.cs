@@ -93,7 +93,7 @@ namespace Legacy
 
 		private static float distance(Vector3i _a, Vector3i _b)
 		{
-			return Mathf.Sqrt((_a.x - _b.x) * (_a.x - _b.x) + (_a.y - _b.y) * (_a.y - _b.y) * 1f + (_a.z - _b.z) * (_a.z - _b.z));
+			return Mathf.Sqrt((_a.x - _b.x) * (_a.x - _b.x) + (_a.y - _b.y) * (_a.y - _b.y) + (_a.z - _b.z) * (_a.z - _b.z));
 		}
 
 		/// <summary>The cell an entity in _from reaches by going _dx, _dz: level, one up, or up to three down.</summary>

@@ -14,11 +14,7 @@ namespace Legacy
 
 		private float speed;
 
-		private bool canDrown;
-
-		private bool inWater;
-
-		public bool BreakDoors;
+		private bool breakDoors;
 
 		public PathNavigate(EntityAlive _entity)
 		{
@@ -27,22 +23,22 @@ namespace Legacy
 
 		public void setBreakDoors(bool _bBreakDoors)
 		{
-			this.BreakDoors = _bBreakDoors;
+			this.breakDoors = _bBreakDoors;
 		}
 
 		public bool IsBreakDoors()
 		{
-			return this.BreakDoors;
+			return this.breakDoors;
 		}
 
+		/// <summary>Paths are planned over blocks alone, without water, so whether the entity may drown changes none.</summary>
 		public void setCanDrown(bool _canDrown)
 		{
-			this.canDrown = _canDrown;
 		}
 
+		/// <summary>Paths are planned over blocks alone, without water, so being in water changes none.</summary>
 		public void setInWater(bool _inWater)
 		{
-			this.inWater = _inWater;
 		}
 
 		public PathEntity getPath()
