@@ -17,20 +17,6 @@ public class EntityPlayerLocal : EntityPlayer
 
     public PersistentPlayerData persistentPlayerData;
 
-    /// <summary>The experience still to earn for the next level.</summary>
-    public int ExpToNextLevel;
-
-    public EntityPlayerLocal()
-    {
-        this.ExpToNextLevel = this.GetExpForNextLevel();
-    }
-
-    /// <summary>The experience the next level takes in all.</summary>
-    public int GetExpForNextLevel()
-    {
-        return (int)(Skills.BaseExpToLevel * System.Math.Pow(Skills.ExpMultiplier, this.Level));
-    }
-
     /// <summary>Adds experience; each level's worth raises the player's level.</summary>
     public void AddExp(int _exp)
     {

@@ -1,15 +1,23 @@
 using UnityEngine;
 
-/// <summary>A piece of an immediate-mode window, laid out in its rect or in the window's layout.</summary>
+/// <summary>
+/// Base for debug GUI widgets. rect holds position and size, and SetPosition changes only the
+/// position.
+/// </summary>
 public abstract class GUIComp
 {
-    protected Rect rect;
+    public Rect rect;
 
-    public virtual void OnGUI()
-    {
-    }
+
+    public abstract void OnGUI();
 
     public virtual void OnGUILayout()
     {
+    }
+
+    public void SetPosition(int _x, int _y)
+    {
+        rect.x = _x;
+        rect.y = _y;
     }
 }

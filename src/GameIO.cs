@@ -20,15 +20,4 @@ public static class GameIO
     {
         return Path.Combine(Path.Combine(Path.Combine(Application.persistentDataPath, "Saves"), _worldName), _gameName);
     }
-
-    /// <summary>The save game of the world and game the settings name.</summary>
-    public static string GetSaveGameDir()
-    {
-        return GetSaveGameDir(GamePrefs.GetString(EnumGamePrefs.GameWorld), GamePrefs.GetString(EnumGamePrefs.GameName));
-    }
-
-    public static string GetSaveGameRegionDir()
-    {
-        return Path.Combine(GetSaveGameDir(), "Region");
-    }
 }

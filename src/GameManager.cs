@@ -340,7 +340,10 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         this.World.m_ChunkManager.RemoveChunkObserver(_observer);
     }
 
-    /// <summary>Saves the data of the players playing on this machine; a dedicated server has none.</summary>
+    /// <summary>
+    /// Would save the data of the players playing on this machine (a dedicated server has none). The
+    /// build keeps no player save file, so nothing is written.
+    /// </summary>
     public void SaveLocalPlayerData()
     {
     }

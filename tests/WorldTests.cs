@@ -134,7 +134,7 @@ public class WorldTests
         world = GameManager.Instance.World;
         Assert.True(world.worldTime >= saved && world.worldTime < saved + 1000);
         Assert.Equal("terrDirt", Block.list[world.GetBlock(pos).type].GetBlockName());
-        Assert.True(File.Exists(Path.Combine(GameIO.GetSaveGameRegionDir(), "r.-1.0.7rg")));
+        Assert.True(File.Exists(Path.Combine(GameIO.GetSaveGameDir("Flatland", "Survive"), "Region", "r.-1.0.7rg")));
         TestWorld.Stop();
     }
 
@@ -143,7 +143,7 @@ public class WorldTests
     {
         UseTempGameData();
         StartServer("Saved");
-        string dir = GameIO.GetSaveGameRegionDir();
+        string dir = Path.Combine(GameIO.GetSaveGameDir("Flatland", "Saved"), "Region");
         Assert.False(Directory.Exists(dir) && Directory.GetFiles(dir).Length > 0);
         Assert.Contains("World Saved.", TestWorld.Run("sw"));
         HashSet<long> keys = new HashSet<long>();
