@@ -2,13 +2,13 @@ using System.IO;
 
 /// <summary>
 /// The wandering hordes' part of the director. It keeps the time of the next feral horde in the
-/// director's data; the hordes themselves are spawned once entities exist.
+/// director's data; it sends no hordes.
 /// </summary>
 public class AIDirectorWanderingHordeComponent : AIDirectorComponent
 {
     public ulong NextFeralHordeTime;
 
-    /// <summary>Whether a wandering horde is out; this part spawns none yet.</summary>
+    /// <summary>Whether a wandering horde is out: none is, since this part sends none.</summary>
     public bool HasAnySpawns
     {
         get { return false; }

@@ -14,24 +14,16 @@ public class AIScoutHordeSpawner
 
     public interface IHorde
     {
-        bool canSpawnMore { get; }
-
         bool isSpawning { get; }
 
         void SpawnMore(int _size);
 
-        void SetSpawnPos(Vector3 _pos);
-
         void Destroy();
-
-        bool Update(double _dt);
     }
 
     private const int kHordeSize = 5;
 
     private IHordeSpawnRequestHandler handler;
-
-    private EntitySpawner spawner;
 
     private Vector3 startPos;
 
@@ -44,7 +36,6 @@ public class AIScoutHordeSpawner
     public AIScoutHordeSpawner(IHordeSpawnRequestHandler _handler, EntitySpawner _spawner, Vector3 _startPos, Vector3 _targetPos, bool _bIsBloodMoon)
     {
         this.handler = _handler;
-        this.spawner = _spawner;
         this.startPos = _startPos;
         this.targetPos = _targetPos;
     }

@@ -4,8 +4,6 @@ using UMA;
 /// <summary>A player character to start from: its sex, its body shape (DNA) and its face's expressions.</summary>
 public class Archetype
 {
-    public string Name;
-
     public bool IsMale;
 
     public UMADnaBase Dna = new UMADnaBase();

@@ -20,7 +20,7 @@ public class Archetypes
 		{
 			string name = element.GetAttribute("name");
 			Archetypes.Instance.names.Add(name);
-			Archetypes.Instance.archetypes[name] = new Archetype { Name = name, IsMale = element.GetAttribute("male") == "true" };
+			Archetypes.Instance.archetypes[name] = new Archetype { IsMale = element.GetAttribute("male") == "true" };
 		}
 		return true;
 	}

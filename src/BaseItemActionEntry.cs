@@ -27,8 +27,6 @@ public abstract class BaseItemActionEntry
 
 	public bool Enabled = true;
 
-	public BaseItemActionEntry.GamepadShortCut ShortCut;
-
 	/// <summary>The list entry that shows this action.</summary>
 	public XUiC_ItemActionEntry ParentItem;
 
@@ -39,7 +37,6 @@ public abstract class BaseItemActionEntry
 		this.controller = _controller;
 		this.ActionName = Localization.Get(_actionName, string.Empty);
 		this.IconName = _iconName;
-		this.ShortCut = _shortCut;
 		this.SoundName = _soundName;
 		this.DisabledSound = _disabledSound;
 	}

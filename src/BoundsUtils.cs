@@ -1,5 +1,6 @@
 using UnityEngine;
 
+/// <summary>Helpers for the engine's boxes.</summary>
 public static class BoundsUtils
 {
     /// <summary>The box grown by _x, _y and _z on each side.</summary>

@@ -7,12 +7,6 @@ public class BuffTimerDuration : BuffTimer
 
 	public float Elapsed;
 
-	public BuffTimerDuration(float _duration, float _tickRate)
-	{
-		this.Duration = _duration;
-		this.TickRate = _tickRate;
-	}
-
 	public float TimeLeft
 	{
 		get

@@ -5,12 +5,6 @@ public class BuffTimerScheduled : BuffTimer
 
 	public ulong StartTime;
 
-	public BuffTimerScheduled(int _duration, ulong _startTime)
-	{
-		this.Duration = _duration;
-		this.StartTime = _startTime;
-	}
-
 	public int TimeLeft
 	{
 		get

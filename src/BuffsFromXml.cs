@@ -296,20 +296,6 @@ public partial class BuffsFromXml
     /// Reads each &lt;buff id name conditions&gt; of the root with its &lt;modifier&gt; children into
     /// MultiBuffClass.s_classes, replacing the buffs loaded before.
     /// </summary>
-    /// <summary>A comma-separated list of names; none for an empty text.</summary>
-    private static List<string> parseNames(string _names)
-    {
-        List<string> names = new List<string>();
-        foreach (string name in _names.Split(','))
-        {
-            if (name.Trim().Length > 0)
-            {
-                names.Add(name.Trim());
-            }
-        }
-        return names;
-    }
-
     private static void QZ(XmlElement _root)
     {
         MultiBuffClass.s_classes.Clear();
@@ -326,9 +312,9 @@ public partial class BuffsFromXml
                 buff.Conditions = parseConditions(element.GetAttribute("conditions"));
             }
             buff.Description = element.GetAttribute("description");
-            buff.Cures = parseNames(element.GetAttribute("cures"));
-            buff.Causes = parseNames(element.GetAttribute("causes"));
-            buff.Descriptor.Overrides = element.HasAttribute("overrides") ? parseNames(element.GetAttribute("overrides")) : null;
+            buff.Cures = MultiBuffAction.ParseCategories(element.GetAttribute("cures"));
+            buff.Causes = MultiBuffAction.ParseCategories(element.GetAttribute("causes"));
+            buff.Descriptor.Overrides = element.HasAttribute("overrides") ? MultiBuffAction.ParseCategories(element.GetAttribute("overrides")) : null;
             foreach (XmlElement modifier in element.GetElementsByTagName("modifier"))
             {
                 parseModifier(buff, modifier);

@@ -12,7 +12,7 @@ public class Chunk
 {
     public const int kSize = 16;
     public const int kHeight = 256;
-    /// <summary>Save version: from 2 on, the blocks' damage and the tile entities follow the heights.</summary>
+    /// <summary>Save version, written ahead of the chunk's data.</summary>
     private const int kVersion = 2;
 
     /// <summary>A terrain cell whose density says air, or an air cell whose density says terrain.</summary>
@@ -229,13 +229,6 @@ public class Chunk
         this.textures[index(_x, _y, _z)] = _faces;
     }
 
-    public int GetTextureFace(int _x, int _y, int _z, BlockFace _face)
-    {
-        long faces;
-        this.textures.TryGetValue(index(_x, _y, _z), out faces);
-        return (int)(faces >> ((int)_face * 8) & 0xFF);
-    }
-
     public sbyte GetDensity(int _x, int _y, int _z)
     {
         return this.densities[index(_x, _y, _z)];
@@ -394,7 +387,7 @@ public class Chunk
 
     public void load(BinaryReader _br)
     {
-        int version = _br.ReadInt32();
+        _br.ReadInt32();
         this.X = _br.ReadInt32();
         this.Z = _br.ReadInt32();
         for (int i = 0; i < this.blocks.Length; i++)
@@ -403,10 +396,6 @@ public class Chunk
         }
         System.Buffer.BlockCopy(_br.ReadBytes(this.densities.Length), 0, this.densities, 0, this.densities.Length);
         this.heights = _br.ReadBytes(this.heights.Length);
-        if (version < 2)
-        {
-            return;
-        }
         for (int i = _br.ReadInt32(); i > 0; i--)
         {
             this.damages[_br.ReadInt32()] = _br.ReadInt32();

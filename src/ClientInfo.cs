@@ -23,9 +23,4 @@ public class ClientInfo
     {
         NetworkCommonUnity.Send(this.networkPlayer, NetPackageManager.ToBytes(_package));
     }
-
-    public override string ToString()
-    {
-        return string.Format("EntityID={0}, PlayerID='{1}', PlayerName='{2}', IP={3}", this.entityId, this.playerId, this.playerName, this.ip);
-    }
 }

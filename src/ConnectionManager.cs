@@ -38,12 +38,6 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>
         Network.Connect(ip, port, _gameServerInfo.GetPassword());
     }
 
-    /// <summary>A client leaves its server.</summary>
-    public void Disconnect()
-    {
-        Network.Disconnect();
-    }
-
     /// <summary>The server drops a client.</summary>
     public void DisconnectClient(ClientInfo _cInfo)
     {

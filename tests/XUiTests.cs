@@ -77,10 +77,10 @@ public class XUiTests
             Assert.Contains("xuiItemStatFoodGain: +30", stats[0]);
 
             Assert.Equal("1xuiStatModifierTimeHours 2xuiStatModifierTimeMinutes 5xuiStatModifierTimeSeconds", XUiM_PlayerBuffs.GetTimeString(3725));
-            MultiBuff buff = new MultiBuff(null) { Timer = new BuffTimerDuration(100, 20) };
+            MultiBuff buff = new MultiBuff(null) { Timer = new BuffTimerDuration { Duration = 100, TickRate = 20 } };
             buff.StatModifiers.Add(new StatModifierValueOT(player.Stats.Health, 2f, 5f));
             Assert.Equal(new[] { "  5XUISTATMODIFIERTIMESECONDS XUIDURATION", "XUISTATMODIFIEROT", string.Empty }, XUiM_PlayerBuffs.GetInfoFromBuff(player, new EntityUINotification { Buff = buff }, null).Split('\n'));
-            Assert.Equal("1.5 xuiDay", XUiM_PlayerBuffs.GetBuffTimerDurationString(new BuffTimerScheduled(36000, GameManager.Instance.World.worldTime)));
+            Assert.Equal("1.5 xuiDay", XUiM_PlayerBuffs.GetBuffTimerDurationString(new BuffTimerScheduled { Duration = 36000, StartTime = GameManager.Instance.World.worldTime }));
 
             xui.lootContainer = new TileEntityLootContainer(null);
             xui.lootContainer.SetContainerSize(new Vector2i(3, 1), true);
