@@ -2,7 +2,8 @@ using Steamworks;
 
 /// <summary>
 /// Proves this client to the game server: when it connected it logs in with the player's name and
-/// platform id and the platform's ticket for them, then asks to enter the game.
+/// platform id (from then on the player's id in this game) and the platform's ticket for them, then
+/// asks to enter the game.
 /// </summary>
 public class AuthenticationClient
 {
@@ -17,6 +18,7 @@ public class AuthenticationClient
         uint length;
         SteamUser.GetAuthSessionTicket(ticket, ticket.Length, out length);
         System.Array.Resize(ref ticket, (int)length);
+        GamePrefs.Set(EnumGamePrefs.PlayerId, GamePrefs.GetString(EnumGamePrefs.PlayerLoginNameID));
         ConnectionManager manager = ConnectionManager.Instance;
         manager.SendToServer(new NetPackagePlayerLogin(GamePrefs.GetString(EnumGamePrefs.PlayerName), GamePrefs.GetString(EnumGamePrefs.PlayerLoginNameID), Constants.cCompatibilityVersion, ticket), false);
         manager.SendToServer(new NetPackageRequestToEnterGame(), false);

@@ -366,14 +366,17 @@ public class World : WorldBase
         }
     }
 
-    /// <summary>Advances world time by the real seconds passed, ticks the director and keeps the observed chunks loaded.</summary>
+    /// <summary>Advances world time by the real seconds passed, ticks the director (on the server) and keeps the observed chunks loaded.</summary>
     public void Tick(float _dt)
     {
         this.worldTimeFraction += _dt * GameUtils.TicksPerDay / kRealSecondsPerDay;
         ulong ticks = (ulong)this.worldTimeFraction;
         this.worldTimeFraction -= ticks;
         this.worldTime += ticks;
-        this.aiDirector.Tick(_dt);
+        if (!this.IsRemote())
+        {
+            this.aiDirector.Tick(_dt);
+        }
         this.m_ChunkManager.Update();
         // The server's tile entities tick with their chunks once each game tick.
         ulong gameTicks = GameTimer.Instance.ticks;

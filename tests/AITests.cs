@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class AITests
+public class AITests : WorldTestClass
 {
     private const ulong AliceId = 76561198000000001;
 
@@ -70,8 +70,6 @@ public class AITests
                 .First(_p => _p != new Vector3i(feet.x, feet.y + 1, feet.z) && world.GetBlock(_p).isair);
             Assert.True(client.RunUntil(() => client.Game.GetBlockType(broken.x, broken.y, broken.z) == 0));
         }
-        TestClient.SetPlatform("SteamGameServer", "acceptsTickets", false);
-        TestWorld.Stop();
     }
 
     private static EntityPlayer Player(World _world, Vector3 _pos)
@@ -98,7 +96,6 @@ public class AITests
         Assert.True(RunFrames(() => player.IsDead(), 40000));
         Assert.True(RunFrames(() => zombie.IsEating && zombie.emodel.avatarController.IsEating));
         Assert.Same(player, zombie.GetAttackTarget());
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -133,7 +130,6 @@ public class AITests
         Assert.Single(loaded.sleeperVolumes);
         Assert.True(loaded.sleeperVolumes[0].Contains(8, 60, 0));
         loaded.Cleanup();
-        TestWorld.Stop();
     }
 
     /// <summary>Gap 9: an expired near noise must not hide a far one that is still heard.</summary>
@@ -149,7 +145,6 @@ public class AITests
         player.Stealth.Tick(player, 1);
         Assert.Equal(9f, zombie.noisePlayerVolume);
         Assert.Same(player, zombie.noisePlayer);
-        TestWorld.Stop();
     }
 
     /// <summary>Gap 19: chunks -1 and 1 lie in different areas of the heat map; an area at 100 sends a scout to the loudest event.</summary>
@@ -168,7 +163,6 @@ public class AITests
         heat.NotifyEvent(new AIDirectorChunkEvent(EnumAIDirectorChunkEvent.Sound, new Vector3i(-12, 60, 4), 50f, world.worldTime + 1000));
         Assert.Equal(0f, heat.GetChunkActivityLevel(new Vector3i(-10, 60, 5)));
         Assert.True(RunFrames(() => world.Entities.list.OfType<EntityZombie>().Any(_z => _z.InvestigatePosition == new Vector3(-10f, 60f, 5f))));
-        TestWorld.Stop();
     }
 
     /// <summary>Gap 18: a single drop lands on the middle of its flight line.</summary>
@@ -197,7 +191,6 @@ public class AITests
         Assert.Single(world.Entities.list.OfType<EntitySupplyPlane>());
         EntitySupplyCrate crate = world.Entities.list.OfType<EntitySupplyCrate>().Single();
         Assert.True(RunFrames(() => crate.onGround));
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -212,7 +205,6 @@ public class AITests
         Assert.InRange(new Vector2(zombie.position.x - player.position.x, zombie.position.z - player.position.z).magnitude, 23f, 41f);
         EngineLoop.RunFrame();
         Assert.Equal(GameStats.GetInt(EnumGameStats.EnemyCount), world.Entities.list.OfType<EntityEnemy>().Count());
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -226,7 +218,6 @@ public class AITests
         EntityAlive dog = Spawn(world, "zombieDog", new Vector3(-6.5f, 60f, 0.5f));
         Assert.True(RunFrames(() => player.Health < 100, 5000));
         Assert.Same(dog, player.GetRevengeTarget());
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -240,7 +231,6 @@ public class AITests
         Assert.True(RunFrames(() => player.Health < 100, 20000));
         BoxCollider box = Spawn(world, "zombieCrawler", new Vector3(20.5f, 60f, 0.5f)).GetComponent<BoxCollider>();
         Assert.Equal(new Vector3(0.8f, 0.8f, 0.8f), box.size);
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -268,6 +258,5 @@ public class AITests
         PhysicsBodiesFromXml.Save(file);
         Assert.True(PhysicsBodiesFromXml.Load(new XmlFile(System.IO.Path.GetDirectoryName(file), "physicsbodies")));
         Assert.Equal(before, PhysicsBodyLayout.BodyLayouts.Select(_l => _l.Name + ":" + _l.Colliders.Count + ":" + _l.Colliders[0].RagdollScale).ToArray());
-        TestWorld.Stop();
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The special blocks, their tile entities and explosions in the running world.</summary>
-public class BlockTests
+public class BlockTests : WorldTestClass
 {
     private const ulong BobId = 76561198000000002;
 
@@ -27,16 +27,6 @@ public class BlockTests
     private static string Name(World _world, int _x, int _y, int _z)
     {
         return _world.GetBlock(_x, _y, _z).Block.GetBlockName();
-    }
-
-    public static bool RunUntil(Func<bool> _condition)
-    {
-        DateTime until = DateTime.Now.AddSeconds(10);
-        while (!_condition() && DateTime.Now < until)
-        {
-            EngineLoop.RunFrame();
-        }
-        return _condition();
     }
 
     /// <summary>A campfire with wood in its fuel and raw meat in its input.</summary>
@@ -102,7 +92,6 @@ public class BlockTests
             Assert.Contains(meshes[MeshDescription.MESH_OPAQUE].m_Vertices, _v => (_v - corner).magnitude < 1E-4f);
         }
         GameManager.Instance.RemoveChunkObserver(viewer);
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -140,8 +129,6 @@ public class BlockTests
             Assert.True(Bv("cntStorageSecure").Block.OnBlockActivated(0, world, 0, new Vector3i(10, 61, 8), Bv("cntStorageSecure"), player));
         }
         EngineLoop.RunFrame();
-        TestClient.SetPlatform("SteamGameServer", "acceptsTickets", false);
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -156,7 +143,7 @@ public class BlockTests
         fire.SetCurrentRecipe(CraftingManager.GetAllRecipes().Single(_r => _r.GetName() == "foodCharredMeat"));
         fire.Cook();
         Time.timeScale = 10f;
-        Assert.True(RunUntil(() => fire.GetOutput().count == 2));
+        Assert.True(TestWorld.RunUntil(() => fire.GetOutput().count == 2));
         Time.timeScale = 1f;
         Assert.Equal(15, world.GetBlock(pos).meta);
         Assert.Equal("foodCharredMeat", ItemClass.GetForId(fire.GetOutput().itemValue.type).GetItemName());
@@ -173,7 +160,6 @@ public class BlockTests
         Assert.Equal(1, loaded.GetFuel().Sum(_s => _s.count));
         Assert.True(loaded.IsBurning);
         Assert.Equal(15, world.GetBlock(pos).meta);
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -187,9 +173,8 @@ public class BlockTests
         EngineLoop.RunFrame();
         Assert.Equal("goreBlock", Name(world, 7, 60, 3));
         GameTimer.Instance.ticks += 60001;
-        Assert.True(RunUntil(() => world.GetBlock(pos).isair));
+        Assert.True(TestWorld.RunUntil(() => world.GetBlock(pos).isair));
         Assert.Null(world.GetTileEntity(0, pos));
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -231,6 +216,5 @@ public class BlockTests
         GameManager.Instance.ExplosionServer(0, new Vector3(12.5f, 70.5f, 10.5f), new Vector3i(12, 70, 10), new ExplosionData(props), -1, null);
         Assert.True(world.GetBlock(12, 70, 10).isair);
         Assert.Equal("woodFrame", Name(world, 10, 70, 10));
-        TestWorld.Stop();
     }
 }

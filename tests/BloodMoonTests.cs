@@ -1,6 +1,6 @@
 using Xunit;
 
-public class BloodMoonTests
+public class BloodMoonTests : WorldTestClass
 {
     private static World Start(string _gameName)
     {
@@ -31,7 +31,6 @@ public class BloodMoonTests
         Assert.Contains("'minutes'", TestWorld.Run("st 3 14 -1"));
         Assert.Contains("hour", TestWorld.Run("st 3 -1 0"));
         Assert.Equal(100000UL, world.worldTime);
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -52,6 +51,5 @@ public class BloodMoonTests
         TestWorld.Run("st 8 4 0");
         world.Tick(0f);
         Assert.False(world.aiDirector.BloodMoonComponent.BloodMoonActive);
-        TestWorld.Stop();
     }
 }

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class ClientTests
+public class ClientTests : WorldTestClass
 {
     private static UILabel Window(EnumNGUIWindow _window)
     {
@@ -90,6 +90,5 @@ public class ClientTests
         primary.LeaveGame();
         Assert.Empty(manager.ActiveUsers);
         Assert.Null(primary.PlayerInput);
-        TestWorld.Stop();
     }
 }

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class ConsoleTests
+public class ConsoleTests : WorldTestClass
 {
     private static void Start()
     {
@@ -20,7 +20,6 @@ public class ConsoleTests
         Assert.Equal("Could not parse enum NoSuchPref", TestWorld.Run("SetGamePref NoSuchPref 1"));
         Assert.Equal("Could not parse value three", TestWorld.Run("sgp ServerMaxPlayerCount three"));
         Assert.Equal("Wrong number of arguments, expected 2.", TestWorld.Run("sgp ServerMaxPlayerCount"));
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -29,7 +28,6 @@ public class ConsoleTests
         Start();
         Assert.Equal("Set LootTimer to 2", TestWorld.Run("sgs LootTimer 2"));
         Assert.Equal(2, GameStats.GetInt(EnumGameStats.LootTimer));
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -45,7 +43,6 @@ public class ConsoleTests
             EngineLoop.RunFrame();
         }
         Assert.True(watch.ElapsedMilliseconds >= 140, "4 frames at 20 fps took " + watch.ElapsedMilliseconds + " ms");
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -56,7 +53,6 @@ public class ConsoleTests
         Assert.True(GamePrefs.GetBool(EnumGamePrefs.OptionsTempCelsius));
         Assert.Contains("OptionsTempCelsius=True", File.ReadAllText(GamePrefs.UserIniPath));
         Assert.Equal("The parameter is not valid: 'kelvin'", TestWorld.Run("SetTempUnit kelvin"));
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -67,7 +63,6 @@ public class ConsoleTests
         Assert.Equal("Albedo on", TestWorld.Run("sa"));
         Assert.Equal(Polarizer.ViewEnums.Albedo, Polarizer.GetDebugView());
         Assert.Equal("Albedo off", TestWorld.Run("ShowAlbedo"));
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -76,7 +71,6 @@ public class ConsoleTests
         Start();
         TestWorld.Run("zip zoomkey z");
         Assert.Equal("z", ZiplineManager.zoomKey);
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -90,7 +84,6 @@ public class ConsoleTests
         Assert.Single(new AdminTools(file).GetWhitelisted());
         TestWorld.Run("whitelist remove 76561198000000001");
         Assert.Empty(new AdminTools(file).GetWhitelisted());
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -105,7 +98,6 @@ public class ConsoleTests
         Assert.False(UnityEngine.Profiler.enabled);
         string[] logs = Directory.GetFiles(Path.Combine(Utils.GetApplicationPath(), "Logs"), "*_Profile.log");
         Assert.InRange(new FileInfo(Assert.Single(logs)).Length, 299 * 8, 300 * 8);
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -116,7 +108,6 @@ public class ConsoleTests
         Assert.Equal(string.Empty, TestWorld.Run("   "));
         Assert.Equal("Command 'nosuch' not found!", TestWorld.Run("nosuch"));
         Assert.Equal("Missing '\"' to terminate a quoted string at position 5", TestWorld.Run("sgp \"x"));
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -129,6 +120,5 @@ public class ConsoleTests
         Assert.StartsWith("Usage:", TestWorld.Run("help ST"));
         Assert.Equal("Sends a chat message from the server to every player", TestWorld.Run("help servermessage"));
         Assert.Equal("Command not found: nope", TestWorld.Run("help nope"));
-        TestWorld.Stop();
     }
 }

@@ -38,7 +38,7 @@ public class LegacyWindowTests
             EngineLoop.RunFrame();
             Assert.Equal(1f, ngui.GetWindow(EnumNGUIWindow.Timer).Find("ProgressBarFgLoot").GetComponent<UISprite>().fillAmount);
             Assert.False(ngui.IsShowing(EnumNGUIWindow.LootContainer));
-            Assert.True(LocalPlayerTests.Until(() => ngui.IsShowing(EnumNGUIWindow.LootContainer)));
+            Assert.True(TestWorld.RunUntil(() => ngui.IsShowing(EnumNGUIWindow.LootContainer)));
             Assert.False(ngui.IsShowing(EnumNGUIWindow.Timer));
             Assert.True(windows.IsWindowOpen(EnumNGUIWindow.Bag.ToString()));
 

@@ -27,10 +27,10 @@ public class LocalPlayerEffectsTests
             EngineLoop.RunFrame();
             Assert.True(music.isPlaying);
             float volume = music.volume;
-            Assert.True(LocalPlayerTests.Until(() => music.volume < volume));
+            Assert.True(TestWorld.RunUntil(() => music.volume < volume));
             GameManager.Instance.Pause(true);
             volume = music.volume;
-            Assert.True(LocalPlayerTests.Until(() => music.volume > volume));
+            Assert.True(TestWorld.RunUntil(() => music.volume > volume));
         }
         finally
         {
@@ -52,19 +52,19 @@ public class LocalPlayerEffectsTests
             EngineLoop.RunFrame();
             Assert.Equal(Vector3.zero, eyes.transform.localPosition);
             GameManager.Instance.Pause(false);
-            Assert.True(LocalPlayerTests.Until(() => eyes.transform.localPosition != Vector3.zero));
-            Assert.True(LocalPlayerTests.Until(() => eyes.transform.localPosition == Vector3.zero && eyes.transform.localRotation == Quaternion.identity));
+            Assert.True(TestWorld.RunUntil(() => eyes.transform.localPosition != Vector3.zero));
+            Assert.True(TestWorld.RunUntil(() => eyes.transform.localPosition == Vector3.zero && eyes.transform.localRotation == Quaternion.identity));
 
             StealthScreenOverlay stealth = eyes.AddComponent<StealthScreenOverlay>();
             stealth.m_hiddenOverlay = eyes.AddComponent<ScreenOverlay>();
             stealth.m_sensedOverlay = eyes.AddComponent<ScreenOverlay>();
             player.IsCrouching = true;
-            Assert.True(LocalPlayerTests.Until(() => stealth.m_hiddenOverlay.intensity == 1f && stealth.m_hiddenOverlay.enabled && !stealth.m_sensedOverlay.enabled));
+            Assert.True(TestWorld.RunUntil(() => stealth.m_hiddenOverlay.intensity == 1f && stealth.m_hiddenOverlay.enabled && !stealth.m_sensedOverlay.enabled));
             GameManager.Instance.World.SpawnEntityInWorld(EntityFactory.CreateEntity(EntityClass.FromString("zombieCrawler"), player.position + new Vector3(5f, 0f, 0f)));
             player.Stealth.NotifyNoise(60f, 20f, 1000);
-            Assert.True(LocalPlayerTests.Until(() => stealth.m_sensedOverlay.intensity == 1f && !stealth.m_hiddenOverlay.enabled));
+            Assert.True(TestWorld.RunUntil(() => stealth.m_sensedOverlay.intensity == 1f && !stealth.m_hiddenOverlay.enabled));
             player.IsCrouching = false;
-            Assert.True(LocalPlayerTests.Until(() => !stealth.m_sensedOverlay.enabled && !stealth.m_hiddenOverlay.enabled));
+            Assert.True(TestWorld.RunUntil(() => !stealth.m_sensedOverlay.enabled && !stealth.m_hiddenOverlay.enabled));
         }
         finally
         {

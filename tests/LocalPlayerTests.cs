@@ -7,18 +7,6 @@ using Xunit;
 /// <summary>The local player of the client's local game: its cameras, a second local user, its input and its console commands.</summary>
 public class LocalPlayerTests
 {
-    /// <summary>Runs frames until the condition holds, for at most a few seconds.</summary>
-    public static bool Until(Func<bool> _condition)
-    {
-        DateTime end = DateTime.UtcNow.AddSeconds(5);
-        while (!_condition() && DateTime.UtcNow < end)
-        {
-            System.Threading.Thread.Sleep(5);
-            EngineLoop.RunFrame();
-        }
-        return _condition();
-    }
-
     [Fact]
     public void CamerasFollowTheSplitScreenPresetsAsASecondUserJoinsAndLeaves()
     {
@@ -35,7 +23,7 @@ public class LocalPlayerTests
             MethodInfo signIn = typeof(UserProfileManagerSteam).GetMethod("RequestUserSignIn", BindingFlags.NonPublic | BindingFlags.Instance);
             signIn.Invoke(Platform.UserProfiles, new object[] { InputDevice.Null, false, null });
             UserProfile second = Platform.UserProfiles.ActiveUsers[1];
-            Assert.True(Until(() => LocalPlayerManager.isLMP && LocalPlayerUI.isSplitScreenUI));
+            Assert.True(TestWorld.RunUntil(() => LocalPlayerManager.isLMP && LocalPlayerUI.isSplitScreenUI));
             EntityPlayerLocal other = GameManager.Instance.World.GetLocalPlayers()[1];
             Assert.Same(other, LocalPlayerUI.GetUIForUser(second).entityPlayer);
             Assert.Equal(5f, new Vector2(other.position.x - primary.position.x, other.position.z - primary.position.z).magnitude, 2);
@@ -52,7 +40,7 @@ public class LocalPlayerTests
             LocalPlayerManager.splitScreenMode = SplitScreenMode.Vertical;
 
             second.LeaveGame();
-            Assert.True(Until(() => other == null && !LocalPlayerManager.isLMP));
+            Assert.True(TestWorld.RunUntil(() => other == null && !LocalPlayerManager.isLMP));
             Assert.DoesNotContain(other.persistentPlayerData.PlayerId, primary.persistentPlayerData.ACL);
             Assert.Equal(new Rect(0f, 0f, 1f, 1f), eyes.rect);
         }

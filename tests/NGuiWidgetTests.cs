@@ -246,7 +246,7 @@ public class NGuiWidgetTests
             NGuiFade fade = hint.gameObject.AddComponent<NGuiFade>();
             fade.Widget = hint;
             hint.gameObject.SetActive(true);
-            Assert.True(LocalPlayerTests.Until(() => !fade.gameObject.activeSelf));
+            Assert.True(TestWorld.RunUntil(() => !fade.gameObject.activeSelf));
 
             MonoGameOptionPanel panel = Child<MonoGameOptionPanel>(ui.transform, "Options");
             GameObject categoryObject = new GameObject("Category");

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class NetworkTests
+public class NetworkTests : WorldTestClass
 {
     private const ulong AliceId = 76561198000000001;
     private const ulong BobId = 76561198000000002;
@@ -45,8 +45,6 @@ public class NetworkTests
         EngineLoop.RunFrame();
         Assert.Empty(ConnectionManager.Instance.Clients.List);
         Assert.Null(world.GetEntity(2));
-        TestClient.SetPlatform("SteamGameServer", "acceptsTickets", false);
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -68,8 +66,6 @@ public class NetworkTests
             Assert.Equal("Alice", ConnectionManager.Instance.Clients.List.Single().playerName);
             Assert.Equal(1, GameManager.Instance.World.Entities.Count);
         }
-        TestClient.SetPlatform("SteamGameServer", "acceptsTickets", false);
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -87,8 +83,6 @@ public class NetworkTests
             Assert.True(alice.RunUntil(() => alice.Game.TreasurePoint != null));
             Assert.True(int.Parse(alice.Game.TreasurePoint.Split(' ')[1]) <= 0);
         }
-        TestClient.SetPlatform("SteamGameServer", "acceptsTickets", false);
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -105,8 +99,6 @@ public class NetworkTests
             Assert.True(alice.RunUntil(() => !alice.Game.IsConnected));
             Assert.Equal(0, GameManager.Instance.World.Entities.Count);
         }
-        TestClient.SetPlatform("SteamGameServer", "acceptsTickets", false);
-        TestWorld.Stop();
     }
 
     [Fact]

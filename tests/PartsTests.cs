@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Traps, turrets, tools, vehicle parts, tree and effect parts on the objects that carry them, and the gap rules of the campfire.</summary>
-public class PartsTests
+public class PartsTests : WorldTestClass
 {
     private static float Field(object _o, string _name)
     {
@@ -38,18 +38,18 @@ public class PartsTests
         trapController.IsOn = true;
         Func<string, bool> playing = _s => Audio.Manager.Playing.Contains(new KeyValuePair<Vector3, string>(pos.ToVector3(), _s));
         Time.timeScale = 20f;
-        Assert.True(BlockTests.RunUntil(() => playing("trap_fast")));
+        Assert.True(TestWorld.RunUntil(() => playing("trap_fast")));
         Assert.False(playing("trap_slow"));
         Assert.Equal(720f, Field(trapController, "spinningCW"));
 
         world.SetBlockRPC(pos, BlockTests.Bv("trapSpinningBlade", 0, 60));
-        Assert.True(BlockTests.RunUntil(() => playing("trap_slow")));
+        Assert.True(TestWorld.RunUntil(() => playing("trap_slow")));
         Assert.False(playing("trap_fast"));
         EngineLoop.RunFrame();
         Assert.Equal(720f * 0.8f, Field(trapController, "spinningCW"), 2);
 
         EntityAlive zombie = BlockTests.SpawnZombie(world, pos.ToVector3() + new Vector3(0f, -0.4f, 0f));
-        Assert.True(BlockTests.RunUntil(() => zombie.Health < 100));
+        Assert.True(TestWorld.RunUntil(() => zombie.Health < 100));
         Assert.Equal(100 - 20, zombie.Health);
         Assert.Equal(62, world.GetBlock(pos).damage);
 
@@ -65,7 +65,6 @@ public class PartsTests
             Assert.Equal(before * ratio, Field(trapController, "spinningCW"), 2);
         }
         Time.timeScale = 1f;
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -82,14 +81,13 @@ public class PartsTests
         AutoTurretPitchLerp turret = new GameObject("turret").AddComponent<AutoTurretPitchLerp>();
         turret.Pitch = 30f;
         Time.timeScale = 5f;
-        Assert.True(BlockTests.RunUntil(() =>
+        Assert.True(TestWorld.RunUntil(() =>
         {
             turret.UpdatePitch();
             return !turret.IsTurning;
         }));
         Time.timeScale = 1f;
         Assert.InRange(Mathf.DeltaAngle(turret.transform.localRotation.eulerAngles.x, 30f), -0.1f, 0.1f);
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -112,7 +110,6 @@ public class PartsTests
         Assert.False(Colliders.Trace(rigidbody, Vector3.forward, 1.5f, 1 << 8, out hit));
         Assert.Equal(new[] { "far", "wall" }, Colliders.TraceAll(rigidbody, Vector3.forward, 10f, 1 << 8).Select(_h => _h.collider.name).OrderBy(_n => _n));
         Assert.Null(Colliders.TraceAll(rigidbody, Vector3.forward, 10f, 1 << 10));
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -160,7 +157,6 @@ public class PartsTests
         SpeedTreeLODController.SetLodScaleGlobal();
         Assert.Equal(8f * 0.26f, tree.size, 3);
         GamePrefs.Set(EnumGamePrefs.OptionsTreeQuality, 3);
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -180,10 +176,9 @@ public class PartsTests
         EngineLoop.RunFrame();
         float died = Time.time;
         Time.timeScale = 20f;
-        Assert.True(BlockTests.RunUntil(() => !sound.enabled && !particles.enableEmission));
+        Assert.True(TestWorld.RunUntil(() => !sound.enabled && !particles.enableEmission));
         Time.timeScale = 1f;
         Assert.True(Time.time - died >= 5f);
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -215,8 +210,6 @@ public class PartsTests
         }
         EngineLoop.RunFrame();
         Time.timeScale = 1f;
-        TestClient.SetPlatform("SteamGameServer", "acceptsTickets", false);
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -233,18 +226,17 @@ public class PartsTests
         fire.SetCurrentRecipe(twoAtOnce);
         fire.Cook();
         Time.timeScale = 10f;
-        Assert.True(BlockTests.RunUntil(() => !fire.isCooking));
+        Assert.True(TestWorld.RunUntil(() => !fire.isCooking));
         Assert.Equal(3, fire.GetOutput().count);
         Assert.Equal(2, fire.GetInput()[0].count);
 
         fire.SetOutput(ItemStack.Empty.Clone());
         fire.SetCurrentRecipe(twoAtOnce);
         fire.Cook();
-        Assert.True(BlockTests.RunUntil(() => !fire.isCooking));
+        Assert.True(TestWorld.RunUntil(() => !fire.isCooking));
         Time.timeScale = 1f;
         Assert.Equal(4, fire.GetOutput().count);
         Assert.True(fire.IsInputEmpty());
         Assert.Equal(2, changes.Count(_d => (_d & 6) == 6));
-        TestWorld.Stop();
     }
 }

@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class StartTests
+public class StartTests : WorldTestClass
 {
     [Fact]
     public void DedicatedServerReadsItsSettingsFileAtStart()
@@ -20,7 +20,6 @@ public class StartTests
         Assert.Equal(27015, GamePrefs.GetInt(EnumGamePrefs.ServerPort));
         Assert.Equal("s3cret", GamePrefs.GetString(EnumGamePrefs.TelnetPassword));
         Assert.Equal(8, GamePrefs.GetInt(EnumGamePrefs.ServerMaxPlayerCount));
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -37,7 +36,6 @@ public class StartTests
         Assert.True(GameManager.Instance.gameStateManager.IsGameStarted());
         Assert.False(GameManager.Instance.World.IsRemote());
         Assert.False(EngineLoop.IsQuitRequested);
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -92,6 +90,5 @@ public class StartTests
         EngineLoop.RunFrame();
         Assert.Same(first, Probe.Instance);
         Assert.True(second == null);
-        TestWorld.Stop();
     }
 }

@@ -5,7 +5,7 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
-public class TelnetTests
+public class TelnetTests : WorldTestClass
 {
     private sealed class Client : IDisposable
     {
@@ -28,18 +28,16 @@ public class TelnetTests
         /// <summary>Runs frames until the text has arrived; false when the server closed first.</summary>
         public bool WaitFor(string _text)
         {
-            DateTime until = DateTime.Now.AddSeconds(20);
             byte[] buffer = new byte[4096];
-            while (!this.received.ToString().Contains(_text) && DateTime.Now < until)
+            return TestWorld.RunUntil(() =>
             {
-                EngineLoop.RunFrame();
                 if (this.stream.DataAvailable)
                 {
                     int count = this.stream.Read(buffer, 0, buffer.Length);
                     this.received.Append(Encoding.UTF8.GetString(buffer, 0, count));
                 }
-            }
-            return this.received.ToString().Contains(_text);
+                return this.received.ToString().Contains(_text);
+            });
         }
 
         public bool IsClosedByServer()
@@ -89,7 +87,6 @@ public class TelnetTests
             client.Send("exit");
             Assert.True(client.IsClosedByServer());
         }
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -103,6 +100,5 @@ public class TelnetTests
             Assert.True(client.WaitFor("Too many attempts.  Closing connection."));
             Assert.True(client.IsClosedByServer());
         }
-        TestWorld.Stop();
     }
 }

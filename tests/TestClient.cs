@@ -21,16 +21,10 @@ public sealed class TestClient : IDisposable
         this.Game.Start(Application.dataPath, _name, _steamId);
     }
 
-    /// <summary>Runs frames of the server and this client until the condition holds (at most 10 s).</summary>
+    /// <summary>Runs frames of the server and this client until the condition holds (TestWorld.RunUntil's bound).</summary>
     public bool RunUntil(Func<bool> _condition)
     {
-        DateTime until = DateTime.Now.AddSeconds(10);
-        while (!_condition() && DateTime.Now < until)
-        {
-            EngineLoop.RunFrame();
-            this.Game.RunFrame();
-        }
-        return _condition();
+        return TestWorld.RunUntil(_condition, this.Game.RunFrame);
     }
 
     public void Dispose()
@@ -65,7 +59,6 @@ public sealed class TestClient : IDisposable
             SetPlatform("SteamUser", "loggedOn", true);
             SetPlatform("SteamUser", "steamId", new CSteamID(_steamId));
             SetPlatform("SteamFriends", "personaName", _name);
-            GamePrefs.Set(EnumGamePrefs.PlayerId, _steamId.ToString());
             Scene.LayOutClient();
             EngineLoop.RunFrame();
             Steam.User.LoginToSteam((_user, _result, _message) => { });

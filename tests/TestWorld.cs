@@ -99,4 +99,28 @@ public static class TestWorld
     {
         EngineLoop.Shutdown();
     }
+
+    /// <summary>
+    /// Runs frames (and, when given, a client's frame after each) until the condition holds, at most
+    /// 4000 frames; each waits 5 ms first, so that game time moves on however busy the machine is.
+    /// </summary>
+    public static bool RunUntil(Func<bool> _condition, Action _clientFrame = null)
+    {
+        for (int i = 0; i < 4000 && !_condition(); i++)
+        {
+            System.Threading.Thread.Sleep(5);
+            EngineLoop.RunFrame();
+            _clientFrame?.Invoke();
+        }
+        return _condition();
+    }
+}
+
+/// <summary>A test class whose tests start a world: after each test, passed or failed, the world stops and the platform stand-in is signed out.</summary>
+public abstract class WorldTestClass : IDisposable
+{
+    public void Dispose()
+    {
+        LocalGame.Stop();
+    }
 }

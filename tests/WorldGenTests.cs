@@ -8,7 +8,7 @@ using RWG2.PathGenerators;
 using UnityEngine;
 using Xunit;
 
-public class WorldGenTests
+public class WorldGenTests : WorldTestClass
 {
     private static World Start(string _gameName)
     {
@@ -47,7 +47,6 @@ public class WorldGenTests
 
         Chunk second = Start("Second").GetChunkFromWorldPos(5, 0, 5);
         Assert.Equal(blocks, Enumerable.Range(0, 16 * 256 * 16).Select(_i => second.GetBlock(_i % 16, _i / 256, _i / 16 % 16).rawData).ToArray());
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -64,7 +63,6 @@ public class WorldGenTests
             Assert.True(world.GetBlock(new Vector3i(point)).isair);
             Assert.True(world.GetBlock(Mathf.FloorToInt(point.x), 0, Mathf.FloorToInt(point.z)).Block.IsTerrain());
         }
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -139,7 +137,6 @@ public class WorldGenTests
             }
         }
         Assert.True(placed > 100);
-        TestWorld.Stop();
     }
 
     /// <summary>A biome provider that gives one biome everywhere, without sub-biomes.</summary>
@@ -211,7 +208,6 @@ public class WorldGenTests
         // From column 13 a tree of radius 2 reaches the neighbour's columns 0 and 1.
         Assert.True(countAbove(Decorate(world, "treeOak", _x => "terrGrass", 13, EnumDecoAllowed.Everything), "treeOak", _x => true) > 0);
         Assert.Equal(0, countAbove(Decorate(world, "treeOak", _x => "terrGrass", 13, EnumDecoAllowed.Nothing), "treeOak", _x => true));
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -251,6 +247,5 @@ public class WorldGenTests
         Assert.True(diagonal.Overlaps(new Rect(-2f, -2f, 4f, 4f)));
         Assert.True(diagonal.BoundingBox.Contains(new Vector2(45f, -45f)));
         Assert.False(diagonal.Overlaps(new Rect(44f, -46f, 2f, 2f)));
-        TestWorld.Stop();
     }
 }

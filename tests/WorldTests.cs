@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class WorldTests
+public class WorldTests : WorldTestClass
 {
     /// <summary>A fresh data folder holding the shipped configs and worlds, with the static data loaded.</summary>
     private static string UseTempGameData()
@@ -112,7 +112,6 @@ public class WorldTests
         Assert.Equal("Mismatch detected at 0, 0, repaired.", TestWorld.Run("chunkrepairdensity 0 0 repair"));
         Assert.Equal("No mismatches detected at 0, 0.", TestWorld.Run("crd 0 0"));
         Assert.Equal("Chunk is not loaded.", TestWorld.Run("crd 5000 5000"));
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -135,7 +134,6 @@ public class WorldTests
         Assert.True(world.worldTime >= saved && world.worldTime < saved + 1000);
         Assert.Equal("terrDirt", Block.list[world.GetBlock(pos).type].GetBlockName());
         Assert.True(File.Exists(Path.Combine(GameIO.GetSaveGameDir("Flatland", "Survive"), "Region", "r.-1.0.7rg")));
-        TestWorld.Stop();
     }
 
     [Fact]
@@ -153,6 +151,5 @@ public class WorldTests
         IEnumerable<long> loaded = GameManager.Instance.World.ChunkCache.GetChunkArrayCopySync().Select(c => WorldChunkCache.MakeChunkKey(c.X, c.Z));
         Assert.NotEmpty(keys);
         Assert.Equal(loaded.OrderBy(k => k), keys.OrderBy(k => k));
-        TestWorld.Stop();
     }
 }
