@@ -344,11 +344,21 @@ public class EntityAlive : Entity
         return _strength;
     }
 
-    /// <summary>It lies down to sleep in the given pose.</summary>
+    /// <summary>It lies down to sleep in the given pose (the server's clients are told).</summary>
     public virtual void TriggerSleeperPose(int _pose)
     {
         this.IsSleeping = true;
         this.lastSleeperPose = _pose;
+        if (this.isServer())
+        {
+            ConnectionManager.Instance.SendPackage(new NetPackageSleeperPose(this.entityId, (byte)_pose), true);
+        }
+    }
+
+    /// <summary>True where the entity lives in the server's world, which tells the clients of its changes.</summary>
+    private bool isServer()
+    {
+        return this.world != null && !this.world.IsRemote();
     }
 
     /// <summary>A sleeper that gave up its chase lies down again in its pose.</summary>
@@ -357,9 +367,13 @@ public class EntityAlive : Entity
         this.TriggerSleeperPose(this.lastSleeperPose);
     }
 
-    /// <summary>A sleeper wakes up; one that is awake stays as it is.</summary>
+    /// <summary>A sleeper wakes up (the server's clients are told); one that is awake stays as it is.</summary>
     public void ConditionalTriggerSleeperWakeUp()
     {
+        if (this.IsSleeping && this.isServer())
+        {
+            ConnectionManager.Instance.SendPackage(new NetPackageSleeperWakeup(this.entityId), true);
+        }
         this.IsSleeping = false;
     }
 
@@ -423,9 +437,13 @@ public class EntityAlive : Entity
         return this.attackTarget;
     }
 
-    /// <summary>The entity to attack, for _attackTargetTime ticks.</summary>
+    /// <summary>The entity to attack, for _attackTargetTime ticks; the server's clients are told of a new one.</summary>
     public void SetAttackTarget(EntityAlive _attackTarget, int _attackTargetTime)
     {
+        if (_attackTarget != this.attackTarget && this.isServer())
+        {
+            ConnectionManager.Instance.SendPackage(new NetPackageSetAttackTarget(this.entityId, _attackTarget == null ? -1 : _attackTarget.entityId), true);
+        }
         this.attackTarget = _attackTarget;
         this.attackTargetTicks = _attackTargetTime;
         if (_attackTarget != null)
@@ -729,7 +747,7 @@ public class EntityAlive : Entity
     {
         if (this.attackTargetTicks > 0 && --this.attackTargetTicks == 0)
         {
-            this.attackTarget = null;
+            this.SetAttackTarget(null, 0);
         }
         if (this.attackTarget != null && this.attackTarget.IsDead() && !this.IsEating && this.attackTargetTicks > 200)
         {

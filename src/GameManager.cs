@@ -502,7 +502,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         ConnectionManager.Instance.DisconnectClient(_cInfo);
     }
 
-    /// <summary>Spawns the client's player near the world's centre and sends it to the client.</summary>
+    /// <summary>Spawns the client's player near the world's centre and sends it to the client, with the world's weather and entities.</summary>
     public void RequestToSpawnPlayer(ClientInfo _cInfo, int _chunkViewDim, PlayerProfile _playerProfile)
     {
         ModManager.PlayerSpawning(_cInfo, _chunkViewDim, _playerProfile);
@@ -528,6 +528,21 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         player.ChunkObserver = this.AddChunkObserver(pos, false, _chunkViewDim, player.entityId);
         this.World.aiDirector.BloodMoonComponent.AddPlayer(player);
         _cInfo.SendPackage(new NetPackagePlayerSpawn(ecd));
+        if (_cInfo != this.localClient)
+        {
+            // What the joining client's copy of the world lacks: the weather, and the entities that no player plays.
+            if (this.World.Biomes != null)
+            {
+                _cInfo.SendPackage(new NetPackageWeather(WeatherManager.GetServerPackages(this.World), WeatherManager.sTriggeredLightningGameTime, WeatherManager.sLightningPos));
+            }
+            foreach (Entity entity in this.World.Entities.list)
+            {
+                if (!(entity is EntityPlayer))
+                {
+                    _cInfo.SendPackage(new NetPackageEntitySpawn(entity));
+                }
+            }
+        }
         Log.Out("Player '{0}' spawned in the world as entity {1} at {2}", _cInfo.playerName, player.entityId, pos);
         ModManager.PlayerSpawnedInWorld(_cInfo, RespawnType.NewGame, new Vector3i(pos));
     }

@@ -23,5 +23,7 @@ public enum NetPackageType : byte
     Weather,
     DistantPOIs,
     EntitySetSkillLevelServer,
-    ConsoleCmdServer
+    ConsoleCmdServer,
+    EntitySpawn,
+    EntityRemove
 }

@@ -30,6 +30,20 @@ public class ObjectiveTreasureChest : BaseObjective
         return new Vector3i((int)point.x, world.GetHeight((int)point.x, (int)point.z) - 3, (int)point.z);
     }
 
+    /// <summary>
+    /// As its quest starts on a client, the objective asks the server for its point, its Value blocks
+    /// from the player (50 without one).
+    /// </summary>
+    public override void AddHooks()
+    {
+        World world = GameManager.Instance.World;
+        if (world != null && world.IsRemote())
+        {
+            float distance = string.IsNullOrEmpty(this.Value) ? 50f : Utils.ParseFloat(this.Value);
+            ConnectionManager.Instance.SendToServer(new NetPackageQuestTreasurePoint(this.OwnerQuest.OwnerJournal.OwnerPlayer.entityId, distance, this.OwnerQuest.ID), false);
+        }
+    }
+
     /// <summary>Keeps the point the server picked, and stores it with the quest as the action does.</summary>
     public void FinalizePoint(int _x, int _y, int _z)
     {

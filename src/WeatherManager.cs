@@ -1,8 +1,9 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The weather the players see: on a client, the per-biome weather the server last sent, and the
-/// lightning strike it announced.
+/// The weather by biome: on the server its own, which it sends to each client that joins; on a client,
+/// the per-biome weather the server last sent, and the lightning strike it announced.
 /// </summary>
 public class WeatherManager
 {
@@ -29,12 +30,33 @@ public class WeatherManager
     }
 
     /// <summary>
-    /// The weather where the players are: the weather the server last sent for the first biome (the
-    /// biomes are not placed by position here); null before any arrived.
+    /// The server's weather of each biome of its world, in the order of the biome map (as
+    /// NetPackageWeather reads it); calm in a biome that has none yet.
+    /// </summary>
+    public static WeatherPackage[] GetServerPackages(World _world)
+    {
+        List<WeatherPackage> packages = new List<WeatherPackage>();
+        foreach (BiomeDefinition biome in _world.Biomes.GetBiomeMap().Values)
+        {
+            if (biomeWeather[biome.m_Id] == null)
+            {
+                biomeWeather[biome.m_Id] = new WeatherPackage { biomeID = biome.m_Id };
+            }
+            packages.Add(biomeWeather[biome.m_Id]);
+        }
+        return packages.ToArray();
+    }
+
+    /// <summary>
+    /// The weather where the local player is: that of the biome it stands in (in a world without
+    /// biomes, the first entry); null before any arrived.
     /// </summary>
     private static WeatherPackage current()
     {
-        return biomeWeather[0];
+        World world = GameManager.Instance == null ? null : GameManager.Instance.World;
+        EntityPlayerLocal player = world == null ? null : world.GetLocalPlayer();
+        BiomeDefinition biome = player == null ? null : world.GetBiome((int)player.position.x, (int)player.position.z);
+        return biomeWeather[biome == null ? 0 : biome.m_Id];
     }
 
     /// <summary>The air temperature, in degrees Fahrenheit; 0 before any weather arrived.</summary>

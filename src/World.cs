@@ -336,7 +336,7 @@ public class World : WorldBase
         return ++this.lastEntityId;
     }
 
-    /// <summary>Takes the entity into the world, under a new id unless it has one.</summary>
+    /// <summary>Takes the entity into the world, under a new id unless it has one; a server's clients get one that no player plays.</summary>
     public void SpawnEntityInWorld(Entity _entity)
     {
         if (_entity.entityId == -1)
@@ -351,9 +351,13 @@ public class World : WorldBase
         _entity.world = this;
         _entity.transform.position = _entity.position;
         _entity.Spawned = true;
+        if (!this.IsRemote() && !(_entity is EntityPlayer))
+        {
+            ConnectionManager.Instance.SendPackage(new NetPackageEntitySpawn(_entity), true);
+        }
     }
 
-    /// <summary>Takes the entity out of the world and destroys it.</summary>
+    /// <summary>Takes the entity out of the world and destroys it (on the server's clients too).</summary>
     public void RemoveEntity(int _entityId, EnumRemoveEntityReason _reason)
     {
         Entity entity = this.GetEntity(_entityId);
@@ -363,6 +367,10 @@ public class World : WorldBase
             this.Players.Remove(_entityId);
             entity.IsDespawned = true;
             Object.Destroy(entity.gameObject);
+            if (!this.IsRemote() && !(entity is EntityPlayer))
+            {
+                ConnectionManager.Instance.SendPackage(new NetPackageEntityRemove(_entityId), true);
+            }
         }
     }
 

@@ -13,12 +13,13 @@ public sealed class TestClient : IDisposable
     private readonly AppDomain domain;
     public readonly Driver Game;
 
-    public TestClient(string _name, ulong _steamId)
+    /// <summary>A client started with the given command-line arguments (for example +connect HOST:PORT).</summary>
+    public TestClient(string _name, ulong _steamId, params string[] _args)
     {
         this.domain = AppDomain.CreateDomain("client " + _name, null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
         this.domain.SetData(Network.HubKey, Network.Hub);
         this.Game = (Driver)this.domain.CreateInstanceAndUnwrap(typeof(Driver).Assembly.FullName, typeof(Driver).FullName);
-        this.Game.Start(Application.dataPath, _name, _steamId);
+        this.Game.Start(Application.dataPath, _name, _steamId, _args);
     }
 
     /// <summary>Runs frames of the server and this client until the condition holds (TestWorld.RunUntil's bound).</summary>
@@ -49,7 +50,7 @@ public sealed class TestClient : IDisposable
 
         private readonly System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
 
-        public void Start(string _dataPath, string _name, ulong _steamId)
+        public void Start(string _dataPath, string _name, ulong _steamId, string[] _args)
         {
             Application.logMessageReceivedThreaded += (_text, _trace, _type) => this.log.Add(_text);
             Application.SetDataPath(_dataPath);
@@ -60,6 +61,7 @@ public sealed class TestClient : IDisposable
             SetPlatform("SteamUser", "steamId", new CSteamID(_steamId));
             SetPlatform("SteamFriends", "personaName", _name);
             Scene.LayOutClient();
+            GameManager.Instance.gameStartup.ParseCommandLine(_args);
             EngineLoop.RunFrame();
             Steam.User.LoginToSteam((_user, _result, _message) => { });
         }
@@ -163,14 +165,26 @@ public sealed class TestClient : IDisposable
             return this.log.FindAll(_l => _l.Contains(_text)).ToArray();
         }
 
-        /// <summary>The local player takes a treasure quest and asks the server for its point.</summary>
-        public void RequestTreasurePoint(float _distance)
+        /// <summary>The local player takes a quest whose treasure objective lies _distance blocks away, and starts it.</summary>
+        public void RequestTreasurePoint(int _distance)
         {
-            EntityPlayerLocal player = GameManager.Instance.World.GetLocalPlayer();
-            Quest quest = new Quest { ID = "treasure", Active = true, OwnerJournal = player.QuestJournal };
-            quest.Objectives.Add(new ObjectiveTreasureChest { OwnerQuest = quest });
-            player.QuestJournal.quests.Add(quest);
-            ConnectionManager.Instance.SendToServer(new NetPackageQuestTreasurePoint(player.entityId, _distance, "treasure"), false);
+            Quest quest = new Quest { ID = "treasure" };
+            quest.Objectives.Add(new ObjectiveTreasureChest { OwnerQuest = quest, Value = _distance.ToString() });
+            GameManager.Instance.World.GetLocalPlayer().QuestJournal.AddQuest(quest);
+        }
+
+        /// <summary>The entity of the client's world: its class and, for a living one, whether it sleeps and the id of its attack target; null when there is none.</summary>
+        public string Entity(int _entityId)
+        {
+            Entity entity = GameManager.Instance.World.GetEntity(_entityId);
+            EntityAlive alive = entity as EntityAlive;
+            return entity == null ? null : EntityClass.list[entity.entityClass].entityClassName + (alive == null ? string.Empty : " " + alive.IsSleeping + " " + alive.net_attackTargetId);
+        }
+
+        /// <summary>The temperature the client's map stats show, before the height's part.</summary>
+        public float Temperature
+        {
+            get { return WeatherManager.theInstance.GetCurrentTemperatureValue(); }
         }
 
         public string TreasurePoint
