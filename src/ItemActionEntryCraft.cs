@@ -185,7 +185,7 @@ public class ItemActionEntryCraft : BaseItemActionEntry
 				}
 				// Ingredients are removed only after the queue accepts the recipe. They come from
 				// the input grid when it holds them, otherwise from the inventory.
-				if (!xUiC_CraftingWindowGroup.AddItemToQueue(recipe2))
+				if (!xUiC_CraftingWindowGroup.AddItemToQueue(recipe2, recipeCount.Count))
 				{
 					HandleCraftFailed();
 				}

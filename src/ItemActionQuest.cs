@@ -7,4 +7,17 @@ public class ItemActionQuest : ItemAction
 	{
 		_props.Values.TryGetValue(_prefix + "QuestGiven", out this.QuestGiven);
 	}
+
+	/// <summary>On release the reading player's quest offer window opens with the quest, beside the window the note was read in.</summary>
+	public override void ExecuteAction(ItemActionData _actionData, bool _bReleased)
+	{
+		EntityPlayerLocal player = _actionData.holdingEntity as EntityPlayerLocal;
+		if (!_bReleased || player == null)
+		{
+			return;
+		}
+		XUi xui = LocalPlayerUI.GetUIForPlayer(player).xui;
+		xui.FindWindowGroupByName("questOfferWindowGroup").GetChildByType<XUiC_QuestOfferWindow>().Quest = QuestClass.CreateQuest(this.QuestGiven);
+		xui.playerUI.windowManager.Open("questOfferWindowGroup", false);
+	}
 }

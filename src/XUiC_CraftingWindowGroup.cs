@@ -2,8 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A crafting window group: the workstation it serves ("" for the player's own crafting) and its
-/// queue of crafts. The first craft counts down while the window is open; a finished craft goes to
-/// the player's items and counts for the player's quests.
+/// queue of recipes, each made as many times as it was queued for. The first craft counts down while
+/// the window is open; a finished craft goes to the player's items and counts for the player's quests.
 /// </summary>
 public class XUiC_CraftingWindowGroup : XUiController
 {
@@ -12,6 +12,9 @@ public class XUiC_CraftingWindowGroup : XUiController
 	public string Workstation = string.Empty;
 
 	public readonly List<Recipe> Queue = new List<Recipe>();
+
+	/// <summary>How many crafts of each queued recipe are still to make.</summary>
+	private readonly List<int> counts = new List<int>();
 
 	private float craftTimeLeft;
 
@@ -25,8 +28,8 @@ public class XUiC_CraftingWindowGroup : XUiController
 		return string.Format(Localization.Get("xuiWorkstationRequired", string.Empty), _recipe.craftingArea);
 	}
 
-	/// <summary>Queues the craft; false when the queue is full.</summary>
-	public bool AddItemToQueue(Recipe _recipe)
+	/// <summary>Queues the recipe to be made that many times; false when the queue is full.</summary>
+	public bool AddItemToQueue(Recipe _recipe, int _count)
 	{
 		if (this.Queue.Count >= XUiC_CraftingWindowGroup.QueueLength)
 		{
@@ -37,6 +40,7 @@ public class XUiC_CraftingWindowGroup : XUiController
 			this.craftTimeLeft = _recipe.craftingTime;
 		}
 		this.Queue.Add(_recipe);
+		this.counts.Add(_count);
 		return true;
 	}
 
@@ -53,7 +57,11 @@ public class XUiC_CraftingWindowGroup : XUiController
 			return;
 		}
 		Recipe recipe = this.Queue[0];
-		this.Queue.RemoveAt(0);
+		if (--this.counts[0] <= 0)
+		{
+			this.Queue.RemoveAt(0);
+			this.counts.RemoveAt(0);
+		}
 		ItemStack crafted = new ItemStack(new ItemValue(recipe.itemValueType), recipe.count);
 		QuestEventManager.Current.CraftedItem(crafted.Clone());
 		this.xui.playerUI.entityPlayer.totalItemsCrafted += crafted.count;

@@ -93,19 +93,56 @@ public class ItemActionTests
     }
 
     [Fact]
-    public void RecipeActionsCraftFromTheBackpackAndMarkFavourites()
+    public void QuestNoteReadFromTheBackpackGivesItsQuestOnceWhenAccepted()
     {
         Logger.Main.LogCallbacks += Capture;
         try
         {
             EntityPlayerLocal player = LocalGame.Start();
-            player.bag.SetSlot(0, LocalGame.Stack("resourceWood", 2));
-            player.bag.SetSlot(1, LocalGame.Stack("resourceRockSmall", 3));
+            player.bag.SetSlot(0, LocalGame.Stack("questNoteFirstSteps", 1));
+            XUiController group = LocalGame.Group<XUiController>("questOfferWindowGroup");
+            XUiC_QuestOfferWindow offer = LocalGame.Add<XUiC_QuestOfferWindow>(group.GetChildById("window"), "questOffer");
+            XUiV_Button accept = LocalGame.Add<XUiController, XUiV_Button>(offer, "btnAccept");
+            LocalGame.Xui.AddWindowGroup(group.WindowGroup);
+            XUiC_ItemStack[] slots;
+            XUiC_ItemActionList list = LocalGame.OpenBackpack(out slots);
+            list.SetCraftingActionList(XUiC_ItemActionList.ItemActionListTypes.Item, slots[0]);
+
+            LocalGame.Press<ItemActionEntryUse>(list);
+            Assert.True(slots[0].QuestLock && LocalPlayerUI.primaryUI.windowManager.IsWindowOpen("questOfferWindowGroup"));
+            LocalGame.Press(accept);
+            Assert.Equal("quest_firstSteps", player.QuestJournal.quests.Single(_q => _q.Active).ID);
+            Assert.True(player.bag.GetSlots()[0].IsEmpty());
+            Assert.False(slots[0].QuestLock || LocalPlayerUI.primaryUI.windowManager.IsWindowOpen("questOfferWindowGroup"));
+            RunFramesUntil(() => !LocalGame.Xui.isUsingItemActionEntryUse);
+
+            slots[0].ItemStack = LocalGame.Stack("questNoteFirstSteps", 1);
+            list.SetCraftingActionList(XUiC_ItemActionList.ItemActionListTypes.Item, slots[0]);
+            LocalGame.Press<ItemActionEntryUse>(list);
+            Assert.True(Logged("Tooltip: xuiQuestAlreadyCompleted"));
+            Assert.Single(player.QuestJournal.quests);
+        }
+        finally
+        {
+            Logger.Main.LogCallbacks -= Capture;
+            LocalGame.Stop();
+        }
+    }
+
+    [Fact]
+    public void RecipeActionsCraftTheCountFromTheBackpackAndMarkFavourites()
+    {
+        Logger.Main.LogCallbacks += Capture;
+        try
+        {
+            EntityPlayerLocal player = LocalGame.Start();
+            player.bag.SetSlot(0, LocalGame.Stack("resourceWood", 4));
+            player.bag.SetSlot(1, LocalGame.Stack("resourceRockSmall", 6));
             XUiC_CraftingWindowGroup crafting = LocalGame.Group<XUiC_CraftingWindowGroup>("crafting");
             XUiC_RecipeList recipes = LocalGame.Add<XUiC_RecipeList>(crafting, "recipes");
             XUiC_RecipeEntry entry = LocalGame.Add<XUiC_RecipeEntry>(recipes, "entry");
             LocalGame.Add<XUiController, XUiV_Sprite>(entry, "background");
-            LocalGame.Add<XUiC_RecipeCraftCount>(crafting, "count").Count = 1;
+            LocalGame.Add<XUiC_RecipeCraftCount>(crafting, "count").Count = 2;
             XUiC_ItemActionList list = LocalGame.Add<XUiC_ItemActionList>(crafting, "actions");
             LocalGame.Add<XUiC_ItemActionEntry, XUiV_Button>(list, "action0");
             LocalGame.Add<XUiC_ItemActionEntry, XUiV_Button>(list, "action1");
@@ -116,7 +153,7 @@ public class ItemActionTests
             LocalGame.Press<ItemActionEntryCraft>(list);
             Assert.Single(crafting.Queue);
             Assert.Equal(0, Count("resourceWood") + Count("resourceRockSmall"));
-            RunFramesUntil(() => Count("meleeToolStoneAxe") == 1);
+            RunFramesUntil(() => Count("meleeToolStoneAxe") == 2);
             list.RefreshActionList();
             LocalGame.Press<ItemActionEntryCraft>(list);
             Assert.True(Logged("Tooltip: xuiRecipeIngredientsInvalid"));

@@ -177,7 +177,7 @@ public class XUiTests
             crafting.WindowGroup.Controller.xui = LocalGame.Xui;
             LocalGame.Xui.AddWindowGroup(crafting.WindowGroup);
             LocalPlayerUI.primaryUI.windowManager.Open("crafting", true, false, false);
-            crafting.AddItemToQueue(CraftingManager.GetAllRecipes().Single(_r => _r.GetName() == "meleeToolStoneAxe"));
+            crafting.AddItemToQueue(CraftingManager.GetAllRecipes().Single(_r => _r.GetName() == "meleeToolStoneAxe"), 1);
             QuestEventManager.Current.SpendSkillPoint(player.Skills.GetSkillByName("Mining"));
             Assert.Equal(new[] { true, false, true, false }, quest.Objectives.Select(_o => _o.Complete));
             LocalPlayerUI.primaryUI.windowManager.Open("backpack", true, false, false);

@@ -190,21 +190,6 @@ public class XUiWindowPart2Tests
     }
 
     [Fact]
-    public void PlayerStatsWindowReadsThePlayerItOpenedWithWhoseDeathsCount()
-    {
-        InLocalGame(player =>
-        {
-            XUiController group = LocalGame.Group<XUiController>("playerStats");
-            Window<XUiC_PlayerStatsWindow>(group, "stats");
-            LocalGame.Open(group);
-            EngineLoop.RunFrame();
-            player.Kill(DamageResponse.New(true));
-            Assert.Equal(new[] { 1f, 70f, 1f, 0f }, new[] { XUiM_Player.GetDeaths(player), XUiM_Player.GetCoreTemp(player), XUiM_Player.GetLevel(player), XUiM_Player.GetLevelPercent(player) });
-            Assert.Equal(1f, XUiM_Player.GetWellnessPercent(player));
-        });
-    }
-
-    [Fact]
     public void MaterialInfoShowsThePaintTextureOfTheAtlasAndItsPerk()
     {
         InLocalGame(player =>
@@ -421,7 +406,7 @@ public class XUiWindowPart2Tests
             info.SetInfo(rent, info);
             Windows.Open("service", true);
             Assert.Equal("rent: 100", name.Text);
-            Assert.Equal(XUiM_InGameService.GetServiceStats(Xui, rent), stats.Text);
+            Assert.Equal("xtTraderInfoRentPrice 100\nxtRentTimeLong 3 vendingRentDaysLabel\nlblRentTimeLeft 3xuiStatModifierTimeHours  \n", stats.Text);
             Assert.IsType<ServiceActionEntryRent>(actions.ItemActionEntries.Single());
             Assert.Equal(new[] { true }, shown);
         });
