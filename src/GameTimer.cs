@@ -7,7 +7,7 @@ public class GameTimer
 
     public static GameTimer Instance = new GameTimer();
 
-    /// <summary>The ticks since the game started.</summary>
+    /// <summary>The ticks since the game started; a loaded world goes on from its saved ticks.</summary>
     public ulong ticks;
 
     private double fraction;

@@ -5,7 +5,8 @@ using System.Xml;
 /// A structure of blocks that world generation places: a box of size cells, each a block or left
 /// as the world has it. Read from XML: &lt;prefab size="x,y,z" yoffset spawnerclass
 /// spawnersize="x,y,z" spawnertrigger&gt; with &lt;box from="x,y,z" to="x,y,z" block="name"/&gt;
-/// children (later boxes over earlier ones).
+/// children (later boxes over earlier ones) and &lt;sleepervolume start="x,y,z" size="x,y,z" group="name"/&gt;
+/// children; a sleeper block (class Sleeper) in a volume is one of its spawn points.
 /// </summary>
 public class Prefab
 {
@@ -19,8 +20,10 @@ public class Prefab
     public string distantPOIOverride;
     public float distantPOIYOffset;
 
-    /// <summary>The corner within the prefab of each of its sleeper volumes.</summary>
+    /// <summary>The prefab's sleeper volumes: each one's corner within the prefab, size and game stage group.</summary>
     public List<Vector3i> SleeperVolumesStart = new List<Vector3i>();
+    public List<Vector3i> SleeperVolumesSize = new List<Vector3i>();
+    public List<string> SleeperVolumesGroup = new List<string>();
 
     private BlockValue?[] blocks;
 
@@ -31,6 +34,8 @@ public class Prefab
     public void AddSleeperVolume(string _prefabInstanceName, Vector3i _bbPos, Vector3i _relPos, Vector3i _size, string _groupName)
     {
         this.SleeperVolumesStart.Add(_relPos);
+        this.SleeperVolumesSize.Add(_size);
+        this.SleeperVolumesGroup.Add(_groupName);
         SelectionBoxManager.Instance.AddSelectionBox("SleeperVolume", _prefabInstanceName + "_" + (this.SleeperVolumesStart.Count - 1), _bbPos + _relPos, _size, false);
     }
 
@@ -63,6 +68,12 @@ public class Prefab
                 }
             }
         }
+        foreach (XmlElement volume in root.GetElementsByTagName("sleepervolume"))
+        {
+            prefab.SleeperVolumesStart.Add(parse(volume.GetAttribute("start")));
+            prefab.SleeperVolumesSize.Add(parse(volume.GetAttribute("size")));
+            prefab.SleeperVolumesGroup.Add(volume.GetAttribute("group"));
+        }
         return prefab;
     }
 
@@ -84,12 +95,23 @@ public class Prefab
         return copy;
     }
 
-    /// <summary>Turns the prefab a quarter turn about y: cell x, z moves to size.z - 1 - z, x.</summary>
+    /// <summary>Turns the prefab (and its sleeper volumes) a quarter turn about y: cell x, z moves to size.z - 1 - z, x.</summary>
     public void RotateY()
     {
         BlockValue?[] turned = new BlockValue?[this.blocks.Length];
         Vector3i old = this.size;
         this.size = new Vector3i(old.z, old.y, old.x);
+        List<Vector3i> starts = new List<Vector3i>();
+        List<Vector3i> sizes = new List<Vector3i>();
+        for (int i = 0; i < this.SleeperVolumesStart.Count; i++)
+        {
+            Vector3i start = this.SleeperVolumesStart[i];
+            Vector3i volumeSize = this.SleeperVolumesSize[i];
+            starts.Add(new Vector3i(old.z - start.z - volumeSize.z, start.y, start.x));
+            sizes.Add(new Vector3i(volumeSize.z, volumeSize.y, volumeSize.x));
+        }
+        this.SleeperVolumesStart = starts;
+        this.SleeperVolumesSize = sizes;
         for (int x = 0; x < old.x; x++)
         {
             for (int y = 0; y < old.y; y++)
@@ -103,7 +125,7 @@ public class Prefab
         this.blocks = turned;
     }
 
-    /// <summary>Sets the prefab's cells that fall into the chunk, the prefab's first cell at world position _pos; loot placeholders are replaced.</summary>
+    /// <summary>Sets the prefab's cells that fall into the chunk, the prefab's first cell at world position _pos; loot placeholders are replaced, sleeper blocks (their volumes' spawn points) leave air.</summary>
     public void CopyBlocksIntoChunk(World _world, Chunk _chunk, Vector3i _pos, System.Random _random, bool _bOverwriteExistingBlocks)
     {
         for (int i = 0; i < this.blocks.Length; i++)
@@ -117,8 +139,27 @@ public class Prefab
             }
             if (_bOverwriteExistingBlocks || _chunk.GetBlock(World.toBlockXZ(x), y, World.toBlockXZ(z)).isair)
             {
-                _chunk.SetBlock(_world, World.toBlockXZ(x), y, World.toBlockXZ(z), LootContainer.lootPlaceholderMap.Replace(this.blocks[i].Value, _random));
+                _chunk.SetBlock(_world, World.toBlockXZ(x), y, World.toBlockXZ(z), this.blocks[i].Value.Block is BlockSleeper ? BlockValue.Air : LootContainer.lootPlaceholderMap.Replace(this.blocks[i].Value, _random));
             }
+        }
+    }
+
+    /// <summary>Adds the prefab's sleeper volumes to the world, the prefab's first cell at world position _pos, with the sleeper blocks in each as its spawn points.</summary>
+    public void CopySleeperVolumes(World _world, Vector3i _pos)
+    {
+        for (int i = 0; i < this.SleeperVolumesStart.Count; i++)
+        {
+            Vector3i mins = _pos + this.SleeperVolumesStart[i];
+            SleeperVolume volume = SleeperVolume.Create(this.SleeperVolumesGroup[i], mins, mins + this.SleeperVolumesSize[i], Vector3i.zero, null);
+            for (int j = 0; j < this.blocks.Length; j++)
+            {
+                Vector3i pos = _pos + new Vector3i(j % this.size.x, j / (this.size.x * this.size.z), j / this.size.x % this.size.z);
+                if (this.blocks[j] != null && this.blocks[j].Value.Block is BlockSleeper && volume.Contains(pos.x, pos.y, pos.z))
+                {
+                    volume.AddSpawnPoint(pos.x, pos.y, pos.z, (BlockSleeper)this.blocks[j].Value.Block, this.blocks[j].Value);
+                }
+            }
+            _world.sleeperVolumes.Add(volume);
         }
     }
 

@@ -12,7 +12,7 @@ public class World : WorldBase
 {
     /// <summary>Real seconds one in-game day lasts.</summary>
     private const double kRealSecondsPerDay = 3600.0;
-    private const int kStateVersion = 2;
+    private const int kStateVersion = 3;
 
     public ulong worldTime;
     public AIDirector aiDirector;
@@ -70,6 +70,10 @@ public class World : WorldBase
                     {
                         this.sleeperVolumes.Add(volume);
                     }
+                }
+                if (version > 2)
+                {
+                    GameTimer.Instance.ticks = reader.ReadUInt64();
                 }
             }
             Log.Out("World '{0}' loaded from {1}, day {2} {3:00}:{4:00}", _worldName, this.saveDir, GameUtils.WorldTimeToDays(this.worldTime), GameUtils.WorldTimeToHours(this.worldTime), GameUtils.WorldTimeToMinutes(this.worldTime));
@@ -505,7 +509,7 @@ public class World : WorldBase
         chunk.isModified = true;
     }
 
-    /// <summary>Writes the modified chunks and the world state (time and director data) into the save game.</summary>
+    /// <summary>Writes the modified chunks and the world state (time, director data, sleeper volumes and the game's ticks) into the save game.</summary>
     public void SaveWorld()
     {
         foreach (ChunkCluster cluster in this.ChunkClusters)
@@ -528,6 +532,7 @@ public class World : WorldBase
             {
                 volume.Write(writer);
             }
+            writer.Write(GameTimer.Instance.ticks);
         }
         Log.Out("World saved to " + this.saveDir);
     }

@@ -159,6 +159,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                             // chunkAtLocalPos and chunkAtWorldPos are the same chunk in the only
                             // shown call.
                             prefab.CopyBlocksIntoChunk(world, chunkAtLocalPos, new Vector3i(worldPosX, localy, worldPosZ), this.Randomizer, true);
+                            prefab.CopySleeperVolumes(world, new Vector3i(worldPosX, localy, worldPosZ));
                             if (prefab.StaticSpawnerTrigger > 0)
                             {
                                 EntitySpawner es = new EntitySpawner(prefab.StaticSpawnerClass, new Vector3i(worldPosX, localy + 1, worldPosZ), prefab.StaticSpawnerSize, prefab.StaticSpawnerTrigger);
@@ -271,6 +272,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
             // snapped around the base.
             prefabModel.CopyIntoWorldLocal(world, chunkAtLocalPos, new Vector3i(worldPosX, height + prefabModel.prefab.yOffset, worldPosZ));
             this.prefabDecorator.AddPrefab(prefabModel.prefab, prefabDeco.m_sPrefabName, new Vector3i(worldPosX, height + prefabModel.prefab.yOffset, worldPosZ), (byte)rotations);
+            prefabModel.prefab.CopySleeperVolumes(world, new Vector3i(worldPosX, height + prefabModel.prefab.yOffset, worldPosZ));
             prefabModel.prefab.SnapTerrainToArea(world.ChunkCache, new Vector3i(worldPosX, height, worldPosZ));
         }
     }

@@ -264,6 +264,7 @@ public class WorldDecoratorPOIFromImage : IWorldDecorator
 					// Prefabs are used only when m_BlockValue is air and never overwrite existing
 					// blocks.
 					prefab.CopyIntoLocal(_world.ChunkClusters[0], new Vector3i(blockWorldPosX, num, blockWorldPosZ), _bOverwriteExistingBlocks: false, _bStabilityCheck: false);
+					prefab.CopySleeperVolumes(_world, new Vector3i(blockWorldPosX, num, blockWorldPosZ));
 					chunk.SetDecoAllowedAt(i, j, EnumDecoAllowed.NoBigNoSmall);
 				}
 			}

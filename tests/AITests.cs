@@ -132,6 +132,33 @@ public class AITests : WorldTestClass
         loaded.Cleanup();
     }
 
+    [Fact]
+    public void GeneratedWorldsHutWakesItsSleeperWhenAJoinedPlayerComesNearAndKeepsItsVolumeOverASave()
+    {
+        TestClient.SetPlatform("SteamGameServer", "acceptsTickets", true);
+        World world = StartServer("Hut", "Valley");
+        SleeperVolume volume;
+        using (TestClient client = new TestClient("Alice", AliceId))
+        {
+            client.Game.Connect(27110);
+            Assert.True(client.RunUntil(() => client.Game.LocalPlayerId != -1));
+            Entity player = world.GetEntity(client.Game.LocalPlayerId);
+            volume = world.sleeperVolumes.First(_v => world.GetChunkFromWorldPos(_v.mins) != null && Vector3.Distance(_v.mins.ToVector3(), player.position) > 20f);
+            Vector3 sleeper = (volume.mins + new Vector3i(2, 1, 2)).ToVector3();
+            Assert.True(world.GetBlock(new Vector3i(sleeper)).isair);
+            Func<EntityZombie> hutZombie = () => world.Entities.list.OfType<EntityZombie>().FirstOrDefault(_z => _z.IsSleeper && _z.SleeperSpawnPosition == sleeper);
+            Assert.Null(hutZombie());
+            // No package brings a client's moves to the server: its copy of the player comes to the hut's corner.
+            player.SetPosition(new Vector3(volume.mins.x - 1.5f, volume.mins.y, volume.mins.z - 1.5f));
+            Assert.True(client.RunUntil(() => hutZombie() != null));
+            Assert.True(hutZombie().IsSleeping);
+        }
+        TestWorld.Stop();
+
+        world = StartServer("Hut", "Valley");
+        Assert.Single(world.sleeperVolumes, _v => _v.mins == volume.mins && _v.maxs == volume.maxs);
+    }
+
     /// <summary>Gap 9: an expired near noise must not hide a far one that is still heard.</summary>
     [Fact]
     public void StealthKeepsItsNoisesByRangeWhenOneExpires()
@@ -200,8 +227,8 @@ public class AITests : WorldTestClass
         TestWorld.Run("st 2 1 0");
         RunFrames(() => world.GetChunkFromWorldPos(new Vector3i(0, 0, 0)) != null);
         EntityPlayer player = Player(world, new Vector3(0.5f, world.GetHeight(0, 0) + 1, 0.5f));
-        Assert.True(RunFrames(() => world.Entities.list.OfType<EntityZombie>().Any(), 100000));
-        EntityZombie zombie = world.Entities.list.OfType<EntityZombie>().First();
+        Assert.True(RunFrames(() => world.Entities.list.OfType<EntityZombie>().Any(_z => !_z.IsSleeper), 100000));
+        EntityZombie zombie = world.Entities.list.OfType<EntityZombie>().First(_z => !_z.IsSleeper);
         Assert.InRange(new Vector2(zombie.position.x - player.position.x, zombie.position.z - player.position.z).magnitude, 23f, 41f);
         EngineLoop.RunFrame();
         Assert.Equal(GameStats.GetInt(EnumGameStats.EnemyCount), world.Entities.list.OfType<EntityEnemy>().Count());

@@ -152,25 +152,40 @@ public class BlockTests : WorldTestClass
         Assert.False(fire.isCooking);
         Assert.True(world.aiDirector.GetComponent<AIDirectorChunkEventComponent>().GetChunkActivityLevel(pos) > 0f);
         GameStats.Set(EnumGameStats.ZombieHordeMeter, false);
+        int fuelLeft = fire.GetFuelLeft(GameTimer.Instance.ticks);
         TestWorld.Stop();
 
+        // A new process's ticks start at 0.
+        GameTimer.Instance.ticks = 0;
         world = StartServer("Camp");
         TileEntityCampfire loaded = (TileEntityCampfire)world.GetTileEntity(0, pos);
         Assert.Equal(2, loaded.GetOutput().count);
         Assert.Equal(1, loaded.GetFuel().Sum(_s => _s.count));
         Assert.True(loaded.IsBurning);
         Assert.Equal(15, world.GetBlock(pos).meta);
+        ulong started = GameTimer.Instance.ticks;
+        Assert.True(TestWorld.RunUntil(() => GameTimer.Instance.ticks > started + 2));
+        Assert.InRange(loaded.GetFuelLeft(GameTimer.Instance.ticks), fuelLeft - 1, fuelLeft);
     }
 
     [Fact]
-    public void GoreBlockRemovesItselfWhenOld()
+    public void GoreBlockKeepsItsAgeAcrossASaveAndANewStartAndRemovesItselfWhenOld()
     {
         TestWorld.UseTempDataPath();
         World world = StartServer("Gore");
+        GameTimer.Instance.ticks += 30000;
         Vector3i pos = new Vector3i(7, 60, 3);
         world.SetBlockRPC(pos, Bv("goreBlock"));
         Assert.IsType<TileEntityGoreBlock>(world.GetTileEntity(0, pos));
         EngineLoop.RunFrame();
+        Assert.Equal("goreBlock", Name(world, 7, 60, 3));
+        TestWorld.Stop();
+
+        // A new process's ticks start at 0.
+        GameTimer.Instance.ticks = 0;
+        world = StartServer("Gore");
+        ulong started = GameTimer.Instance.ticks;
+        Assert.True(TestWorld.RunUntil(() => GameTimer.Instance.ticks > started + 2));
         Assert.Equal("goreBlock", Name(world, 7, 60, 3));
         GameTimer.Instance.ticks += 60001;
         Assert.True(TestWorld.RunUntil(() => world.GetBlock(pos).isair));
