@@ -17,7 +17,8 @@ public static class Scene
     /// The client's scene: the game manager; the main-menu object with its window managers and
     /// menu windows (each a child named after its EnumNGUIWindow value; only the version label
     /// shows at first) and the chat window; the menu music; and the UI root, with its UI camera,
-    /// the XUi the player's windows hang from, the root of dragged items and the info popup.
+    /// the XUi the player's windows hang from, the root of dragged items and the info popup; and the
+    /// item icon atlas that the mods' icons join.
     /// </summary>
     public static void LayOutClient()
     {
@@ -59,6 +60,7 @@ public static class Scene
         Child(uiRoot.transform, "InfoPopup").AddComponent<NGuiWdwInfoPopup>();
         uiRoot.AddComponent<LocalPlayerUI>();
         uiRoot.AddComponent<LocalPlayerCamera>();
+        new GameObject("ItemIconAtlas").AddComponent<DynamicUIAtlas>();
     }
 
     private static GameObject Child(Transform _parent, string _name)

@@ -95,6 +95,8 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
     {
         Instance = this;
         ThreadManager.MainThreadRef = Thread.CurrentThread;
+        LoadManager.Init();
+        TaskManager.Init();
         this.adminTools = new AdminTools(Path.Combine(Application.persistentDataPath, "serveradmin.xml"));
         this.waitForTargetFPS = this.gameObject.AddComponent<WaitForTargetFPS>();
         this.waitForTargetFPS.TargetFPS = IsDedicatedServer ? 20 : 0;
@@ -126,6 +128,11 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         if (!IsDedicatedServer && LocalPlayerUI.primaryUI != null)
         {
             this.addLegacyWindows(LocalPlayerUI.primaryUI.windowManager);
+        }
+        if (!IsDedicatedServer)
+        {
+            // The mods were loaded in Awake; their item icons join the scene's icon atlas.
+            this.StartCoroutine(ModManager.LoadItemIcons());
         }
         if (IsDedicatedServer)
         {
@@ -160,6 +167,8 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
         {
             QuestEventManager.Current.Update(Time.deltaTime);
         }
+        LoadManager.Update();
+        TaskManager.Update();
         XUiUpdateHandler.Update();
         ModManager.GameUpdate();
     }

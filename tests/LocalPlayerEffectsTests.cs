@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using UMA.PoseTools;
 using UnityEngine;
 using Xunit;
@@ -144,7 +145,7 @@ public class LocalPlayerEffectsTests
     }
 
     [Fact]
-    public void ProbeQualityComesFromTheOptionsLightsTurnOffAndOnAndOldDecalsFade()
+    public void ProbeQualityComesFromTheOptionsLightsTurnOffAndShowGizmosGradientsLoadAndOldDecalsFade()
     {
         try
         {
@@ -178,6 +179,22 @@ public class LocalPlayerEffectsTests
             viewer.TurnOnAllLights();
             Assert.True(lamp.enabled);
             Assert.False(viewer.On());
+            lamp.transform.position = player.position + new Vector3(20f, 0f, 0f);
+            GameManager.Instance.DebugLightViewerEnabled = true;
+            EngineLoop.RunFrame();
+            Renderer[] gizmos = GameManager.Instance.GetComponentsInChildren<Renderer>();
+            Assert.Equal(3, gizmos.Length);
+            Assert.All(gizmos, _g => Assert.Equal(lamp.transform.position, _g.transform.position));
+            Assert.Equal(Vector3.one * 20f, gizmos[0].transform.localScale);
+            GameManager.Instance.DebugLightViewerEnabled = false;
+            EngineLoop.RunFrame();
+            Assert.Empty(GameManager.Instance.GetComponentsInChildren<Renderer>());
+
+            string gradients = Path.Combine(Application.dataPath, "Resources", "Gradients");
+            Directory.CreateDirectory(gradients);
+            File.Copy(Path.Combine(Application.dataPath, "Worlds", "Valley", "biomes.png"), Path.Combine(gradients, "biomes.png"));
+            Assert.True(ColorSpectrum.Exists("Gradients/biomes"));
+            Assert.Equal(new Color32(156, 204, 101, 255), (Color32)ColorSpectrum.FromResource("Gradients/biomes").GetValue(0.5f));
 
             vp_DecalManager.FadedDecals = 2f;
             vp_DecalManager.MaxDecals = 4f;

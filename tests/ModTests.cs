@@ -117,4 +117,18 @@ public class ConsoleCmdTestMod : ConsoleCmdAbstract
         Assert.Contains(warnings, _w => _w.Contains("defines 2 Mods in ModInfo.xml"));
         Assert.Contains(warnings, _w => _w.Contains("has no valid 'Name'"));
     }
+
+    [Fact]
+    public void ClientStartAddsAModsItemIconsToTheIconAtlas()
+    {
+        string data = TestWorld.UseTempDataPath();
+        string mod = Path.Combine(data, "Mods", "Icons");
+        WriteMod(mod, Info("<Name value=\"Icons\" />"), false);
+        Directory.CreateDirectory(Path.Combine(mod, "Resources", "Textures"));
+        File.Copy(Path.Combine(data, "Worlds", "Valley", "biomes.png"), Path.Combine(mod, "Resources", "Textures", "modIcon.png"));
+        using (TestClient client = new TestClient("Tester", 76561198000000042UL))
+        {
+            Assert.True(client.RunUntil(() => client.Game.ItemIcons.Contains("modIcon")));
+        }
+    }
 }

@@ -78,17 +78,19 @@ public class StartTests : WorldTestClass
         Assert.DoesNotContain("ServerPort", File.ReadAllText(GamePrefs.UserIniPath));
     }
 
-    private class Probe : SingletonMonoBehaviour<Probe>
-    {
-    }
-
     [Fact]
-    public void SingletonIsCreatedOnFirstUseAndASecondCopyRemovesItself()
+    public void LoadsAndScheduledTasksCompleteWithinFramesOfTheRunningClient()
     {
-        Probe first = Probe.Instance;
-        Probe second = new GameObject("copy").AddComponent<Probe>();
-        EngineLoop.RunFrame();
-        Assert.Same(first, Probe.Instance);
-        Assert.True(second == null);
+        string blocks = Path.Combine(TestWorld.UseTempDataPath(), "Config", "blocks.xml");
+        TestWorld.StartClient();
+        byte[] content = null;
+        bool done = false;
+        LoadManager.LoadFile(LoadManager.DefaultLoadGroup, blocks, _c => content = _c);
+        TaskManager.Schedule(() => { }, () => done = true);
+        Assert.True(LoadManager.Pending);
+        Assert.True(TestWorld.RunUntil(() => content != null && done));
+        Assert.Equal(File.ReadAllBytes(blocks), content);
+        Assert.False(LoadManager.Pending);
+        Assert.False(TaskManager.Pending);
     }
 }

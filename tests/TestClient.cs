@@ -152,6 +152,12 @@ public sealed class TestClient : IDisposable
             return root == null ? string.Empty : string.Join(";", root.transform.Cast<Transform>().Select(_t => _t.name + " " + _t.childCount + " " + _t.GetComponentsInChildren<MeshFilter>().Sum(_m => _m.mesh.vertexCount)));
         }
 
+        /// <summary>The names of the sprites in the scene's item icon atlas.</summary>
+        public string[] ItemIcons
+        {
+            get { return GameObject.Find("ItemIconAtlas").GetComponent<DynamicUIAtlas>().Sprites.Keys.ToArray(); }
+        }
+
         public bool IsConnected
         {
             get { return Network.isClient; }

@@ -1,9 +1,9 @@
 // Stand-in for UnityEngine.Resources, AssetBundle and their requests (engine asset loading). There is
 // no asset database: Resources finds text and byte files under <dataPath>/Resources by path and
-// hands them out as TextAssets, and PNG files as Texture2Ds where a texture is asked for; an
-// AssetBundle holds the assets added to it by name.
+// hands them out as TextAssets, PNG files as Texture2Ds and .prefab files as GameObjects (a
+// placeholder prefab names its engine components, one a line), where the type asked for allows
+// them; no asset bundle is built here, so a bundle holds no assets.
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -59,10 +59,23 @@ namespace UnityEngine
         public static Object Load(string _path, Type _type)
         {
             string image = Path.Combine(Application.dataPath, "Resources", _path + ".png");
-            if (_type == typeof(Texture2D) && File.Exists(image))
+            if (_type.IsAssignableFrom(typeof(Texture2D)) && File.Exists(image))
             {
                 Texture2D texture = new Texture2D(1, 1) { name = Path.GetFileNameWithoutExtension(image) };
                 return texture.LoadImage(File.ReadAllBytes(image)) ? texture : null;
+            }
+            string prefab = Path.Combine(Application.dataPath, "Resources", _path + ".prefab");
+            if (_type.IsAssignableFrom(typeof(GameObject)) && File.Exists(prefab))
+            {
+                GameObject go = new GameObject(Path.GetFileNameWithoutExtension(prefab));
+                foreach (string component in File.ReadAllLines(prefab))
+                {
+                    if (component.Trim().Length > 0)
+                    {
+                        go.AddComponent(typeof(GameObject).Assembly.GetType("UnityEngine." + component.Trim(), true));
+                    }
+                }
+                return go;
             }
             foreach (string ext in extensions)
             {
@@ -98,19 +111,12 @@ namespace UnityEngine
 
     }
 
+    /// <summary>No bundle file is read here (nothing builds one), so a bundle holds no assets.</summary>
     public class AssetBundle : Object
     {
-        private readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-
-        public void Add(string _name, Object _asset)
-        {
-            assets[_name] = _asset;
-        }
-
         public Object LoadAsset(string _name)
         {
-            Object asset;
-            return assets.TryGetValue(_name, out asset) ? asset : null;
+            return null;
         }
 
         public AssetBundleRequest LoadAssetAsync(string _name)
