@@ -40,20 +40,17 @@ public class TelnetTests : WorldTestClass
             });
         }
 
+        /// <summary>Runs frames until the server has closed the connection (readable with nothing left to read).</summary>
         public bool IsClosedByServer()
         {
-            this.tcp.ReceiveTimeout = 10000;
-            try
+            return TestWorld.RunUntil(() =>
             {
-                while (this.stream.Read(new byte[256], 0, 256) > 0)
+                if (!this.tcp.Client.Poll(0, SelectMode.SelectRead))
                 {
+                    return false;
                 }
-                return true;
-            }
-            catch (IOException)
-            {
-                return true;
-            }
+                return this.tcp.Client.Available == 0 || this.stream.Read(new byte[4096], 0, 4096) == 0;
+            });
         }
 
         public void Dispose()
