@@ -134,7 +134,7 @@ public class GameManager : MonoBehaviour, INetConnectionCallbacks
             // The mods were loaded in Awake; their item icons join the scene's icon atlas.
             this.StartCoroutine(ModManager.LoadItemIcons());
         }
-        if (IsDedicatedServer)
+        else
         {
             // MainMenuMono.Start starts the server's game; Update then finishes the start.
             Log.Out("Starting dedicated server");
