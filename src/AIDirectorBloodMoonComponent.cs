@@ -127,9 +127,10 @@ public class AIDirectorBloodMoonComponent : AIDirectorComponent
 	public void TimeSeek()
 	{
 		Log.Out("[BloodMoon] Time Seek, forcing new BM");
-		// bloodMoonActive is left unchanged, so the next Tick fires a handler only if the new time
-		// changes that state.
+		// bloodMoonActive is cleared, so the next Tick runs the start handler if the new time falls
+		// in a blood moon.
 		this.OnBloodMoonEnded();
+		this.bloodMoonActive = false;
 	}
 
 	private void OnBloodMoonStarted()

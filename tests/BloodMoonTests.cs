@@ -52,4 +52,20 @@ public class BloodMoonTests : WorldTestClass
         world.Tick(0f);
         Assert.False(world.aiDirector.BloodMoonComponent.BloodMoonActive);
     }
+
+    [Fact]
+    public void SeekingFromOneBloodMoonNightToTheNextKeepsEnemiesFeral()
+    {
+        TestWorld.UseTempDataPath();
+        World world = Start("BloodMoonSeek");
+        EntityEnemy zombie = (EntityEnemy)EntityFactory.CreateEntity(EntityClass.FromString("zombieBoe"), new UnityEngine.Vector3(8.5f, 60f, 0.5f));
+        world.SpawnEntityInWorld(zombie);
+        TestWorld.Run("st 8 2 0");
+        world.Tick(0f);
+        Assert.True(zombie.isFeral);
+        TestWorld.Run("st 15 2 0");
+        world.Tick(0f);
+        Assert.True(world.aiDirector.BloodMoonComponent.BloodMoonActive);
+        Assert.True(zombie.isFeral);
+    }
 }
