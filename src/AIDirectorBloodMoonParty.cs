@@ -121,6 +121,10 @@ public class AIDirectorBloodMoonParty
                     zombiesSpawnedThisTick++;
                     flag = true;
                 }
+                else
+                {
+                    zombiesSpawnedThisTick++;
+                }
             }
         }
         return flag;
