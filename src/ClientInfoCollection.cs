@@ -141,7 +141,10 @@ public class ClientInfoCollection
 			ClientInfo clientInfo = list[i];
 			if (clientInfo.steamId == _steamId)
 			{
-				steamIdMap.Add(_steamId, clientInfo);
+				if (_steamId != CSteamID.Nil)
+				{
+					steamIdMap.Add(_steamId, clientInfo);
+				}
 				return clientInfo;
 			}
 		}
@@ -159,7 +162,10 @@ public class ClientInfoCollection
 			ClientInfo clientInfo = list[i];
 			if (clientInfo.unetConnectionId == _connectionId)
 			{
-				unetConnectionToCInfoMap.Add(_connectionId, clientInfo);
+				if (_connectionId >= 0)
+				{
+					unetConnectionToCInfoMap.Add(_connectionId, clientInfo);
+				}
 				return clientInfo;
 			}
 		}
