@@ -45,7 +45,7 @@ public class ConsoleCmdSetTime : ConsoleCmdAbstract
                 return;
             }
         }
-        else if (_params.Count == 3)
+        else if (_params.Count == 2 || _params.Count == 3)
         {
             int result1;
             if (!int.TryParse(_params[0], out result1))
@@ -59,14 +59,14 @@ public class ConsoleCmdSetTime : ConsoleCmdAbstract
                 SdtdConsole.Instance.Output("'" + _params[1] + "' is not a valid number.");
                 return;
             }
-            int result3;
-            if (!int.TryParse(_params[2], out result3))
+            int result3 = 0;
+            if (_params.Count == 3 && !int.TryParse(_params[2], out result3))
             {
                 SdtdConsole.Instance.Output("'" + _params[2] + "' is not a valid number.");
                 return;
             }
             // Day must be at least 1, hour 0 to 23, and minute 0 to 59. The checks run only
-            // after all three parsed.
+            // after all given values parsed.
             if (result1 < 1)
             {
                 SdtdConsole.Instance.Output("I don't think we have a Day 0... the first day would be day 1.");
@@ -86,7 +86,7 @@ public class ConsoleCmdSetTime : ConsoleCmdAbstract
         }
         else
         {
-            SdtdConsole.Instance.Output("Wrong number of arguments, expected 1 or 3, found " + (_params.Count).ToString() + ".");
+            SdtdConsole.Instance.Output("Wrong number of arguments, expected 1, 2 or 3, found " + (_params.Count).ToString() + ".");
             return;
         }
 

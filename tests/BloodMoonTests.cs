@@ -20,6 +20,8 @@ public class BloodMoonTests : WorldTestClass
         World world = Start("SetTime");
         Assert.Equal("Time set to " + GameUtils.DayTimeToWorldTime(3, 14, 30), TestWorld.Run("st 3 14 30"));
         Assert.Equal("3 14:30", dayTime(world.worldTime));
+        TestWorld.Run("st 3 14");
+        Assert.Equal("3 14:0", dayTime(world.worldTime));
         TestWorld.Run("st noon");
         Assert.Equal("1 12:0", dayTime(world.worldTime));
         TestWorld.Run("settime midnight");
@@ -27,7 +29,7 @@ public class BloodMoonTests : WorldTestClass
         TestWorld.Run("st 100000");
         Assert.Equal(100000UL, world.worldTime);
         Assert.Equal("The parameter is not valid: 'soon'", TestWorld.Run("st soon"));
-        Assert.Equal("Wrong number of arguments, expected 1 or 3, found 2.", TestWorld.Run("st 3 14"));
+        Assert.Equal("Wrong number of arguments, expected 1, 2 or 3, found 4.", TestWorld.Run("st 3 14 0 0"));
         Assert.Contains("'minutes'", TestWorld.Run("st 3 14 -1"));
         Assert.Contains("hour", TestWorld.Run("st 3 -1 0"));
         Assert.Equal(100000UL, world.worldTime);
