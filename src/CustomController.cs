@@ -39,9 +39,9 @@ public class CustomController : MonoBehaviour
         float inc = Speed * Math.Sign(x);
         Vector3 newPos = new Vector3(pos.x, pos.y + inc + colliderOffset, pos.z);
         Log.Out("Testing " + newPos.x.ToCultureInvariantString() + "," + newPos.z.ToCultureInvariantString() + "," + newPos.y.ToCultureInvariantString());
-        // Coordinates go to GetBlock as x, z, y here, unlike the x, y, z order in
+        // Coordinates go to GetBlock as x, y, z here, matching the order in
         // CheckCollision_X.
-        BlockValue block = world.GetBlock((int)newPos.x, (int)newPos.z,(int)newPos.y);
+        BlockValue block = world.GetBlock((int)newPos.x, (int)newPos.y,(int)newPos.z);
         if (!block.Equals(BlockValue.Air)){
             Log.Out("HitY " + block + " at "  + newPos.x.ToCultureInvariantString() + "," + newPos.z.ToCultureInvariantString() + "," + newPos.y.ToCultureInvariantString());
             velocity = 0.0f;
