@@ -255,12 +255,18 @@ public class EAIApproachAndAttackTarget : EAIBase
             moveToPos = entityTarget.emodel.bipedPelvisTransform.position;
         }
         // Set only while feeding and cleared only by Reset, so a feeding entity just keeps turning
-        // to the body.
+        // to the body and repeating the bite sound.
         if (IsInAttackRange)
         {
             if (!base.theEntity.bodyDamage.HasNoArmsAndLegs)
             {
                 base.theEntity.RotateTo(targetPos.x, targetPos.y, targetPos.z, 30f, 30f);
+            }
+            Task_Timeout = Utils.FastMax(Task_Timeout - 1, 0);
+            if (Task_Timeout <= 0)
+            {
+                base.theEntity.PlayOneShot("zombies_playerproximity_bite");
+                Task_Timeout = base.theEntity.GetAttackTimeoutTicks();
             }
             return;
         }
