@@ -12,6 +12,10 @@ public abstract class EAIDoorInteract : EAIBase
 
     private bool doorObstructed;
 
+    private float startDx;
+
+    private float startDz;
+
     public EAIDoorInteract()
     {
     }
@@ -66,13 +70,15 @@ public abstract class EAIDoorInteract : EAIBase
     public override void Start()
     {
         doorObstructed = false;
+        startDx = ((float)doorPos.x + 0.5f) - theEntity.position.x;
+        startDz = ((float)doorPos.z + 0.5f) - theEntity.position.z;
     }
 
     public override void Update()
     {
         float dx = ((float)doorPos.x + 0.5f) - theEntity.position.x;
         float dz = ((float)doorPos.z + 0.5f) - theEntity.position.z;
-        if (dx * dx + dz * dz < 0f)
+        if (startDx * dx + startDz * dz < 0f)
         {
             doorObstructed = true;
         }
