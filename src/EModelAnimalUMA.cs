@@ -207,6 +207,7 @@ public class EModelAnimalUMA : EModelStandard
                 Texture materialMetallicTextures = mats[0].GetTexture(MaterialUtils.SOT_MetallicTexture);
 
                 // Set textures to new materials
+                eyeData = new Material(eyeData);
                 eyeData.SetTexture(MaterialUtils.SOT_DiffuseTexture, materialAlbedopTextures);
                 eyeData.SetTexture(MaterialUtils.SOT_NormalTexture, materialNormalTextures);
                 eyeData.SetTexture(MaterialUtils.SOT_MetallicTexture, materialMetallicTextures);
