@@ -26,6 +26,7 @@ public class EntityMoveHelper
     public void setMoveTo(float _x, float _y, float _z, float _speed)
     {
         targetPos = new Vector3(_x, _y, _z);
+        this.needsJump = false;
         speed = _speed;
         this.isClimbing = false;
         this.seekTargetYaw = true;
@@ -38,6 +39,7 @@ public class EntityMoveHelper
     public void setMoveTo(Vector3 _pos, float _speed)
     {
         targetPos = _pos;
+        this.needsJump = false;
         speed = _speed;
         this.isClimbing = false;
         this.seekTargetYaw = true;
