@@ -80,11 +80,11 @@ public class LightViewer : MonoBehaviour
 		if (lights_ == null)
 			lights_ = FindObjectsOfType<Light>();
 		
-		// Add throws on a key already present, so the map is emptied first.
-		disabled_.Clear();
+		// Add throws on a key already present, so lights already switched off are restored and the map emptied first.
+		TurnOnAllLights();
 		for (int i = 0; i < lights_.Length; i++)
 		{
-			if (lights_[i].type == LightType.Directional) continue;
+			if (lights_[i] == null || lights_[i].type == LightType.Directional) continue;
 			disabled_.Add(lights_[i], lights_[i].enabled);
 			lights_[i].enabled = false;
 		}
