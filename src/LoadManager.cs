@@ -127,7 +127,7 @@ public static class LoadManager
 
 		public void LoadSync()
 		{
-			Object _obj = Resources.Load(m_path);
+			Object _obj = m_type != null ? Resources.Load(m_path, m_type) : Resources.Load(m_path);
 			if(m_callback != null)
 			{
 				m_callback(_obj);
