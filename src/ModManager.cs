@@ -156,7 +156,15 @@ public static class ModManager
                                 var texture2D = new Texture2D(1, 1, TextureFormat.ARGB32, false);
                                 if (texture2D.LoadImage(File.ReadAllBytes(file)))
                                 {
-                                    texture2Ds.Add(Path.GetFileNameWithoutExtension(file), texture2D);
+                                    try
+                                    {
+                                        texture2Ds.Add(Path.GetFileNameWithoutExtension(file), texture2D);
+                                    }
+                                    catch
+                                    {
+                                        UnityEngine.Object.Destroy(texture2D);
+                                        throw;
+                                    }
                                 }
                                 else
                                 {
