@@ -77,6 +77,19 @@ public class NGuiActionButtonUI : NGuiActionUIInterface
                 }
                 this.uiToggle = null;
             }
+            else
+            {
+                this.uiToggle.enabled = true;
+                this.uiToggle.activeSprite.enabled = true;
+                if (this.uiCheckBox)
+                {
+                    this.uiCheckBox.gameObject.SetActive(true);
+                }
+                if (this.uiLink)
+                {
+                    this.uiLink.gameObject.SetActive(true);
+                }
+            }
         }
     }
 
