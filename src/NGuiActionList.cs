@@ -111,7 +111,7 @@ public class NGuiActionList : MonoBehaviour
         this.SelectedIdx = -1;
         for (int i = 0; _action != null && i < this.Actions.Count; ++i)
         {
-            if (this.Actions[i].Equals(_action))
+            if (this.Actions[i] != null && this.Actions[i].Equals(_action))
             {
                 this.SelectedIdx = i;
                 break;

@@ -168,6 +168,13 @@ public class NGuiWidgetTests
             UICamera.Notify(button, "OnClick", null);
             Assert.Equal(1, clicks);
             Assert.Same(reload, list.Selected);
+            list.AddEmpty(1);
+            NGuiAction later = new NGuiAction("Later", null, false);
+            int laterClicks = 0;
+            later.SetClickActionDelegate(() => laterClicks++);
+            list.Add(later);
+            UICamera.Notify(list.transform.Find("pnlActions/Grid").GetChild(3).gameObject, "OnClick", null);
+            Assert.Equal(1, laterClicks);
             button.transform.SendMessage("OnTooltip", true);
             Assert.Equal("Loads the gun", ngui.tooltip.text);
 
