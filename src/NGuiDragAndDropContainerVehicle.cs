@@ -21,8 +21,8 @@ public class NGuiDragAndDropContainerVehicle : MonoBehaviour
 		}
 		//first we decide between left and right mouse click. if right-clicked, we set the count to 1 (half the stack with shift)
 		int count = 0;
-        // Same click rules as the grid container: left moves the whole stack, right one item, or
-        // half with Left Shift.
+        // Only a left (-1) or right (-2) click installs a part; any other touch does nothing. A
+        // vehicle slot takes one part, so either button removes exactly one item from the held stack.
         if (playerUI.uiCamera.currentTouchID == -1)
         {
             count = dadItemRoot.item.GetItemStack().count;
@@ -69,7 +69,7 @@ public class NGuiDragAndDropContainerVehicle : MonoBehaviour
         stackable = true;
         if (stackable)
 		{
-			this.dadItemRoot.item.DecItemStack(count);
+			this.dadItemRoot.item.DecItemStack(1);
             vehicleWindow.Initialize();
 		} 
 	}

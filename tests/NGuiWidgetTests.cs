@@ -118,6 +118,9 @@ public class NGuiWidgetTests
             Click(entry);
             Assert.Equal(0, battery.GetItemValue().type);
             Assert.Contains(LocalPlayerUI.primaryUI.entityPlayer.bag.GetSlots(), _s => !_s.IsEmpty() && _s.itemValue.ItemClass.Name == "carBattery");
+            Click(NGuiInvGrid.SetItemInSlot(grid, slots[0].gameObject, LocalGame.Stack("carBattery", 3)));
+            Click(bay);
+            Assert.Equal(2, root.item.GetItemStack().count);
         }
         finally
         {
