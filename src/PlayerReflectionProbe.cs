@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using LogLibrary;
 using UnityEngine;
 using UnityEngine.Rendering;
@@ -41,6 +42,8 @@ public class PlayerReflectionProbe : MonoBehaviour
 	private static int oldProbeRenderLimiter;
 
     private static ReflectionProbeRefreshMode playerReflectionProbeClosedUIRefreshMode = ReflectionProbeRefreshMode.ViaScripting;
+    private static ReflectionProbeRefreshMode settledRefreshMode = ReflectionProbeRefreshMode.ViaScripting;
+    private static ReflectionProbeTimeSlicingMode settledTimeSlicingMode = ReflectionProbeTimeSlicingMode.IndividualFaces;
 
     public static void UpdateCamera(Camera _mainCamera)
     {
@@ -118,8 +121,8 @@ public class PlayerReflectionProbe : MonoBehaviour
 		{
 			for (int j = 0; j < oldPlayerReflectionProbes.Length; j++)
 			{
-                oldPlayerReflectionProbes[j].refreshMode = ReflectionProbeRefreshMode.ViaScripting;
-                oldPlayerReflectionProbes[j].timeSlicingMode = ReflectionProbeTimeSlicingMode.IndividualFaces;
+                oldPlayerReflectionProbes[j].refreshMode = settledRefreshMode;
+                oldPlayerReflectionProbes[j].timeSlicingMode = settledTimeSlicingMode;
             }
 		}
 		oldProbeRenderLimiter++;
@@ -286,12 +289,39 @@ public class PlayerReflectionProbe : MonoBehaviour
             string cullMask = GamePrefs.GetString(EnumGamePrefs.OptionsReflectionCullList);
             char[] chars = { ' ' };
             // The stored list is space-separated; see how the presets join it.
-            string[] list = cullMask.Split(chars);
+            string[] list = SplitLayerNames(cullMask, chars);
             myOldReflectionProbe.cullingMask = LayerMask.GetMask(list);
             myOldReflectionProbe.farClipPlane = GamePrefs.GetFloat(EnumGamePrefs.OptionsReflectionFarClip);
             myOldReflectionProbe.shadowDistance = GamePrefs.GetFloat(EnumGamePrefs.OptionsReflectionShadowDistance);
             RenderSettings.reflectionBounces = GamePrefs.GetInt(EnumGamePrefs.OptionsReflectionBounces);
             break;
         }
+        settledRefreshMode = myOldReflectionProbe.refreshMode;
+        settledTimeSlicingMode = myOldReflectionProbe.timeSlicingMode;
+    }
+
+    private static string[] SplitLayerNames(string joined, char[] separators)
+    {
+        string[] words = joined.Split(separators);
+        List<string> names = new List<string>();
+        int i = 0;
+        while (i < words.Length)
+        {
+            int end = i;
+            string name = words[i];
+            for (int k = words.Length - 1; k > i; k--)
+            {
+                string candidate = string.Join(" ", words, i, k - i + 1);
+                if (LayerMask.NameToLayer(candidate) != -1)
+                {
+                    end = k;
+                    name = candidate;
+                    break;
+                }
+            }
+            names.Add(name);
+            i = end + 1;
+        }
+        return names.ToArray();
     }
 }
