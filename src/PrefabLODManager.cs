@@ -351,6 +351,20 @@ public class PrefabLODManager
 	/// </summary>
 	public void Cleanup()
 	{
+		foreach (PrefabLODManager.PrefabData prefabData in this.prefabDataMap.Values)
+		{
+			if (!(prefabData.templatePrefab == null))
+			{
+				foreach (MeshFilter meshFilter in prefabData.templatePrefab.GetComponentsInChildren<MeshFilter>(true))
+				{
+					UnityEngine.Object.Destroy(meshFilter.mesh);
+				}
+				foreach (Renderer renderer in prefabData.templatePrefab.GetComponentsInChildren<Renderer>(true))
+				{
+					UnityEngine.Object.Destroy(renderer.material);
+				}
+			}
+		}
 		if (this.parentTransform != null)
 		{
 			UnityEngine.Object.Destroy(this.parentTransform.gameObject);
