@@ -342,6 +342,7 @@ public class QuestEventManager
 		event_OnContainerOpened = null;
 		event_OnAnimalKill = null;
 		event_OnZombieKill = null;
+		event_OnNPCInteract = null;
 		allForUpdate = null;
 
 		// This is cleared last so the next Current call starts from an empty manager.
