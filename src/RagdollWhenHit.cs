@@ -34,13 +34,13 @@ public class RagdollWhenHit : RootTransformRefEntity
 			return;
 		}
 		BoxCollider component3 = base.GetComponent<BoxCollider>();
-		// The box's largest full edge length becomes the radius; size (1, 2, 0.5) gives 2.
+		// Half the box's largest full edge length becomes the radius; size (1, 2, 0.5) gives 1.
 		this.castRadius = Mathf.Max(new float[]
 		{
 			component3.size.x,
 			component3.size.y,
 			component3.size.z
-		});
+		}) * 0.5f;
 		this.colliderCenter = component3.center;
 	}
 
