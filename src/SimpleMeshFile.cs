@@ -119,6 +119,9 @@ public class SimpleMeshFile
 
 	private static Mesh ReadMeshVariant(int _version, BinaryReader _br, UVRectTiling[] _uvRects)
 	{
+		SimpleMeshFile.vertices.Clear();
+		SimpleMeshFile.tris.Clear();
+		SimpleMeshFile.uvs.Clear();
 		uint num = _br.ReadUInt32();
 		for (uint num2 = 0u; num2 < num; num2 += 1u)
 		{
