@@ -124,7 +124,15 @@ public class TaskManager
 	private static void Task__(ThreadManager.TaskInfo _taskInfo)
 	{
 		TaskWrapper taskWrapper = _taskInfo.parameter as TaskWrapper;
-		taskWrapper.action();
+		try
+		{
+			taskWrapper.action();
+		}
+		catch
+		{
+			TaskManager.UpRef(taskWrapper);
+			throw;
+		}
 		// A task with a callback stays counted until the main thread runs it in Update.
 		if (taskWrapper.completeAction != null)
 		{
