@@ -20,6 +20,7 @@ public class TelnetConnection : ConsoleConnectionAbstract
     private readonly EndPoint endPoint;
     private readonly int endPointHash;
     private volatile bool isClosed;
+    private readonly object closeLock = new object();
     private string description;
     private readonly BlockingQueue<string> outputQueue = new BlockingQueue<string>();
 
@@ -105,8 +106,8 @@ public class TelnetConnection : ConsoleConnectionAbstract
           string str = null;
           try
           {
-            // End of stream and an IOException both leave str null. The loop then sleeps 200 ms
-            // and retries until closed.
+            // End of stream and an IOException both leave str null. The loop then ends and the
+            // connection is closed.
             str = streamReader.ReadLine();
           }
           catch (IOException ex)
@@ -153,7 +154,7 @@ public class TelnetConnection : ConsoleConnectionAbstract
             }
           }
           else if (str == null)
-            Thread.Sleep(200);
+            break;
         }
       }
       catch (Exception ex)
@@ -204,10 +205,13 @@ public class TelnetConnection : ConsoleConnectionAbstract
 
     public void Close(bool kickedForLogins = false)
     {
-      if (this.isClosed)
-        return;
-      // The flag is set before teardown, so a second Close from either thread returns early.
-      this.isClosed = true;
+      lock (this.closeLock)
+      {
+        if (this.isClosed)
+          return;
+        // The flag is set before teardown, so a second Close from either thread returns early.
+        this.isClosed = true;
+      }
       this.outputQueue.Close();
       this.socket.GetStream().Close();
       this.socket.Close();

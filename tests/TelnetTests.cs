@@ -53,6 +53,11 @@ public class TelnetTests : WorldTestClass
             });
         }
 
+        public void HangUp()
+        {
+            this.tcp.Client.Shutdown(SocketShutdown.Send);
+        }
+
         public void Dispose()
         {
             this.tcp.Close();
@@ -95,6 +100,18 @@ public class TelnetTests : WorldTestClass
             client.Send("b");
             client.Send("c");
             Assert.True(client.WaitFor("Too many attempts.  Closing connection."));
+            Assert.True(client.IsClosedByServer());
+        }
+    }
+
+    [Fact]
+    public void AClientThatHangsUpIsClosedOnTheServersSide()
+    {
+        using (Client client = new Client(StartServer()))
+        {
+            client.Send("pw");
+            Assert.True(client.WaitFor("Press 'help' to get a list of all commands."));
+            client.HangUp();
             Assert.True(client.IsClosedByServer());
         }
     }
