@@ -118,7 +118,7 @@ public class UserClient
 	{
 		if (url != null && url.Length > 0)
 		{
-			if (!url.StartsWith("http://"))
+			if (!url.StartsWith("http://") && !url.StartsWith("https://"))
 				url = "http://" + url;
 
 			SteamFriends.ActivateGameOverlayToWebPage(url);
