@@ -26,7 +26,6 @@ public class XUiC_BuffItemList : XUiController
     /// </summary>
     public void SetItems(List<ItemStack> curesList, List<ItemStack> causesList)
     {
-        this.curesStackList.Clear();
         this.curesStackList = curesList;
         this.causesStackList = causesList;
         this.IsDirty = true;
