@@ -18,6 +18,7 @@ public class XUiC_ColorPicker : XUiController
     private XUiV_Sprite previewSprite;
 
     private XUiV_Sprite pickerSpr;
+    private Texture2D spectrumTexture;
 
     public event XUiEvent_SelectedColorChanged OnSelectedColorChanged;
 
@@ -123,6 +124,7 @@ public class XUiC_ColorPicker : XUiController
 
         // Only saturation and value are taken from the pixel. Hue stays as set by the hue bar.
         Color color = this.GetColorAtPoint(texture2D);
+        UnityEngine.Object.Destroy(texture2D);
         this.saturation = (float)HSVUtil.ConvertRgbToHsv(color).S;
         this.value = (float)HSVUtil.ConvertRgbToHsv(color).V;
         float x = this.saturation * this.spectrum.Size.x;
@@ -143,6 +145,7 @@ public class XUiC_ColorPicker : XUiController
         yield return new WaitForEndOfFrame();
 
         Color color = this.GetColorAtPoint(texture2D);
+        UnityEngine.Object.Destroy(texture2D);
         this.hue = (float)HSVUtil.ConvertRgbToHsv(color).H;
         this.BuildSpectrum();
         this.needsUpdate = true;
@@ -173,6 +176,9 @@ public class XUiC_ColorPicker : XUiController
         }
         texture2D.Apply();
         this.spectrum.Texture = texture2D;
+        if (this.spectrumTexture != null)
+            UnityEngine.Object.Destroy(this.spectrumTexture);
+        this.spectrumTexture = texture2D;
     }
 
     private void BuildHueBar()
