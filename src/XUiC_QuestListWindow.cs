@@ -98,7 +98,7 @@ public class XUiC_QuestListWindow : XUiController
 
 	private void NextPageButton_Controller_OnPress(XUiController _sender, OnPressEventArgs _e)
 	{
-		if (questList.SelectedEntry != null)
+		if (questList.SelectedEntry != null && questList.SelectedEntry.Quest != null)
 		{
 			Quest quest = questList.SelectedEntry.Quest;
 			if (quest.HasPosition)
@@ -121,7 +121,7 @@ public class XUiC_QuestListWindow : XUiController
 		}
 		Quest quest = questList.SelectedEntry.Quest;
 		// Only active quests can be tracked or untracked.
-		if (quest.Active)
+		if (quest != null && quest.Active)
 		{
 			quest.Tracked = !quest.Tracked;
 			// The journal's tracked quest follows the toggle and becomes null when untracked.
