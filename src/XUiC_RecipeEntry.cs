@@ -173,7 +173,7 @@ public class XUiC_RecipeEntry : XUiC_SelectableEntry
 			value = string.Format("{0},{1},{2},{3}", tint.r, tint.g, tint.b, tint.a);
 			return true;
 		case "isfavorite":
-			value = ((recipe == null) ? "true" : XUiM_Recipes.GetRecipeIsFavorite(xui, recipe).ToString());
+			value = ((recipe == null) ? "false" : XUiM_Recipes.GetRecipeIsFavorite(xui, recipe).ToString());
 			return true;
 		case "currentcraftingarea":
 			// Empty rows report true so they show no lock state. Otherwise this is false only for
