@@ -221,7 +221,11 @@ public class XUiM_ItemStack : XUiModel
 				{
 					for (int k = 0; k < itemActionGainSkill.SkillsToGain.Length; k++)
 					{
-						list.Add(XUiM_ItemStack.FormatString(Localization.Get(entityPlayer.Skills.GetSkillByName(itemActionGainSkill.SkillsToGain[k]).TitleKey, string.Empty), "+1"));
+						Skill skillToGain = entityPlayer.Skills.GetSkillByName(itemActionGainSkill.SkillsToGain[k]);
+						if (skillToGain != null)
+						{
+							list.Add(XUiM_ItemStack.FormatString(Localization.Get(skillToGain.TitleKey, string.Empty), "+1"));
+						}
 					}
 				}
 			}
@@ -296,7 +300,7 @@ public class XUiM_ItemStack : XUiModel
 				num8 = num8.ToRelativeCelsius();
 				c = 'C';
 			}
-			list.Add(XUiM_ItemStack.FormatString(Localization.Get("autHeatMapInsulation", string.Empty), string.Format("{0}{1}°{2}", (num8 > -1f) ? "+" : string.Empty, num8.ToCultureInvariantString("0.#"), c)));
+			list.Add(XUiM_ItemStack.FormatString(Localization.Get("autHeatMapInsulation", string.Empty), string.Format("{0}{1}°{2}", (num8 > 0f) ? "+" : string.Empty, num8.ToCultureInvariantString("0.#"), c)));
 		}
 		if (forId.WaterProof != 0f)
 		{
@@ -453,13 +457,16 @@ public class XUiM_ItemStack : XUiModel
 			}
 			// A page is closed after every 7th non-blank line, so 15 lines give pages of 7, 7 and
 			// 1.
-			if (num13 != 0 && num13 % 7 == 0)
+			if (num13 != 0 && num13 % 7 == 0 && stringBuilder2.Length > 0)
 			{
 				list2.Add(stringBuilder2.ToString().Trim());
 				stringBuilder2 = new StringBuilder();
 			}
 		}
-		list2.Add(stringBuilder2.ToString().Trim());
+		if (stringBuilder2.Length > 0)
+		{
+			list2.Add(stringBuilder2.ToString().Trim());
+		}
 		return list2;
 	}
 
@@ -478,6 +485,10 @@ public class XUiM_ItemStack : XUiModel
 		for (int i = 0; i < ia.BuffActions.Count; i++)
 		{
 			MultiBuffClassAction multiBuffClassAction = ia.BuffActions[i];
+			if (multiBuffClassAction == null)
+			{
+				continue;
+			}
 			if (multiBuffClassAction.IsDebuffAction)
 			{
 				string item = XUiM_ItemStack.FormatString(Localization.Get("xuiItemBuffTarget", string.Empty), multiBuffClassAction.Class.Name);
