@@ -325,8 +325,8 @@ public class XUiM_PlayerBuffs : XUiModel
 		totalTimeInTicks -= num * 24000;
 		if (num > 0)
 		{
-			// From a 23000 remainder the rounded tenths would reach 10, so the digit is held at 9.
-			if (totalTimeInTicks >= 23000)
+			// From a 22800 remainder the rounded tenths would reach 10, so the digit is held at 9.
+			if (totalTimeInTicks >= 22800)
 			{
 				return string.Format("{0}.{1} {2}", num, 9, XUiM_PlayerBuffs.xuiDay);
 			}

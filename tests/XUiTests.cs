@@ -81,6 +81,7 @@ public class XUiTests
             buff.StatModifiers.Add(new StatModifierValueOT(player.Stats.Health, 2f, 5f));
             Assert.Equal(new[] { "  5XUISTATMODIFIERTIMESECONDS XUIDURATION", "XUISTATMODIFIEROT", string.Empty }, XUiM_PlayerBuffs.GetInfoFromBuff(player, new EntityUINotification { Buff = buff }, null).Split('\n'));
             Assert.Equal("1.5 xuiDay", XUiM_PlayerBuffs.GetBuffTimerDurationString(new BuffTimerScheduled { Duration = 36000, StartTime = GameManager.Instance.World.worldTime }));
+            Assert.Equal("1.9 xuiDay", XUiM_PlayerBuffs.GetBuffTimerDurationString(new BuffTimerScheduled { Duration = 46900, StartTime = GameManager.Instance.World.worldTime }));
 
             xui.lootContainer = new TileEntityLootContainer(null);
             xui.lootContainer.SetContainerSize(new Vector2i(3, 1), true);
