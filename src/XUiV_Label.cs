@@ -209,9 +209,6 @@ public class XUiV_Label : XUiView
             // parent.
             this.uiTransform.SetParent(gameObject.transform, true);
         }
-        // Set after UpdateData, so only the first UpdateData run applies pivot, scale, position
-        // and collider. Later runs skip that block.
-        this.initialized = true;
     }
 
     public override void Update(float _dt)
@@ -271,7 +268,7 @@ public class XUiV_Label : XUiView
         if (!this.initialized)
         {
             this.label.pivot = this.pivot;
-            this.label.keepCrispWhenShrunk = UILabel.Crispness.Always;
+            this.label.keepCrispWhenShrunk = this.crispness;
             this.uiTransform.localScale = Vector3.one;
             this.uiTransform.localPosition = new Vector3(this.position.x, (float)this.position.y, 0f);
             // A collider is added only for hover or press events. It is sized from the label times
@@ -289,6 +286,7 @@ public class XUiV_Label : XUiView
                     boxCollider.size = new Vector3(this.label.localSize.x * this.colliderScale, this.label.localSize.y * this.colliderScale, 0f);
                 }
             }
+            this.initialized = true;
         }
     }
 
@@ -479,7 +477,7 @@ public class XUiV_Label : XUiView
 
     protected UILabel.Effect effect;
 
-    protected UILabel.Crispness crispness;
+    protected UILabel.Crispness crispness = UILabel.Crispness.Always;
 
     protected string text;
 
