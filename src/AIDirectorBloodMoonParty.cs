@@ -11,12 +11,12 @@ public class AIDirectorBloodMoonParty
     /// Pairs a spawned enemy with the player it chases. The target is replaced when that player
     /// drops out.
     /// </summary>
-    private class TTM
+    private class BloodMoonZombie
     {
         public EntityPlayer targetPlayer;
         public EntityEnemy zombie;
 
-        public TTM(EntityEnemy _zombie, EntityPlayer _targetPlayer)
+        public BloodMoonZombie(EntityEnemy _zombie, EntityPlayer _targetPlayer)
         {
             zombie = _zombie;
             targetPlayer = _targetPlayer;
@@ -49,11 +49,11 @@ public class AIDirectorBloodMoonParty
 
     private Vector3 spawnDir;
 
-    private int zombiesSpawnedThisTick;
+    private int nextMemberIndex;
 
-    private readonly int bloodMoonDay;
+    private readonly int bloodMoonEnemyCount;
 
-    private List<TTM> bloodMoonZombies = new List<TTM>();
+    private List<BloodMoonZombie> bloodMoonZombies = new List<BloodMoonZombie>();
 
     public AIDirectorBloodMoonParty(EntityPlayer _initialPlayer, AIDirectorBloodMoonComponent _controller, int _day, int _bloodMoonCount)
     {
@@ -63,8 +63,8 @@ public class AIDirectorBloodMoonParty
         controller = _controller;
         // Random horizontal direction of length 50. Every spawn of this party starts from this one
         // bearing.
-        spawnDir = Quaternion.AngleAxis(360f * Random.value, Vector3.up) * Vector3.forward * 50f;
-        bloodMoonDay = _bloodMoonCount;
+        spawnDir = Quaternion.AngleAxis(360f * Random.value, Vector3.up) * Vector3.forward * SpawnPosDistance;
+        bloodMoonEnemyCount = _bloodMoonCount;
     }
 
     public bool Tick(World _world, double _dt, bool _canSpawn)
@@ -72,16 +72,16 @@ public class AIDirectorBloodMoonParty
         // A party level of -1 means it has not been set yet, so it is reset to 0 before use.
         if (partySpawner.partyLevel == -1)
         {
-            UpdateParty();
+            ResetPartyLevel();
         }
         int i = 0;
-        TTM tTM;
+        BloodMoonZombie entry;
         // The index only advances when the entry stays, because RemoveAt shifts the next entry
         // into slot i.
         while (i < bloodMoonZombies.Count)
         {
-            tTM = bloodMoonZombies[i];
-            if (!TickBloodMoonZombie(tTM))
+            entry = bloodMoonZombies[i];
+            if (!TickBloodMoonZombie(entry))
             {
                 bloodMoonZombies.RemoveAt(i);
             }
@@ -90,7 +90,7 @@ public class AIDirectorBloodMoonParty
                 i++;
             }
         }
-        bool result = partySpawner.Tick(_dt);
+        partySpawner.Tick(_dt);
         bool flag = false;
         if (_canSpawn)
         {
@@ -99,16 +99,16 @@ public class AIDirectorBloodMoonParty
             {
                 return true;
             }
-            // zombiesSpawnedThisTick is a round-robin index into the members, so each member gets
+            // nextMemberIndex is a round-robin index into the members, so each member gets
             // a spawn in turn. It wraps to 0 at the end of the list, which may have shrunk since
             // the last tick.
-            if (zombiesSpawnedThisTick >= partySpawner.partyMembers.Count)
+            if (nextMemberIndex >= partySpawner.partyMembers.Count)
             {
-                zombiesSpawnedThisTick = 0;
+                nextMemberIndex = 0;
             }
-            if (zombiesSpawnedThisTick < partySpawner.partyMembers.Count)
+            if (nextMemberIndex < partySpawner.partyMembers.Count)
             {
-                EntityPlayer entityPlayer = partySpawner.partyMembers[zombiesSpawnedThisTick];
+                EntityPlayer entityPlayer = partySpawner.partyMembers[nextMemberIndex];
                 // The cap is the smaller of maxAlive and the per-player enemy stat times the
                 // member count. For example, maxAlive 20, stat 8 and 3 members gives 20, and 2
                 // members gives 16. A maxAlive of 0 or less turns the cap off.
@@ -118,12 +118,12 @@ public class AIDirectorBloodMoonParty
                 }
                 else if (SpawnBloodMoonZombie(_world, entityPlayer, entityPlayer.GetPosition(), spawnDir))
                 {
-                    zombiesSpawnedThisTick++;
+                    nextMemberIndex++;
                     flag = true;
                 }
                 else
                 {
-                    zombiesSpawnedThisTick++;
+                    nextMemberIndex++;
                 }
             }
         }
@@ -134,9 +134,9 @@ public class AIDirectorBloodMoonParty
     {
         partySpawner.RemoveMember(_player, _checkLevel: false);
         // Keeps the round-robin index inside the now shorter member list.
-        if (zombiesSpawnedThisTick >= partySpawner.partyMembers.Count)
+        if (nextMemberIndex >= partySpawner.partyMembers.Count)
         {
-            zombiesSpawnedThisTick = 0;
+            nextMemberIndex = 0;
         }
     }
 
@@ -147,10 +147,10 @@ public class AIDirectorBloodMoonParty
         partySpawner.DecSpawnCount(bloodMoonZombies.Count);
         for (int i = 0; i < bloodMoonZombies.Count; i++)
         {
-            TTM tTM = bloodMoonZombies[i];
-            if (!(tTM.zombie == null) && !tTM.zombie.IsDead() && !tTM.zombie.IsDespawned && !(tTM.zombie.gameObject == null))
+            BloodMoonZombie entry = bloodMoonZombies[i];
+            if (!(entry.zombie == null) && !entry.zombie.IsDead() && !entry.zombie.IsDespawned && !(entry.zombie.gameObject == null))
             {
-                tTM.zombie.Kill(DamageResponse.New(true));
+                entry.zombie.Kill(DamageResponse.New(true));
             }
         }
         bloodMoonZombies.Clear();
@@ -172,9 +172,9 @@ public class AIDirectorBloodMoonParty
         {
             entityPlayer = partySpawner.partyMembers[i];
             sqrMagnitude = (entityPlayer.GetPosition() - _player.GetPosition()).sqrMagnitude;
-            // Uses the 900 of MergeBuddyRadiusSq. A player joins when within 30 units of any
+            // Uses MergeBuddyRadiusSq (900). A player joins when within 30 units of any
             // single member.
-            if (sqrMagnitude <= 900f)
+            if (sqrMagnitude <= MergeBuddyRadiusSq)
             {
                 AddPlayer(_player);
                 return true;
@@ -192,15 +192,15 @@ public class AIDirectorBloodMoonParty
 
     public void TakeoverZombie(EntityEnemy zombie, EntityPlayer target)
     {
-        bloodMoonZombies.Add(new TTM(zombie, target));
+        bloodMoonZombies.Add(new BloodMoonZombie(zombie, target));
     }
 
-    private void UpdateParty()
+    private void ResetPartyLevel()
     {
         partySpawner.ResetPartyLevel(0);
     }
 
-    private bool SpawnBloodMoonZombie(World world, EntityPlayer player, Vector3 partyPos, Vector3 spawnPos)
+    private bool SpawnBloodMoonZombie(World world, EntityPlayer player, Vector3 playerPos, Vector3 spawnPos)
     {
         // The world-wide enemy limit is checked before anything else.
         if (GameStats.GetInt(EnumGameStats.EnemyCount) >= GamePrefs.GetInt(EnumGamePrefs.MaxSpawnedZombies))
@@ -213,9 +213,9 @@ public class AIDirectorBloodMoonParty
         }
         // Turns the shared direction by a random angle in [-10, 10] degrees, so spawns spread
         // around one bearing.
-        spawnPos = Quaternion.AngleAxis((Random.value * 2f - 1f) * 10f, Vector3.up) * spawnPos;
+        spawnPos = Quaternion.AngleAxis((Random.value * 2f - 1f) * SpawnDirectionRange, Vector3.up) * spawnPos;
         // Searches 30 to 40 units from the point 50 units out from the player.
-        if (!world.GetRandomSpawnPositionMinMaxToPosition(partyPos + spawnPos, 30, 40, _randomizeSpawnHeight: true, out var pos))
+        if (!world.GetRandomSpawnPositionMinMaxToPosition(playerPos + spawnPos, 30, 40, _randomizeSpawnHeight: true, out var pos))
         {
             return false;
         }
@@ -231,11 +231,11 @@ public class AIDirectorBloodMoonParty
         entityEnemy.IsHordeZombie = true;
         entityEnemy.isFeral = true;
         entityEnemy.bIsChunkObserver = true;
-        TTM tTM = new TTM(entityEnemy, player);
-        bloodMoonZombies.Add(tTM);
+        BloodMoonZombie entry = new BloodMoonZombie(entityEnemy, player);
+        bloodMoonZombies.Add(entry);
         // Ticks once at once, so the new enemy gets its attack or investigate order on the tick it
         // spawns.
-        bool result = TickBloodMoonZombie(tTM);
+        TickBloodMoonZombie(entry);
         partySpawner.IncSpawnCount();
         return true;
     }
@@ -266,7 +266,7 @@ public class AIDirectorBloodMoonParty
         return result;
     }
 
-    private bool TickBloodMoonZombie(TTM bmZombie)
+    private bool TickBloodMoonZombie(BloodMoonZombie bmZombie)
     {
         if (bmZombie.zombie == null || bmZombie.zombie.IsDead() || bmZombie.zombie.IsDespawned || bmZombie.zombie.gameObject == null)
         {
@@ -283,7 +283,7 @@ public class AIDirectorBloodMoonParty
             float sqrMagnitude = (bmZombie.zombie.GetPosition() - bmZombie.targetPlayer.GetPosition()).sqrMagnitude;
             // Within 100 units the enemy attacks directly. Farther away it is sent to investigate
             // the player's position. Both orders use the same 1200 value.
-            if (sqrMagnitude <= 10000f)
+            if (sqrMagnitude <= FERAL_SIGHT_DISTANCE_SQ)
             {
                 bmZombie.zombie.SetAttackTarget(bmZombie.targetPlayer, 1200);
             }
