@@ -83,7 +83,7 @@ public class AIDirectorBloodMoonComponent : AIDirectorComponent
 				{
 					if (isPartyTurn)
 					{
-						this.partyUpdateTimer = 1f;
+						this.partyUpdateTimer = kPartyUpdateDelay;
 						this.nextPartyIndex++;
 					}
 				}
