@@ -53,7 +53,7 @@ public class AIDirectorChunkEvent
     {
         // The order here must match Read: version, x, y, z, value, type, expiry. The type is
         // stored as one byte, so enum values must fit 0 to 255.
-        _stream.Write(1);
+        _stream.Write(kBinaryVersion);
         _stream.Write(position.x);
         _stream.Write(position.y);
         _stream.Write(position.z);
