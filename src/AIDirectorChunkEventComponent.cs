@@ -170,7 +170,7 @@ public class AIDirectorChunkEventComponent : AIDirectorHordeComponent, AIScoutHo
 
     public override void Write(BinaryWriter _stream)
     {
-        _stream.Write(1);
+        _stream.Write(kBinaryVersion);
         _stream.Write(chunkMap.Count);
         foreach (KeyValuePair<long, AIDirectorChunkData> item in chunkMap)
         {
@@ -179,7 +179,7 @@ public class AIDirectorChunkEventComponent : AIDirectorHordeComponent, AIScoutHo
         }
     }
 
-    private AIDirectorChunkData GetOrCreateChunkDataFromBlocks(Vector3i _blockPos)
+    private AIDirectorChunkData GetChunkDataFromBlocks(Vector3i _blockPos)
     {
         return GetOrCreateChunkDataFromBlocks(_blockPos, _create: false);
     }
@@ -190,7 +190,7 @@ public class AIDirectorChunkEventComponent : AIDirectorHordeComponent, AIScoutHo
         int chunkXZ2 = World.toChunkXZ(_blockPos.z);
         // Chunk coordinates are divided by 5, rounding down, to get the area: chunks 0 to 4 share
         // area 0 and chunks -5 to -1 area -1.
-        long key = WorldChunkCache.MakeChunkKey(Mathf.FloorToInt(chunkXZ / 5f), Mathf.FloorToInt(chunkXZ2 / 5f));
+        long key = WorldChunkCache.MakeChunkKey(Mathf.FloorToInt(chunkXZ / (float)kChunksPerArea), Mathf.FloorToInt(chunkXZ2 / (float)kChunksPerArea));
         // Without _create, a missing area returns null and nothing is added, so plain lookups
         // never grow the map.
         if (chunkMap.TryGetValue(key, out var value))
@@ -211,28 +211,28 @@ public class AIDirectorChunkEventComponent : AIDirectorHordeComponent, AIScoutHo
         // moon is running.
         if (GameStats.GetBool(EnumGameStats.ZombieHordeMeter) && GameStats.GetBool(EnumGameStats.IsSpawnEnemies) && !Director.BloodMoonComponent.BloodMoonActive)
         {
-            AIDirectorChunkData orCreateChunkDataFromBlocks = GetOrCreateChunkDataFromBlocks(_chunkEvent.Position, _create: true);
-            orCreateChunkDataFromBlocks.AddEvent(_chunkEvent);
-            UpdateChunkEvent(orCreateChunkDataFromBlocks);
+            AIDirectorChunkData chunkData = GetOrCreateChunkDataFromBlocks(_chunkEvent.Position, _create: true);
+            chunkData.AddEvent(_chunkEvent);
+            UpdateChunkEvent(chunkData);
         }
     }
 
     public float GetChunkActivityLevel(Vector3i _blockPos)
     {
-        AIDirectorChunkData orCreateChunkDataFromBlocks = GetOrCreateChunkDataFromBlocks(_blockPos);
-        if (orCreateChunkDataFromBlocks != null)
+        AIDirectorChunkData chunkData = GetChunkDataFromBlocks(_blockPos);
+        if (chunkData != null)
         {
-            return orCreateChunkDataFromBlocks.ActivityLevel;
+            return chunkData.ActivityLevel;
         }
         return 0f;
     }
 
     public void ExpireEventsInChunk(Vector3i _blockPos)
     {
-        AIDirectorChunkData orCreateChunkDataFromBlocks = GetOrCreateChunkDataFromBlocks(_blockPos);
-        if (orCreateChunkDataFromBlocks != null)
+        AIDirectorChunkData chunkData = GetChunkDataFromBlocks(_blockPos);
+        if (chunkData != null)
         {
-            orCreateChunkDataFromBlocks.ExpireEvents(Director.World.worldTime);
+            chunkData.ExpireEvents(Director.World.worldTime);
         }
     }
 
