@@ -18,7 +18,7 @@ public class EAIApproachAndAttackTarget : EAIBase
 
     private int Task_Timeout;
 
-    private bool Sight_possible;
+    private bool limitToHomeDistance;
 
     private Type classType;
 
@@ -30,22 +30,22 @@ public class EAIApproachAndAttackTarget : EAIBase
 
     private bool HasInFov;
     
-    private bool PathToHit;
+    private bool isWithinHitDistance;
 
-    private bool IsInAttackRange;
+    private bool isFeeding;
 
-    private bool returningHome;
+    private bool steerDirectly;
 
-    private bool currentPathIsHome;
+    private bool fallbackPathRequested;
 
-    private bool IsSleeper;
+    private bool targetIsDead;
 
     private EAIBlockingTargetTask myBlockTask;
 
     public EAIApproachAndAttackTarget(bool par3)
     {
         Task_Timeout = 0;
-        Sight_possible = par3;
+        limitToHomeDistance = par3;
         // Same mask as EAIApproachSpot. EAIBlockingTargetTask uses 1 and EAIBreakBlock uses 8.
         MutexBits = 3;
     }
@@ -79,9 +79,8 @@ public class EAIApproachAndAttackTarget : EAIBase
                 {
                     return false;
                 }
-                // This field records whether the target is dead, not whether this entity sleeps.
                 // Continue ends the task if that state flips.
-                IsSleeper = entityTarget.IsDead();
+                targetIsDead = entityTarget.IsDead();
                 if (classType != null && classType.IsAssignableFrom(entityTarget.GetType()))
                 {
                     return true;
@@ -130,12 +129,12 @@ public class EAIApproachAndAttackTarget : EAIBase
                 {
                     return false;
                 }
-                if (entityTarget.IsDead() != IsSleeper)
+                if (entityTarget.IsDead() != targetIsDead)
                 {
                     return false;
                 }
-                // Without the sight flag, no home-distance limit applies.
-                if (!Sight_possible)
+                // Without limitToHomeDistance, no home-distance limit applies.
+                if (!limitToHomeDistance)
                 {
                     return true;
                 }
@@ -163,10 +162,10 @@ public class EAIApproachAndAttackTarget : EAIBase
     {
         ChaseTime = 0f;
         entityTarget = null;
-        PathToHit = false;
-        returningHome = false;
-        IsInAttackRange = false;
-        currentPathIsHome = false;
+        isWithinHitDistance = false;
+        steerDirectly = false;
+        isFeeding = false;
+        fallbackPathRequested = false;
         // Also releases the block task that was started on giving up.
         base.theEntity.IsEating = false;
         base.theEntity.getNavigator().clearPathEntity();
@@ -183,7 +182,7 @@ public class EAIApproachAndAttackTarget : EAIBase
         // feeding on a corpse.
         if (base.theEntity.IsSleeper || MaxChaseTime > 0f)
         {
-            if (!IsSleeper)
+            if (!targetIsDead)
             {
                 if (ChaseTime <= 0f)
                 {
@@ -244,19 +243,19 @@ public class EAIApproachAndAttackTarget : EAIBase
         // moveDistance is -0.25.
         ItemAction itemAction = base.theEntity.inventory.holdingItem.Actions[0];
         // Feeding uses 1.095, giving a stop distance of 0.845 and moveDistanceSq of about 0.714.
-        float attackRange = (IsSleeper ? 1.095f : ((itemAction == null) ? 0f : itemAction.Range));
+        float attackRange = (targetIsDead ? 1.095f : ((itemAction == null) ? 0f : itemAction.Range));
         float moveDistance = attackRange - 0.25f;
         float moveDistanceSq = moveDistance * moveDistance;
         Vector3 moveToPos = GetMoveToLocation(moveDistance);
         Vector3 targetPos = new Vector3(entityTarget.position.x, entityTarget.boundingBox.min.y, entityTarget.position.z);
-        if (IsSleeper && entityTarget.emodel != null && entityTarget.emodel.bipedPelvisTransform != null)
+        if (targetIsDead && entityTarget.emodel != null && entityTarget.emodel.bipedPelvisTransform != null)
         {
             // A corpse is approached at its pelvis bone rather than at its feet position.
             moveToPos = entityTarget.emodel.bipedPelvisTransform.position;
         }
         // Set only while feeding and cleared only by Reset, so a feeding entity just keeps turning
         // to the body and repeating the bite sound.
-        if (IsInAttackRange)
+        if (isFeeding)
         {
             if (!base.theEntity.bodyDamage.HasNoArmsAndLegs)
             {
@@ -272,7 +271,7 @@ public class EAIApproachAndAttackTarget : EAIBase
         }
         // Periodic re-path toward the approach point while chasing a living target that is not yet
         // within hit distance.
-        if (!isChaseOver && !PathToHit && --pathfindTick <= 0 && !IsSleeper && !returningHome)
+        if (!isChaseOver && !isWithinHitDistance && --pathfindTick <= 0 && !targetIsDead && !steerDirectly)
         {
             pathfindTick = 10 + base.theEntity.GetRandom().Next(15);
             Legacy.PathFinderThread.Instance.FindPath(base.theEntity, moveToPos + Vector3.up, base.theEntity.GetApproachSpeed(), this);
@@ -298,27 +297,27 @@ public class EAIApproachAndAttackTarget : EAIBase
             // even if it can see it.
             HasInFov = HasInFov && !isChaseOver && !isPathDone;
             base.theEntity.SetLookPosition((!HasInFov || base.theEntity.IsBreakingBlocks) ? Vector3.zero : entityTarget.getHeadPosition());
-            PathToHit = false;
+            isWithinHitDistance = false;
             base.theEntity.IsEating = false;
             if (!isChaseOver && base.theEntity.getNavigator().noPathAndNotPlanningOne())
             {
                 // After one fallback request, later idle moments within 1.5 vertical units steer
                 // straight at moveToPos until pathfindTick runs out. Feeding always steers
                 // straight.
-                returningHome = currentPathIsHome;
-                if (returningHome && (--pathfindTick > 0 || IsSleeper) && Mathf.Abs(base.theEntity.GetPosition().y - targetPos.y) < 1.5f)
+                steerDirectly = fallbackPathRequested;
+                if (steerDirectly && (--pathfindTick > 0 || targetIsDead) && Mathf.Abs(base.theEntity.GetPosition().y - targetPos.y) < 1.5f)
                 {
                     base.theEntity.getMoveHelper().setMoveTo(moveToPos, theEntity.GetApproachSpeed());
                     return;
                 }
                 pathfindTick = 10 + base.theEntity.GetRandom().Next(15);
                 Legacy.PathFinderThread.Instance.FindPath(base.theEntity, moveToPos + Vector3.up, base.theEntity.GetApproachSpeed(), this);
-                currentPathIsHome = true;
+                fallbackPathRequested = true;
             }
         }
         else
         {
-            PathToHit = true;
+            isWithinHitDistance = true;
             base.theEntity.IsBreakingBlocks = false;
             base.theEntity.IsBreakingDoors = false;
             base.theEntity.IsEating = false;
@@ -340,18 +339,18 @@ public class EAIApproachAndAttackTarget : EAIBase
                     }
                 }
             }
-            if (IsSleeper)
+            if (targetIsDead)
             {
                 // Feeding starts only when the path is done and an avatar controller exists. The
                 // bite sound then repeats every GetAttackTimeoutTicks updates.
                 if (isPathDone && base.theEntity.emodel != null && base.theEntity.emodel.avatarController != null)
                 {
                     base.theEntity.IsEating = true;
-                    IsInAttackRange = true;
+                    isFeeding = true;
                     Task_Timeout = base.theEntity.GetAttackTimeoutTicks();
                     base.theEntity.PlayOneShot("zombies_playerproximity_bite");
                 }
-                if (IsInAttackRange)
+                if (isFeeding)
                 {
                     Task_Timeout = Utils.FastMax(Task_Timeout - 1, 0);
                     if (Task_Timeout <= 0)
