@@ -9,7 +9,7 @@ public class EAIApproachSpot : EAIBase
 
     private Vector3 unStuckTarget;
 
-    private bool resetPos = true;
+    private bool awaitingPath = true;
 
     private int pathfindTick;
 
@@ -34,9 +34,9 @@ public class EAIApproachSpot : EAIBase
 
     public override bool Continue()
     {
-        // resetPos stays true until a path arrives, so a pending path request does not end the
+        // awaitingPath stays true until a path arrives, so a pending path request does not end the
         // task.
-        if (!resetPos && base.theEntity.getNavigator().getPath() == null)
+        if (!awaitingPath && base.theEntity.getNavigator().getPath() == null)
         {
             return false;
         }
@@ -83,7 +83,7 @@ public class EAIApproachSpot : EAIBase
         Legacy.PathEntity path = theEntity.getNavigator().getPath();
         if (path != null)
         {
-            resetPos = false;
+            awaitingPath = false;
         }
         bool shouldLook = false;
         if (path != null && !path.isFinished() && !base.theEntity.isCollidedHorizontally)
@@ -120,7 +120,7 @@ public class EAIApproachSpot : EAIBase
     {
         theEntity.getNavigator().clearPathEntity();
         theEntity.SetLookPosition(Vector3.zero);
-        resetPos = true;
+        awaitingPath = true;
         IsInvestigating = false;
     }
 }
