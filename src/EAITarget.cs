@@ -9,22 +9,22 @@ public abstract class EAITarget : EAIBase
     protected float maxXZDistance;
     private bool checkSight;
     private bool shouldCheckPath;
-    private int pathTimer;
+    private int pathCheckResult;
     private int canPathTimer;
-    private int targetSeenTicks;
+    private int targetUnseenTicks;
 
-    public EAITarget(float _v1, bool _v2) : this(_v1, _v2, false)
+    public EAITarget(float _maxXZDistance, bool _checkSight) : this(_maxXZDistance, _checkSight, false)
     {
     }
 
-    public EAITarget(float _v1, bool _v2, bool _v3)
+    public EAITarget(float _maxXZDistance, bool _checkSight, bool _checkPath)
     {
-        this.pathTimer = 0;
+        this.pathCheckResult = 0;
         this.canPathTimer = 0;
-        this.targetSeenTicks = 0;
-        this.maxXZDistance = _v1;
-        this.checkSight = _v2;
-        this.shouldCheckPath = _v3;
+        this.targetUnseenTicks = 0;
+        this.maxXZDistance = _maxXZDistance;
+        this.checkSight = _checkSight;
+        this.shouldCheckPath = _checkPath;
     }
 
     public override bool Continue()
@@ -50,14 +50,14 @@ public abstract class EAITarget : EAIBase
         {
             if (!theEntity.CanSee(attackTarget))
             {
-                if (++this.targetSeenTicks > 600)
+                if (++this.targetUnseenTicks > 600)
                 {
                     return false;
                 }
             }
             else
             {
-                this.targetSeenTicks = 0;
+                this.targetUnseenTicks = 0;
             }
         }
         return true;
@@ -65,9 +65,9 @@ public abstract class EAITarget : EAIBase
 
     public override void Start()
     {
-        this.pathTimer = 0;
+        this.pathCheckResult = 0;
         this.canPathTimer = 0;
-        this.targetSeenTicks = 0;
+        this.targetUnseenTicks = 0;
     }
 
     public override void Reset()
@@ -132,19 +132,19 @@ public abstract class EAITarget : EAIBase
             }
         }
 
-        // The path result is cached in pathTimer (1 reachable, 2 not) and recomputed only when
+        // The path result is cached in pathCheckResult (1 reachable, 2 not) and recomputed only when
         // canPathTimer runs out.
         if (this.shouldCheckPath)
         {
             if (--this.canPathTimer <= 0)
             {
-                this.pathTimer = 0;
+                this.pathCheckResult = 0;
             }
-            if (this.pathTimer == 0)
+            if (this.pathCheckResult == 0)
             {
-                this.pathTimer = (!this.canEntityBeSeen(_e)) ? 2 : 1;
+                this.pathCheckResult = (!this.canPathToEntity(_e)) ? 2 : 1;
             }
-            if (this.pathTimer == 2)
+            if (this.pathCheckResult == 2)
             {
                 return false;
             }
@@ -156,7 +156,7 @@ public abstract class EAITarget : EAIBase
     /// Returns true when the path's final point lies within about 1.5 blocks horizontally of the
     /// target's block. For example, dx 1 and dz 1 give 2, which passes; dx 2 gives 4, which fails.
     /// </summary>
-    private bool canEntityBeSeen(EntityAlive _e)
+    private bool canPathToEntity(EntityAlive _e)
     {
         // Next(5) returns 0 to 4, so the next path check comes after 10 to 14 calls.
         this.canPathTimer = 10 + theEntity.GetRandom().Next(5);
