@@ -16,14 +16,14 @@ public class EAITaskList
         this.currentTaskBit = 0;
     }
 
-    public void AddTask(int _i1, EAIBase _eai)
+    public void AddTask(int _priority, EAIBase _eai)
     {
         // Indices 0 to 31 fill the 32 bits of the int masks, so a 33rd task throws.
         if (this.currentTaskBit > 33 - 2)
         {
             throw new System.Exception("Trying to add more than 32 tasks, fix me!");
         }
-        this.tasks.Add(new EAITaskEntry(_i1, _eai, this.currentTaskBit++));
+        this.tasks.Add(new EAITaskEntry(_priority, _eai, this.currentTaskBit++));
     }
 
     public List<EAITaskEntry> Tasks
@@ -105,21 +105,20 @@ public class EAITaskList
     {
         using (ProfilerUsingFactory.Profile("EAITaskList:canUse"))
         {
-            var list = this.tasks;
-            foreach (var entityAITaskEntry in list)
+            foreach (var entityAITaskEntry in this.tasks)
             {
                 if (entityAITaskEntry != _theTask)
                 {
                     // A running task with a larger priority number blocks the candidate unless it
                     // is continuous. One with an equal or smaller number blocks it only when their
                     // MutexBits overlap.
-                    bool a = false;
+                    bool isHigherPriority = false;
                     // a lower priority value means a higher priority
                     if (_theTask.priority < entityAITaskEntry.priority)
                     {
-                        a = true;
+                        isHigherPriority = true;
                     }
-                    if (a)
+                    if (isHigherPriority)
                     {
                         if ((this.executingTaskBits & entityAITaskEntry.TaskBit) != 0 &&
                             !entityAITaskEntry.action.IsContinuous())
@@ -128,7 +127,7 @@ public class EAITaskList
                         }
                     }
                     else if ((this.executingTaskBits & entityAITaskEntry.TaskBit) != 0 &&
-                        !canTaskExecute(_theTask, entityAITaskEntry))
+                        !haveDisjointMutexBits(_theTask, entityAITaskEntry))
                     {
                         return false;
                     }
@@ -139,7 +138,7 @@ public class EAITaskList
     }
 
     // return true if no conflict
-    private bool canTaskExecute(EAITaskEntry _a, EAITaskEntry _b)
+    private bool haveDisjointMutexBits(EAITaskEntry _a, EAITaskEntry _b)
     {
         return (_a.action.MutexBits & _b.action.MutexBits) == 0;
     }
