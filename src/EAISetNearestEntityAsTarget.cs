@@ -59,7 +59,7 @@ public class EAISetNearestEntityAsTarget : EAITarget
                 // The search box extends the see distance on all three axes, and sorting leaves
                 // the nearest player first.
                 var seeDist = theEntity.GetSeeDistance();
-                var sensedEnt = theEntity.world.GetEntitiesInBounds(targetClass,
+                theEntity.world.GetEntitiesInBounds(targetClass,
                     this.theEntity.boundingBox.ExpandBounds(seeDist, seeDist, seeDist), nearByEntities);
                 nearByEntities.Sort(nearestEntityAsTargetSorter);
 
@@ -149,8 +149,7 @@ public class EAISetNearestEntityAsTarget : EAITarget
                     var dist = theEntity.GetDistance(tempPlayer);
                     if (dist < num)
                     {
-                        bool sense = theEntity.CanSee(tempPlayer);
-                        if (sense)
+                        if (theEntity.CanSee(tempPlayer))
                         {
                             if (theEntity.CanSeeStealth(dist, tempPlayer.Stealth.lightLevel))
                             {
