@@ -29,9 +29,9 @@ public class EntityGroupSpawnState
 		for (int i = 0; i < this.data.Count; i++)
 		{
 			EntityGroupSpawnState.SSTateData sstateData = this.data[i];
-			if (sstateData.reqMax > 0)
+			if (sstateData.reqCount > 0)
 			{
-				if (sstateData.didSpawn < sstateData.reqMax)
+				if (sstateData.didSpawn < sstateData.reqCount)
 				{
 					return sstateData.entityClassId;
 				}
@@ -71,14 +71,14 @@ public class EntityGroupSpawnState
 			this.entityClassId = _state.entityClassId;
 			// Integer Random.Range excludes the max, so the +1 makes reqMax reachable: reqMin 2 and
 			// reqMax 5 give 2 to 5. A result of 0 makes this a weighted entry.
-			this.reqMax = UnityEngine.Random.Range(_state.reqMin, _state.reqMax + 1);
+			this.reqCount = UnityEngine.Random.Range(_state.reqMin, _state.reqMax + 1);
 			this.prob = _state.prob;
 			this.didSpawn = 0;
 		}
 
 		public readonly int entityClassId;
 
-		public readonly int reqMax;
+		public readonly int reqCount;
 
 		public readonly float prob;
 
