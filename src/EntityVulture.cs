@@ -6,13 +6,13 @@ using UnityEngine;
 /// </summary>
 public class EntityVulture : EntityHornet
 {
-  private const float CLIMBING_SPEED = 0.25f;
+  private const float MIN_FLY_SPEED = 0.25f;
   private const float ROTATE_YAW_SPEED = 10f;
   private const float RANGE = 80f;
 	
   private int courseChangeCooldown;
   private Vector3 targetedPosition;
-  private bool insideWalls;
+  private bool headingHome;
   private int numTicksToChaseTarget;
   private int attackTimeoutTicksLeft;
 	
@@ -39,9 +39,9 @@ public class EntityVulture : EntityHornet
     {
       Vector3 difference = this.targetedPosition - this.position;
       float magnitude = difference.sqrMagnitude;
-      // Squared distances: a new waypoint is picked within 1 unit or beyond 80 units (80*80 =
-      // 6400), which matches RANGE.
-      if (magnitude < 1.0f || magnitude > 80f * 80f)
+      // Squared distances: a new waypoint is picked within 1 unit or beyond RANGE (80) units
+      // (80*80 = 6400).
+      if (magnitude < 1.0f || magnitude > RANGE * RANGE)
       {
         if (!this.isWithinHomeDistanceCurrentPosition())
         {
@@ -51,13 +51,13 @@ public class EntityVulture : EntityHornet
           if (!targetPos.Equals(Vector3.zero))
           {
             this.targetedPosition = targetPos;
-            this.insideWalls = true;
+            this.headingHome = true;
           }
         }
         else
         {
-          this.insideWalls = false;
-          if (this.GetRevengeTarget() != null && this.GetRevengeTarget().GetDistanceSq(this) < 80f*80f && Random.value <= 0.5f)
+          this.headingHome = false;
+          if (this.GetRevengeTarget() != null && this.GetRevengeTarget().GetDistanceSq(this) < RANGE*RANGE && Random.value <= 0.5f)
           {
             this.targetedPosition = this.GetRevengeTarget().GetPosition() + Vector3.up;
           }
@@ -125,27 +125,27 @@ public class EntityVulture : EntityHornet
 
     float distanceSq = 0.0f;
     float toBeFacedYaw;
-    if (!this.insideWalls)
+    if (!this.headingHome)
     {
-      if (this.GetRevengeTarget() != null && (distanceSq = this.GetRevengeTarget().GetDistanceSq(this)) < 80f*80f)
+      if (this.GetRevengeTarget() != null && (distanceSq = this.GetRevengeTarget().GetDistanceSq(this)) < RANGE*RANGE)
       {
         float dx = GetRevengeTarget().position.x - position.x;
         float dz = GetRevengeTarget().position.z - position.z;
         // Within sqrt(5) ≈ 2.24 units it faces the target directly. Farther away it faces its
-        // flight direction and keeps at least CLIMBING_SPEED. 57.29578 converts radians to
+        // flight direction and keeps at least MIN_FLY_SPEED. 57.29578 converts radians to
         // degrees.
         if (distanceSq < 5f)
-          toBeFacedYaw = (float) Mathf.Atan2(dx, dz) * 57.29578f;
+          toBeFacedYaw = Mathf.Atan2(dx, dz) * 57.29578f;
         else
         {
           toBeFacedYaw = Mathf.Atan2(this.motion.x, this.motion.z) * 57.29578f;
-          if ((double) this.motion.magnitude < CLIMBING_SPEED)
-            this.motion = this.motion.normalized * CLIMBING_SPEED;
+          if ((double) this.motion.magnitude < MIN_FLY_SPEED)
+            this.motion = this.motion.normalized * MIN_FLY_SPEED;
         }
         // Attacks only off cooldown, within sqrt(2.8) ≈ 1.67 units, and at a height between the
         // target's feet and its head minus 0.25. Attack(false) must succeed before Attack(true)
         // runs and the cooldown restarts.
-        if (this.attackTimeoutTicksLeft <= 0 && distanceSq < 2.8f && this.position.y >= this.GetRevengeTarget().position.y && this.position.y <= this.GetRevengeTarget().getHeadPosition().y - CLIMBING_SPEED && this.Attack(false))
+        if (this.attackTimeoutTicksLeft <= 0 && distanceSq < 2.8f && this.position.y >= this.GetRevengeTarget().position.y && this.position.y <= this.GetRevengeTarget().getHeadPosition().y - 0.25f && this.Attack(false))
         {
           this.attackTimeoutTicksLeft = this.GetAttackTimeoutTicks();
           this.Attack(true);
