@@ -129,12 +129,12 @@ public class EntityMoveHelper
                 float currentHeight = block.MinStepHeight(blockPos, blockValue, entity.GetPosition());
                 bool higherThanStep = currentHeight > entity.stepHeight || dy - (double)currentHeight > entity.stepHeight;
                 bool isMovementBlocked = block.IsMovementBlocked(entity.world, blockPos, blockValue, BlockFace.None);
-                bool collidingSurfaceHighEnoughToJumpOver = entity.wallSurface.normal != Vector3.zero && (double)entity.wallSurface.normal.y < 0.8;
-                bool moveInputSuggestsTryingToJump = (double)entity.projectedMove < 0.30000001192092896;
+                bool touchingSteepWall = entity.wallSurface.normal != Vector3.zero && (double)entity.wallSurface.normal.y < 0.8;
+                bool movementStalled = (double)entity.projectedMove < 0.30000001192092896;
                 // Jumps when the block is too high and blocking, or the path demands it. It also
                 // needs a steep wall contact (normal y < 0.8), nearly stalled movement (< 0.3) and
                 // clear headroom. No new request is made while jumpTicks is positive.
-                if ((higherThanStep && isMovementBlocked || needsJump) && (collidingSurfaceHighEnoughToJumpOver && moveInputSuggestsTryingToJump && CheckNothingAboveHead()))
+                if ((higherThanStep && isMovementBlocked || needsJump) && (touchingSteepWall && movementStalled && CheckNothingAboveHead()))
                 {
                     entity.setMoveForward(0.0f);
                     if (entity.jumpTicks <= 0)
