@@ -62,7 +62,7 @@ public class EModelAnimalUMA : EModelStandard
         transform.localEulerAngles = Vector3.zero;
         transform.gameObject.SetActive(true);
         transform.tag = "E_BP_Body";
-        AnimationEventBridge animationEventBridge = transform.gameObject.AddComponent<AnimationEventBridge>();
+        transform.gameObject.AddComponent<AnimationEventBridge>();
         this.modelTransform = transform;
     }
 
@@ -129,33 +129,33 @@ public class EModelAnimalUMA : EModelStandard
             base.SwitchModelAndView(false, archetype.IsMale);
         }
 
-        SkinnedMeshRenderer[] records = GetComponentsInChildren<SkinnedMeshRenderer>();
+        SkinnedMeshRenderer[] renderers = GetComponentsInChildren<SkinnedMeshRenderer>();
 
-        if (records != null && records.Length > 0)
+        if (renderers != null && renderers.Length > 0)
         {
             string eyeColoring = string.Empty;
 
             // Eye colouring comes from the name of the fifth ancestor of the first renderer; if
             // that ancestor is missing or no name matches, eyeColoring stays unchanged.
-            if (records[0].transform.parent != null)
+            if (renderers[0].transform.parent != null)
             {
-                if (records[0].transform.parent.parent != null)
+                if (renderers[0].transform.parent.parent != null)
                 {
-                    if (records[0].transform.parent.parent.parent != null)
+                    if (renderers[0].transform.parent.parent.parent != null)
                     {
-                        if (records[0].transform.parent.parent.parent.parent != null)
+                        if (renderers[0].transform.parent.parent.parent.parent != null)
                         {
-                            if (records[0].transform.parent.parent.parent.parent.parent != null)
+                            if (renderers[0].transform.parent.parent.parent.parent.parent != null)
                             {
-                                if (records[0].transform.parent.parent.parent.parent.parent.name.ToLower().Contains("male"))
+                                if (renderers[0].transform.parent.parent.parent.parent.parent.name.ToLower().Contains("male"))
                                 {
                                     eyeColoring = "Male";
                                 }
-                                else if (records[0].transform.parent.parent.parent.parent.parent.name.ToLower().Contains("female"))
+                                else if (renderers[0].transform.parent.parent.parent.parent.parent.name.ToLower().Contains("female"))
                                 {
                                     eyeColoring = "Female";
                                 }
-                                else if (records[0].transform.parent.parent.parent.parent.parent.name.ToLower().Contains("zombie"))
+                                else if (renderers[0].transform.parent.parent.parent.parent.parent.name.ToLower().Contains("zombie"))
                                 {
                                     eyeColoring = "Zombie";
                                 }
@@ -170,29 +170,29 @@ public class EModelAnimalUMA : EModelStandard
                 eyesCache = new Dictionary<string, Material>();
             }
 
-            Material eyeData = null;
+            Material eyeMaterial = null;
 
             // Only successful loads are cached, so a missing material is looked up again on every
             // call.
-            if (!eyesCache.TryGetValue("UMA_EYE_" + eyeColoring, out eyeData))
+            if (!eyesCache.TryGetValue("UMA_EYE_" + eyeColoring, out eyeMaterial))
             {
-                eyeData = Resources.Load<Material>("UMA_EYE_" + eyeColoring);
-                if (eyeData != null)
+                eyeMaterial = Resources.Load<Material>("UMA_EYE_" + eyeColoring);
+                if (eyeMaterial != null)
                 {
-                    eyesCache.Add("UMA_EYE_" + eyeColoring, eyeData);
+                    eyesCache.Add("UMA_EYE_" + eyeColoring, eyeMaterial);
                 }
             }
 
-            if (eyeData != null)
+            if (eyeMaterial != null)
             {
                 // Adds a submesh that repeats submesh 0's triangles, so an extra material can draw
                 // over the same surface. This changes the shared mesh.
-                records[0].sharedMesh.subMeshCount = records[0].sharedMesh.subMeshCount + 1;
-                records[0].sharedMesh.SetTriangles(records[0].sharedMesh.GetTriangles(0), 1);
+                renderers[0].sharedMesh.subMeshCount = renderers[0].sharedMesh.subMeshCount + 1;
+                renderers[0].sharedMesh.SetTriangles(renderers[0].sharedMesh.GetTriangles(0), 1);
 
                 // The materials getter returns per-renderer instances; the appended material lines
                 // up with the new last submesh.
-                Material[] mats = records[0].materials;
+                Material[] mats = renderers[0].materials;
 
                 List<Material> mat = new List<Material>();
 
@@ -207,19 +207,19 @@ public class EModelAnimalUMA : EModelStandard
                 Texture materialMetallicTextures = mats[0].GetTexture(MaterialUtils.SOT_MetallicTexture);
 
                 // Set textures to new materials
-                eyeData = new Material(eyeData);
-                eyeData.SetTexture(MaterialUtils.SOT_DiffuseTexture, materialAlbedopTextures);
-                eyeData.SetTexture(MaterialUtils.SOT_NormalTexture, materialNormalTextures);
-                eyeData.SetTexture(MaterialUtils.SOT_MetallicTexture, materialMetallicTextures);
+                eyeMaterial = new Material(eyeMaterial);
+                eyeMaterial.SetTexture(MaterialUtils.SOT_DiffuseTexture, materialAlbedopTextures);
+                eyeMaterial.SetTexture(MaterialUtils.SOT_NormalTexture, materialNormalTextures);
+                eyeMaterial.SetTexture(MaterialUtils.SOT_MetallicTexture, materialMetallicTextures);
 
                 // Add materials to the mesh
-                mat.Add(eyeData);
-                records[0].materials = mat.ToArray();
+                mat.Add(eyeMaterial);
+                renderers[0].materials = mat.ToArray();
             }
 
-            for (int i = 0; i < records.Length; i++)
+            for (int i = 0; i < renderers.Length; i++)
             {
-                records[i].sharedMesh.RecalculateNormals();
+                renderers[i].sharedMesh.RecalculateNormals();
             }
         }
 
@@ -232,7 +232,6 @@ public class EModelAnimalUMA : EModelStandard
 
     protected void setupUMABodyColliders(Transform bodyRoot)
     {
-        Transform transform = this.entity.transform;
         // Assumes a "Hips" bone under the UMA root; the tag is set before any ragdoll colliders
         // are added.
         Transform transform2 = bodyRoot.FindInChilds("Hips", false);
