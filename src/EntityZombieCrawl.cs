@@ -13,11 +13,11 @@ public class EntityZombieCrawl : EntityZombie
     /// </summary>
     protected override void Awake()
     {
-        var components = gameObject.GetComponent<BoxCollider>();
-        if (components)
+        var boxCollider = gameObject.GetComponent<BoxCollider>();
+        if (boxCollider)
         {
-            components.center = new Vector3(0f, 0.35f, 0f);
-            components.size = new Vector3(0.8f, 0.8f, 0.8f);
+            boxCollider.center = new Vector3(0f, 0.35f, 0f);
+            boxCollider.size = new Vector3(0.8f, 0.8f, 0.8f);
         }
 
         base.Awake();
