@@ -35,8 +35,8 @@ public class CustomController : MonoBehaviour
         return false;
     }
 
-    private bool CheckCollision_Y(Vector3 pos, float x, out float velocity) {
-        float inc = Speed * Math.Sign(x);
+    private bool CheckCollision_Y(Vector3 pos, float y, out float velocity) {
+        float inc = Speed * Math.Sign(y);
         Vector3 newPos = new Vector3(pos.x, pos.y + inc + colliderOffset, pos.z);
         Log.Out("Testing " + newPos.x.ToCultureInvariantString() + "," + newPos.z.ToCultureInvariantString() + "," + newPos.y.ToCultureInvariantString());
         // Coordinates go to GetBlock as x, y, z here, matching the order in
@@ -47,7 +47,7 @@ public class CustomController : MonoBehaviour
             velocity = 0.0f;
             return true;
         }
-        velocity = x;
+        velocity = y;
         return false;
     }
 }
