@@ -13,8 +13,8 @@ public class Colliders {
       RaycastHit hit = hitAll[i];
       int layer = hit.collider.gameObject.layer;
       // Layer 8 tests bit 1 << 8 = 256 of the mask.
-      bool isTerrain = ((1 << layer) & layerMask) != 0;
-      if (isTerrain) {
+      bool inLayerMask = ((1 << layer) & layerMask) != 0;
+      if (inLayerMask) {
         if (hit.distance < minDist) {
           hitInfo = hit;
           minDist = hitInfo.distance;
@@ -37,8 +37,8 @@ public class Colliders {
     for (int i = 0; i < hitAll.Length; ++i)
     {
       int layer = hitAll[i].collider.gameObject.layer;
-      bool isTerrain = ((1 << layer) & layerMask) != 0;
-      if (isTerrain) {
+      bool inLayerMask = ((1 << layer) & layerMask) != 0;
+      if (inLayerMask) {
         count++;
       }
     }
@@ -53,8 +53,8 @@ public class Colliders {
     {
       RaycastHit hit = hitAll[i];
       int layer = hit.collider.gameObject.layer;
-      bool isTerrain = ((1 << layer) & layerMask) != 0;
-      if (isTerrain) {
+      bool inLayerMask = ((1 << layer) & layerMask) != 0;
+      if (inLayerMask) {
         hitResults[count++] = hit;
       }
     }
