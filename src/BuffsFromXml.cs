@@ -24,7 +24,7 @@ public partial class BuffsFromXml
                 throw new Exception("No element <buffs>");
             }
 
-            QZ(documentElement);
+            parseBuffs(documentElement);
         }
         catch (Exception ex)
         {
@@ -296,7 +296,7 @@ public partial class BuffsFromXml
     /// Reads each &lt;buff id name conditions&gt; of the root with its &lt;modifier&gt; children into
     /// MultiBuffClass.s_classes, replacing the buffs loaded before.
     /// </summary>
-    private static void QZ(XmlElement _root)
+    private static void parseBuffs(XmlElement _root)
     {
         MultiBuffClass.s_classes.Clear();
         foreach (XmlElement element in _root.GetElementsByTagName("buff"))
