@@ -51,7 +51,7 @@ public class Explosion
 		}
 		// The start moves up out of terrain when the block above is not terrain, so rays begin in
 		// the open block.
-		if (Block.list[(int)chunkCluster.GetBlock(this.blockPos).type].shape.IsTerrain() && !Block.list[(int)chunkCluster.GetBlock(this.blockPos + Vector3i.up).type].shape.IsTerrain())
+		if (Block.list[chunkCluster.GetBlock(this.blockPos).type].shape.IsTerrain() && !Block.list[chunkCluster.GetBlock(this.blockPos + Vector3i.up).type].shape.IsTerrain())
 		{
 			this.blockPos += Vector3i.up;
 		}
@@ -68,7 +68,7 @@ public class Explosion
 					Vector3 normalized = new Vector3(2f * i / (2f * blockRadius - 1f) - 1f, 2f * j / (2f * blockRadius - 1f) - 1f, 2f * k / (2f * blockRadius - 1f) - 1f).normalized;
 					Vector3 vector = this.blockPos.ToVector3() + new Vector3(0.5f, 0.5f, 0.5f);
 					bool flag2 = false;
-					for (; !flag2 && num3 > 0.9f; vector += normalized * 0.5f, num3 -= num2)
+					for (; !flag2 && num3 > 0.9f; vector += normalized * kExplosionStepSize, num3 -= num2)
 					{
 						Vector3i vector3i = World.worldToBlockPos(vector);
 						// A block already hit stops this ray, so one block takes at most one ray's
@@ -83,7 +83,7 @@ public class Explosion
 							BlockValue block = chunkCluster.GetBlock(vector3i);
 							// Air and liquid let the ray through, but the step still costs
 							// strength.
-							if (block.type == 0 || Block.list[(int)block.type].blockMaterial.IsLiquid)
+							if (block.type == 0 || Block.list[block.type].blockMaterial.IsLiquid)
 							{
 								continue;
 							}
@@ -103,7 +103,7 @@ public class Explosion
 							// structure shares one entry.
 							if (block.ischild)
 							{
-								vector3i = Block.list[(int)block.type].multiBlockPos.GetParentPos(vector3i, block);
+								vector3i = Block.list[block.type].multiBlockPos.GetParentPos(vector3i, block);
 								block = this.world.GetBlock(vector3i);
 							}
 							BlockChangeInfo blockChangeInfo;
@@ -118,8 +118,8 @@ public class Explosion
 							{
 								continue;
 							}
-							float num4 = Block.list[(int)blockChangeInfo.blockValue.type].GetResistance();
-							float num5 = Block.list[(int)blockChangeInfo.blockValue.type].GetHardness();
+							float num4 = Block.list[blockChangeInfo.blockValue.type].GetResistance();
+							float num5 = Block.list[blockChangeInfo.blockValue.type].GetHardness();
 							// Land protection applies only in cluster 0. Trader areas use 100000,
 							// which rounds ray damage to nearly zero.
 							float num6 = (this.clrIdx == 0) ? this.world.GetLandProtectionHardnessModifier(vector3i, null, null) : 1f;
@@ -133,13 +133,13 @@ public class Explosion
 								// With strength 50, hardness 1, resistance 2, protection 1 and
 								// multiplier 1, the damage is 25.
 								float num8 = num3 / (num5 * num4 * num6);
-								num7 = Mathf.RoundToInt(num8 * ((this.explosionData.damageMultiplier == null) ? 1f : this.explosionData.damageMultiplier.Get(Block.list[(int)blockChangeInfo.blockValue.type].blockMaterial.DamageCategory)));
+								num7 = Mathf.RoundToInt(num8 * ((this.explosionData.damageMultiplier == null) ? 1f : this.explosionData.damageMultiplier.Get(Block.list[blockChangeInfo.blockValue.type].blockMaterial.DamageCategory)));
 							}
 							else if (num6 > 0f)
 							{
 								// Blocks without positive resistance and hardness take MaxDamage
 								// divided by protection, whatever the ray strength.
-								num7 = Mathf.RoundToInt((float)Block.list[(int)blockChangeInfo.blockValue.type].MaxDamage / num6);
+								num7 = Mathf.RoundToInt((float)Block.list[blockChangeInfo.blockValue.type].MaxDamage / num6);
 							}
 							else
 							{
@@ -152,29 +152,29 @@ public class Explosion
 							// Damage past MaxDamage carries into the downgrade chain. With damage
 							// 30 already, a hit of 90 and MaxDamage 100, 20 carries over.
 							// MaxDamage is the pending block's, which a downgrade may have changed.
-							if (num7 + blockChangeInfo.blockValue.damage >= Block.list[(int)blockChangeInfo.blockValue.type].MaxDamage)
+							if (num7 + blockChangeInfo.blockValue.damage >= Block.list[blockChangeInfo.blockValue.type].MaxDamage)
 							{
-								num7 = num7 + blockChangeInfo.blockValue.damage - Block.list[(int)blockChangeInfo.blockValue.type].MaxDamage;
+								num7 = num7 + blockChangeInfo.blockValue.damage - Block.list[blockChangeInfo.blockValue.type].MaxDamage;
 								if (blockChangeInfo.blockValue.type != 0)
 								{
-									Block.list[(int)blockChangeInfo.blockValue.type].OnBlockDestroyedByExplosion(this.world, this.clrIdx, vector3i, blockChangeInfo.blockValue, this.entityId);
+									Block.list[blockChangeInfo.blockValue.type].OnBlockDestroyedByExplosion(this.world, this.clrIdx, vector3i, blockChangeInfo.blockValue, this.entityId);
 								}
-								if (Block.list[(int)blockChangeInfo.blockValue.type].DowngradeBlock.type != 0)
+								if (Block.list[blockChangeInfo.blockValue.type].DowngradeBlock.type != 0)
 								{
 									// Each downgrade stage absorbs the carried damage. If damage
 									// is left over, or exactly used up, once the chain ends, the
 									// block becomes air.
 									do
 									{
-										BlockValue blockValue = Block.list[(int)blockChangeInfo.blockValue.type].DowngradeBlock;
+										BlockValue blockValue = Block.list[blockChangeInfo.blockValue.type].DowngradeBlock;
 										blockValue = LootContainer.lootPlaceholderMap.Replace(blockValue, new System.Random());
 										blockValue.rotation = blockChangeInfo.blockValue.rotation;
 										blockValue.meta = blockChangeInfo.blockValue.meta;
 										blockChangeInfo.blockValue = blockValue;
 										blockChangeInfo.blockValue.damage = num7;
-										num7 -= Block.list[(int)blockChangeInfo.blockValue.type].MaxDamage;
+										num7 -= Block.list[blockChangeInfo.blockValue.type].MaxDamage;
 									}
-									while (num7 > 0 && Block.list[(int)blockChangeInfo.blockValue.type].DowngradeBlock.type != 0);
+									while (num7 > 0 && Block.list[blockChangeInfo.blockValue.type].DowngradeBlock.type != 0);
 									if (num7 >= 0)
 									{
 										blockChangeInfo.blockValue = BlockValue.Air;
@@ -277,7 +277,7 @@ public class Explosion
 								// Falloff is linear. At distance 4 in radius 10 the factor is 0.6,
 								// so EntityDamage 100 gives 60 times the body-part multiplier.
 								float num = Utils.FastMax(1f - magnitude / (float)this.explosionData.EntityRadius, 0f);
-								float num2 = (float)this.explosionData.EntityDamage * num * d;
+								float num2 = this.explosionData.EntityDamage * num * d;
 								if (num2 >= 1f)
 								{
 									// Buff chance scales by falloff and is restored afterwards, so
