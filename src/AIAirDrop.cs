@@ -163,7 +163,7 @@ public class AIAirDrop
 		EntitySupplyPlane entitySupplyPlane = (EntitySupplyPlane)EntityFactory.CreateEntity(EntityClass.FromString("supplyPlane"), flight.start, new Vector3(0f, AIAirDrop.Angle(heading), 0f));
 		// Flight time in seconds at 120 m/s, times 20. For example, a 2000 m path gives 16.7 s,
 		// which becomes 333.
-		entitySupplyPlane.SetDirectionToFly(direction, (int)(20f * (path.magnitude / 120f)));
+		entitySupplyPlane.SetDirectionToFly(direction, (int)(20f * (path.magnitude / AIAirDrop.kPlaneMetersPerSecond)));
 		this.world.SpawnEntityInWorld(entitySupplyPlane);
 		Log.Out(string.Concat(new object[]
 		{
@@ -197,8 +197,7 @@ public class AIAirDrop
 			for (;;)
 			{
 				int candidate = UnityEngine.Random.Range(0, this.clusters.Count);
-				bool used = usedClusters.Contains(candidate);
-				if (!used)
+				if (!usedClusters.Contains(candidate))
 				{
 					clusterIndex = candidate;
 					break;
@@ -210,19 +209,18 @@ public class AIAirDrop
 			{
 				usedClusters.Clear();
 			}
-			float height = cluster.players[UnityEngine.Random.Range(0, cluster.players.Count)].position.y + 180f;
-			Vector2 insideUnitCircle = UnityEngine.Random.insideUnitCircle;
-			Vector2 direction = insideUnitCircle.normalized;
+			float height = cluster.players[UnityEngine.Random.Range(0, cluster.players.Count)].position.y + AIAirDrop.kPlaneHeightAbovePlayers;
+			Vector2 direction = UnityEngine.Random.insideUnitCircle.normalized;
 			// The drop centre lies 30 to 750 m from the cluster centre in a random direction. The
 			// swap below turns that direction by 90 degrees, so the flight line crosses the offset
 			// at a right angle.
-			Vector2 dropCenter = cluster.center + direction * UnityEngine.Random.Range(30f, 750f);
-			float spread = UnityEngine.Random.Range(150f, 700f);
+			Vector2 dropCenter = cluster.center + direction * UnityEngine.Random.Range(AIAirDrop.kMinDropOffset, AIAirDrop.kMaxDropOffset);
+			float spread = UnityEngine.Random.Range(AIAirDrop.kMinDropSpread, AIAirDrop.kMaxDropSpread);
 			float halfSpread = spread / 2f;
 			float oldX = direction.x;
 			direction.x = -direction.y;
 			direction.y = oldX;
-			float flightLength = UnityEngine.Random.Range(1500f, 2000f);
+			float flightLength = UnityEngine.Random.Range(AIAirDrop.kMinFlightLength, AIAirDrop.kMaxFlightLength);
 			float halfFlightLength = flightLength / 2f;
 			// The endpoints lie half the spread plus half the flight length from the centre. For
 			// example, a spread of 400 and a length of 1800 put the start 1100 m before the
@@ -267,8 +265,8 @@ public class AIAirDrop
 				}
 				// The time is measured from the pushed start to the unclamped drop point. For
 				// example, 1100 m takes about 9.2 s.
-				drop.timeToDrop = (start - dropPos).magnitude / 120f;
-				drop.chunkObserver = this.world.GetGameManager().AddChunkObserver(drop.position, false, 3, -1);
+				drop.timeToDrop = (start - dropPos).magnitude / AIAirDrop.kPlaneMetersPerSecond;
+				drop.chunkObserver = this.world.GetGameManager().AddChunkObserver(drop.position, false, AIAirDrop.kChunkObserverRange, -1);
 				flight.drops.Add(drop);
 			}
 			flight.delay = cluster.delay + UnityEngine.Random.Range(0f, 15f);
@@ -330,7 +328,7 @@ public class AIAirDrop
 			if (needsCluster)
 			{
 				AIAirDrop.PlayerCluster cluster = new AIAirDrop.PlayerCluster();
-				cluster.radius = 30f;
+				cluster.radius = AIAirDrop.kMinClusterRadius;
 				cluster.center = new Vector2(entityPlayer.position.x, entityPlayer.position.z);
 				cluster.players.Add(entityPlayer);
 				this.clusters.Add(cluster);
@@ -347,7 +345,7 @@ public class AIAirDrop
 		Vector2 center = cluster.center + new Vector2(player.position.x, player.position.z);
 		center.Scale(new Vector2(0.5f, 0.5f));
 		float maxDistanceSq = this.DistanceSq(player, center);
-		if (maxDistanceSq > 70f)
+		if (maxDistanceSq > AIAirDrop.kMaxClusterSpreadSq)
 		{
 			return false;
 		}
@@ -355,13 +353,13 @@ public class AIAirDrop
 		{
 			EntityPlayer member = cluster.players[i];
 			maxDistanceSq = Mathf.Max(maxDistanceSq, this.DistanceSq(member, center));
-			if (maxDistanceSq > 70f)
+			if (maxDistanceSq > AIAirDrop.kMaxClusterSpreadSq)
 			{
 				return false;
 			}
 		}
 		cluster.center = center;
-		cluster.radius = Mathf.Max(maxDistanceSq, 30f);
+		cluster.radius = Mathf.Max(maxDistanceSq, AIAirDrop.kMinClusterRadius);
 		cluster.players.Add(player);
 		return true;
 	}
