@@ -73,7 +73,7 @@ public class ChunkProvider
                 this.layers.Add(Block.GetBlockValue(layer.GetAttribute("block")));
             }
         }
-        if (Directory.Exists(_regionDir) && RegionFileAccessMultipleChunks.NeedsConversation(_regionDir))
+        if (Directory.Exists(_regionDir) && RegionFileAccessMultipleChunks.NeedsConversion(_regionDir))
         {
             RegionFileAccessMultipleChunks.ConvertChunkFilesToRegionFile(null, _regionDir);
         }

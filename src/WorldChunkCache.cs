@@ -204,7 +204,7 @@ public class RegionFileAccessMultipleChunks : RegionFileAccessSingleChunks
     {
         this.ClearCache();
     }
-    public static bool NeedsConversation(string _dir)
+    public static bool NeedsConversion(string _dir)
     {
         DirectoryInfo directoryInfo = new DirectoryInfo(_dir);
         FileInfo[] files = directoryInfo.GetFiles("c.*.7rg");

@@ -69,7 +69,7 @@ public class WorldTests : WorldTestClass
         write(2, 0, 4092);
         access.Close();
 
-        Assert.False(RegionFileAccessMultipleChunks.NeedsConversation(dir));
+        Assert.False(RegionFileAccessMultipleChunks.NeedsConversion(dir));
         HashSet<long> keys = new HashSet<long>();
         RegionFileAccessMultipleChunks reader = new RegionFileAccessMultipleChunks();
         reader.ReadDirectory(dir, keys);
