@@ -18,7 +18,7 @@ public class BlockSecure : Block
 		// A door's tile entity lives in its lower cell. Placing onto a door's upper cell therefore
 		// records the owner one cell down.
 		BlockValue blockValue = _world.GetBlock(_result.clrIdx, _result.blockPos.x, _result.blockPos.y - 1, _result.blockPos.z);
-		if (Block.list[(int)blockValue.type].HasTag(BlockTags.Door))
+		if (Block.list[blockValue.type].HasTag(BlockTags.Door))
 		{
 			_result.blockPos = new Vector3i(_result.blockPos.x, _result.blockPos.y - 1, _result.blockPos.z);
 		}
@@ -57,7 +57,7 @@ public class BlockSecure : Block
 		// Upper door cells recurse downward until the block below is not a door, so the prompt
 		// reads the base cell's tile entity.
 		BlockValue blockValue = _world.GetBlock(_blockPos.x, _blockPos.y - 1, _blockPos.z);
-		if (Block.list[(int)blockValue.type].HasTag(BlockTags.Door))
+		if (Block.list[blockValue.type].HasTag(BlockTags.Door))
 		{
 			_blockPos = new Vector3i(_blockPos.x, _blockPos.y - 1, _blockPos.z);
 			return this.GetActivationText(_world, _blockValue, _clrIdx, _blockPos, _entityFocusing);
@@ -69,7 +69,7 @@ public class BlockSecure : Block
 		}
 		// Windows get null, which means no prompt. A missing tile entity gets an empty string
 		// instead.
-		if (Block.list[(int)_blockValue.type].HasTag(BlockTags.Window))
+		if (Block.list[_blockValue.type].HasTag(BlockTags.Window))
 		{
 			return null;
 		}
