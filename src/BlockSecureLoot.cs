@@ -37,7 +37,7 @@ public class BlockSecureLoot : Block
 		{
 			throw new Exception("SecureLootable block without LootList, blockID = " + this.blockID);
 		}
-		bool flag = int.TryParse(this.Properties.Values[BlockSecureLoot.PropLootList], out this.lootList);
+		int.TryParse(this.Properties.Values[BlockSecureLoot.PropLootList], out this.lootList);
 	}
 
 	public override void PlaceBlock(WorldBase _world, BlockPlacement.Result _result, EntityAlive _ea)
@@ -67,7 +67,7 @@ public class BlockSecureLoot : Block
 		string keybindString = GUI_2.UIUtils.GetKeybindString(playerInput.Activate, playerInput.PermanentActions.Activate);
 		if (tileEntity != null)
 		{
-			string arg = Localization.Get(Block.list[(int)_blockValue.type].GetBlockName(), string.Empty);
+			string arg = Localization.Get(Block.list[_blockValue.type].GetBlockName(), string.Empty);
 			// Unlocked containers show the lock prompt and locked ones the unlock prompt. Both
 			// prompts take the keybind and the localized block name.
 			if (!tileEntity.IsLocked())
