@@ -68,7 +68,7 @@ public class BlockShapeNewWithGrass : BlockShapeNew
         // Picks a grass type from the truncated x + z, e.g. x 3.0 and z 4.0 read entry 7. x + z
         // must stay within 0..31, and at least one GrassType is needed since the count is the
         // divisor.
-        int num = BlockShapeNewWithGrass.grassPickTable[x + z] % (int)this.blockvalues.Length;
+        int num = BlockShapeNewWithGrass.grassPickTable[x + z] % this.blockvalues.Length;
         _drawPos = _drawPos + new Vector3(0f, this.GrassHeight, 0f);
         this.shapes[num].renderFull(_worldPos, this.blockvalues[num], _drawPos, _vertices, _lightingAround, _textureFull, _meshes, false);
     }
