@@ -19,7 +19,7 @@ public class BlockShapeWedgedCorner : BlockShapeRotatedAbstract
 
     public override Quaternion GetRotation(BlockValue _blockValue)
     {
-        Quaternion identity = Quaternion.identity;
+        Quaternion rotation = Quaternion.identity;
         // 0-3 turn about Y in 90° steps; 4-7 tip 90° about X first, then apply the same turns. Any
         // other value keeps the identity.
         switch (_blockValue.rotation)
@@ -28,48 +28,47 @@ public class BlockShapeWedgedCorner : BlockShapeRotatedAbstract
                 break;
             case 1:
                 {
-                    identity = Quaternion.AngleAxis(90f, Vector3.up);
+                    rotation = Quaternion.AngleAxis(90f, Vector3.up);
                     break;
                 }
             case 2:
                 {
-                    identity = Quaternion.AngleAxis(180f, Vector3.up);
+                    rotation = Quaternion.AngleAxis(180f, Vector3.up);
                     break;
                 }
             case 3:
                 {
-                    identity = Quaternion.AngleAxis(270f, Vector3.up);
+                    rotation = Quaternion.AngleAxis(270f, Vector3.up);
                     break;
                 }
             case 4:
                 {
-                    identity = Quaternion.AngleAxis(90f, Vector3.right);
+                    rotation = Quaternion.AngleAxis(90f, Vector3.right);
                     break;
                 }
             case 5:
                 {
-                    identity = Quaternion.AngleAxis(90f, Vector3.up) * Quaternion.AngleAxis(90f, Vector3.right);
+                    rotation = Quaternion.AngleAxis(90f, Vector3.up) * Quaternion.AngleAxis(90f, Vector3.right);
                     break;
                 }
             case 6:
                 {
-                    identity = Quaternion.AngleAxis(180f, Vector3.up) * Quaternion.AngleAxis(90f, Vector3.right);
+                    rotation = Quaternion.AngleAxis(180f, Vector3.up) * Quaternion.AngleAxis(90f, Vector3.right);
                     break;
                 }
             case 7:
                 {
-                    identity = Quaternion.AngleAxis(270f, Vector3.up) * Quaternion.AngleAxis(90f, Vector3.right);
+                    rotation = Quaternion.AngleAxis(270f, Vector3.up) * Quaternion.AngleAxis(90f, Vector3.right);
                     break;
                 }
         }
-        return identity;
+        return rotation;
     }
 
     public override void renderFull(Vector3i _worldPos, BlockValue _blockValue, Vector3 _drawPos, Vector3[] _vertices, LightingAround _lightingAround, long _textureFull, VoxelMesh[] _meshes, bool _bForceLocalUVs = false)
     {
         // All four faces share the Middle cell's sun and block light.
-        Lighting item = _lightingAround[LightingAround.Pos.Middle];
-        byte sun = item.sun;
+        byte sun = _lightingAround[LightingAround.Pos.Middle].sun;
         byte block = _lightingAround[LightingAround.Pos.Middle].block;
         Vector3[] array = this.rotateVertices(this.vertices, _drawPos, _blockValue);
         byte meshIndex = Block.list[_blockValue.type].MeshIndex;
@@ -84,8 +83,7 @@ public class BlockShapeWedgedCorner : BlockShapeRotatedAbstract
 
     public override byte Rotate(bool _bLeft, int _rotation)
     {
-        int num = _rotation;
-        _rotation = num + (_bLeft ? -1 : 1);
+        _rotation += _bLeft ? -1 : 1;
         // Wraps through the eight rotations: 7 to the right gives 0, 0 to the left gives 7. Inputs
         // above 7 also land on 0.
         if (_rotation > 7)
