@@ -26,7 +26,6 @@ public class BlockSiblingRemove : Block
 	{
 		base.OnBlockRemoved(_world, _chunk, _blockPos, _blockValue);
 		Vector3i vector3i = this.siblingDirection;
-		Vector3i vector3i2 = _blockPos;
 		// Neighbours are checked in the order +x, +z, -x, -z, and the first one matching
 		// SiblingBlock wins. If none match, nothing is removed.
 		if (vector3i.Equals(Vector3i.zero))
@@ -62,7 +61,7 @@ public class BlockSiblingRemove : Block
 			}
 			if (!vector3i.Equals(Vector3i.zero))
 			{
-				BlockValue blockValue = ((World)_world).SetBlock(0, vector3i2 + vector3i, BlockValue.Air, false, true);
+				((World)_world).SetBlock(0, _blockPos + vector3i, BlockValue.Air, false, true);
 			}
 			return;
 		}
@@ -83,9 +82,9 @@ public class BlockSiblingRemove : Block
 		}
 		vector3i = default(Vector3i);
 		vector3i.RoundToInt(vector);
-		if (!vector3i.Equals(Vector3i.zero) && _world.GetBlock(vector3i2 + vector3i).Equals(this.SiblingBlock))
+		if (!vector3i.Equals(Vector3i.zero) && _world.GetBlock(_blockPos + vector3i).Equals(this.SiblingBlock))
 		{
-			BlockValue blockValue2 = ((World)_world).SetBlock(0, vector3i2 + vector3i, BlockValue.Air, false, true);
+			((World)_world).SetBlock(0, _blockPos + vector3i, BlockValue.Air, false, true);
 		}
 	}
 }
