@@ -18,7 +18,7 @@ public class BucketHashSetList<T>
   /// </summary>
   public void Add(int _bucketIdx, T _value)
   {
-    bool added = buckets[_bucketIdx].Add(_value);
+    buckets[_bucketIdx].Add(_value);
   }
 
   public void Add(int _bucketIdx, HashSet<T> _otherBucket)
@@ -29,10 +29,10 @@ public class BucketHashSetList<T>
   public void Remove(T _value)
   {
     list.Remove(_value);
-    bool removed = hashSet.Remove(_value);
+    hashSet.Remove(_value);
     // The value must sit in some bucket, else GetBucketIdx gives -1 and the index throws; only the
     // first bucket holding it loses it.
-    bool removed1 = buckets[GetBucketIdx(_value)].Remove(_value);
+    buckets[GetBucketIdx(_value)].Remove(_value);
   }
 
   public int GetBucketIdx(T _value)
