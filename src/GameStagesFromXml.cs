@@ -74,8 +74,8 @@ public class GameStagesFromXml
     /// <param name="_element">The XmlElement containing the spawn informtion.</param>
     private static void parseSpawn(GameStageDefinition.Stage _stage, XmlElement _element)
     {
-        string attribute = _element.GetAttribute("entity_group");
-        if (string.IsNullOrEmpty(attribute))
+        string entityGroup = _element.GetAttribute("entity_group");
+        if (string.IsNullOrEmpty(entityGroup))
         {
             throw new System.Exception("Spawn configurations must specify an entity group!");
         }
@@ -98,8 +98,7 @@ public class GameStagesFromXml
             time = ulong.Parse(_element.GetAttribute("time"));
         }
 
-        GameStageDefinition.Spawn spawn = new GameStageDefinition.Spawn(attribute, count, maxAlive, chance, time);
-        _stage.AddSpawn(spawn);
+        _stage.AddSpawn(new GameStageDefinition.Spawn(entityGroup, count, maxAlive, chance, time));
     }
 
     /// <summary>
