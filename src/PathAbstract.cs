@@ -88,10 +88,10 @@ public class PathAbstract
         Points = new List<PathPoint>();
         for (int i = 0; i < count; i++)
         {
-            PathPoint TmpPP = new PathPoint();
-            TmpPP.Parent = this;
-            TmpPP.Read(_br);
-            Points.Add(TmpPP);
+            PathPoint point = new PathPoint();
+            point.Parent = this;
+            point.Read(_br);
+            Points.Add(point);
         }
 
         Type = (PathType)_br.ReadInt32();
@@ -265,7 +265,6 @@ public class PathAbstract
         PathPoint a = new PathPoint();
         a.Parent = this;
         a.Point = pointA;
-        PathPoint prevPoint = a;
         newPoints.Add(a);
 
 
@@ -290,7 +289,6 @@ public class PathAbstract
     protected virtual void jigglePath(float offsetDist)
     {
         List<PathPoint> newPoints = new List<PathPoint>();
-        float offset = 0.0009765625f; // (1 / 1024)
         for (int i = 0; i < Points.Count; i++)
         {
             if (i == 0 || i == Points.Count - 1)
@@ -308,9 +306,6 @@ public class PathAbstract
             //this is a sub-point in the line segment. Jiggle this separately to create new points
             PathPoint prevPoint = Points[i - 1];
             Vector2 newPoint = ((prevPoint.Point + Points[i].Point) / 2.0f);//Create new point between i - 1 and i points
-
-            PathPoint tmpPoint = Points[i];
-            Vector2 ThisPoint = tmpPoint.Point;
 
 
             System.Random localRand = new System.Random(newPoint.ToString().GetHashCode());
@@ -353,14 +348,11 @@ public class PathAbstract
             if (newPoints.Count > 1)
             {
                 PathPoint tmpPt = newPoints[i - 1];
-                tmpPt.Normal = (Vector2)(tmpPt.Point - tempPathPoint.Point).normalized;
+                tmpPt.Normal = (tmpPt.Point - tempPathPoint.Point).normalized;
                 newPoints[i - 1] = tmpPt;
             }
             //add new point to list
             newPoints.Add(tempPathPoint);
-
-            PathPoint tmpPPP = newPoints[newPoints.Count - 1];
-            Vector2 tmpVVV = tmpPPP.Point;
 
             //modify point by offset amount
             Points[i] = tempPathPoint;
@@ -403,11 +395,11 @@ public class PathAbstract
 
         for (int i = 0; i < Points.Count; i++)
         {
-            PathPoint TmpPP = Points[i];
-            TmpPP.Height = biomeProvider.GetFullHeightAt(TmpPP.Point.x, TmpPP.Point.y);
-            if (TmpPP.Height < 0.0f)
-                TmpPP.Height = 0.0f;
-            Points[i] = TmpPP;
+            PathPoint point = Points[i];
+            point.Height = biomeProvider.GetFullHeightAt(point.Point.x, point.Point.y);
+            if (point.Height < 0.0f)
+                point.Height = 0.0f;
+            Points[i] = point;
         }
     }
 
@@ -415,18 +407,18 @@ public class PathAbstract
     {
         for (int i = 0; i < Points.Count; ++i)
         {
-            PathPoint TmpPP = Points[i];
+            PathPoint point = Points[i];
             if (i < Points.Count - 1)
             {
                 PathPoint tmpPt = Points[i + 1];
-                TmpPP.Normal = (Vector2)(tmpPt.Point - Points[i].Point);
-                TmpPP.Normal.Normalize();
+                point.Normal = tmpPt.Point - Points[i].Point;
+                point.Normal.Normalize();
             }
             else
             {
-                TmpPP.Normal = Points[i - 1].Normal;
+                point.Normal = Points[i - 1].Normal;
             }
-            Points[i] = TmpPP;
+            Points[i] = point;
 
         }
     }
@@ -559,9 +551,9 @@ public class PathAbstract
 
     protected Vector2 rotateLineSegment(Vector2 pointA, Vector2 pointB, float degrees)
     {
-        float radians = (float)(degrees * 0.017453292f);
-        float cosTheta = (float)Mathf.Cos(radians);
-        float sinTheta = (float)Mathf.Sin(radians);
+        float radians = degrees * 0.017453292f;
+        float cosTheta = Mathf.Cos(radians);
+        float sinTheta = Mathf.Sin(radians);
 
         Vector2 ret = new Vector2(cosTheta * (pointB.x - pointA.x) - sinTheta * (pointB.y - pointA.y) + pointA.x,
                                            sinTheta * (pointB.x - pointA.x) + cosTheta * (pointB.y - pointA.y) + pointA.y);
