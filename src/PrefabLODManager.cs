@@ -57,10 +57,10 @@ public class PrefabLODManager
 			int num = (_ep.ChunkObserver == null) ? GamePrefs.GetInt(EnumGamePrefs.OptionsViewDistance) : _ep.ChunkObserver.viewDim;
 			// The view dimension is scaled at 16 per step after dropping one: a view of 8 gives (8
 			// - 1) * 16 = 112.
-			num = (num - 1) * 16;
+			num = (num - 1) * Chunk.kSize;
 			// The buffer is shared by every player in the loop, so it is cleared before each fill.
 			this.tmpPIsAround.Clear();
-			dynamicPrefabDecorator.GetPrefabsAround(position, num, 1000f, this.tmpPIsAround);
+			dynamicPrefabDecorator.GetPrefabsAround(position, num, cPrefabRange, this.tmpPIsAround);
 			if (_ep.isEntityRemote)
 			{
 				NetPackageDistantPOIs _package = new NetPackageDistantPOIs(this.tmpPIsAround);
@@ -177,7 +177,7 @@ public class PrefabLODManager
 					Vector3 vector = prefabInstance.boundingBoxPosition.ToVector3();
 					// This centres the object on the bounding box and lowers it by 4. A box at x =
 					// 10 with size 7 gives x = 13.5.
-					vector += new Vector3(0.5f * (float)prefabInstance.boundingBoxSize.x, -4f, 0.5f * (float)prefabInstance.boundingBoxSize.z);
+					vector += new Vector3(0.5f * (float)prefabInstance.boundingBoxSize.x, -cPrefabYPosition, 0.5f * (float)prefabInstance.boundingBoxSize.z);
 					Vector3 localPosition = Vector3.zero;
 					Quaternion rotation = Quaternion.identity;
 					// Rotations 0-3 are quarter turns about Y. Any other value gives no offset and
@@ -244,7 +244,7 @@ public class PrefabLODManager
 		position.x = (float)(Utils.Fastfloor(position.x / 16f) * 16);
 		position.y = 200f;
 		position.z = (float)(Utils.Fastfloor(position.z / 16f) * 16);
-		int num2 = (GamePrefs.GetInt(EnumGamePrefs.OptionsViewDistance) - 1) * 16;
+		int num2 = (GamePrefs.GetInt(EnumGamePrefs.OptionsViewDistance) - 1) * Chunk.kSize;
 		Bounds bounds = new Bounds(position, Vector3.zero);
 		ChunkCluster chunkCache = GameManager.Instance.World.ChunkCache;
 		List<Chunk> chunkArrayCopySync = chunkCache.GetChunkArrayCopySync();
