@@ -63,9 +63,9 @@ namespace RWG2.HubGenerators
             return string.Empty;
         }
 
-        protected float getFullHeightAt(int _x, int _y)
+        protected float getFullHeightAt(int _x, int _z)
         {
-            return RandomWorldGenerator.Instance.biomeProvider.GetPreTrimHeightAt(_x, _y) + TerrainFromBiomeCellData.BaseHeight;
+            return RandomWorldGenerator.Instance.biomeProvider.GetPreTrimHeightAt(_x, _z) + TerrainFromBiomeCellData.BaseHeight;
         }
 
         public virtual void Init()
@@ -116,10 +116,10 @@ namespace RWG2.HubGenerators
         {
             for (int x = (int)this.BoundingBox.min.x - 128; x < this.BoundingBox.max.x + 128f; x += this.hubCell.HubPathNodeData.HubPathNodeDistance)
             {
-                for (int iy = (int)this.BoundingBox.min.y - 128; iy < this.BoundingBox.max.y + 128; iy += this.hubCell.HubPathNodeData.HubPathNodeDistance)
+                for (int z = (int)this.BoundingBox.min.y - 128; z < this.BoundingBox.max.y + 128; z += this.hubCell.HubPathNodeData.HubPathNodeDistance)
                 {
-                    HubCell.HubPathNode hpn = this.hubCell.GetHubPathNodeByWorldPos(x, iy);
-                    if (this.BoundingBox.Contains(new Vector2(x, iy)))
+                    HubCell.HubPathNode hpn = this.hubCell.GetHubPathNodeByWorldPos(x, z);
+                    if (this.BoundingBox.Contains(new Vector2(x, z)))
                     {
                         hpn.SocketTypeMain = HubCell.SocketType.Hub;
                         hpn.Height = (short)(this.Height - TerrainFromBiomeCellData.BaseHeight - 1);
@@ -127,7 +127,7 @@ namespace RWG2.HubGenerators
                     else
                     {
                         int dist = hubCell.HubPathNodeData.HubPathNodeDistance * 2;
-                        if (x > this.BoundingBox.min.x - dist && x < this.BoundingBox.max.x + dist && iy > this.BoundingBox.min.y - dist && iy < this.BoundingBox.max.y + dist)
+                        if (x > this.BoundingBox.min.x - dist && x < this.BoundingBox.max.x + dist && z > this.BoundingBox.min.y - dist && z < this.BoundingBox.max.y + dist)
                         {
                             hpn.SocketTypeMain = HubCell.SocketType.HubEdge;
                         }
@@ -156,7 +156,7 @@ namespace RWG2.HubGenerators
             List<HubCell.Lot> splittedAreas = new List<HubCell.Lot>();
             if (_lot.Area.width > _lot.Area.height)
             {
-                int cutOff = (int)((float)_lot.Area.width * Mathf.Clamp((float)_rand.NextDouble(), 0.25f, 0.75f));
+                int cutOff = (int)(_lot.Area.width * Mathf.Clamp((float)_rand.NextDouble(), 0.25f, 0.75f));
                 Rect leftRect = new Rect(_lot.Area);
                 Rect rightRect = new Rect(_lot.Area);
                 leftRect.xMax -= (cutOff + (_padding <= 1 ? 0 : _padding));
@@ -174,7 +174,7 @@ namespace RWG2.HubGenerators
             }
             else
             {
-                int cutOff = (int)((float)_lot.Area.height * Mathf.Clamp((float)_rand.NextDouble(), 0.35f, 0.65f));
+                int cutOff = (int)(_lot.Area.height * Mathf.Clamp((float)_rand.NextDouble(), 0.35f, 0.65f));
                 Rect bottomRect = new Rect(_lot.Area);
                 Rect topRect = new Rect(_lot.Area);
                 bottomRect.yMax -= (cutOff + (_padding <= 1 ? 0 : _padding));
