@@ -91,7 +91,6 @@ public class RecipesFromXml
 				{
 					str6 = string.Empty;
 				}
-				string str7 = str6;
 				// Attributes are written in the order name, count, scrapable, tooltip, workstation,
 				// craft_tool.
 				streamWriter.WriteLine(string.Format("{0}{1}{2}{3}{4}{5}>", new object[]
@@ -100,7 +99,7 @@ public class RecipesFromXml
 					str2,
 					str3,
 					str4,
-					str7,
+					str6,
 					str5
 				}));
 				for (int j = 0; j < recipe.ingredients.Count; j++)
