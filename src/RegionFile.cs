@@ -49,13 +49,13 @@ public class RegionFile {
 			newFileHeaderData [2] = extInBytes[2];
 			newFileHeaderData [3] = this.Version;
 			this.m_fileStream.Write(newFileHeaderData, 0, newFileHeaderData.Length);
-			int r = (int)this.m_fileStream.Seek(0, SeekOrigin.Begin);
+			this.m_fileStream.Seek(0, SeekOrigin.Begin);
 		}
 		else
 			this.m_fileStream = File.Open(this.m_filename, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
 
 		// The header is read back in the same order SaveHeaderData writes it.
-		int h = (int)this.m_fileStream.Seek(0, SeekOrigin.Begin);
+		this.m_fileStream.Seek(0, SeekOrigin.Begin);
 		int numOfBytes = this.m_fileStream.Read(this.m_headerBytes, 0, 3);
 		this.Version = (byte)this.m_fileStream.ReadByte();
 		this.m_fileStream.Read(this.m_locationBytes, 0, kSectorSize);
@@ -154,7 +154,7 @@ public class RegionFile {
 			// because the header is 4 bytes longer than two sectors.
 			int offset = sectorOffset * kSectorSize + 4;
 			this.m_fileStream.Seek(offset, SeekOrigin.Begin);
-			int numOfBytes = this.m_fileStream.Read(contentLengthBytes, 0, kTimestampSize);
+			int numOfBytes = this.m_fileStream.Read(contentLengthBytes, 0, contentLengthBytes.Length);
 			// The compression byte is read only to step past it.
 			byte compression = (byte)this.m_fileStream.ReadByte();
             var length = BitConverter.ToInt32(contentLengthBytes, 0);
@@ -179,7 +179,7 @@ public class RegionFile {
 
 		lock (this.m_fileStream) {
 			int i = (int)this.m_fileStream.Seek(0, SeekOrigin.Begin);
-			int numOfBytes = this.m_fileStream.ReadByte();
+			this.m_fileStream.ReadByte();
 			GetLocationInfo(_cX, _cZ, out sectorOffset, out sectorLength);
 			// Sector k starts at byte k * 4096 + 4 (past the 4-byte prefix), so the tables fill
 			// sectors 0 and 1 and the first free sector of a fresh 8196-byte file is 2.
@@ -212,7 +212,7 @@ public class RegionFile {
 			}
 			// write the chunk content bytes
 			auxBytes = BitConverter.GetBytes(_dataLength);
-			this.m_fileStream.Write(auxBytes, 0, kTimestampSize);
+			this.m_fileStream.Write(auxBytes, 0, auxBytes.Length);
 			this.m_fileStream.WriteByte(0);
 			this.m_fileStream.Write(_data, 0, _dataLength);
 
