@@ -25,7 +25,7 @@ public class SimpleMeshFile
 	public static void WriteGameObject(BinaryWriter _bw, GameObject _go)
 	{
 		_bw.Write(SimpleMeshFile.cMagicNumber);
-		_bw.Write((byte)3);
+		_bw.Write((byte)SimpleMeshFile.cVersion);
 		MeshFilter[] componentsInChildren = _go.GetComponentsInChildren<MeshFilter>();
 		_bw.Write((short)componentsInChildren.Length);
 		int num = 0;
@@ -140,9 +140,7 @@ public class SimpleMeshFile
 			// A -1 or out-of-range index leaves the UV relative.
 			if (num5 != -1 && num5 < _uvRects.Length)
 			{
-				List<Vector2> list = SimpleMeshFile.uvs;
-				uint index = num4;
-				list[(int)index] += new Vector2(_uvRects[num5].uv.x, _uvRects[num5].uv.y);
+				SimpleMeshFile.uvs[(int)num4] += new Vector2(_uvRects[num5].uv.x, _uvRects[num5].uv.y);
 			}
 		}
 		uint num6 = _br.ReadUInt32();
