@@ -12,11 +12,11 @@ public class Skills
 {
 	public Skills()
 	{
-		this.skillNameList = new Dictionary<int, Skill>();
+		this.skillsById = new Dictionary<int, Skill>();
 		foreach (int num in Skills.AllSkills.Keys)
 		{
-			this.skillNameList[num] = Skills.AllSkills[num].Clone();
-			this.skillNameList[num].Parent = this;
+			this.skillsById[num] = Skills.AllSkills[num].Clone();
+			this.skillsById[num].Parent = this;
 		}
 	}
 
@@ -34,26 +34,26 @@ public class Skills
 			{
 				if (!_craftingSkill)
 				{
-					if (this.skillNameList.ContainsKey(forId.ActionSkillGroup.GetHashCode()))
+					if (this.skillsById.ContainsKey(forId.ActionSkillGroup.GetHashCode()))
 					{
-						this.skillNameList[forId.ActionSkillGroup.GetHashCode()].Parent = this;
-						return this.skillNameList[forId.ActionSkillGroup.GetHashCode()];
+						this.skillsById[forId.ActionSkillGroup.GetHashCode()].Parent = this;
+						return this.skillsById[forId.ActionSkillGroup.GetHashCode()];
 					}
 				}
 				else
 				{
-					if (forId.CraftingSkillGroup != null && this.skillNameList.ContainsKey(forId.CraftingSkillGroup.GetHashCode()))
+					if (forId.CraftingSkillGroup != null && this.skillsById.ContainsKey(forId.CraftingSkillGroup.GetHashCode()))
 					{
-						this.skillNameList[forId.CraftingSkillGroup.GetHashCode()].Parent = this;
-						return this.skillNameList[forId.CraftingSkillGroup.GetHashCode()];
+						this.skillsById[forId.CraftingSkillGroup.GetHashCode()].Parent = this;
+						return this.skillsById[forId.CraftingSkillGroup.GetHashCode()];
 					}
 					// Crafting falls back to the skill whose key is the hash of the localized
 					// "skillNameCrafting" text, so this key follows the loaded language.
 					int hashCode = Localization.Get("skillNameCrafting", false).GetHashCode();
-					if (this.skillNameList.ContainsKey(hashCode))
+					if (this.skillsById.ContainsKey(hashCode))
 					{
-						this.skillNameList[hashCode].Parent = this;
-						return this.skillNameList[hashCode];
+						this.skillsById[hashCode].Parent = this;
+						return this.skillsById[hashCode];
 					}
 				}
 			}
@@ -64,24 +64,24 @@ public class Skills
 				{
 					if (!_craftingSkill)
 					{
-						if (this.skillNameList.ContainsKey(block.ActionSkillGroup.GetHashCode()))
+						if (this.skillsById.ContainsKey(block.ActionSkillGroup.GetHashCode()))
 						{
-							this.skillNameList[block.ActionSkillGroup.GetHashCode()].Parent = this;
-							return this.skillNameList[block.ActionSkillGroup.GetHashCode()];
+							this.skillsById[block.ActionSkillGroup.GetHashCode()].Parent = this;
+							return this.skillsById[block.ActionSkillGroup.GetHashCode()];
 						}
 					}
 					else
 					{
-						if (this.skillNameList.ContainsKey(block.CraftingSkillGroup.GetHashCode()))
+						if (this.skillsById.ContainsKey(block.CraftingSkillGroup.GetHashCode()))
 						{
-							this.skillNameList[block.CraftingSkillGroup.GetHashCode()].Parent = this;
-							return this.skillNameList[block.CraftingSkillGroup.GetHashCode()];
+							this.skillsById[block.CraftingSkillGroup.GetHashCode()].Parent = this;
+							return this.skillsById[block.CraftingSkillGroup.GetHashCode()];
 						}
 						int hashCode2 = Localization.Get("skillNameCrafting", false).GetHashCode();
-						if (this.skillNameList.ContainsKey(hashCode2))
+						if (this.skillsById.ContainsKey(hashCode2))
 						{
-							this.skillNameList[hashCode2].Parent = this;
-							return this.skillNameList[hashCode2];
+							this.skillsById[hashCode2].Parent = this;
+							return this.skillsById[hashCode2];
 						}
 					}
 				}
@@ -92,18 +92,18 @@ public class Skills
 
 	public Skill GetSkillByName(string name)
 	{
-		if (this.skillNameList.ContainsKey(name.GetHashCode()))
+		if (this.skillsById.ContainsKey(name.GetHashCode()))
 		{
-			return this.skillNameList[name.GetHashCode()];
+			return this.skillsById[name.GetHashCode()];
 		}
 		return null;
 	}
 
 	public Skill GetSkillById(int _id)
 	{
-		if (this.skillNameList.ContainsKey(_id))
+		if (this.skillsById.ContainsKey(_id))
 		{
-			return this.skillNameList[_id];
+			return this.skillsById[_id];
 		}
 		return null;
 	}
@@ -129,7 +129,7 @@ public class Skills
 	/// </summary>
 	public void ModifyValue(Skill.Effects _effect, ref float _value, Skill _callingSkill = null)
 	{
-		foreach (Skill skill in this.skillNameList.Values)
+		foreach (Skill skill in this.skillsById.Values)
 		{
 			if (skill.IsPassive || skill.IsPerk)
 			{
@@ -168,7 +168,7 @@ public class Skills
 
 	public List<Skill> GetAllSkills()
 	{
-		return new List<Skill>(this.skillNameList.Values);
+		return new List<Skill>(this.skillsById.Values);
 	}
 
 	/// <summary>
@@ -189,13 +189,13 @@ public class Skills
 			}
 			skill.Read(_reader, _version);
 			skill.Parent = this;
-			if (this.skillNameList.ContainsKey(skill.Id))
+			if (this.skillsById.ContainsKey(skill.Id))
 			{
-				this.skillNameList[skill.Id] = skill;
+				this.skillsById[skill.Id] = skill;
 			}
 			else
 			{
-				this.skillNameList.Add(skill.Id, skill);
+				this.skillsById.Add(skill.Id, skill);
 			}
 			skill.RefreshRecipes();
 		}
@@ -207,15 +207,15 @@ public class Skills
 	/// </summary>
 	public void Write(BinaryWriter _writer)
 	{
-		int[] array = new int[this.skillNameList.Count];
-		this.skillNameList.Keys.CopyTo(array, 0);
+		int[] array = new int[this.skillsById.Count];
+		this.skillsById.Keys.CopyTo(array, 0);
 		MemoryStream memoryStream = new MemoryStream();
 		BinaryWriter binaryWriter = new BinaryWriter(memoryStream);
 		_writer.Write(array.Length);
 		for (int i = 0; i < array.Length; i++)
 		{
 			binaryWriter.Write(array[i]);
-			this.skillNameList[array[i]].Write(binaryWriter);
+			this.skillsById[array[i]].Write(binaryWriter);
 		}
 		_writer.Write(memoryStream.ToArray());
 	}
@@ -226,7 +226,7 @@ public class Skills
     public static int SkillPointCostPerLevel;
     public static float SkillPointCostMultiplier;
     public static Dictionary<int, Skill> AllSkills = new Dictionary<int, Skill>();
-    private Dictionary<int, Skill> skillNameList;
+    private Dictionary<int, Skill> skillsById;
     private Skill[] group;
     public EntityPlayer playerEntity;
 }
