@@ -316,7 +316,7 @@ public class SleeperVolume
     /// Takes a random start index. Every point it tries is removed, hidden or not, so a visible
     /// point is not tried again this cycle. Returns -1 once the list runs out.
     /// </summary>
-    private int MovePointToEndAndReturn(World world)
+    private int TakeHiddenSpawnPoint(World world)
     {
         int num = UnityEngine.Random.Range(0, this.spawnIndexList.Count);
         while (this.spawnIndexList.Count > 0)
@@ -387,7 +387,7 @@ public class SleeperVolume
                         // map, at a new hidden point.
                         string text = this.map[num];
                         this.map.Remove(num);
-                        int num2 = this.MovePointToEndAndReturn(world);
+                        int num2 = this.TakeHiddenSpawnPoint(world);
                         if (num2 >= 0)
                         {
                             SleeperVolume.SpawnPoint spawnPoint = this.spawnPoints[num2];
@@ -457,7 +457,7 @@ public class SleeperVolume
                     if (stage != null)
                     {
                         GameStageDefinition.Spawn spawn = stage.GetSpawn(0);
-                        int num5 = this.MovePointToEndAndReturn(world);
+                        int num5 = this.TakeHiddenSpawnPoint(world);
                         if (num5 >= 0)
                         {
                             SleeperVolume.SpawnPoint spawnPoint2 = this.spawnPoints[num5];
@@ -589,7 +589,7 @@ public class SleeperVolume
                 {
                     // Version 4 stored an int here that is read only to keep the stream in step.
                     sleeperVolume.gameStageAdj = string.Empty;
-                    int br = _br.ReadInt32();
+                    _br.ReadInt32();
                 }
             }
         }
@@ -838,8 +838,7 @@ public class SleeperVolume
             {
                 blockID = 0;
             }
-            int blockType = blockID;
-            return new SleeperVolume.SpawnPoint(pos, vforward, rot, (int)pose, blockType);
+            return new SleeperVolume.SpawnPoint(pos, vforward, rot, (int)pose, blockID);
         }
 
         public void Write(BinaryWriter _bw)
