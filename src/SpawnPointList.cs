@@ -118,8 +118,7 @@ public class SpawnPointList : System.Collections.Generic.List<SpawnPoint>
 		_bw.Write(this.Count);
 		for (int i = 0; i < this.Count; i++)
 		{
-			SpawnPoint spawnPoint = this[i];
-			spawnPoint.Write(_bw);
+			this[i].Write(_bw);
 		}
 	}
 
