@@ -32,7 +32,7 @@ public class TileEntityCampfire : TileEntity
 
 	private int totalBurnTimeTicks;
 
-	private float cookingTimeLeftTicks;
+	private float cookingTimeLeft;
 
 	private ItemStack[] fuelServer;
 	private ItemStack[] inputServer;
@@ -54,7 +54,7 @@ public class TileEntityCampfire : TileEntity
 	private void forceSetBlockMetaTo(World world)
 	{
 		BlockValue block = world.GetBlock(ToWorldPos());
-		if (!CanOperate((ulong)GameTimer.Instance.ticks))
+		if (!CanOperate(GameTimer.Instance.ticks))
 		{
 			if (block.meta != 0)
 			{
@@ -63,7 +63,7 @@ public class TileEntityCampfire : TileEntity
 				return;
 			}
 		}
-		if (CanOperate((ulong)GameTimer.Instance.ticks))
+		if (CanOperate(GameTimer.Instance.ticks))
 		{
 			if (block.meta == 0)
 			{
@@ -89,11 +89,11 @@ public class TileEntityCampfire : TileEntity
 		base.UpdateTick(world);
 		updateBurnTimeStats();
 		int num = (this.worldTickTimeLastPeek == 0UL) ? 0 : ((int)(GameTimer.Instance.ticks - this.worldTickTimeLastPeek));
-		this.worldTickTimeLastPeek = (ulong)GameTimer.Instance.ticks;
+		this.worldTickTimeLastPeek = GameTimer.Instance.ticks;
 		this.forceSetBlockMetaTo(world);
 		if (!this.IsBurning)
 		{
-			this.worldTickTimeLastPeek = (ulong)GameTimer.Instance.ticks;
+			this.worldTickTimeLastPeek = GameTimer.Instance.ticks;
 			return;
 		}
 		emitHeatMapEvent(world, EnumAIDirectorChunkEvent.Campfire);
@@ -113,11 +113,11 @@ public class TileEntityCampfire : TileEntity
 
 	public void Cook()
 	{
-		this.worldTickTimeLastPeek = (ulong)GameTimer.Instance.ticks;
+		this.worldTickTimeLastPeek = GameTimer.Instance.ticks;
 		this.isCooking = true;
 		if (this.currentRecipe != null)
 		{
-			this.cookingTimeLeftTicks = this.currentRecipe.craftingTime;
+			this.cookingTimeLeft = this.currentRecipe.craftingTime;
 		}
 		this.setModified();
 	}
@@ -163,29 +163,29 @@ public class TileEntityCampfire : TileEntity
 		{
 			return false;
 		}
-		this.cookingTimeLeftTicks -= _time / 20f;
-		while (cookingTimeLeftTicks < 0f)
+		this.cookingTimeLeft -= _time / 20f;
+		while (cookingTimeLeft < 0f)
 		{
 			// A craft needs the ingredients and an output slot that is empty or holds the same item.
 			if (this.currentRecipe.RemoveRecipeFromItemStack(ItemStack.Clone(this.input), 1) > 0 && (this.output.IsEmpty() || this.output.itemValue.type == this.currentRecipe.itemValueType))
 			{
 				this.currentRecipe.RemoveRecipeFromItemStack(this.input, 1);
 				this.output = new ItemStack(new ItemValue(this.currentRecipe.itemValueType, false), (this.output.IsEmpty() ? 0 : this.output.count) + this.currentRecipe.count);
-				dataObject |= 4; dataObject |= 2;
+				dataObject |= OutputItemAdded; dataObject |= ChangedInput;
 				if (this.currentRecipe.RemoveRecipeFromItemStack(ItemStack.Clone(this.input), 1) <= 0)
 				{
 					this.currentRecipe = null;
 					this.isCooking = false;
-					this.cookingTimeLeftTicks = 0f;
+					this.cookingTimeLeft = 0f;
 					break;
 				}
-				cookingTimeLeftTicks += this.currentRecipe.craftingTime;
+				cookingTimeLeft += this.currentRecipe.craftingTime;
 			}
 			else
 			{
 				this.currentRecipe = null;
 				this.isCooking = false;
-				this.cookingTimeLeftTicks = 0f;
+				this.cookingTimeLeft = 0f;
 				break;
 			}
 		}
@@ -213,7 +213,7 @@ public class TileEntityCampfire : TileEntity
 					{
 						this.fuel[this.fuel.Length - 1].Clear();
 					}
-					this.dataObject |= 1;
+					this.dataObject |= ChangedFuel;
 					flag2 |= flag;
 				}
 				num--;
@@ -326,13 +326,13 @@ public class TileEntityCampfire : TileEntity
 		this.currentRecipe = _recipe;
 		if (_recipe != null)
 		{
-			this.cookingTimeLeftTicks = _recipe.craftingTime;
+			this.cookingTimeLeft = _recipe.craftingTime;
 		}
 	}
 
 	public float GetCookingTimeLeft()
 	{
-		return this.cookingTimeLeftTicks;
+		return this.cookingTimeLeft;
 	}
 
 	protected override void setModified()
@@ -410,7 +410,7 @@ public class TileEntityCampfire : TileEntity
 			this.softBurnTicksLeft = _br.ReadInt32();
 			this.burningItemValue.Read(_br);
 			this.isCooking = _br.ReadBoolean();
-			this.cookingTimeLeftTicks = _br.ReadSingle();
+			this.cookingTimeLeft = _br.ReadSingle();
 		}
 		else if (_eStreamMode == TileEntity.StreamModeRead.FromClient)
 		{
@@ -431,10 +431,10 @@ public class TileEntityCampfire : TileEntity
 			bool flag = _br.ReadBoolean();
 			if (flag && !this.isCooking)
 			{
-				this.worldTickTimeLastPeek = (ulong)GameTimer.Instance.ticks;
+				this.worldTickTimeLastPeek = GameTimer.Instance.ticks;
 				if (this.currentRecipe != null)
 				{
-					this.cookingTimeLeftTicks = this.currentRecipe.craftingTime;
+					this.cookingTimeLeft = this.currentRecipe.craftingTime;
 				}
 			}
 			this.isCooking = flag;
@@ -508,7 +508,7 @@ public class TileEntityCampfire : TileEntity
 			this.softBurnTicksLeft = _br.ReadInt32();
 			this.burningItemValue.Read(_br);
 			this.isCooking = _br.ReadBoolean();
-			this.cookingTimeLeftTicks = _br.ReadSingle();
+			this.cookingTimeLeft = _br.ReadSingle();
 		}
 		this.updateBurnTimeStats();
 		this.currentRecipe = this.GetRecipeFromInputGrid();
@@ -535,7 +535,7 @@ public class TileEntityCampfire : TileEntity
 			_bw.Write(this.softBurnTicksLeft);
 			this.burningItemValue.Write(_bw);
 			_bw.Write(this.isCooking);
-			_bw.Write(this.cookingTimeLeftTicks);
+			_bw.Write(this.cookingTimeLeft);
 			return;
 		}
 		if (_eStreamMode == TileEntity.StreamModeWrite.ToServer)
@@ -572,7 +572,7 @@ public class TileEntityCampfire : TileEntity
 			_bw.Write(this.softBurnTicksLeft);
 			this.burningItemValue.Write(_bw);
 			_bw.Write(this.isCooking);
-			_bw.Write(this.cookingTimeLeftTicks);
+			_bw.Write(this.cookingTimeLeft);
 		}
 	}
 
