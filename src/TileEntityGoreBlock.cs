@@ -25,7 +25,7 @@ public class TileEntityGoreBlock : TileEntityLootContainer
 
 		if (GameTimer.Instance.ticks - placedAt > 60000)
 		{
-			Coroutine removeCoroutine = ThreadManager.StartCoroutine(removeBlockCoroutine(world));
+			ThreadManager.StartCoroutine(removeBlockCoroutine(world));
 		}
 	}
 
