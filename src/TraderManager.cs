@@ -81,8 +81,7 @@ public class TraderManager
 			// Removals can exceed the stock, so stop taking once it is empty.
 			if (trader.PrimaryInventory.Count > 0)
 			{
-				int index = UnityEngine.Random.Range(0, trader.PrimaryInventory.Count);
-				trader.PrimaryInventory.RemoveAt(index);
+				trader.PrimaryInventory.RemoveAt(UnityEngine.Random.Range(0, trader.PrimaryInventory.Count));
 			}
 		}
 		if (num2 > 0)
@@ -121,8 +120,7 @@ public class TraderManager
 		trader.TierItemGroups.Clear();
 		for (int l = 0; l < traderInfo.TierItemGroups.Count; l++)
 		{
-			ItemStack[] item = traderInfo.SpawnTierGroup(l, num2);
-			trader.TierItemGroups.Add(item);
+			trader.TierItemGroups.Add(traderInfo.SpawnTierGroup(l, num2));
 		}
 	}
 }
