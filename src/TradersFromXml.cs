@@ -47,7 +47,7 @@ public partial class TradersFromXml
 				Utils.ParseMinMaxCount(_xmlTrader.GetAttribute("count"), out _traderInfo.minCount, out _traderInfo.maxCount);
 			}
 		}
-		TradersFromXml.processTierItems(_traderInfo.Id.ToString(), _xmlTrader.ChildNodes, _traderInfo.traderItems, -1, -1);
+		TradersFromXml.processItemEntries(_traderInfo.Id.ToString(), _xmlTrader.ChildNodes, _traderInfo.traderItems, -1, -1);
 	}
 	
 	private static void ProcessTierItemGroup(TraderInfo _traderInfo, XmlElement _xmlTierGroup)
@@ -77,7 +77,7 @@ public partial class TradersFromXml
 		{
 			throw new Exception("ItemGroup must have a valid 'player_level' attribute with format: 'minlevel-maxlevel'. Single level can be used by just not using the '-'.");
 		}
-		TradersFromXml.processTierItems(_traderInfo.Id.ToString(), _xmlTierGroup.ChildNodes, tierItemGroup.traderItems, -1, -1);
+		TradersFromXml.processItemEntries(_traderInfo.Id.ToString(), _xmlTierGroup.ChildNodes, tierItemGroup.traderItems, -1, -1);
 		_traderInfo.TierItemGroups.Add(tierItemGroup);
 	}
 	
@@ -113,7 +113,7 @@ public partial class TradersFromXml
 				Utils.ParseMinMaxCount(_xmlItemGroup.GetAttribute("count"), out traderItemGroup.minCount, out traderItemGroup.maxCount);
 			}
 		}
-		TradersFromXml.processTierItems(traderItemGroup.name, _xmlItemGroup.ChildNodes, traderItemGroup.items, -1, -1);
+		TradersFromXml.processItemEntries(traderItemGroup.name, _xmlItemGroup.ChildNodes, traderItemGroup.items, -1, -1);
 		// Each entry gets a link back to its owning group, including entries that themselves
 		// reference another group.
 		for (int i = 0; i < traderItemGroup.items.Count; i++)
@@ -122,7 +122,7 @@ public partial class TradersFromXml
 		}
 	}
 	
-	private static void processTierItems(string _referenceName, XmlNodeList _nodeTraderItems, List<TraderInfo.TraderItemEntry> _itemEntries, int _defaultMinQuality, int _defaultMaxQuality)
+	private static void processItemEntries(string _referenceName, XmlNodeList _nodeTraderItems, List<TraderInfo.TraderItemEntry> _itemEntries, int _defaultMinQuality, int _defaultMaxQuality)
 	{
 		foreach (object obj in _nodeTraderItems)
 		{
@@ -176,17 +176,15 @@ public partial class TradersFromXml
 					{
 						if (xmlElement.HasAttribute("count"))
 						{
-							string text = xmlElement.GetAttribute("count");
-							Utils.ParseMinMaxCount(text, out traderItemEntry.minCount, out traderItemEntry.maxCount);
+							Utils.ParseMinMaxCount(xmlElement.GetAttribute("count"), out traderItemEntry.minCount, out traderItemEntry.maxCount);
 						}
 					}
-					// Every caller shown passes -1 for both default quality values.
+					// Every caller passes -1 for both default quality values.
 					traderItemEntry.minQuality = _defaultMinQuality;
 					traderItemEntry.maxQuality = _defaultMaxQuality;
 					if (xmlElement.HasAttribute("quality"))
 					{
-						string text2 = xmlElement.GetAttribute("quality");
-						Utils.ParseMinMaxCount(text2, out traderItemEntry.minQuality, out traderItemEntry.maxQuality);
+						Utils.ParseMinMaxCount(xmlElement.GetAttribute("quality"), out traderItemEntry.minQuality, out traderItemEntry.maxQuality);
 					}
 					_itemEntries.Add(traderItemEntry);
 				}
