@@ -71,8 +71,7 @@ namespace UAI
 			// Makes up for the many factors: one consideration gives 0, n give 1 - 1/n. Example:
 			// factors 0.5 and 0.8 with weight 2 give num 0.4, then (0.4 + 0.6 * 0.5 * 0.4) * 2 = 1.04.
 			float num2 = 1f - 1f / this.considerations.Count;
-			float num3 = (num + (1f - num) * num2 * num) * this.Weight;
-			return num3;
+			return (num + (1f - num) * num2 * num) * this.Weight;
 		}
 
 		public void AddConsideration(UAIConsiderationBase _c)
