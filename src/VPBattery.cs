@@ -12,7 +12,7 @@ public class VPBattery : VehiclePart
 		this.SetupCharge(0f, 0f, -1f);
 	}
 
-	public override void HandleEvent(VehiclePart.Event _event, VehiclePart _part, float _voltage)
+	public override void HandleEvent(VehiclePart.Event _event, VehiclePart _part, float _amps)
 	{
 		if (_part == null)
 		{
@@ -23,7 +23,7 @@ public class VPBattery : VehiclePart
 		{
 			return;
 		}
-		this.HandleCharge(_event, _voltage, _part);
+		this.HandleCharge(_event, _amps, _part);
 	}
 
 	private void HandleCharge(VehiclePart.Event _event, float _in, VehiclePart _inPart)
