@@ -38,7 +38,7 @@ public class WorldBlockFiller
 		rand = _rand;
 		// One byte per block, 16*16*256 = 65536; the index is ((x<<4)+z)<<8 + y, so x=1, z=2, y=3
 		// gives 18*256+3 = 4611.
-		blockCount = 65536;
+		blockCount = Chunk.kSize * Chunk.kSize * Chunk.kHeight;
 		blockTops = new byte[blockCount];
 		biomeColorId = iBiomeColorId;
 		biomeRules = _rules;
@@ -54,11 +54,11 @@ public class WorldBlockFiller
 		maxX = 0;
 		// Minimum bounds start at or above any valid coordinate so the first setBlockToFill lowers
 		// them.
-		minX = 16;
+		minX = Chunk.kSize;
 		maxY = 0;
-		minY = 256;
+		minY = Chunk.kHeight;
 		maxZ = 0;
-		minZ = 16;
+		minZ = Chunk.kSize;
 		filledBlocks = 0;
 		groundBlocks = 0;
 	}
@@ -101,7 +101,7 @@ public class WorldBlockFiller
 		}
 	}
 
-	private void placeDecoration(Chunk _chunk, BiomeBlockDecoration _deco, int _yNoiseOffset, ref int rows)
+	private void placeDecoration(Chunk _chunk, BiomeBlockDecoration _deco, int _yNoiseOffset, ref int budget)
 	{
 		double num = _deco.m_Prob;
 		double dClusterProb = _deco.m_dClusterProb;
@@ -114,9 +114,9 @@ public class WorldBlockFiller
 		{
 			return;
 		}
-		// rows is shared by every decoration in fillChunk, so earlier decorations can use up the
+		// budget is shared by every decoration in fillChunk, so earlier decorations can use up the
 		// budget of later ones.
-		while (rows >= 0 && num2 > 0)
+		while (budget >= 0 && num2 > 0)
 		{
 			bool flag = false;
 			if (getBlockTop(num3, b + 1, num4) == byte.MaxValue)
@@ -125,9 +125,9 @@ public class WorldBlockFiller
 				// checks nothing.
 				for (int i = 0; !flag && i < 9; i++)
 				{
-					for (int j = Math.Max(0, num3 - i); !flag && j < Math.Min(16, num3 + i); j++)
+					for (int j = Math.Max(0, num3 - i); !flag && j < Math.Min(Chunk.kSize, num3 + i); j++)
 					{
-						for (int k = Math.Max(0, num4 - i); !flag && k < Math.Min(16, num4 + i); k++)
+						for (int k = Math.Max(0, num4 - i); !flag && k < Math.Min(Chunk.kSize, num4 + i); k++)
 						{
 							b = getBlockTop(j, 0, k);
 							if (b != byte.MaxValue)
@@ -147,7 +147,7 @@ public class WorldBlockFiller
 			if (flag)
 			{
 				int num5 = placeDecorationCluster(_chunk, num3, b, _yNoiseOffset, num4, dClusterProb, _deco.m_BlockValue);
-				rows -= num5;
+				budget -= num5;
 				num2 -= num5;
 			}
 			else
@@ -183,14 +183,14 @@ public class WorldBlockFiller
 				{
 					for (int k = ((_yNOffset <= 1) ? 0 : (-1)); k <= ((_yNOffset <= 1) ? 0 : 1) && _groundY + k - num2 > 0 && _groundY + k - num2 < _groundY; k++)
 					{
-						if (_x + i < 0 || _x + i >= 16 || _z + j < 0 || _z + j >= 16)
+						if (_x + i < 0 || _x + i >= Chunk.kSize || _z + j < 0 || _z + j >= Chunk.kSize)
 						{
 							continue;
 						}
 						double num3 = rand.NextDouble();
 						if (num3 < _dClusterProb)
 						{
-							BlockValue blockValue = _chunk.SetBlockRaw(_x + i, _groundY + k - num2, _z + j, _decoBlockValue);
+							_chunk.SetBlockRaw(_x + i, _groundY + k - num2, _z + j, _decoBlockValue);
 							setBlockTop(_x + i, _groundY + k - num2, _z + j, byte.MaxValue);
 							num++;
 						}
@@ -198,7 +198,7 @@ public class WorldBlockFiller
 				}
 			}
 		}
-		BlockValue blockValue2 = _chunk.SetBlockRaw(_x, _groundY - num2, _z, _decoBlockValue);
+		_chunk.SetBlockRaw(_x, _groundY - num2, _z, _decoBlockValue);
 		setBlockTop(_x, _groundY - num2, _z, byte.MaxValue);
 		// The count includes the centre block, and both budgets in placeDecoration are reduced by
 		// it.
