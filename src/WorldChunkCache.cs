@@ -120,12 +120,11 @@ public class RegionFileAccessMultipleChunks : RegionFileAccessSingleChunks
     }
     private RegionFile GetRegionFile(int x, int z, string _dir)
     {
-        Dictionary<string, Dictionary<Vector2, RegionFile>> lockObj = this.regionFiles;
         Dictionary<Vector2, RegionFile> dictionary;
         RegionFile regionFileResult;
         // Lookup and creation happen under one lock, so two callers never open two streams on the
         // same region file.
-        lock (lockObj)
+        lock (this.regionFiles)
         {
             if (!this.regionFiles.ContainsKey(_dir))
             {
@@ -251,8 +250,7 @@ public class RegionFileAccessMultipleChunks : RegionFileAccessSingleChunks
             convertedCount++;
             if (_callback != null)
             {
-                float value = (float)convertedCount / (float)fileCount;
-                _callback.Invoke(value);
+                _callback.Invoke((float)convertedCount / (float)fileCount);
             }
         }
         foreach (RegionFile regionFile in dictionary.Values)
@@ -263,8 +261,7 @@ public class RegionFileAccessMultipleChunks : RegionFileAccessSingleChunks
     }
     public override void ClearCache()
     {
-        Dictionary<string, Dictionary<Vector2, RegionFile>> lockObj = this.regionFiles;
-        lock (lockObj)
+        lock (this.regionFiles)
         {
             foreach (Dictionary<Vector2, RegionFile> regions in this.regionFiles.Values)
             {
@@ -279,8 +276,7 @@ public class RegionFileAccessMultipleChunks : RegionFileAccessSingleChunks
     }
     public override void ClearCache(Vector2[] _positionsToSkip)
     {
-        Dictionary<string, Dictionary<Vector2, RegionFile>> lockObj = this.regionFiles;
-        lock (lockObj)
+        lock (this.regionFiles)
         {
             foreach (Dictionary<Vector2, RegionFile> regions in this.regionFiles.Values)
             {
