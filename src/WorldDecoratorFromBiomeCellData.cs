@@ -15,13 +15,13 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
     /// </summary>
     private System.Random Randomizer;
     //Decoration stuff
-    private const int mapWidthFloodFill = 17;
+    private const int kBiomeMapWidth = 17;
     /// <summary>
     /// A 17x17 map indexed x + z*17, covering this chunk plus one extra column and row taken from
     /// the +X, +Z and diagonal neighbours.
     /// </summary>
-    BiomeDefinition[] biomeMap = new BiomeDefinition[mapWidthFloodFill * mapWidthFloodFill];
-    int[] idxBiomeMap = new int[mapWidthFloodFill * mapWidthFloodFill];
+    BiomeDefinition[] biomeMap = new BiomeDefinition[kBiomeMapWidth * kBiomeMapWidth];
+    int[] idxBiomeMap = new int[kBiomeMapWidth * kBiomeMapWidth];
 
 
     public WorldDecoratorFromBiomeCellData(IBiomeProvider _biomeProvider, DynamicPrefabDecorator _prefabDecorator)
@@ -49,28 +49,28 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
             return;
         }
 
-        int dawnX = _chunk.GetBlockWorldPosX(0);
-        int dawnZ = _chunk.GetBlockWorldPosZ(0);
+        int chunkWorldX = _chunk.GetBlockWorldPosX(0);
+        int chunkWorldZ = _chunk.GetBlockWorldPosZ(0);
         //Generating the BiomeMap
-        for (int x = 0; x < mapWidthFloodFill; x++)
+        for (int x = 0; x < kBiomeMapWidth; x++)
         {
-            for (int z = 0; z < mapWidthFloodFill; z++)
+            for (int z = 0; z < kBiomeMapWidth; z++)
             {
                 float normdist;
-                BiomeDefinition BiomeAtPos = biomeProvider.GetBiomeAt(dawnX + x, dawnZ + z, out normdist);
-                biomeMap[x + z * mapWidthFloodFill] = BiomeAtPos;
+                BiomeDefinition BiomeAtPos = biomeProvider.GetBiomeAt(chunkWorldX + x, chunkWorldZ + z, out normdist);
+                biomeMap[x + z * kBiomeMapWidth] = BiomeAtPos;
                 Chunk chunks = _chunk;
                 // Column or row 16 belongs to a neighbour chunk, so the terrain height is read
                 // from that chunk.
-                if (x < 16 && z < 16)
+                if (x < Chunk.kSize && z < Chunk.kSize)
                 {
                     chunks = _chunk;
                 }
-                else if (x >= 16 && z < 16)
+                else if (x >= Chunk.kSize && z < Chunk.kSize)
                 {
                     chunks = cXp1Z;
                 }
-                else if (x < 16 && z >= 16)
+                else if (x < Chunk.kSize && z >= Chunk.kSize)
                 {
                     chunks = cXZp1;
                 }
@@ -79,18 +79,18 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                     chunks = cXp1Zp1;
                 }
                 // A sub-biome index of -1 means no sub-biome; callers test for > -1.
-                int idx_subbiome = biomeProvider.GetSubBiomeIdxAt(BiomeAtPos, dawnX + x, chunks.GetTerrainHeight(World.toBlockXZ(x), World.toBlockXZ(z)), dawnZ + z, normdist); 
-                idxBiomeMap[x + z * mapWidthFloodFill] = idx_subbiome;
+                int idx_subbiome = biomeProvider.GetSubBiomeIdxAt(BiomeAtPos, chunkWorldX + x, chunks.GetTerrainHeight(World.toBlockXZ(x), World.toBlockXZ(z)), chunkWorldZ + z, normdist); 
+                idxBiomeMap[x + z * kBiomeMapWidth] = idx_subbiome;
             }
         }
 
         // Only the 16x16 own columns are decorated; the extra row and column only feed lookups.
-        for (int x = 0; x < 16; x++)
+        for (int x = 0; x < Chunk.kSize; x++)
         {
-            for (int z = 0; z < 16; z++)
+            for (int z = 0; z < Chunk.kSize; z++)
             {
-                HubCell cell = RandomWorldGenerator.Instance.GetBiomeCellByWorldPos(_world.Seed, (float)(dawnX + x), (float)(dawnZ + z), true);
-                BiomeDefinition biome = biomeMap[x + z * mapWidthFloodFill];
+                HubCell cell = RandomWorldGenerator.Instance.GetBiomeCellByWorldPos(_world.Seed, (float)(chunkWorldX + x), (float)(chunkWorldZ + z), true);
+                BiomeDefinition biome = biomeMap[x + z * kBiomeMapWidth];
                 // Note: We use the TerrainFromBiomeCellData Terrain Generator, so we stop after this if there is no biome
                 if (biome == null)
                 {
@@ -98,10 +98,10 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                 }
                 // Highway and path run before the prefab and column steps because they write the
                 // deco-allowed flags those steps read for this column.
-                ProcessHighwayCellData(_world, _chunk, dawnX, dawnZ, x, z, cell);
-                ProcessPathCellData(_world, _chunk, cXp1Z, cXZp1, cXp1Zp1, dawnX, dawnZ, x, z, cell);
-                DecorateChunkPrefabsCellData(_world, _chunk, cXp1Z, cXZp1, cXp1Zp1, chunk, dawnX, dawnZ, x, z, biome, cell);
-                DecorateChunkColumnCellData(_world, _chunk, cXp1Z, cXZp1, cXp1Zp1, dawnX, dawnZ, x, z, biome, cell);
+                ProcessHighwayCellData(_world, _chunk, chunkWorldX, chunkWorldZ, x, z, cell);
+                ProcessPathCellData(_world, _chunk, cXp1Z, cXZp1, cXp1Zp1, chunkWorldX, chunkWorldZ, x, z, cell);
+                DecorateChunkPrefabsCellData(_world, _chunk, cXp1Z, cXZp1, cXp1Zp1, chunk, chunkWorldX, chunkWorldZ, x, z, biome, cell);
+                DecorateChunkColumnCellData(_world, _chunk, cXp1Z, cXZp1, cXp1Zp1, chunkWorldX, chunkWorldZ, x, z, biome, cell);
             }
         }
     }
@@ -111,7 +111,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
     /// the deco-allowed flags and free space.
     /// </summary>
     private void DecorateChunkPrefabsCellData(World world, Chunk chunkAtLocalPos, Chunk cXp1Z, Chunk cXZp1, Chunk cXp1Zp1, Chunk chunkAtWorldPos, 
-                                int dawnChunkX, int dawnChunkZ, int localXoffset, int localZoffset, BiomeDefinition Biome, HubCell cell)
+                                int chunkWorldX, int chunkWorldZ, int localXoffset, int localZoffset, BiomeDefinition Biome, HubCell cell)
     {
         if (prefabDecorator == null)
         {
@@ -136,7 +136,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
             BiomeDefinition biomeDefinitionCave = RandomWorldGenerator.Instance.BiomeDefinitions[(byte)CustomBN.Cave];
             BiomePrefabDecoration cavedecoration = biomeDefinitionCave.m_DecoPrefabs.Count <= 0 ? null : biomeDefinitionCave.m_DecoPrefabs[this.Randomizer.Next(biomeDefinitionCave.m_DecoPrefabs.Count)];
             // cell is non-null here, because allCaves is only non-empty when cell exists.
-            List<int> caveDecoPositions = cell.GetCaveDecoPositions(dawnChunkX, dawnChunkZ, allCaves);
+            List<int> caveDecoPositions = cell.GetCaveDecoPositions(chunkWorldX, chunkWorldZ, allCaves);
             if (cavedecoration != null)
             {
                 for (int j = 0; j < caveDecoPositions.Count; j++)
@@ -157,7 +157,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                         {
                             Prefab prefab = this.prefabDecorator.GetPrefab(cavedecoration.m_sPrefabName);
                             // chunkAtLocalPos and chunkAtWorldPos are the same chunk in the only
-                            // shown call.
+                            // call.
                             prefab.CopyBlocksIntoChunk(world, chunkAtLocalPos, new Vector3i(worldPosX, localy, worldPosZ), this.Randomizer, true);
                             prefab.CopySleeperVolumes(world, new Vector3i(worldPosX, localy, worldPosZ));
                             if (prefab.StaticSpawnerTrigger > 0)
@@ -173,11 +173,11 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
         }
 
         // Surface decorations
-        int hackBiomeIdx = idxBiomeMap[localXoffset + localZoffset * mapWidthFloodFill];
+        int subBiomeIdx = idxBiomeMap[localXoffset + localZoffset * kBiomeMapWidth];
         // Surface prefabs use the sub-biome's prefab list when the column has one.
-        if (hackBiomeIdx > -1)
+        if (subBiomeIdx > -1)
         {
-            Biome = Biome.subbiomes[hackBiomeIdx];
+            Biome = Biome.subbiomes[subBiomeIdx];
         }
 
         BiomePrefabDecoration prefabDeco = Biome.m_DecoPrefabs.Count <= 0 ? null : Biome.m_DecoPrefabs[this.Randomizer.Next(Biome.m_DecoPrefabs.Count)];
@@ -199,7 +199,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
         Vector3i prefabSize = prefabModel.GetSize();
 
         // prefab real world position
-        if (localXoffset + prefabSize.x / 2 >= 16 || localZoffset + prefabSize.z / 2 >= 16)
+        if (localXoffset + prefabSize.x / 2 >= Chunk.kSize || localZoffset + prefabSize.z / 2 >= Chunk.kSize)
         {
             return;
         }
@@ -212,15 +212,15 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                 // Chunk is OOB
                 int currentx = localXoffset + x;
                 int currentz = localZoffset + z;
-                if (currentx < 16 && currentz < 16)
+                if (currentx < Chunk.kSize && currentz < Chunk.kSize)
                 {
                     chunkAtCurrentPos = chunkAtLocalPos;
                 }
-                else if (currentx >= 16 && currentz < 16)
+                else if (currentx >= Chunk.kSize && currentz < Chunk.kSize)
                 {
                     chunkAtCurrentPos = cXp1Z;
                 }
-                else if (currentx < 16 && currentz >= 16)
+                else if (currentx < Chunk.kSize && currentz >= Chunk.kSize)
                 {
                     chunkAtCurrentPos = cXZp1;
                 }
@@ -281,7 +281,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
     /// Collects cave floor, cave ceiling and surface spots in a column and places one decoration
     /// block at each, reserving the space around decorations that have a radius.
     /// </summary>
-    private void DecorateChunkColumnCellData(World world, Chunk chunkAtLocalPos,  Chunk cXp1Z, Chunk cXZp1, Chunk cXp1Zp1, int dawnChunkX, int dawnChunkZ, int localXoffset, int localZoffset, BiomeDefinition Biome, HubCell cell)
+    private void DecorateChunkColumnCellData(World world, Chunk chunkAtLocalPos,  Chunk cXp1Z, Chunk cXZp1, Chunk cXp1Zp1, int chunkWorldX, int chunkWorldZ, int localXoffset, int localZoffset, BiomeDefinition Biome, HubCell cell)
     {
         Chunk chunk = chunkAtLocalPos;
         // The cell above the topmost terrain block: the surface spot, and the top of the cave scan.
@@ -291,7 +291,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
         // id used to pick decoration there.
         List<int> yPositions = new List<int>(); //Positions of decoration to be placed
         List<byte> yPositionsBiome = new List<byte>();
-        List<CaveAbstract> allCaves = cell != null ? cell.GetCavesTopDown(new Vector2((float)(dawnChunkX + localXoffset), (float)(dawnChunkZ + localZoffset)), true) : new List<CaveAbstract>();
+        List<CaveAbstract> allCaves = cell != null ? cell.GetCavesTopDown(new Vector2((float)(chunkWorldX + localXoffset), (float)(chunkWorldZ + localZoffset)), true) : new List<CaveAbstract>();
         bool hasCaves = allCaves.Count > 0;
 
         if (hasCaves)
@@ -344,7 +344,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                         {
                             yPositions.Add(posy);
                             yPositionsBiome.Add(Biome.m_Id);
-                            chunk.SetDensity(localXoffset, posy - 1, localZoffset, -128); 
+                            chunk.SetDensity(localXoffset, posy - 1, localZoffset, MarchingCubes.DensityTerrain); 
                         }
                     }
                     
@@ -400,14 +400,14 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                 continue;
             }
             //Biome at Position with subbiome to get the right kind of decorationblocks
-            int hackBiomeIdx = idxBiomeMap[localXoffset + localZoffset * mapWidthFloodFill];
-            if (hackBiomeIdx > -1)
+            int subBiomeIdx = idxBiomeMap[localXoffset + localZoffset * kBiomeMapWidth];
+            if (subBiomeIdx > -1)
             {
                 // The sub-biome index comes from the surface column and may be out of range for
                 // the Cave or Yourland biome, hence the count check.
-                if (hackBiomeIdx < Biome.subbiomes.Count)
+                if (subBiomeIdx < Biome.subbiomes.Count)
                 {
-                    Biome = Biome.subbiomes[hackBiomeIdx];
+                    Biome = Biome.subbiomes[subBiomeIdx];
                 }
             }
 
@@ -429,7 +429,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                 // Decoration entries are rolled in list order and the first one placed ends the
                 // loop, so earlier entries take precedence. With two entries at 0.5 each, the
                 // second is placed only 0.25 of the time.
-                if ((double)this.Randomizer.NextDouble() >= Biome.m_DecoBlocks[decocount].m_Prob)
+                if (this.Randomizer.NextDouble() >= Biome.m_DecoBlocks[decocount].m_Prob)
                 {
                     continue;
                 }
@@ -443,8 +443,8 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                     // the column to column + 2*radius. This test keeps only the centre inside this
                     // chunk. With radius 2 at x 12 the centre is 14 and the square reaches x 16,
                     // which lies in the +X neighbour.
-                    if (localXoffset + MaxDecorationRadius >= 16 ||
-                        localZoffset + MaxDecorationRadius >= 16)
+                    if (localXoffset + MaxDecorationRadius >= Chunk.kSize ||
+                        localZoffset + MaxDecorationRadius >= Chunk.kSize)
                     {
                         continue;
                     }
@@ -456,25 +456,25 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                             int localx = localXoffset + MaxDecorationRadius + xDecorationOffset;
                             int localz = localZoffset + MaxDecorationRadius + zDecorationOffset;
                             Chunk chunkAtPosition = null;
-                            if (localx < 16 && localz < 16)
+                            if (localx < Chunk.kSize && localz < Chunk.kSize)
                             {
                                 chunkAtPosition = chunk;
                             }
-                            else if (localx >= 16 && localz < 16)
+                            else if (localx >= Chunk.kSize && localz < Chunk.kSize)
                             {
                                 chunkAtPosition = cXp1Z;
-                                localx -= 16;
+                                localx -= Chunk.kSize;
                             }
-                            else if (localx < 16 && localz >= 16)
+                            else if (localx < Chunk.kSize && localz >= Chunk.kSize)
                             {
                                 chunkAtPosition = cXZp1;
-                                localz -= 16;
+                                localz -= Chunk.kSize;
                             }
                             else
                             {
                                 chunkAtPosition = cXp1Zp1;
-                                localx -= 16;
-                                localz -= 16;
+                                localx -= Chunk.kSize;
+                                localz -= Chunk.kSize;
                             }
 
                             EnumDecoAllowed allowed = chunkAtPosition.GetDecoAllowedAt(localx, localz);
@@ -504,13 +504,13 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                                     break;
                                 }
                             }
-                            int worldPosXInt2x = worldPosX + MaxDecorationRadius + xDecorationOffset;
-                            int worldPosZInt2z = worldPosZ + MaxDecorationRadius + zDecorationOffset;
+                            int checkWorldX = worldPosX + MaxDecorationRadius + xDecorationOffset;
+                            int checkWorldZ = worldPosZ + MaxDecorationRadius + zDecorationOffset;
                             float normdist;
-                            BiomeDefinition BiomeAtCurrentDecorationPos = biomeProvider.GetBiomeAt(worldPosXInt2x, worldPosZInt2z, out normdist); // Get the Overlapped BiomeDefinition, NOT the mix
-                            int idx_subbiome = biomeProvider.GetSubBiomeIdxAt(BiomeAtCurrentDecorationPos, worldPosXInt2x, chunkAtPosition.GetTerrainHeight(localx, localz), worldPosZInt2z, normdist);
+                            BiomeDefinition BiomeAtCurrentDecorationPos = biomeProvider.GetBiomeAt(checkWorldX, checkWorldZ, out normdist); // Get the Overlapped BiomeDefinition, NOT the mix
+                            int idx_subbiome = biomeProvider.GetSubBiomeIdxAt(BiomeAtCurrentDecorationPos, checkWorldX, chunkAtPosition.GetTerrainHeight(localx, localz), checkWorldZ, normdist);
                             // Check if it is in the same biome and subzone
-                            if (idx_subbiome != hackBiomeIdx)
+                            if (idx_subbiome != subBiomeIdx)
                             {
                                 MaxRadiusFits = false;
                                 break;
@@ -553,15 +553,15 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                     int currentEdgeLocalX = localXoffset + MaxDecorationRadius;
                     int currentEdgeLocalZ = localZoffset + MaxDecorationRadius;
 
-                    if (currentEdgeLocalX < 16 && currentEdgeLocalZ < 16)
+                    if (currentEdgeLocalX < Chunk.kSize && currentEdgeLocalZ < Chunk.kSize)
                     {
                         newChunkForDecoration = chunk;
                     }
-                    else if (currentEdgeLocalX >= 16 && currentEdgeLocalZ < 16)
+                    else if (currentEdgeLocalX >= Chunk.kSize && currentEdgeLocalZ < Chunk.kSize)
                     {
                         newChunkForDecoration = cXp1Z;
                     }
-                    else if (currentEdgeLocalX < 16 && currentEdgeLocalZ >= 16)
+                    else if (currentEdgeLocalX < Chunk.kSize && currentEdgeLocalZ >= Chunk.kSize)
                     {
                         newChunkForDecoration = cXZp1;
                     }
@@ -588,15 +588,15 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                             currentEdgeLocalX = localXoffset + MaxDecorationRadius + x;
                             currentEdgeLocalZ = localZoffset + MaxDecorationRadius + z;
 
-                            if (currentEdgeLocalX < 16 && currentEdgeLocalZ < 16)
+                            if (currentEdgeLocalX < Chunk.kSize && currentEdgeLocalZ < Chunk.kSize)
                             {
                                 newChunkForDecoration = chunk;
                             }
-                            else if (currentEdgeLocalX >= 16 && currentEdgeLocalZ < 16)
+                            else if (currentEdgeLocalX >= Chunk.kSize && currentEdgeLocalZ < Chunk.kSize)
                             {
                                 newChunkForDecoration = cXp1Z;
                             }
-                            else if (currentEdgeLocalX < 16 && currentEdgeLocalZ >= 16)
+                            else if (currentEdgeLocalX < Chunk.kSize && currentEdgeLocalZ >= Chunk.kSize)
                             {
                                 newChunkForDecoration = cXZp1;
                             }
@@ -631,7 +631,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                 {
                     placeBlock = Block.list[placeBlock.type].OnBlockPlaced(world, 0, decorationPos, placeBlock, Randomizer);
                 }
-                BlockValue readvalue = chunkForDecoration.SetBlock(world, decorationPos.x, decorationPos.y, decorationPos.z, placeBlock);
+                chunkForDecoration.SetBlock(world, decorationPos.x, decorationPos.y, decorationPos.z, placeBlock);
                 Block block = Block.list[placeBlock.type];
                 // Terrain is snapped up around the block unless its shape omits snapping or it is
                 // itself a terrain decoration.
@@ -649,7 +649,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
     /// <summary>
     /// Limits decoration on highway lots.
     /// </summary>
-    private void ProcessHighwayCellData(World world, Chunk chunkAtLocalPos, int dawnChunkX, int dawnChunkZ, int localXoffset, int localZoffset, HubCell cell)
+    private void ProcessHighwayCellData(World world, Chunk chunkAtLocalPos, int chunkWorldX, int chunkWorldZ, int localXoffset, int localZoffset, HubCell cell)
     {
         Chunk chunk = chunkAtLocalPos;
         if (cell == null)
@@ -657,7 +657,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
             return;
         }
         HubCell.Lot lot;
-        BlockValue highwayValue = cell.GetBlockValueOnLot(new Vector2((float)(dawnChunkX + localXoffset), (float)(dawnChunkZ + localZoffset)), out lot);
+        BlockValue highwayValue = cell.GetBlockValueOnLot(new Vector2((float)(chunkWorldX + localXoffset), (float)(chunkWorldZ + localZoffset)), out lot);
         // A non-air lot block marks a highway lot, which allows only small decoration.
         if (!highwayValue.Equals(BlockValue.Air))
         {
@@ -669,14 +669,14 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
     /// Lays road and river surfaces, adds pattern blocks along paths and limits decoration near
     /// them.
     /// </summary>
-    private void ProcessPathCellData(World world, Chunk chunkAtLocalPos, Chunk cXp1Z, Chunk cXZp1, Chunk cXp1Zp1, int dawnChunkX, int dawnChunkZ, int localXoffset, int localZoffset, HubCell cell)
+    private void ProcessPathCellData(World world, Chunk chunkAtLocalPos, Chunk cXp1Z, Chunk cXZp1, Chunk cXp1Zp1, int chunkWorldX, int chunkWorldZ, int localXoffset, int localZoffset, HubCell cell)
     {
         Chunk chunk = chunkAtLocalPos;
         if (cell == null)
         {
             return;
         }
-        HubCell.PathInfo pathInfo = cell.GetPathInfoFromPoint(new Vector2((float)(dawnChunkX + localXoffset), (float)(dawnChunkZ + localZoffset)), false);
+        HubCell.PathInfo pathInfo = cell.GetPathInfoFromPoint(new Vector2((float)(chunkWorldX + localXoffset), (float)(chunkWorldZ + localZoffset)), false);
         if (pathInfo.HasData)
         {
             // distance is squared; it is compared to RadiusSqr here and square-rooted below.
@@ -698,7 +698,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                     // zero.
                     if (chunk.GetDensity(localXoffset, pathHeight, localZoffset) < 0)
                     {
-                        BlockValue readvalue = chunk.SetBlock(world, localXoffset, (int)pathHeight, localZoffset, Block.GetBlockValue("terrStoneBroken"));
+                        chunk.SetBlock(world, localXoffset, (int)pathHeight, localZoffset, Block.GetBlockValue("terrStoneBroken"));
                     }
                     poiForceElement.m_BlockValue = Block.GetBlockValue("terrStoneBroken");
                     poiForceElement.m_sBlockName = Block.list[Block.GetBlockValue("terrStoneBroken").type].GetBlockName();
@@ -708,16 +708,16 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                     // The river surface height is the full height - 0.5 + 62, truncated to a byte.
                     // With full height 3.2 it is 64, so for terrain height 60 the rows 60 to 63
                     // are filled.
-                    height = (byte)(RandomWorldGenerator.Instance.biomeProvider.GetFullHeightAt((int)(dawnChunkX + localXoffset), (int)(dawnChunkZ + localZoffset)) - 0.5f + 62f);
+                    height = (byte)(RandomWorldGenerator.Instance.biomeProvider.GetFullHeightAt(chunkWorldX + localXoffset, chunkWorldZ + localZoffset) - 0.5f + TerrainFromBiomeCellData.BaseHeight);
                     for (int h = pathHeight - 1; h < height; h++)
                     {
                         // The density is only rewritten when it differs, and every filled row gets
                         // the path material.
-                        if (chunk.GetDensity(localXoffset, h, localZoffset) != 127)
+                        if (chunk.GetDensity(localXoffset, h, localZoffset) != MarchingCubes.DensityAir)
                         {
-                            chunk.SetDensity(localXoffset, h, localZoffset, 127);
+                            chunk.SetDensity(localXoffset, h, localZoffset, MarchingCubes.DensityAir);
                         }
-                        BlockValue readvalue = chunk.SetBlock(world, localXoffset, h, localZoffset, pathInfo.path.PathMaterial);
+                        chunk.SetBlock(world, localXoffset, h, localZoffset, pathInfo.path.PathMaterial);
                     }
                     poiForceElement.m_BlockValue = pathInfo.path.PathMaterial;
                     poiForceElement.m_sBlockName = Block.list[pathInfo.path.PathMaterial.type].GetBlockName();
@@ -726,7 +726,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                 {
                     if (chunk.GetDensity(localXoffset, pathHeight, localZoffset) < 0)
                     {
-                        BlockValue readvalue = chunk.SetBlock(world, localXoffset, (int)pathHeight, localZoffset, pathInfo.path.PathMaterial);
+                        chunk.SetBlock(world, localXoffset, (int)pathHeight, localZoffset, pathInfo.path.PathMaterial);
                     }
                     poiForceElement.m_BlockValue = pathInfo.path.PathMaterial;
                     poiForceElement.m_sBlockName = Block.list[pathInfo.path.PathMaterial.type].GetBlockName();
@@ -751,7 +751,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                 //Place static Blocktype in a pattern from PoiMapElement-List
                 if (!poiForceElement.m_BlockValue.Equals(BlockValue.Air))
                 {
-                    BlockValue fireworkBlockInclSpecialtChance = poiForceElement.m_BlockValue;
+                    BlockValue surfaceBlock = poiForceElement.m_BlockValue;
                     PoiMapDecal decal = poiForceElement.GetRandomDecal(Randomizer);
                     if (decal != null)
                     {
@@ -759,24 +759,24 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                         // 0.98.
                         if (chunk.GetTerrainNormal(localXoffset, localZoffset).y > 0.98f)
                         {
-                            BlockValue checkedDecoPatternBlock = world.GetBlock(new Vector3i(dawnChunkX + localXoffset, probHeight, dawnChunkZ + localZoffset) + new Vector3i(Utils.BlockFaceToVector(decal.face)));
+                            BlockValue checkedDecoPatternBlock = world.GetBlock(new Vector3i(chunkWorldX + localXoffset, probHeight, chunkWorldZ + localZoffset) + new Vector3i(Utils.BlockFaceToVector(decal.face)));
                             // A decal is only applied when the block on the decal's face side is
                             // empty (type 0).
                             if (checkedDecoPatternBlock.type == 0)
                             {
-                                fireworkBlockInclSpecialtChance.hasdecal = true;
-                                fireworkBlockInclSpecialtChance.decalface = decal.face;
-                                fireworkBlockInclSpecialtChance.decaltex = (byte)decal.textureIndex;
+                                surfaceBlock.hasdecal = true;
+                                surfaceBlock.decalface = decal.face;
+                                surfaceBlock.decaltex = (byte)decal.textureIndex;
                             }
                         }
                     }
                     // Overwrites the top block raw at the path height. Non-terrain shapes get air
                     // density so the terrain mesh does not cover them.
-                    chunk.SetBlockRaw(localXoffset, probHeight, localZoffset, fireworkBlockInclSpecialtChance);
+                    chunk.SetBlockRaw(localXoffset, probHeight, localZoffset, surfaceBlock);
 
-                    if (!Block.list[fireworkBlockInclSpecialtChance.type].shape.IsTerrain())
+                    if (!Block.list[surfaceBlock.type].shape.IsTerrain())
                     {
-                        sbyte fakeout = chunk.SetDensity(localXoffset, probHeight, localZoffset, MarchingCubes.DensityAir);
+                        chunk.SetDensity(localXoffset, probHeight, localZoffset, MarchingCubes.DensityAir);
                     }
 
                     PoiMapBlock RandomAbove = poiForceElement.GetRandomBlockOnTop(Randomizer);
@@ -784,7 +784,7 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                     {
                         // With a nonzero offset the block is placed without checking for air
                         // above.
-                        if (RandomAbove.offset != 0 || world.GetBlock(new Vector3i(dawnChunkX + localXoffset, probHeight + 1, dawnChunkZ + localZoffset)).type == 0)
+                        if (RandomAbove.offset != 0 || world.GetBlock(new Vector3i(chunkWorldX + localXoffset, probHeight + 1, chunkWorldZ + localZoffset)).type == 0)
                         {
                             BlockValue blockAbove = RandomAbove.blockValue;
 
@@ -796,8 +796,8 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                             {
                                 // Uses the same radius rule as column decoration, but only reads
                                 // the flags and never reserves the area.
-                                if (localXoffset + MaxDecorationRadius >= 16 ||
-                                    localZoffset + MaxDecorationRadius >= 16)
+                                if (localXoffset + MaxDecorationRadius >= Chunk.kSize ||
+                                    localZoffset + MaxDecorationRadius >= Chunk.kSize)
                                 {
                                     EnoughSpace = false;
                                 }
@@ -808,25 +808,25 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                                         int localx = localXoffset + MaxDecorationRadius + xDecorationOffset;
                                         int localz = localZoffset + MaxDecorationRadius + zDecorationOffset;
                                         Chunk chunkAtPosition = null;
-                                        if (localx < 16 && localz < 16)
+                                        if (localx < Chunk.kSize && localz < Chunk.kSize)
                                         {
                                             chunkAtPosition = chunk;
                                         }
-                                        else if (localx >= 16 && localz < 16)
+                                        else if (localx >= Chunk.kSize && localz < Chunk.kSize)
                                         {
                                             chunkAtPosition = cXp1Z;
-                                            localx -= 16;
+                                            localx -= Chunk.kSize;
                                         }
-                                        else if (localx < 16 && localz >= 16)
+                                        else if (localx < Chunk.kSize && localz >= Chunk.kSize)
                                         {
                                             chunkAtPosition = cXZp1;
-                                            localz -= 16;
+                                            localz -= Chunk.kSize;
                                         }
                                         else
                                         {
                                             chunkAtPosition = cXp1Zp1;
-                                            localx -= 16;
-                                            localz -= 16;
+                                            localx -= Chunk.kSize;
+                                            localz -= Chunk.kSize;
                                         }
 
                                         EnumDecoAllowed allowed = chunkAtPosition.GetDecoAllowedAt(localx, localz);
@@ -871,11 +871,11 @@ public class WorldDecoratorFromBiomeCellData : IWorldDecorator
                                 // loot block goes through SetBlock at +1 and ignores the offset.
                                 if (blockAbove.Equals(RandomAbove.blockValue))
                                 {
-                                    BlockValue readvalue2 = chunk.SetBlockRaw(localXoffset, probHeight + 1 + RandomAbove.offset, localZoffset, blockAbove);
+                                    chunk.SetBlockRaw(localXoffset, probHeight + 1 + RandomAbove.offset, localZoffset, blockAbove);
                                 }
                                 else
                                 {
-                                    BlockValue readvalue3 = chunk.SetBlock(world, localXoffset, probHeight + 1, localZoffset, blockAbove);
+                                    chunk.SetBlock(world, localXoffset, probHeight + 1, localZoffset, blockAbove);
                                 }
                             }
                         }
