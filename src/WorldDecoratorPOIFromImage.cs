@@ -44,9 +44,9 @@ public class WorldDecoratorPOIFromImage : IWorldDecorator
 			return;
 		}
 		chunk = _chunk;
-		for (int i = 0; i < 16; i++)
+		for (int i = 0; i < Chunk.kSize; i++)
 		{
-			for (int j = 0; j < 16; j++)
+			for (int j = 0; j < Chunk.kSize; j++)
 			{
 				int blockWorldPosX = chunk.GetBlockWorldPosX(i);
 				int blockWorldPosZ = chunk.GetBlockWorldPosZ(j);
@@ -152,27 +152,27 @@ public class WorldDecoratorPOIFromImage : IWorldDecorator
 									int num3 = i + n;
 									int num4 = j + num2;
 									Chunk chunk2 = null;
-									if (num3 < 16 && num4 < 16)
+									if (num3 < Chunk.kSize && num4 < Chunk.kSize)
 									{
 										chunk2 = _chunk;
 									}
-									else if (num3 >= 16 && num4 < 16)
+									else if (num3 >= Chunk.kSize && num4 < Chunk.kSize)
 									{
 										chunk2 = cXp1Z;
 										// Cells past the edge are the neighbour's columns: 16 is its
 										// column 0, 17 its column 1.
-										num3 -= 16;
+										num3 -= Chunk.kSize;
 									}
-									else if (num3 < 16 && num4 >= 16)
+									else if (num3 < Chunk.kSize && num4 >= Chunk.kSize)
 									{
 										chunk2 = cXZp1;
-										num4 -= 16;
+										num4 -= Chunk.kSize;
 									}
 									else
 									{
 										chunk2 = cXp1Zp1;
-										num3 -= 16;
-										num4 -= 16;
+										num3 -= Chunk.kSize;
+										num4 -= Chunk.kSize;
 									}
 									BlockValue block5 = chunk2.GetBlock(num3, num + 1, num4);
 									if (block5.type != 0 && !Block.list[block5.type].blockMaterial.IsGroundCover)
@@ -197,25 +197,25 @@ public class WorldDecoratorPOIFromImage : IWorldDecorator
 									int num7 = i + num5;
 									int num8 = j + num6;
 									Chunk chunk3 = null;
-									if (num7 < 16 && num8 < 16)
+									if (num7 < Chunk.kSize && num8 < Chunk.kSize)
 									{
 										chunk3 = _chunk;
 									}
-									else if (num7 >= 16 && num8 < 16)
+									else if (num7 >= Chunk.kSize && num8 < Chunk.kSize)
 									{
 										chunk3 = cXp1Z;
-										num7 -= 16;
+										num7 -= Chunk.kSize;
 									}
-									else if (num7 < 16 && num8 >= 16)
+									else if (num7 < Chunk.kSize && num8 >= Chunk.kSize)
 									{
 										chunk3 = cXZp1;
-										num8 -= 16;
+										num8 -= Chunk.kSize;
 									}
 									else
 									{
 										chunk3 = cXp1Zp1;
-										num7 -= 16;
-										num8 -= 16;
+										num7 -= Chunk.kSize;
+										num8 -= Chunk.kSize;
 									}
 									chunk3.SetDecoAllowedAt(num7, num8, EnumDecoAllowed.NoStreetDeco);
 								}
