@@ -29,7 +29,7 @@ public class NGUIItemContextMenuLevelLoad : ContextMenuLevel
         ItemStack[] bagStacks = entityPlayer.bag.invGrid.GetItemStack();
         // Only the first 8 toolbelt slots are read, and bag stacks come before them in the
         // combined array.
-        ItemStack[] toolbeltStacks = new ItemStack[8];
+        ItemStack[] toolbeltStacks = new ItemStack[Inventory.PUBLIC_SLOTS];
         for (int i = 0; i < toolbeltStacks.Length; ++i)
         {
             toolbeltStacks[i] = entityPlayer.inventory.GetItem(i);
@@ -62,16 +62,16 @@ public class NGUIItemContextMenuLevelLoad : ContextMenuLevel
                 // The item must also have no melee, ranged or launcher action.
                 if (iClass.Groups[j].Contains("Ammo"))
                 {
-                    bool foundMelee = true;
+                    bool hasNoWeaponAction = true;
                     for (int k = 0; k < iClass.Actions.Length; ++k)
                     {
                         if (iClass.Actions[k] is ItemActionMelee || iClass.Actions[k] is ItemActionRanged || iClass.Actions[k] is ItemActionLauncher)
                         {
-                            foundMelee = false;
+                            hasNoWeaponAction = false;
                             break;
                         }
                     }
-                    if (foundMelee)
+                    if (hasNoWeaponAction)
                     {
                         // Each item type is kept once, however many stacks the player carries.
                         if (!inventoryAmmo.Contains(allItemStacks[i].itemValue.type))
