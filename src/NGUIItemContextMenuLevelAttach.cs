@@ -13,7 +13,7 @@ public class NGUIItemContextMenuLevelAttach : ContextMenuLevel
 
         // Combine inventory and bag item stacks into 1 list
         ItemStack[] bagStacks = entityPlayer.bag.invGrid.GetItemStack();
-        ItemStack[] toolbeltStacks = new ItemStack[8];
+        ItemStack[] toolbeltStacks = new ItemStack[Inventory.PUBLIC_SLOTS];
         for (int i = 0; i < toolbeltStacks.Length; ++i)
         {
             toolbeltStacks[i] = entityPlayer.inventory.GetItem(i);
