@@ -8,7 +8,7 @@ public class NGuiCharacterCreationControl : MonoBehaviour
     private UICamera myUIRef;
 
     private bool hasMouseOver;
-    private bool inTransition;
+    private bool isDragging;
 
     private Vector3 lastPosition = Vector3.zero;
 
@@ -36,19 +36,19 @@ public class NGuiCharacterCreationControl : MonoBehaviour
             return;
         }
 
-        inTransition = (myUIRef.GetMouseButton(UICamera.MouseButton.LeftButton) && hasMouseOver);
+        isDragging = (myUIRef.GetMouseButton(UICamera.MouseButton.LeftButton) && hasMouseOver);
 
         Vector2 mousePos = myUIRef.GetMousePosition();
         Vector3 currentPos = new Vector3(mousePos.x, mousePos.y);
 
         // While not dragging, lastPosition follows the mouse so a new drag starts with a zero
         // delta.
-        if (!inTransition)
+        if (!isDragging)
         {
             lastPosition = new Vector3(currentPos.x, currentPos.y);
         }
 
-        if (inTransition)
+        if (isDragging)
         {
             // Each frame's change is capped at 8 degrees either way, and moving the mouse left
             // gives a positive turn.
