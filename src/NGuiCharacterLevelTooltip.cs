@@ -3,7 +3,7 @@ using UnityEngine;
 public class NGuiCharacterLevelTooltip : MonoBehaviour 
 {	
 	private LocalPlayerUI	playerUI;
-    private bool infoBox;
+    private bool isShowingInfo;
 
 	private void Awake()
 	{
@@ -16,7 +16,7 @@ public class NGuiCharacterLevelTooltip : MonoBehaviour
     /// </summary>
     protected void OnDisable()
     {
-        if (infoBox)
+        if (isShowingInfo)
         {
             playerUI.nguiWdwInfoPopup.Hide();
         }
@@ -25,7 +25,7 @@ public class NGuiCharacterLevelTooltip : MonoBehaviour
 	protected void OnHover(bool _isOver)
 	{
         // Remembered for OnDisable, which runs without a hover-out event.
-        infoBox = _isOver;
+        isShowingInfo = _isOver;
         if (_isOver)
 		{
 			EntityPlayerLocal ep = playerUI.entityPlayer;
