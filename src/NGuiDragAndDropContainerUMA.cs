@@ -45,8 +45,8 @@ public class NGuiDragAndDropContainerUMA : MonoBehaviour
 		int k = 0;
 		// Only the equipment slot whose UISlotName matches the item's UI slot, ignoring case, can
 		// receive it; no match ends the click.
-		NGuiInvGridEquipment ditem = this.GetInvGridFromItem(this.dadItemRoot.item.GetItemStack().itemValue.type);
-		if (ditem == null)
+		NGuiInvGridEquipment equipmentGrid = this.GetInvGridFromItem(this.dadItemRoot.item.GetItemStack().itemValue.type);
+		if (equipmentGrid == null)
 		{
 			return;
 		}
@@ -67,39 +67,39 @@ public class NGuiDragAndDropContainerUMA : MonoBehaviour
             }
         }
 
-		NGuiDragAndDropItem ditem2 = GetDragAndDropItem(ditem.transform);
-		if (ditem2 != null)
+		NGuiDragAndDropItem ditem = GetDragAndDropItem(equipmentGrid.transform);
+		if (ditem != null)
 		{
-			if (ditem2.AddToItemStack(this.dadItemRoot.item.GetItemStack().itemValue, ref num))
+			if (ditem.AddToItemStack(this.dadItemRoot.item.GetItemStack().itemValue, ref num))
 			{
 				stackable = true;
-				itemstack = ditem2.GetItemStack();
+				itemstack = ditem.GetItemStack();
 			}
 		} else {
 			itemstack = new ItemStack(this.dadItemRoot.item.GetItemStack().itemValue.Clone(), num);
-			ditem.SetItemInSlot(k, itemstack);
+			equipmentGrid.SetItemInSlot(k, itemstack);
 			NGuiInvGrid.EnableSlotColliders(this.dadItemRoot, true);
 			stackable = true;
 		}
 		if (stackable)
 		{
 			this.dadItemRoot.item.DecItemStack(num);
-            ditem.OnItemAdded(k, itemstack);
+            equipmentGrid.OnItemAdded(k, itemstack);
 		} 
 		else 
 		{
 			// A failed merge swaps the held stack with the equipped one.
-			ItemStack itemstack2 = ditem2.GetItemStack();
-            ditem.OnItemRemoved(k);
-            ditem.OnItemAdded(k, this.dadItemRoot.item.GetItemStack());
-            ditem2.SetItemStack(this.dadItemRoot.item.GetItemStack());
+			ItemStack itemstack2 = ditem.GetItemStack();
+            equipmentGrid.OnItemRemoved(k);
+            equipmentGrid.OnItemAdded(k, this.dadItemRoot.item.GetItemStack());
+            ditem.SetItemStack(this.dadItemRoot.item.GetItemStack());
 			this.dadItemRoot.item.SetItemStack(itemstack2);
 		}
 		
 		UIButtonSound component = null;
-		if (ditem2 != null)
+		if (ditem != null)
 		{
-			component = ditem2.GetComponent<UIButtonSound>();
+			component = ditem.GetComponent<UIButtonSound>();
 			if (component != null)
 			{
 				NGUITools.PlaySound(component.audioClip, component.volume, component.pitch);
@@ -114,10 +114,10 @@ public class NGuiDragAndDropContainerUMA : MonoBehaviour
 	{
         for (int i = 0; i < characterWindow.EquipmentSlots.Length; i++)
         {
-            NGuiInvGridEquipment ngridequi = characterWindow.EquipmentSlots[i];
-            if (NGuiInvGridEquipment.GetUISlot(_itemType).ToLower().Equals(ngridequi.UISlotName.ToLower()))
+            NGuiInvGridEquipment slot = characterWindow.EquipmentSlots[i];
+            if (NGuiInvGridEquipment.GetUISlot(_itemType).ToLower().Equals(slot.UISlotName.ToLower()))
             {
-                return ngridequi;
+                return slot;
             }
         }
 		return null;
