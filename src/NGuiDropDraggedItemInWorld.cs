@@ -10,9 +10,9 @@ public class NGuiDropDraggedItemInWorld : MonoBehaviour
 	/// <summary>
 	/// NGUI passes false on release, so the held item drops when the button comes up.
 	/// </summary>
-	protected void OnPress(bool _bReleased)
+	protected void OnPress(bool _isDown)
 	{
-		if (!_bReleased)
+		if (!_isDown)
 		{
 			if (this.dragAndDropItemRoot.item != null)
 			{
