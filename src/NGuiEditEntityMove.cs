@@ -5,7 +5,7 @@ public class NGuiEditEntityMove : MonoBehaviour
 {
 	protected void Awake()
 	{
-		this.world = (GameManager)UnityEngine.Object.FindObjectOfType(typeof(GameManager));
+		this.gameManager = (GameManager)UnityEngine.Object.FindObjectOfType(typeof(GameManager));
 		this.checkBox = base.GetComponent<UICheckbox>();
 	}
 
@@ -83,7 +83,7 @@ public class NGuiEditEntityMove : MonoBehaviour
 		}
 	}
 
-	private GameManager world;
+	private GameManager gameManager;
 
 	private Entity entity;
 
