@@ -5,7 +5,7 @@ public class NGuiDragAndDropItemRoot : MonoBehaviour
 	protected void Awake()
 	{
 		NGuiDragAndDropItemRoot.uiRoot = this.UIRootTransform.GetComponent<UIRoot>();
-		this.mainCamera = base.GetComponentInParent<UICamera>().GetComponent<Camera>();
+		this.uiCamera = base.GetComponentInParent<UICamera>().GetComponent<Camera>();
 	}
 
 	public static float GetPixelRatioFactor(UIRoot _uiRoot)
@@ -24,7 +24,7 @@ public class NGuiDragAndDropItemRoot : MonoBehaviour
 	{
 		if (this.item != null)
 		{
-			Vector3 position = this.mainCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y - (float)this.mainCamera.pixelHeight * 0.023076924f, 0f));
+			Vector3 position = this.uiCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y - (float)this.uiCamera.pixelHeight * 0.023076924f, 0f));
 			// Keeps the dragged item a fixed three z-scale units off the root's depth, whatever
 			// the UI scale.
 			position.z = base.transform.position.z - 3f * base.transform.lossyScale.z;
@@ -42,5 +42,5 @@ public class NGuiDragAndDropItemRoot : MonoBehaviour
 
 	private static int screenHeight;
 
-	private Camera mainCamera;
+	private Camera uiCamera;
 }
