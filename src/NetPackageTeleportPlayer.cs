@@ -40,17 +40,17 @@ public class NetPackageTeleportPlayer : NetPackage
         {
             return;
         }
-        EntityPlayerLocal hitEntity = _world.GetLocalPlayer();
-        if (hitEntity != null)
+        EntityPlayerLocal player = _world.GetLocalPlayer();
+        if (player != null)
         {
-            if (!onlyIfNotFlying || !hitEntity.IsFlyMode.Value)
+            if (!onlyIfNotFlying || !player.IsFlyMode.Value)
             {
-                hitEntity.SetPosition(pos);
-                hitEntity.Respawn(RespawnType.Teleport);
+                player.SetPosition(pos);
+                player.Respawn(RespawnType.Teleport);
 
                 if (pos.y >= 0)
                 {
-                    ThreadManager.StartCoroutine(TeleportyStuckFix(hitEntity, pos.y));
+                    ThreadManager.StartCoroutine(TeleportyStuckFix(player, pos.y));
                 }
             }
         }
