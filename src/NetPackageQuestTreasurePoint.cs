@@ -6,9 +6,9 @@ public class NetPackageQuestTreasurePoint : NetPackage
     {
     }
 
-    public NetPackageQuestTreasurePoint(int _playerId, float _distance, string _questID, int posX = 0, int posY = -1, int posZ = 0)
+    public NetPackageQuestTreasurePoint(int _entityId, float _distance, string _questID, int posX = 0, int posY = -1, int posZ = 0)
     {
-        entityId = _playerId;
+        entityId = _entityId;
         distance = _distance;
         questID = _questID;
         pos = new Vector3i(posX, posY, posZ);
