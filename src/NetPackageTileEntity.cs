@@ -6,7 +6,7 @@ public class NetPackageTileEntity : NetPackage
     private byte handle;
     private byte[] bytes;
     private bool isWorld;
-    private Vector3i v;
+    private Vector3i worldPos;
     private int id;
     private int clrIdx;
     public NetPackageTileEntity()
@@ -20,7 +20,7 @@ public class NetPackageTileEntity : NetPackage
     {
         handle = _handle;
         id = _te.entityId;
-        v = _te.ToWorldPos();
+        worldPos = _te.ToWorldPos();
         isWorld = id != -1;
         clrIdx = _te.GetClrIdx();
         MemoryStream memoryStream = new MemoryStream();
@@ -44,7 +44,7 @@ public class NetPackageTileEntity : NetPackage
         else
         {
             clrIdx = (int)_br.ReadUInt16();
-            v = NetworkUtils.ReadVector3i(_br);
+            worldPos = NetworkUtils.ReadVector3i(_br);
             id = -1;
         }
         int count = (int)_br.ReadUInt16();
@@ -63,7 +63,7 @@ public class NetPackageTileEntity : NetPackage
         else
         {
             _bw.Write((ushort)this.clrIdx);
-            NetworkUtils.Write(_bw, this.v);
+            NetworkUtils.Write(_bw, this.worldPos);
         }
         _bw.Write((ushort)bytes.Length);
         _bw.Write(bytes);
@@ -76,7 +76,7 @@ public class NetPackageTileEntity : NetPackage
             return;
         }
 
-        TileEntity entity = !isWorld ? _world.GetTileEntity(this.clrIdx, this.v) : _world.GetTileEntity(this.id);
+        TileEntity entity = !isWorld ? _world.GetTileEntity(this.clrIdx, this.worldPos) : _world.GetTileEntity(this.id);
         if (entity == null)
         {
             return;
