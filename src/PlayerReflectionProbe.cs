@@ -14,17 +14,17 @@ public class PlayerReflectionProbe : MonoBehaviour
 	public int RefreshRate = 30;
 	private int renderId = -1;
 	public float fWaterDisCheck = 2f;
-	private float fSnapshotDisCheck = 1.25f;
+	private float fWaterCheckInterval = 1.25f;
 	public float updateProbeWhileEyeNearWaterFreq = 3f;
 
     /// <summary>
     /// Passed as the layer mask of the water sphere cast in Update.
     /// </summary>
-    private const int OLD_REFLECTION_RENDER_AMOUNT = 16;
+    private const int WATER_CHECK_LAYER_MASK = 16;
     /// <summary>
     /// Number of frames after a settings change during which every probe renders each frame.
     /// </summary>
-    private const int OLD_PROBE_RENDER_AMOUNT = 14;
+    private const int WARMUP_FRAME_COUNT = 14;
 
     /// <summary>
     /// These statics hold the most recently started instance, so only one player probe is expected
@@ -39,7 +39,7 @@ public class PlayerReflectionProbe : MonoBehaviour
 	private float lastWaterCheckTimestamp;
 	private float lastRenderTimestamp;
     private static Camera playerEyeCamera;
-	private static int oldProbeRenderLimiter;
+	private static int framesSinceSettingsChange;
 
     private static ReflectionProbeRefreshMode playerReflectionProbeClosedUIRefreshMode = ReflectionProbeRefreshMode.ViaScripting;
     private static ReflectionProbeRefreshMode settledRefreshMode = ReflectionProbeRefreshMode.ViaScripting;
@@ -86,14 +86,14 @@ public class PlayerReflectionProbe : MonoBehaviour
 		float time = Time.time;
 		// Checks whether water lies below the eye camera, which lowers how often the probes
 		// render.
-		if (time > lastWaterCheckTimestamp + fSnapshotDisCheck)
+		if (time > lastWaterCheckTimestamp + fWaterCheckInterval)
 		{
 			nearWater = false;
 			// The cast starts 1 m above the eye with a 0.5 m radius, so with fWaterDisCheck at 2
 			// it reaches roughly 1 m below the eye.
 			Ray ray = new Ray(playerEyeCamera.transform.position + Vector3.up, Vector3.down);
 			RaycastHit raycastHit;
-			if (Physics.SphereCast(ray, 0.5f, out raycastHit, fWaterDisCheck, OLD_REFLECTION_RENDER_AMOUNT))
+			if (Physics.SphereCast(ray, 0.5f, out raycastHit, fWaterDisCheck, WATER_CHECK_LAYER_MASK))
 			{
 				nearWater = (raycastHit.distance < float.PositiveInfinity);
 			}
@@ -108,7 +108,7 @@ public class PlayerReflectionProbe : MonoBehaviour
 		flag &= myOldReflectionProbe.enabled;
 		// Warm-up: before the first render, and for the first 14 frames after a settings change,
 		// probes refresh every frame without slicing and a render is forced.
-		if (renderId == -1 || oldProbeRenderLimiter < OLD_PROBE_RENDER_AMOUNT)
+		if (renderId == -1 || framesSinceSettingsChange < WARMUP_FRAME_COUNT)
 		{
 			for (int i = 0; i < oldPlayerReflectionProbes.Length; i++)
 			{
@@ -117,7 +117,7 @@ public class PlayerReflectionProbe : MonoBehaviour
             }
 			flag = true;
 		}
-		else if (oldProbeRenderLimiter == OLD_PROBE_RENDER_AMOUNT)
+		else if (framesSinceSettingsChange == WARMUP_FRAME_COUNT)
 		{
 			for (int j = 0; j < oldPlayerReflectionProbes.Length; j++)
 			{
@@ -125,7 +125,7 @@ public class PlayerReflectionProbe : MonoBehaviour
                 oldPlayerReflectionProbes[j].timeSlicingMode = settledTimeSlicingMode;
             }
 		}
-		oldProbeRenderLimiter++;
+		framesSinceSettingsChange++;
 		if (flag)
 		{
 			for (int k = 0; k < oldPlayerReflectionProbes.Length; k++)
@@ -153,7 +153,7 @@ public class PlayerReflectionProbe : MonoBehaviour
         }
         // Resetting these restarts the warm-up in Update, so new settings show up at once.
         me.renderId = -1;
-        oldProbeRenderLimiter = 0;
+        framesSinceSettingsChange = 0;
         myOldReflectionProbe.timeSlicingMode = ReflectionProbeTimeSlicingMode.IndividualFaces;
         playerReflectionProbeClosedUIRefreshMode = ReflectionProbeRefreshMode.ViaScripting;
         myOldReflectionProbe.refreshMode = playerReflectionProbeClosedUIRefreshMode;
