@@ -98,7 +98,7 @@ public struct PlayerStealth
                 var world = player.world;
                 // The search box is grown by the widest range. Results land in the shared static
                 // list, which is cleared afterwards.
-                var entityHeardNoise = world.GetEntitiesInBounds(typeof(EntityEnemy), BoundsUtils.ExpandBounds(player.boundingBox, strongest.range, strongest.range, strongest.range), _tmpEntityList);
+                world.GetEntitiesInBounds(typeof(EntityEnemy), BoundsUtils.ExpandBounds(player.boundingBox, strongest.range, strongest.range, strongest.range), _tmpEntityList);
                 for (int i = 0; i < _tmpEntityList.Count; i++)
                 {
                     var entity = (EntityAlive)_tmpEntityList[i];
@@ -109,10 +109,10 @@ public struct PlayerStealth
                     // volume 3) with the entity at distance 8 give volume 3.
                     for (int j = _noise.Count - 1; j >= 0; j--)
                     {
-                        var range = _noise[j];
-                        if (distance > range.range)
+                        var noise = _noise[j];
+                        if (distance > noise.range)
                             break;
-                        volume += range.volume;
+                        volume += noise.volume;
                     }
                     // entity will only notice the loudest noise
                     if (volume > entity.noisePlayerVolume)
