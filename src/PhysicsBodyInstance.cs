@@ -36,7 +36,7 @@ public class PhysicsBodyInstance
         for (int i = 0; i < m_layout.Colliders.Count; i++)
         {
             PhysicsBodyColliderConfiguration collider = m_layout.Colliders[i];
-            ParseColliderConfig(collider);
+            BindCollider(collider);
         }
     }
 
@@ -76,7 +76,7 @@ public class PhysicsBodyInstance
 	}
 
     //================================
-    void ParseColliderConfig(PhysicsBodyColliderConfiguration _conf)
+    void BindCollider(PhysicsBodyColliderConfiguration _conf)
     {
         //尝试转换成所有collider类型
         Transform colliderLink = m_modelRoot.Find(_conf.Path);
@@ -109,7 +109,7 @@ public class PhysicsBodyInstance
 			// Added only when missing, so rebinding never stacks a second component.
 			if(colliderLink.GetComponent<RootTransformRefEntity>() == null)
 			{
-				var refEntity = colliderLink.gameObject.AddComponent<RootTransformRefEntity>();
+				colliderLink.gameObject.AddComponent<RootTransformRefEntity>();
 			}
 
 
