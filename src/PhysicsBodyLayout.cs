@@ -51,7 +51,7 @@ public class PhysicsBodyLayout
         // Renaming to the current name returns false, because that key already exists.
         if (!m_allPhysicsBodyLayouts.ContainsKey(newName))
         {
-            bool removed = m_allPhysicsBodyLayouts.Remove(m_name);
+            m_allPhysicsBodyLayouts.Remove(m_name);
             m_allPhysicsBodyLayouts[newName] = this;
             m_name = newName;
             return true;
@@ -72,10 +72,10 @@ public class PhysicsBodyLayout
     //================================
     public static PhysicsBodyLayout Find(string _name)
     {
-        PhysicsBodyLayout o = null;
-        bool r = m_allPhysicsBodyLayouts.TryGetValue(_name, out o);
+        PhysicsBodyLayout layout = null;
+        m_allPhysicsBodyLayouts.TryGetValue(_name, out layout);
         // Null when no layout has that name.
-        return o;
+        return layout;
     }
 
     //================================
