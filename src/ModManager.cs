@@ -100,8 +100,8 @@ public static class ModManager
     /// </summary>
     public static IEnumerator LoadItemIcons()
     {
-        Stopwatch stopwatch = new Stopwatch();
-        stopwatch.Start();
+        Stopwatch totalWatch = new Stopwatch();
+        totalWatch.Start();
 
         GameObject go = GameObject.Find("ItemIconAtlas");
         if(go==null)
@@ -124,7 +124,7 @@ public static class ModManager
         // Keyed by file name without extension. A second PNG with the same name in any mod makes
         // Add throw, so it is logged and skipped.
         var texture2Ds = new Dictionary<string, Texture2D>();
-        var stopWatch = new MicroStopwatch(true);
+        var sliceWatch = new MicroStopwatch(true);
         for (var m = 0; m < ModManager.mods.Count; m++)
         {
             var mod = ModManager.mods.list[m];
@@ -183,10 +183,10 @@ public static class ModManager
                         // Time slicing: after more than 90 ms of work, wait one frame and restart
                         // the timer. The check runs between files, so a single slow file can still
                         // run past 90 ms.
-                        if (stopWatch.ElapsedMilliseconds > 90)
+                        if (sliceWatch.ElapsedMilliseconds > 90)
                         {
                             yield return null;
-                            stopWatch.ResetAndRestart();
+                            sliceWatch.ResetAndRestart();
                         }
                     }
                 }
@@ -219,10 +219,10 @@ public static class ModManager
             {
                 Log.Exception(ex);
             }
-            stopwatch.Stop();
+            totalWatch.Stop();
             // The time covers the whole coroutine from its start, including yielded frames, not
             // just adding sprites.
-            Log.Out("Adding additional sprites: {0} - {1} ms.", texture2Ds.Count, stopwatch.ElapsedMilliseconds);
+            Log.Out("Adding additional sprites: {0} - {1} ms.", texture2Ds.Count, totalWatch.ElapsedMilliseconds);
             yield return null;
         }
         // Runs whether or not sprites were added, always after ResetAtlas.
