@@ -17,8 +17,8 @@ public class NGuiFocusHealthGlobalOpacityChanged : MonoBehaviour
 	{
 		this.myTransform = base.gameObject.transform;
 		// Both named children must exist, or Awake throws.
-		this.sprite2 = this.myTransform.FindChild("spriteBorder").GetComponent<UISprite>();
-		this.sprite = this.myTransform.FindChild("spritePlayers").GetComponent<UISprite>();
+		this.spriteBorder = this.myTransform.FindChild("spriteBorder").GetComponent<UISprite>();
+		this.spritePlayers = this.myTransform.FindChild("spritePlayers").GetComponent<UISprite>();
 	}
 
 	protected void Update()
@@ -29,18 +29,18 @@ public class NGuiFocusHealthGlobalOpacityChanged : MonoBehaviour
 		{
 			float backgroundGlobalOpacity = this.playerUI.xui.BackgroundGlobalOpacity;
 			this.oldOpacityValue = backgroundGlobalOpacity;
-			Color color = this.sprite2.color;
-			this.sprite2.color = new Color(color.r, color.g, color.b, backgroundGlobalOpacity);
-			color = this.sprite.color;
-			this.sprite.color = new Color(color.r, color.g, color.b, backgroundGlobalOpacity);
+			Color color = this.spriteBorder.color;
+			this.spriteBorder.color = new Color(color.r, color.g, color.b, backgroundGlobalOpacity);
+			color = this.spritePlayers.color;
+			this.spritePlayers.color = new Color(color.r, color.g, color.b, backgroundGlobalOpacity);
 		}
 	}
 
 	private Transform myTransform;
 
-	private UISprite sprite2;
+	private UISprite spriteBorder;
 
-	private UISprite sprite;
+	private UISprite spritePlayers;
 
 	private LocalPlayerUI cachedPlayerUI;
 
