@@ -78,7 +78,7 @@ public class NGuiDragAndDropContainer : MonoBehaviour
 		NGuiDragAndDropItem ditem = GetDragAndDropItem(base.transform);
 
         ItemClass itemClass = ItemClass.GetForId(this.dadItemRoot.item.GetItemStack().itemValue.type);
-        int stacknumber = (int)itemClass.Stacknumber.Value;
+        int stacknumber = itemClass.Stacknumber.Value;
         // Clamps the move to the item's stack limit, e.g. 150 held with a limit of 100 places 100.
         count = count <= stacknumber ? count : stacknumber;
 
@@ -103,7 +103,7 @@ public class NGuiDragAndDropContainer : MonoBehaviour
 		}
 		else
 		{
-            // we use the previously calculated count instead of DADItemRoot.item.GetItemStack().count as there was a problem with getting a full stack after rightclicking once
+            // The new stack holds count, the clamped amount worked out above (1 on a plain right click), not the whole held stack.
 			itemstack = new ItemStack(this.dadItemRoot.item.GetItemStack().itemValue.Clone(), count);
 			// An empty slot gets a new stack of the clamped count built from a clone of the held
 			// item value.
@@ -113,7 +113,7 @@ public class NGuiDragAndDropContainer : MonoBehaviour
 		}
 		if (stackable)
 		{
-            // we use the previously calculated count instead of DADItemRoot.item.GetItemStack().count as there was a problem with getting a full stack after rightclicking once
+            // Takes count from the held stack: the clamped amount worked out above (1 on a plain right click), as AddToItemStack left it.
             this.dadItemRoot.item.DecItemStack(count);
 			this.grid.OnItemAdded(this.Index, itemstack);
 		}
@@ -156,14 +156,14 @@ public class NGuiDragAndDropContainer : MonoBehaviour
 	/// Tries the bag, then the inventory, and drops the stack at the player's position only if both
 	/// refuse it; each attempt gets its own clone.
 	/// </summary>
-	private void PlaceOrDropItem(ItemStack is2)
+	private void PlaceOrDropItem(ItemStack _stack)
 	{
 		if (this.playerUI.entityPlayer != null)
 		{
 			EntityPlayerLocal entityPlayerLocal = this.playerUI.entityPlayer;
-			if (!entityPlayerLocal.bag.AddItem(is2.Clone()) && !entityPlayerLocal.inventory.AddItem(is2.Clone()))
+			if (!entityPlayerLocal.bag.AddItem(_stack.Clone()) && !entityPlayerLocal.inventory.AddItem(_stack.Clone()))
 			{
-				GameManager.Instance.ItemDropServer(is2.Clone(), entityPlayerLocal.GetPosition(), new Vector3(0.5f, 0f, 0.5f), entityPlayerLocal.entityId, 60f, false);
+				GameManager.Instance.ItemDropServer(_stack.Clone(), entityPlayerLocal.GetPosition(), new Vector3(0.5f, 0f, 0.5f), entityPlayerLocal.entityId, 60f, false);
 				Manager.PlayInsidePlayerHead("itemdropped", 0u);
 			}
 		}
