@@ -123,10 +123,9 @@ public class LocalPlayerCamera : MonoBehaviour
 	}
 
 	/// <summary>
-	/// True for cameras under a LocalPlayer. This is not the same as the primaryPlayerCamera field,
-	/// which only the first of them gets.
+	/// True for cameras under a LocalPlayer.
 	/// </summary>
-	private bool isPrimaryPlayerCamera()
+	private bool isPlayerCamera()
 	{
 		return (Object)m_cachedLocalPlayer != (Object)null;
 	}
@@ -158,7 +157,7 @@ public class LocalPlayerCamera : MonoBehaviour
 	{
 		// Cameras added by LocalPlayer.Awake enable before their playerUI is set, and this check
 		// skips them.
-		if (!isPrimaryPlayerCamera())
+		if (!isPlayerCamera())
 		{
 			playerUI.UpdateChildCameraIndices();
 		}
@@ -192,7 +191,7 @@ public class LocalPlayerCamera : MonoBehaviour
 		{
 			_camera.enabled = true;
 			_camera.rect = cameraPresets[cameraPresetIndex];
-			if (isPrimaryPlayerCamera())
+			if (isPlayerCamera())
 			{
 				// Only player cameras get the per-layout field of view, which is also kept as the
 				// new default.
