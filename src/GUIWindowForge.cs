@@ -24,7 +24,7 @@ public class GUIWindowForge : GUIWindow
 		// Sound comes from the block centre: its world position plus half a unit on each axis.
 		Audio.Manager.BroadcastPlayByLocalPlayer(this.m_TEForge.ToWorldPos().ToVector3() + Vector3.one * 0.5f, "furnaceOpen");
 		this.SetTileEntityForgeToGrids(this.m_TEForge);
-		Transform transform = this.nguiWindowManager.Open(EnumNGUIWindow.Forge);
+		this.nguiWindowManager.Open(EnumNGUIWindow.Forge);
 		this.windowManager.OpenBag(false);
 	}
 
