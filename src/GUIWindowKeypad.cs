@@ -13,7 +13,7 @@ public class GUIWindowKeypad : GUIWindow
 
 	public override void OnOpen()
 	{
-		Transform transform = this.nguiWindowManager.Open(EnumNGUIWindow.Keypad);
+		this.nguiWindowManager.Open(EnumNGUIWindow.Keypad);
 	}
 
 	public override void OnClose()
