@@ -18,7 +18,7 @@ public class GUIWindowNGUI : GUIWindow
 
 	public override void OnOpen()
 	{
-		Transform transform = this.nguiWindowManager.Open(this.nguiEnum);
+		this.nguiWindowManager.Open(this.nguiEnum);
 	}
 
 	public override void OnClose()
