@@ -113,11 +113,11 @@ public class GUIWindowCampfire : GUIWindow
 
         if (!gameManager.IsEditMode())
         {
-            Transform campfireWindow = nguiWindowManager.Open(EnumNGUIWindow.Campfire);
+            nguiWindowManager.Open(EnumNGUIWindow.Campfire);
         }
         else
         {
-            Transform campfireEditorWindow = nguiWindowManager.Open(EnumNGUIWindow.CampfireEditor);
+            nguiWindowManager.Open(EnumNGUIWindow.CampfireEditor);
         }
 
         windowManager.OpenBag(false);
@@ -194,8 +194,7 @@ public class GUIWindowCampfire : GUIWindow
         }
 
         // The unlock runs last, after the grids are unbound and the windows closed.
-        var vec = tileEntity.ToWorldPos();
-        gameManager.TEUnlockServer(tileEntity.GetClrIdx(), vec, tileEntity.entityId);
+        gameManager.TEUnlockServer(tileEntity.GetClrIdx(), tileEntity.ToWorldPos(), tileEntity.entityId);
 
         windowManager.CloseBag();
     }
