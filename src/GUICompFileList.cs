@@ -12,7 +12,7 @@ public class GUICompFileList : GUIComp
 
     private GUICompList filesList;
 
-    private string addExtension;
+    private string extension;
 
     private string ignorePrefix;
     private string directory;
@@ -25,7 +25,7 @@ public class GUICompFileList : GUIComp
     public GUICompFileList(string _addExtension, string _ignorePrefix, string _directoy, Rect _rect)
     {
         rect = _rect;
-        addExtension = _addExtension;
+        extension = _addExtension;
         ignorePrefix = _ignorePrefix;
         directory = _directoy;
         UpdateLevels();
@@ -61,7 +61,7 @@ public class GUICompFileList : GUIComp
 
     public void SelectEntry(string _entry)
     {
-        bool b = this.filesList.SelectEntry(_entry);
+        this.filesList.SelectEntry(_entry);
     }
 
     public void Unselect()
@@ -76,7 +76,7 @@ public class GUICompFileList : GUIComp
     public void UpdateLevels()
     {
         System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-        foreach (object obj in Utils.GetDirectory(this.directory, "*" + this.addExtension))
+        foreach (object obj in Utils.GetDirectory(this.directory, "*" + this.extension))
         {
             string name;
             // Web player entries are Unity objects. All others are FileInfo.
@@ -96,7 +96,7 @@ public class GUICompFileList : GUIComp
                     continue;
                 }
             }
-            list.Add(Utils.RemoveExtension(name, this.addExtension));
+            list.Add(Utils.RemoveExtension(name, this.extension));
         }
         this.names = list.ToArray();
         string[] names = this.names;
