@@ -8,7 +8,7 @@ public class ItemActionEntryMarkdown : BaseItemActionEntry
 	public ItemActionEntryMarkdown(XUiController _controller)
 		: base(_controller, "", "ui_game_symbol_sale", GamepadShortCut.None, "", "ui_denied")
 	{
-		string @string = GamePrefs.GetString(EnumGamePrefs.PlayerId);
+		string playerId = GamePrefs.GetString(EnumGamePrefs.PlayerId);
 		// The label always gets 20 as its format argument.
 		ActionName = string.Format(Localization.Get("xuiTraderDecreasePriceLabel"), 20);
 		if (controller.xui.Trader.TraderTileEntity is TileEntityVendingMachine)
@@ -17,7 +17,7 @@ public class ItemActionEntryMarkdown : BaseItemActionEntry
 			bool rentable = controller.xui.Trader.Trader.TraderInfo.Rentable;
 			// True only for a player-owned or rentable vending machine whose allowed users include
 			// the local player's id.
-			isOwnerOrRenter = (playerOwned || rentable) && (controller.xui.Trader.TraderTileEntity as TileEntityVendingMachine).IsUserAllowed(@string);
+			isOwnerOrRenter = (playerOwned || rentable) && (controller.xui.Trader.TraderTileEntity as TileEntityVendingMachine).IsUserAllowed(playerId);
 		}
 		else
 		{
