@@ -8,7 +8,7 @@ public class ItemActionEntryMarkup : BaseItemActionEntry
 	public ItemActionEntryMarkup(XUiController _controller)
 		: base(_controller, "", "ui_icon_op_cog", GamepadShortCut.None, "", "ui_denied")
 	{
-		string @string = GamePrefs.GetString(EnumGamePrefs.PlayerId);
+		string playerId = GamePrefs.GetString(EnumGamePrefs.PlayerId);
 		// The label is the increase-price text, with the 20% step.
 		ActionName = string.Format(Localization.Get("xuiTraderIncreasePriceLabel"), 20);
 		if (controller.xui.Trader.TraderTileEntity is TileEntityVendingMachine)
@@ -17,7 +17,7 @@ public class ItemActionEntryMarkup : BaseItemActionEntry
 			bool rentable = controller.xui.Trader.Trader.TraderInfo.Rentable;
 			// True only for a player-owned or rentable vending machine that allows the local
 			// player's id.
-			isOwnerOrRenter = (playerOwned || rentable) && (controller.xui.Trader.TraderTileEntity as TileEntityVendingMachine).IsUserAllowed(@string);
+			isOwnerOrRenter = (playerOwned || rentable) && (controller.xui.Trader.TraderTileEntity as TileEntityVendingMachine).IsUserAllowed(playerId);
 		}
 		else
 		{
