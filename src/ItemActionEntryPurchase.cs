@@ -12,12 +12,12 @@ public class ItemActionEntryPurchase : BaseItemActionEntry
 	public ItemActionEntryPurchase(XUiController _controller)
 		: base(_controller, "xuiPurchase", "ui_game_symbol_shopping_cart", GamepadShortCut.None, "", "ui_denied")
 	{
-		string @string = GamePrefs.GetString(EnumGamePrefs.PlayerId);
+		string playerId = GamePrefs.GetString(EnumGamePrefs.PlayerId);
 		if (controller.xui.Trader.TraderTileEntity is TileEntityVendingMachine)
 		{
 			bool playerOwned = controller.xui.Trader.Trader.TraderInfo.PlayerOwned;
 			bool rentable = controller.xui.Trader.Trader.TraderInfo.Rentable;
-			isOwnerOrRenter = (playerOwned || rentable) && (controller.xui.Trader.TraderTileEntity as TileEntityVendingMachine).IsUserAllowed(@string);
+			isOwnerOrRenter = (playerOwned || rentable) && (controller.xui.Trader.TraderTileEntity as TileEntityVendingMachine).IsUserAllowed(playerId);
 		}
 		else
 		{
@@ -74,7 +74,7 @@ public class ItemActionEntryPurchase : BaseItemActionEntry
 		{
 			GameManager.ShowTooltip(xUi.playerUI.entityPlayer, string.Format(Localization.Get("xuiTraderPurchaseMultOf"), num3));
 			num -= num4;
-			((XUiC_TraderItemEntry)(object)base.ItemController).InfoWindow.BuySellCounter.Count = num;
+			((XUiC_TraderItemEntry)base.ItemController).InfoWindow.BuySellCounter.Count = num;
 			Audio.Manager.PlayInsidePlayerHead("ui_denied");
 			return;
 		}
@@ -86,12 +86,12 @@ public class ItemActionEntryPurchase : BaseItemActionEntry
 				ItemStack item2 = ((XUiC_TraderItemEntry)base.ItemController).Item;
 				item2.count -= num;
 				((XUiC_TraderItemEntry)base.ItemController).InfoWindow.BuySellCounter.MaxCount -= num;
-				((XUiC_TraderItemEntry)(object)base.ItemController).Refresh();
+				((XUiC_TraderItemEntry)base.ItemController).Refresh();
 				// An emptied slot is removed from stock together with its markup.
 				if (item2.count == 0)
 				{
 					base.ItemController.xui.Trader.Trader.PrimaryInventory.Remove(item2);
-					base.ItemController.xui.Trader.Trader.RemoveMarkup(((XUiC_TraderItemEntry)(object)base.ItemController).SlotIndex);
+					base.ItemController.xui.Trader.Trader.RemoveMarkup(((XUiC_TraderItemEntry)base.ItemController).SlotIndex);
 				}
 				Audio.Manager.PlayInsidePlayerHead("ui_trader_sell");
 			}
@@ -113,11 +113,11 @@ public class ItemActionEntryPurchase : BaseItemActionEntry
 					ItemStack item4 = ((XUiC_TraderItemEntry)base.ItemController).Item;
 					item4.count -= num;
 					((XUiC_TraderItemEntry)base.ItemController).InfoWindow.BuySellCounter.MaxCount -= num;
-					((XUiC_TraderItemEntry)(object)base.ItemController).Refresh();
+					((XUiC_TraderItemEntry)base.ItemController).Refresh();
 					if (item4.count == 0)
 					{
 						base.ItemController.xui.Trader.Trader.PrimaryInventory.Remove(item4);
-						base.ItemController.xui.Trader.Trader.RemoveMarkup(((XUiC_TraderItemEntry)(object)base.ItemController).SlotIndex);
+						base.ItemController.xui.Trader.Trader.RemoveMarkup(((XUiC_TraderItemEntry)base.ItemController).SlotIndex);
 					}
 					if ((UnityEngine.Object)base.ItemController.xui.Trader.TraderEntity != (UnityEngine.Object)null)
 					{
@@ -127,7 +127,7 @@ public class ItemActionEntryPurchase : BaseItemActionEntry
 						{
 							// Trading experience equals the price with a floor of 1, so a free
 							// item still gives 1.
-							int value = Math.Max(Convert.ToInt32(buyPrice), 1);
+							int value = Math.Max(buyPrice, 1);
 							skillByName.AddExperience(value);
 						}
 						Audio.Manager.PlayInsidePlayerHead("fallDamage_lavaLand_short");
