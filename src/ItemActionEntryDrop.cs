@@ -17,7 +17,7 @@ public class ItemActionEntryDrop : BaseItemActionEntry
 		{
 			LocalPlayerUI playerUI = base.ItemController.xui.playerUI;
 			NGUIWindowManager nguiWindowManager = playerUI.nguiWindowManager;
-			XUiC_ItemStack xUiC_ItemStack = (XUiC_ItemStack)(object)base.ItemController;
+			XUiC_ItemStack xUiC_ItemStack = (XUiC_ItemStack)base.ItemController;
 			XUiC_CollectedItemList collectedItemList = base.ItemController.xui.CollectedItemList;
 			collectedItemList.RemoveItemStack(xUiC_ItemStack.ItemStack);
 			// The drop position is near the player rather than exact, and the remove delay is 60.
