@@ -22,7 +22,7 @@ public class ItemActionEntryEquip : BaseItemActionEntry
 		Inventory toolbelt = playerInventory.Toolbelt;
 		int focusedItemIdx = playerInventory.Toolbelt.GetFocusedItemIdx();
 		ItemStack itemStack = playerInventory.Toolbelt.GetItem(focusedItemIdx).Clone();
-		ItemStack itemStack2 = ((XUiC_ItemStack)(object)base.ItemController).ItemStack.Clone();
+		ItemStack itemStack2 = ((XUiC_ItemStack)base.ItemController).ItemStack.Clone();
 		if (xUi.AssembleItem.CurrentItemStackController != null)
 		{
 			XUiC_ItemStack currentItemStackController = xUi.AssembleItem.CurrentItemStackController;
@@ -40,7 +40,7 @@ public class ItemActionEntryEquip : BaseItemActionEntry
 			// beside the player.
 			toolbelt.SetItem(focusedItemIdx, new ItemStack(new ItemValue(1), int.MaxValue));
 			toolbelt.OnUpdate();
-			((XUiC_ItemStack)(object)base.ItemController).ItemStack = ItemStack.Empty.Clone();
+			((XUiC_ItemStack)base.ItemController).ItemStack = ItemStack.Empty.Clone();
 			if (!xUi.PlayerInventory.AddItem(itemStack))
 			{
 				GameManager.Instance.ItemDropServer(itemStack, directEntity.GetPosition(), new Vector3(0.5f, 0f, 0.5f));
