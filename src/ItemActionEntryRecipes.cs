@@ -42,11 +42,11 @@ public class ItemActionEntryRecipes : BaseItemActionEntry
 		ItemStack itemStack = ItemStack.Empty.Clone();
 		if (base.ItemController is XUiC_ItemStack)
 		{
-			itemStack = ((XUiC_ItemStack)(object)base.ItemController).ItemStack;
+			itemStack = ((XUiC_ItemStack)base.ItemController).ItemStack;
 		}
 		else if (base.ItemController is XUiC_CreativeStack)
 		{
-			itemStack = ((XUiC_CreativeStack)(object)base.ItemController).ItemStack;
+			itemStack = ((XUiC_CreativeStack)base.ItemController).ItemStack;
 		}
 		// If no recipe list can be found even after opening the window, nothing is searched.
 		if (xUiC_RecipeList != null)
