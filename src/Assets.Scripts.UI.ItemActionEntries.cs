@@ -7,8 +7,7 @@ public class ItemActionEntryUse : BaseItemActionEntry
 	public ItemActionEntryUse(XUiController controller, ItemActionEntryUse.ConsumeType consumeType) : base(controller, string.Empty, string.Empty, BaseItemActionEntry.GamepadShortCut.DPadLeft, "itemActionEat", "ui_denied")
 	{
 		this.consumeType = consumeType;
-		ItemActionEntryUse.ConsumeType consumeType2 = consumeType;
-		switch (consumeType2)
+		switch (consumeType)
 		{
 		case ItemActionEntryUse.ConsumeType.Drink:
 			this.ActionName = Localization.Get("xuiDrink", string.Empty);
@@ -241,7 +240,7 @@ public class ItemActionEntryUse : BaseItemActionEntry
 		else
 		{
 			// Quests lock the slot with QuestLock and give the stack to the offer window; other
-			// types use HiddenLock, which decInventoryLater clears.
+			// types use HiddenLock, which clearUseSlotLater clears.
 			itemController.HiddenLock = true;
 		}
 		// Saved before slot 8 takes focus, so OnTimerCompleted can hand focus and holding back to
@@ -291,10 +290,10 @@ public class ItemActionEntryUse : BaseItemActionEntry
 		toolbelt.SetFocusedItemIdx(this.previousFocusedItemIdx);
 		toolbelt.SetHoldingItemIdx(this.previousFocusedItemIdx);
 		toolbelt.OnUpdate();
-		Coroutine routine = GameManager.Instance.StartCoroutine(this.decInventoryLater(toolbelt));
+		GameManager.Instance.StartCoroutine(this.clearUseSlotLater(toolbelt));
 	}
 
-	protected IEnumerator decInventoryLater(Inventory inventory)
+	protected IEnumerator clearUseSlotLater(Inventory inventory)
 	{
 		// Slot 8 is emptied 0.25 s after focus and holding have been restored in OnTimerCompleted.
 		yield return new WaitForSeconds(0.25f);
