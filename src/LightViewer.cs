@@ -63,11 +63,11 @@ public class LightViewer : MonoBehaviour
 	private Dictionary<Light, bool> disabled_ = new Dictionary<Light, bool>();
 	public void TurnOnAllLights()
 	{
-		foreach (var _items in disabled_)
+		foreach (var entry in disabled_)
 		{
 			// Lights destroyed since they were switched off compare equal to null and are skipped.
-			if (_items.Key != null)
-				_items.Key.enabled = _items.Value;
+			if (entry.Key != null)
+				entry.Key.enabled = entry.Value;
 		}
 		disabled_.Clear();
 	}
@@ -165,17 +165,17 @@ public class LightViewer : MonoBehaviour
 			{
 				if (pointShadow_lights_[i].type == LightType.Directional) continue;
 
-				GameObject _gangle = GameObject.Instantiate(spotRange_) as GameObject;
+				GameObject gizmo = GameObject.Instantiate(spotRange_) as GameObject;
 
-				_gangle.transform.position = pointShadow_lights_[i].transform.position;
+				gizmo.transform.position = pointShadow_lights_[i].transform.position;
 				// Range is a radius, so the scale doubles it: range 5 gives scale 10.
-				_gangle.transform.localScale = Vector3.one * pointShadow_lights_[i].range * 2;
-				_gangle.transform.parent = GameManager.Instance.gameObject.transform;
+				gizmo.transform.localScale = Vector3.one * pointShadow_lights_[i].range * 2;
+				gizmo.transform.parent = GameManager.Instance.gameObject.transform;
 				// Sorting orders fall in bands. With 4 lights here: range 0-3, spot 4-7, wall
 				// 8-11, and the second list starts at 12.
-				_gangle.GetComponent<Renderer>().sortingOrder = i;
+				gizmo.GetComponent<Renderer>().sortingOrder = i;
 				
-				objects_.Add(_gangle);
+				objects_.Add(gizmo);
 
 				// Switched-off lights show only their range sphere.
 				if (pointShadow_lights_[i].enabled)
@@ -185,21 +185,21 @@ public class LightViewer : MonoBehaviour
 					// The camera counts as inside only when strictly closer than the range, which
 					// picks the other prefab.
 					bool isIn = campos.magnitude < pointShadow_lights_[i].range;
-					_gangle = GameObject.Instantiate(isIn ? spotNoshadow_spot_ : spotShadow_spot_) as GameObject;
+					gizmo = GameObject.Instantiate(isIn ? spotNoshadow_spot_ : spotShadow_spot_) as GameObject;
 					
-					_gangle.transform.position = pointShadow_lights_[i].transform.position;
-					_gangle.transform.localScale = Vector3.one * pointShadow_lights_[i].range * 2;
-					_gangle.transform.parent = GameManager.Instance.gameObject.transform;
-					_gangle.GetComponent<Renderer>().sortingOrder = i + pointShadow_lights_.Count;
-					objects_.Add(_gangle);
+					gizmo.transform.position = pointShadow_lights_[i].transform.position;
+					gizmo.transform.localScale = Vector3.one * pointShadow_lights_[i].range * 2;
+					gizmo.transform.parent = GameManager.Instance.gameObject.transform;
+					gizmo.GetComponent<Renderer>().sortingOrder = i + pointShadow_lights_.Count;
+					objects_.Add(gizmo);
 
-					_gangle = GameObject.Instantiate(isIn ? spotNoshadow_wall_ : spotShadow_wall_) as GameObject;
+					gizmo = GameObject.Instantiate(isIn ? spotNoshadow_wall_ : spotShadow_wall_) as GameObject;
 					
-					_gangle.transform.position = pointShadow_lights_[i].transform.position;
-					_gangle.transform.localScale = Vector3.one * pointShadow_lights_[i].range * 2;
-					_gangle.transform.parent = GameManager.Instance.gameObject.transform;
-					_gangle.GetComponent<Renderer>().sortingOrder = i + pointShadow_lights_.Count * 2;
-					objects_.Add(_gangle);
+					gizmo.transform.position = pointShadow_lights_[i].transform.position;
+					gizmo.transform.localScale = Vector3.one * pointShadow_lights_[i].range * 2;
+					gizmo.transform.parent = GameManager.Instance.gameObject.transform;
+					gizmo.GetComponent<Renderer>().sortingOrder = i + pointShadow_lights_.Count * 2;
+					objects_.Add(gizmo);
 				}
 			}
 
@@ -207,13 +207,13 @@ public class LightViewer : MonoBehaviour
 			{
 				if (pointNoshadow_lights_[i].type == LightType.Directional) continue;
 
-				GameObject _gangle = GameObject.Instantiate(spotRange_) as GameObject;
+				GameObject gizmo = GameObject.Instantiate(spotRange_) as GameObject;
 
-				_gangle.transform.position = pointNoshadow_lights_[i].transform.position;
-				_gangle.transform.localScale = Vector3.one * pointNoshadow_lights_[i].range * 2;
-				_gangle.transform.parent = GameManager.Instance.gameObject.transform;
-				_gangle.GetComponent<Renderer>().sortingOrder = i + pointShadow_lights_.Count * 3;
-				objects_.Add(_gangle);
+				gizmo.transform.position = pointNoshadow_lights_[i].transform.position;
+				gizmo.transform.localScale = Vector3.one * pointNoshadow_lights_[i].range * 2;
+				gizmo.transform.parent = GameManager.Instance.gameObject.transform;
+				gizmo.GetComponent<Renderer>().sortingOrder = i + pointShadow_lights_.Count * 3;
+				objects_.Add(gizmo);
 
 
 				if (pointNoshadow_lights_[i].enabled)
@@ -221,22 +221,22 @@ public class LightViewer : MonoBehaviour
 					//Directional relative to Camera.main.transform.position - center
 					Vector3 campos = Camera.main.transform.position - pointNoshadow_lights_[i].transform.position;
 					bool isIn = campos.magnitude < pointNoshadow_lights_[i].range;
-					_gangle = GameObject.Instantiate(isIn ? spotNoshadow_spot_ : spotShadow_spot_) as GameObject;
+					gizmo = GameObject.Instantiate(isIn ? spotNoshadow_spot_ : spotShadow_spot_) as GameObject;
 					
-					_gangle.transform.position = pointNoshadow_lights_[i].transform.position;
-					_gangle.transform.localScale = Vector3.one * pointNoshadow_lights_[i].range * 2;
-					_gangle.transform.parent = GameManager.Instance.gameObject.transform;
-					_gangle.GetComponent<Renderer>().sortingOrder = i + pointNoshadow_lights_.Count + pointShadow_lights_.Count * 3;
-					objects_.Add(_gangle);
+					gizmo.transform.position = pointNoshadow_lights_[i].transform.position;
+					gizmo.transform.localScale = Vector3.one * pointNoshadow_lights_[i].range * 2;
+					gizmo.transform.parent = GameManager.Instance.gameObject.transform;
+					gizmo.GetComponent<Renderer>().sortingOrder = i + pointNoshadow_lights_.Count + pointShadow_lights_.Count * 3;
+					objects_.Add(gizmo);
 
 					// The same choice as the spot's: inside the range the no-shadow arrow.
-					_gangle = GameObject.Instantiate(isIn ? spotNoshadow_arrow_ : spotShadow_arrow_) as GameObject;
+					gizmo = GameObject.Instantiate(isIn ? spotNoshadow_arrow_ : spotShadow_arrow_) as GameObject;
 					
-					_gangle.transform.position = pointNoshadow_lights_[i].transform.position;
-					_gangle.transform.localScale = Vector3.one * pointNoshadow_lights_[i].range * 2;
-					_gangle.transform.parent = GameManager.Instance.gameObject.transform;
-					_gangle.GetComponent<Renderer>().sortingOrder = i + pointNoshadow_lights_.Count * 2 + pointShadow_lights_.Count * 3;
-					objects_.Add(_gangle);
+					gizmo.transform.position = pointNoshadow_lights_[i].transform.position;
+					gizmo.transform.localScale = Vector3.one * pointNoshadow_lights_[i].range * 2;
+					gizmo.transform.parent = GameManager.Instance.gameObject.transform;
+					gizmo.GetComponent<Renderer>().sortingOrder = i + pointNoshadow_lights_.Count * 2 + pointShadow_lights_.Count * 3;
+					objects_.Add(gizmo);
 				}
 
 
