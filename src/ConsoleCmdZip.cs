@@ -50,21 +50,21 @@ public class ConsoleCmdZip : ConsoleCmdAbstract
 				return;
 		}
 
-		string validKey = "~";
+		string value = "~";
 
 		if(_params.Count > 1) 
         {
-			validKey = _params[1];
+			value = _params[1];
 		}
 
 		// Only "cmdkey" and "zoomkey" are recognised. Any other key name is ignored silently.
 		if(_params[0].ToLower().Equals("cmdkey")) 
         {
-			ZiplineManager.cmdKey = validKey;
+			ZiplineManager.cmdKey = value;
 			return;
 		} else if(_params[0].ToLower().Equals("zoomkey")) 
         {
-			ZiplineManager.zoomKey = validKey;
+			ZiplineManager.zoomKey = value;
 			return;
 		}
 	}
