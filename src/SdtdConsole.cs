@@ -13,7 +13,7 @@ public class SdtdConsole : SingletonMonoBehaviour<SdtdConsole>
     private List<IConsoleCommand> commands = new List<IConsoleCommand>();
     private List<SdtdConsole.CommandEntry> registeredCommands = new List<SdtdConsole.CommandEntry>();
     private List<IConsoleServer> servers = new List<IConsoleServer>();
-    private List<SdtdConsole.LogEntry> storedCommands = new List<SdtdConsole.LogEntry>();
+    private List<SdtdConsole.QueuedCommand> storedCommands = new List<SdtdConsole.QueuedCommand>();
     private List<string> output = new List<string>();
     private ReadOnlyCollection<IConsoleCommand> readOnlyCommands;
     /// <summary>
@@ -69,7 +69,7 @@ public class SdtdConsole : SingletonMonoBehaviour<SdtdConsole>
         // When the queue is empty this returns without taking the lock.
         if (this.storedCommands.Count <= 0)
             return;
-        List<SdtdConsole.LogEntry> storedCommands = this.storedCommands;
+        List<SdtdConsole.QueuedCommand> storedCommands = this.storedCommands;
         Monitor.Enter(storedCommands);
         try
         {
@@ -217,8 +217,8 @@ public class SdtdConsole : SingletonMonoBehaviour<SdtdConsole>
 
     public void ExecuteAsync(string _command, IConsoleConnection _sender)
     {
-        SdtdConsole.LogEntry logEntry = new SdtdConsole.LogEntry(_command, _sender);
-        List<SdtdConsole.LogEntry> storedCommands = this.storedCommands;
+        SdtdConsole.QueuedCommand logEntry = new SdtdConsole.QueuedCommand(_command, _sender);
+        List<SdtdConsole.QueuedCommand> storedCommands = this.storedCommands;
         // Connection threads add entries here while Update removes them, so both sides take the
         // same lock.
         Monitor.Enter(storedCommands);
@@ -351,12 +351,12 @@ public class SdtdConsole : SingletonMonoBehaviour<SdtdConsole>
         return stringList;
     }
 
-    private class LogEntry
+    private class QueuedCommand
     {
         public string Command;
         public IConsoleConnection Sender;
 
-        public LogEntry(string _command, IConsoleConnection _sender)
+        public QueuedCommand(string _command, IConsoleConnection _sender)
         {
             this.Command = _command;
             this.Sender = _sender;
