@@ -74,7 +74,7 @@ public class TaskManager
 				task.completeAction();
 				// The count drops only after the callback runs, so the group stays pending until
 				// then.
-				TaskManager.UpRef(task);
+				TaskManager.Release(task);
 			}
 		});
 	}
@@ -94,15 +94,15 @@ public class TaskManager
 		TaskWrapper taskWrapper = new TaskWrapper(TaskManager.rootGroup, _execute, _complete);
 		// The count goes up before the task is queued, so Pending cannot read false before the
 		// worker starts.
-		TaskManager.DownRef(taskWrapper);
-		ThreadManager.TaskInfo binding = ThreadManager.AddSingleTask(new ThreadManager.TaskFunctionDelegate(TaskManager.Task__), taskWrapper, null, false);
+		TaskManager.AddRef(taskWrapper);
+		ThreadManager.AddSingleTask(new ThreadManager.TaskFunctionDelegate(TaskManager.RunTask), taskWrapper, null, false);
 	}
 
 	public static void Schedule(TaskGroup _group, Action _execute, Action _complete)
 	{
 		TaskWrapper taskWrapper = new TaskWrapper(_group, _execute, _complete);
-		TaskManager.DownRef(taskWrapper);
-		ThreadManager.TaskInfo binding = ThreadManager.AddSingleTaskSafe(new ThreadManager.TaskFunctionDelegate(TaskManager.Task__), taskWrapper, null, false);
+		TaskManager.AddRef(taskWrapper);
+		ThreadManager.AddSingleTaskSafe(new ThreadManager.TaskFunctionDelegate(TaskManager.RunTask), taskWrapper, null, false);
 	}
 
 	public static void WaitOnGroup(TaskGroup _group)
@@ -121,7 +121,7 @@ public class TaskManager
 		}
 	}
 
-	private static void Task__(ThreadManager.TaskInfo _taskInfo)
+	private static void RunTask(ThreadManager.TaskInfo _taskInfo)
 	{
 		TaskWrapper taskWrapper = _taskInfo.parameter as TaskWrapper;
 		try
@@ -130,7 +130,7 @@ public class TaskManager
 		}
 		catch
 		{
-			TaskManager.UpRef(taskWrapper);
+			TaskManager.Release(taskWrapper);
 			throw;
 		}
 		// A task with a callback stays counted until the main thread runs it in Update.
@@ -140,11 +140,11 @@ public class TaskManager
 		}
 		else
 		{
-			TaskManager.UpRef(taskWrapper);
+			TaskManager.Release(taskWrapper);
 		}
 	}
 
-	private static void DownRef(TaskWrapper task)
+	private static void AddRef(TaskWrapper task)
 	{
 		// The group and every ancestor are incremented, so rootGroup.Pending covers all nested
 		// groups.
@@ -154,7 +154,7 @@ public class TaskManager
 		}
 	}
 
-	private static void UpRef(TaskWrapper task)
+	private static void Release(TaskWrapper task)
 	{
 		for (TaskGroup taskGroup = task.group; taskGroup != null; taskGroup = taskGroup.parent)
 		{
