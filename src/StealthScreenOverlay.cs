@@ -3,9 +3,9 @@ using UnityEngine;
 
 public class StealthScreenOverlay : MonoBehaviour
 {
-	private BlendTimer hideTimer = new BlendTimer(0.0f);
+	private BlendTimer sensedTimer = new BlendTimer(0.0f);
 
-	private BlendTimer revealTimer = new BlendTimer(0.0f);
+	private BlendTimer hiddenTimer = new BlendTimer(0.0f);
 
 	public ScreenOverlay m_hiddenOverlay;
 
@@ -50,43 +50,43 @@ public class StealthScreenOverlay : MonoBehaviour
 		{
 			// Each timer is retargeted only when its target changes, so BlendTo is not called
 			// again every frame.
-			if (this.revealTimer.Target != 0f)
+			if (this.hiddenTimer.Target != 0f)
 			{
-				this.revealTimer.BlendTo(0f, 0.5f);
+				this.hiddenTimer.BlendTo(0f, 0.5f);
 			}
-			if (this.hideTimer.Target != 0f)
+			if (this.sensedTimer.Target != 0f)
 			{
-				this.hideTimer.BlendTo(0f, 0.5f);
+				this.sensedTimer.BlendTo(0f, 0.5f);
 			}
 		}
 		else if (stealthState == AIDirector.StealthState.Hidden)
 		{
-			if (this.revealTimer.Target != 1f)
+			if (this.hiddenTimer.Target != 1f)
 			{
-				this.revealTimer.BlendTo(1f, 0.5f);
+				this.hiddenTimer.BlendTo(1f, 0.5f);
 			}
-			if (this.hideTimer.Target != 0f)
+			if (this.sensedTimer.Target != 0f)
 			{
-				this.hideTimer.BlendTo(0f, 0.5f);
+				this.sensedTimer.BlendTo(0f, 0.5f);
 			}
 		}
 		else if (stealthState == AIDirector.StealthState.Alert)
 		{
-			if (this.revealTimer.Target != 0f)
+			if (this.hiddenTimer.Target != 0f)
 			{
-				this.revealTimer.BlendTo(0f, 0.5f);
+				this.hiddenTimer.BlendTo(0f, 0.5f);
 			}
-			if (this.hideTimer.Target != 1f)
+			if (this.sensedTimer.Target != 1f)
 			{
-				this.hideTimer.BlendTo(1f, 0.5f);
+				this.sensedTimer.BlendTo(1f, 0.5f);
 			}
 		}
-		this.revealTimer.Tick(Time.deltaTime);
-		this.hideTimer.Tick(Time.deltaTime);
+		this.hiddenTimer.Tick(Time.deltaTime);
+		this.sensedTimer.Tick(Time.deltaTime);
 		// An overlay is disabled once its timer value fades to 0.
-		this.m_hiddenOverlay.enabled = (this.revealTimer.Value > 0f);
-		this.m_hiddenOverlay.intensity = this.revealTimer.Value;
-		this.m_sensedOverlay.enabled = (this.hideTimer.Value > 0f);
-		this.m_sensedOverlay.intensity = this.hideTimer.Value;
+		this.m_hiddenOverlay.enabled = (this.hiddenTimer.Value > 0f);
+		this.m_hiddenOverlay.intensity = this.hiddenTimer.Value;
+		this.m_sensedOverlay.enabled = (this.sensedTimer.Value > 0f);
+		this.m_sensedOverlay.intensity = this.sensedTimer.Value;
 	}
 }
