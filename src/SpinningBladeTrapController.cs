@@ -24,7 +24,7 @@ public class SpinningBladeTrapController : MonoBehaviour {
 	/// <summary>
 	/// Upper bound for the random start delay; Init replaces it with a value in [0, 0.5).
 	/// </summary>
-	private float throwsSparksAdditionalDelay = 0.5f;
+	private float startDelay = 0.5f;
 	private float bladeMinAngleY = -65f;
 	private string turnOnSound = "dew_medic_tent_up";
 	private string idleLoopSound = "dew_medic_tent_spin_loop";
@@ -34,7 +34,7 @@ public class SpinningBladeTrapController : MonoBehaviour {
 
 	private float spinningCW;
 	private float spinningSpeedUpTimer;
-	private float spinningSlowDownTimer;
+	private float startDelayTimer;
 	private float throwsSparksRangeLimit;
 	private float noElectricityRangeLimit;
 	private STATE state;
@@ -145,7 +145,7 @@ public class SpinningBladeTrapController : MonoBehaviour {
 
 		// Seeded from the blade position, so one position gets the same delay within a run, while
 		// neighbouring traps start out of step.
-		throwsSparksAdditionalDelay = (float)(new System.Random(BladeControllerTransform.position.ToCultureInvariantString().GetHashCode())).NextDouble() * throwsSparksAdditionalDelay;
+		startDelay = (float)(new System.Random(BladeControllerTransform.position.ToCultureInvariantString().GetHashCode())).NextDouble() * startDelay;
 	}
 
 	public void DamageSelf(float damage) {
@@ -188,8 +188,8 @@ public class SpinningBladeTrapController : MonoBehaviour {
 	private void UpdateSoundLoop(STATE _previousState, STATE _newState) {
 		switch(_newState){
 			case STATE.IDLE:
-				// This timer also counts the start delay in IDLE, so it restarts at zero.
-				spinningSlowDownTimer = 0f;
+				// The start delay in IDLE is counted again from zero.
+				startDelayTimer = 0f;
 				break;
 			case STATE.SPIN_SPEED_UP:
 				StopAllSounds();
@@ -259,8 +259,8 @@ public class SpinningBladeTrapController : MonoBehaviour {
 				}
 				break;
 			case STATE.IDLE:
-				if (spinningSlowDownTimer < throwsSparksAdditionalDelay) {
-					spinningSlowDownTimer += Time.deltaTime;
+				if (startDelayTimer < startDelay) {
+					startDelayTimer += Time.deltaTime;
 				} else {
 					spinningSpeedUpTimer = 0f;
 					State = STATE.SPIN_SPEED_UP;
