@@ -3,13 +3,13 @@ public class UI2DSpriteAnimation : MonoBehaviour {
 	public Sprite[] frames;
 	public int framerate = 20;
 	public bool ignoreTimeScale = true;
-	SpriteRenderer _cachedsprite;
-	UI2DSprite _anotherSprite;
+	SpriteRenderer spriteRenderer;
+	UI2DSprite uiSprite;
 	int frameIndex;
 	float nextFrameTime;
 	protected void Start () {
-		_cachedsprite = GetComponent<SpriteRenderer> ();
-		_anotherSprite = GetComponent<UI2DSprite> ();
+		spriteRenderer = GetComponent<SpriteRenderer> ();
+		uiSprite = GetComponent<UI2DSprite> ();
 		if (framerate > 0) {
 			nextFrameTime = (ignoreTimeScale ? RealTime.time : Time.time) + (1f / framerate);
 		}
@@ -26,10 +26,10 @@ public class UI2DSpriteAnimation : MonoBehaviour {
 				nextFrameTime = rtime + Mathf.Abs (1f / framerate);
 
 				// A SpriteRenderer takes priority over a UI2DSprite.
-				if (_cachedsprite != null)
-					_cachedsprite.sprite = frames [frameIndex];
-				else if (_anotherSprite != null)
-					_anotherSprite.nextSprite = frames [frameIndex];
+				if (spriteRenderer != null)
+					spriteRenderer.sprite = frames [frameIndex];
+				else if (uiSprite != null)
+					uiSprite.nextSprite = frames [frameIndex];
 			}
 		}
 	}
