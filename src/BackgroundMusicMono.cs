@@ -20,8 +20,8 @@ public class BackgroundMusicMono : SingletonMonoBehaviour<BackgroundMusicMono>
     /// <summary>
     /// Seconds per full fade; from the starting 0.1 up to 1 takes 0.9 × 3 = 2.7 s.
     /// </summary>
-    private float startFadeInTime = 3f;
-    private float startFadeOutTime = 3f;
+    private float fadeInSeconds = 3f;
+    private float fadeOutSeconds = 3f;
 
     private AudioSource audioSource;
 
@@ -87,14 +87,14 @@ public class BackgroundMusicMono : SingletonMonoBehaviour<BackgroundMusicMono>
             {
                 if (fadeState < 1.0f)
                 {
-                    fadeState += (Time.deltaTime / startFadeInTime);
+                    fadeState += (Time.deltaTime / fadeInSeconds);
                 }
             }
             else if (state == EnumAudioState.eFadingOut)
             {
                 if (fadeState > 0f)
                 {
-                    fadeState -= (Time.deltaTime / startFadeOutTime);
+                    fadeState -= (Time.deltaTime / fadeOutSeconds);
                 }
             }
 
