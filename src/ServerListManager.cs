@@ -3,7 +3,7 @@
 /// </summary>
 public class ServerListManager
 {
-    /// <summary>Registers the platform events it handles; none yet: they come with the networking issue.</summary>
+    /// <summary>Registers the platform events it handles; it handles none.</summary>
     public void InitCallbacks(bool _dedicated)
     {
     }
