@@ -36,7 +36,6 @@ public class NGuiDragAndDropContainerVehicle : MonoBehaviour
             return;
         }
         ItemStack itemstack = ItemStack.Empty.Clone();
-		bool stackable = false;
 		ItemClass itemClass = ItemClass.GetForId(this.dadItemRoot.item.GetItemStack().itemValue.type);
 		int slotIndex = -1;
 		string slotName = NGuiInvGridEquipment.GetUISlot(this.dadItemRoot.item.GetItemStack().itemValue.type);
@@ -66,12 +65,8 @@ public class NGuiDragAndDropContainerVehicle : MonoBehaviour
         // after the held stack is decremented.
         vehicle.SetPartInSlot(vehicle.GetParts()[slotIndex].GetTag(), this.dadItemRoot.item.GetItemStack().itemValue);
         NGuiInvGrid.EnableSlotColliders(this.dadItemRoot, true);
-        stackable = true;
-        if (stackable)
-		{
-			this.dadItemRoot.item.DecItemStack(1);
-            vehicleWindow.Initialize();
-		} 
+		this.dadItemRoot.item.DecItemStack(1);
+        vehicleWindow.Initialize();
 	}
 	
 	/// <summary>
