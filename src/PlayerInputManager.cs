@@ -45,7 +45,7 @@ public partial class PlayerInputManager : MonoBehaviour
             }
 
             //  Attach and configure me
-            var playerInput = managerObject.AddComponent<PlayerInputManager>();
+            managerObject.AddComponent<PlayerInputManager>();
         }
     }
 
@@ -110,8 +110,7 @@ public partial class PlayerInputManager : MonoBehaviour
     /// </summary>
     public static UnityInputDevice FindJoystickById(uint joystickId)
     {
-        var joysticks = Joysticks;
-        foreach (var stick in joysticks)
+        foreach (var stick in Joysticks)
         {
             //  Match port index
             if (stick.JoystickId == joystickId)
@@ -222,7 +221,7 @@ public partial class PlayerInputManager : MonoBehaviour
             return;
         }
 
-        bool removed = m_Active.Remove(playerInput);
+        m_Active.Remove(playerInput);
         // The device is cleared first so a pooled player never keeps a controller.
         playerInput.SetInputDevice(null);
 
@@ -289,8 +288,7 @@ public partial class PlayerInputManager : MonoBehaviour
             return null;
         }
 
-        var playerActions = m_Players[(int)playerID];
-        return playerActions;
+        return m_Players[(int)playerID];
     }
 
     public PlayerActionsLocal GetPlayerFromInput( InputDevice inputDevice)
