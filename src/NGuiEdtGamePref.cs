@@ -8,7 +8,7 @@ public class NGuiEdtGamePref : MonoBehaviour
 		// Submitting the field presses the start button; every text change writes the pref at
 		// once.
 		EventDelegate.Add(base.GetComponent<UIInput>().onSubmit, new EventDelegate.Callback(this.AutoClick));
-		EventDelegate eventDelegate = EventDelegate.Add(base.GetComponent<UIInput>().onChange, new EventDelegate.Callback(this.OnInputDelegate));
+		EventDelegate.Add(base.GetComponent<UIInput>().onChange, new EventDelegate.Callback(this.OnInputDelegate));
 	}
 
 	protected void OnInputDelegate()
@@ -24,7 +24,7 @@ public class NGuiEdtGamePref : MonoBehaviour
 		}
 		string value = base.GetComponent<UIInput>().value;
 		// gamePrefEnumStr must exactly name an EnumGamePrefs member, or Enum.Parse throws.
-		EnumGamePrefs enumGamePrefs = (EnumGamePrefs)((int)Enum.Parse(typeof(EnumGamePrefs), this.gamePrefEnumStr));
+		EnumGamePrefs enumGamePrefs = (EnumGamePrefs)Enum.Parse(typeof(EnumGamePrefs), this.gamePrefEnumStr);
 		// The player password is never stored from this field.
 		if (enumGamePrefs == EnumGamePrefs.PlayerPassword)
 		{
@@ -49,16 +49,15 @@ public class NGuiEdtGamePref : MonoBehaviour
 		{
 			return;
 		}
-		string text = pastedInput;
 		// Pasted text replaces the whole field value.
 		base.GetComponent<UIInput>().value = pastedInput;
-		EnumGamePrefs enumGamePrefs = (EnumGamePrefs)((int)Enum.Parse(typeof(EnumGamePrefs), this.gamePrefEnumStr));
+		EnumGamePrefs enumGamePrefs = (EnumGamePrefs)Enum.Parse(typeof(EnumGamePrefs), this.gamePrefEnumStr);
 		if (enumGamePrefs == EnumGamePrefs.PlayerPassword)
 		{
 		}
 		else
 		{
-			GamePrefs.Set(enumGamePrefs, text);
+			GamePrefs.Set(enumGamePrefs, pastedInput);
 		}
 	}
 
