@@ -57,7 +57,7 @@ public static class LoadManager
 			}
 			for(var group = this; group != null; group = group.m_parent)
 			{
-				var pending = System.Threading.Interlocked.Increment(ref group.m_pending);
+				System.Threading.Interlocked.Increment(ref group.m_pending);
 			}
 		}
 
@@ -69,7 +69,7 @@ public static class LoadManager
 			}
 			for(var group = this; group != null; group = group.m_parent)
 			{
-				var pending = System.Threading.Interlocked.Decrement(ref group.m_pending);
+				System.Threading.Interlocked.Decrement(ref group.m_pending);
 			}
 		}
 	}
