@@ -150,7 +150,7 @@ namespace InControl
 		{
 			// A recycled device leaves the detached list so it is never in both lists. For a new
 			// device nothing is removed.
-			var deviceWasDetached = detachedDevices.Remove( device );
+			detachedDevices.Remove( device );
 			attachedDevices.Add( device );
 			InputManager.AttachDevice( device );
 		}
@@ -158,7 +158,7 @@ namespace InControl
 
 		void DetachDevice( NativeInputDevice device )
 		{
-			var wasAttached = attachedDevices.Remove( device );
+			attachedDevices.Remove( device );
 			// The detached device is kept so a later reconnect can reuse its slot.
 			detachedDevices.Add( device );
 			InputManager.DetachDevice( device );
