@@ -252,7 +252,7 @@ public class PlayerJournal
 
 	public void Write(BinaryWriter _bw)
 	{
-		_bw.Write((byte)1);
+		_bw.Write((byte)_currentVersion);
 		int count = List.Count;
 		_bw.Write((ushort)count);
 		for (int i = 0; i < count; i++)
