@@ -27,7 +27,7 @@ public class DamageMultiplier
 		{
 			_prefix += ".";
 		}
-		_prefix += "DamageBonus.";
+		_prefix += COMMON_PREFIX;
 		foreach (string text in _properties.Values.Keys)
 		{
 			if (text.StartsWith(_prefix))
