@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The player's XUi windows, built as the loader would (their controllers in code) and driven in the local game.</summary>
-public class XUiWindowPart1Tests
+public class XUiCharacterCraftingAndItemWindowTests
 {
     private static readonly List<string> log = new List<string>();
 
