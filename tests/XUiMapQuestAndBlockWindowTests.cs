@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The game's windows of the second part (map to world list), each opened in the local game and used as a player would.</summary>
-public class XUiWindowPart2Tests
+/// <summary>The map, quest, powered-block and other XUi windows (popup menu, skills, trader stock, vehicle, world list...), each opened in the local game and used as a player would.</summary>
+public class XUiMapQuestAndBlockWindowTests
 {
     private static XUi Xui
     {
