@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class StaticDataPart2Tests : WorldTestClass
+public class BuffQuestAiAndTraderDataTests : WorldTestClass
 {
     /// <summary>Loads the shipped config files as the start does and checks that none logs an error or a warning.</summary>
     private static void LoadShippedStaticData()
