@@ -73,7 +73,7 @@ public class StaticDataTests
             string.Join(",", _r.ingredients.Select(_i => _i.itemValue.type + "x" + _i.count)));
     }
 
-    /// <summary>Gap 5: the skills record must end where Read stops, so that data after it reads right.</summary>
+    /// <summary>The skills record must end where Read stops, so that data after it reads right.</summary>
     [Fact]
     public void SkillsReadBackWithTheDataAfterThem()
     {
@@ -92,7 +92,7 @@ public class StaticDataTests
         Assert.Equal("after", reader.ReadString());
     }
 
-    /// <summary>Gap 14: a required count can come out at reqMax.</summary>
+    /// <summary>A required count can come out at reqMax.</summary>
     [Fact]
     public void RequiredCountReachesReqMax()
     {
