@@ -159,7 +159,7 @@ public class AITests : WorldTestClass
         Assert.Single(world.sleeperVolumes, _v => _v.mins == volume.mins && _v.maxs == volume.maxs);
     }
 
-    /// <summary>Gap 9: an expired near noise must not hide a far one that is still heard.</summary>
+    /// <summary>An expired near noise must not hide a far one that is still heard.</summary>
     [Fact]
     public void StealthKeepsItsNoisesByRangeWhenOneExpires()
     {
@@ -174,7 +174,7 @@ public class AITests : WorldTestClass
         Assert.Same(player, zombie.noisePlayer);
     }
 
-    /// <summary>Gap 19: chunks -1 and 1 lie in different areas of the heat map; an area at 100 sends a scout to the loudest event.</summary>
+    /// <summary>Chunks -1 and 1 lie in different areas of the heat map; an area at 100 sends a scout to the loudest event.</summary>
     [Fact]
     public void HeatMapKeepsAreasApartAndSendsAScoutAtOneHundred()
     {
@@ -192,7 +192,7 @@ public class AITests : WorldTestClass
         Assert.True(RunFrames(() => world.Entities.list.OfType<EntityZombie>().Any(_z => _z.InvestigatePosition == new Vector3(-10f, 60f, 5f))));
     }
 
-    /// <summary>Gap 18: a single drop lands on the middle of its flight line.</summary>
+    /// <summary>A single drop lands on the middle of its flight line.</summary>
     [Fact]
     public void AirDropPlaneFliesAndItsSingleCrateLandsMidway()
     {
