@@ -6,7 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Traps, turrets, tools, vehicle parts, tree and effect parts on the objects that carry them, and the gap rules of the campfire.</summary>
+/// <summary>Traps, turrets, tools, vehicle parts, tree and effect parts on the objects that carry them, and the campfire cooking a recipe that makes several into an output that holds another item.</summary>
 public class PartsTests : WorldTestClass
 {
     private static float Field(object _o, string _name)
