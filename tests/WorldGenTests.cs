@@ -41,12 +41,12 @@ public class WorldGenTests : WorldTestClass
         World world = Start("First");
         Assert.Equal(20190, world.Seed);
         Chunk first = world.GetChunkFromWorldPos(5, 0, 5);
-        uint[] blocks = Enumerable.Range(0, 16 * 256 * 16).Select(_i => first.GetBlock(_i % 16, _i / 256, _i / 16 % 16).rawData).ToArray();
-        Assert.True(Enumerable.Range(0, 256).Select(_i => first.GetTerrainHeight(_i % 16, _i / 16)).Distinct().Count() > 1);
+        uint[] blocks = Enumerable.Range(0, Chunk.kSize * Chunk.kHeight * Chunk.kSize).Select(_i => first.GetBlock(_i % Chunk.kSize, _i / 256, _i / Chunk.kSize % Chunk.kSize).rawData).ToArray();
+        Assert.True(Enumerable.Range(0, 256).Select(_i => first.GetTerrainHeight(_i % Chunk.kSize, _i / Chunk.kSize)).Distinct().Count() > 1);
         TestWorld.Stop();
 
         Chunk second = Start("Second").GetChunkFromWorldPos(5, 0, 5);
-        Assert.Equal(blocks, Enumerable.Range(0, 16 * 256 * 16).Select(_i => second.GetBlock(_i % 16, _i / 256, _i / 16 % 16).rawData).ToArray());
+        Assert.Equal(blocks, Enumerable.Range(0, Chunk.kSize * Chunk.kHeight * Chunk.kSize).Select(_i => second.GetBlock(_i % Chunk.kSize, _i / 256, _i / Chunk.kSize % Chunk.kSize).rawData).ToArray());
     }
 
     [Fact]
@@ -159,9 +159,9 @@ public class WorldGenTests : WorldTestClass
     private static Chunk Flat(int _x, int _z, Func<int, string> _topOfColumnX)
     {
         Chunk chunk = new Chunk(_x, _z);
-        for (int i = 0; i < 16 * 61 * 16; i++)
+        for (int i = 0; i < Chunk.kSize * 61 * Chunk.kSize; i++)
         {
-            chunk.SetBlockRaw(i % 16, i / 256, i / 16 % 16, Block.GetBlockValue(i / 256 == 60 ? _topOfColumnX(i % 16) : "terrStone"));
+            chunk.SetBlockRaw(i % Chunk.kSize, i / 256, i / Chunk.kSize % Chunk.kSize, Block.GetBlockValue(i / 256 == 60 ? _topOfColumnX(i % Chunk.kSize) : "terrStone"));
         }
         return chunk;
     }
@@ -173,18 +173,18 @@ public class WorldGenTests : WorldTestClass
         BiomeDefinition biome = new BiomeDefinition { m_Id = 200 };
         biome.m_DecoBlocks.Add(new BiomeBlockDecoration { m_BlockValue = Block.GetBlockValue(_deco), m_Prob = 1.0 });
         RandomWorldGenerator.Instance.BiomeDefinitions[200] = biome;
-        int x = cell.CellX * HubCell.Size / 16 + 3;
+        int x = cell.CellX * HubCell.Size / Chunk.kSize + 3;
         Chunk chunk = Flat(x, 3, _top);
         Chunk neighbour = Flat(x + 1, 3, _top);
         for (int i = 0; i < 256; i++)
         {
-            if (i % 16 < _firstFreeX)
+            if (i % Chunk.kSize < _firstFreeX)
             {
-                chunk.SetDecoAllowedAt(i % 16, i / 16, EnumDecoAllowed.NoBigNoSmall);
+                chunk.SetDecoAllowedAt(i % Chunk.kSize, i / Chunk.kSize, EnumDecoAllowed.NoBigNoSmall);
             }
-            if (i % 16 > 0)
+            if (i % Chunk.kSize > 0)
             {
-                neighbour.SetDecoAllowedAt(i % 16, i / 16, _neighbour);
+                neighbour.SetDecoAllowedAt(i % Chunk.kSize, i / Chunk.kSize, _neighbour);
             }
         }
         new WorldDecoratorFromBiomeCellData(new OneBiome { Biome = biome }, null).DecorateChunkOverlapping(_world, chunk, neighbour, Flat(x, 4, _top), Flat(x + 1, 4, _top), _world.Seed);
@@ -193,14 +193,14 @@ public class WorldGenTests : WorldTestClass
 
     private static int countAbove(Chunk _chunk, string _block, Func<int, bool> _columnX)
     {
-        return Enumerable.Range(0, 256).Count(_i => _columnX(_i % 16) && _chunk.GetBlock(_i % 16, 61, _i / 16).type == Block.GetBlockValue(_block).type);
+        return Enumerable.Range(0, 256).Count(_i => _columnX(_i % Chunk.kSize) && _chunk.GetBlock(_i % Chunk.kSize, 61, _i / Chunk.kSize).type == Block.GetBlockValue(_block).type);
     }
 
     [Fact]
     public void DecoratorPutsPlantsOnFertileGroundAndChecksTheNeighboursOwnColumns()
     {
         TestWorld.UseTempDataPath();
-        World world = Start("Gaps");
+        World world = Start("PlantsAndTrees");
         Chunk half = Decorate(world, "plantGrass", _x => _x < 8 ? "terrStone" : "terrGrass", 0, EnumDecoAllowed.Everything);
         Assert.Equal(0, countAbove(half, "plantGrass", _x => _x < 8));
         Assert.True(countAbove(half, "plantGrass", _x => _x >= 8) > 100);
