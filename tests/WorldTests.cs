@@ -41,7 +41,7 @@ public class WorldTests : WorldTestClass
             Assert.Equal(14, GameUtils.WorldTimeToHours(t));
             Assert.Equal(min, GameUtils.WorldTimeToMinutes(t));
         }
-        Assert.Equal(GameUtils.DayTimeToWorldTime(2, 0, 0), GameUtils.DayTimeToWorldTime(1, 0, 0) + 24000);
+        Assert.Equal(GameUtils.DayTimeToWorldTime(2, 0, 0), GameUtils.DayTimeToWorldTime(1, 0, 0) + GameUtils.TicksPerDay);
     }
 
     [Fact]
