@@ -174,7 +174,7 @@ public class XUiMapQuestAndBlockWindowTests
             weather.param[(int)WeatherCondition.WeatherParam.Temperature] = 72f;
             weather.param[(int)WeatherCondition.WeatherParam.Wind] = 12.4f;
             WeatherManager.ProcessServerPackages(new[] { weather });
-            GameManager.Instance.World.worldTime = 24000 * 2 + 1000 * 7 + 500;
+            GameManager.Instance.World.worldTime = GameUtils.DayTimeToWorldTime(3, 7, 30);
             player.position.y = 60.4f;
             GamePrefs.Set(EnumGamePrefs.OptionsTempCelsius, false);
             LocalGame.Open(stats);
