@@ -128,7 +128,7 @@ public class NetworkTests : WorldTestClass
                 {
                     airDrop.Tick(5.0);
                     EntitySupplyPlane plane = world.Entities.list.OfType<EntitySupplyPlane>().FirstOrDefault();
-                    return plane != null && alice.Game.Entity(plane.entityId) == "supplyPlane";
+                    return plane != null && alice.Game.DescribeEntity(plane.entityId) == "supplyPlane";
                 }));
                 Assert.NotEqual(alice.Game.LocalPlayerId, world.Entities.list.OfType<EntitySupplyPlane>().Single().entityId);
                 Assert.Empty(alice.Game.LogLines("Creating air drop"));
@@ -154,12 +154,12 @@ public class NetworkTests : WorldTestClass
             EntityAlive zombie = (EntityAlive)EntityFactory.CreateEntity(EntityClass.FromString("zombieBoe"), player.position + new Vector3(30f, 0f, 0f));
             world.SpawnEntityInWorld(zombie);
             zombie.TriggerSleeperPose(2);
-            Assert.True(alice.RunUntil(() => alice.Game.Entity(zombie.entityId) == "zombieBoe True -1"));
+            Assert.True(alice.RunUntil(() => alice.Game.DescribeEntity(zombie.entityId) == "zombieBoe True -1"));
             zombie.ConditionalTriggerSleeperWakeUp();
             zombie.SetAttackTarget(player, 200);
-            Assert.True(alice.RunUntil(() => alice.Game.Entity(zombie.entityId) == "zombieBoe False " + player.entityId));
+            Assert.True(alice.RunUntil(() => alice.Game.DescribeEntity(zombie.entityId) == "zombieBoe False " + player.entityId));
             world.RemoveEntity(zombie.entityId, EnumRemoveEntityReason.Unloaded);
-            Assert.True(alice.RunUntil(() => alice.Game.Entity(zombie.entityId) == null));
+            Assert.True(alice.RunUntil(() => alice.Game.DescribeEntity(zombie.entityId) == null));
         }
     }
 

@@ -179,8 +179,8 @@ public sealed class TestClient : IDisposable
             GameManager.Instance.World.GetLocalPlayer().QuestJournal.AddQuest(quest);
         }
 
-        /// <summary>The entity of the client's world: its class and, for a living one, whether it sleeps and the id of its attack target; null when there is none.</summary>
-        public string Entity(int _entityId)
+        /// <summary>A description of the entity of the client's world: its class and, for a living one, whether it sleeps and the id of its attack target; null when there is none.</summary>
+        public string DescribeEntity(int _entityId)
         {
             Entity entity = GameManager.Instance.World.GetEntity(_entityId);
             EntityAlive alive = entity as EntityAlive;
