@@ -47,4 +47,11 @@ public class UIWidget : UIRect
             return new Vector3((1 - p % 3) * this.width * 0.5f, (p / 3 - 1) * this.height * 0.5f, 0f);
         }
     }
+
+    /// <summary>Sets the widget's width and height at once.</summary>
+    public void SetDimensions(int _width, int _height)
+    {
+        this.width = _width;
+        this.height = _height;
+    }
 }
