@@ -53,7 +53,7 @@ namespace UnityEngine
             owner.coroutines.Remove(this);
         }
 
-        /// <summary>Resumes the coroutine when what it waits for has come; false once it has ended.</summary>
+        /// <summary>Resumes the coroutine when what it waits for has come; once it has ended, stops it.</summary>
         internal void Step(WakeReason _reason)
         {
             if (Finished)
