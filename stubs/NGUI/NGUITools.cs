@@ -20,7 +20,7 @@ public static class NGUITools
     /// <summary>An instance of the prefab under the parent, in the parent's layer, with an identity local transform.</summary>
     public static GameObject AddChild(GameObject _parent, GameObject _prefab)
     {
-        GameObject go = (GameObject)Object.Instantiate(_prefab);
+        GameObject go = Object.Instantiate(_prefab);
         go.name = _prefab.name;
         go.transform.SetParent(_parent.transform, false);
         go.transform.localPosition = Vector3.zero;
