@@ -6,8 +6,7 @@ namespace UnityEngine
     public static class Random
     {
         private static readonly object gate = new object();
-        private static int seedValue = Environment.TickCount;
-        private static System.Random rng = new System.Random(seedValue);
+        private static System.Random rng = new System.Random(Environment.TickCount);
 
         private static float NextInclusive()
         {
