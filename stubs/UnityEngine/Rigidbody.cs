@@ -35,8 +35,7 @@ namespace UnityEngine
                 }
                 if (best != float.MaxValue)
                 {
-                    Bounds ob = other.bounds;
-                    hits.Add(new RaycastHit { collider = other, distance = best, point = ob.ClosestPoint(transform.position + dir * best) });
+                    hits.Add(new RaycastHit { collider = other, distance = best, point = other.bounds.ClosestPoint(transform.position + dir * best) });
                 }
             }
             return hits.ToArray();
