@@ -265,8 +265,7 @@ namespace UnityEngine
             }
             try
             {
-                int count = method.GetParameters().Length;
-                object result = method.Invoke(_target, count == 0 ? null : new[] { _arg });
+                object result = method.Invoke(_target, method.GetParameters().Length == 0 ? null : new[] { _arg });
                 if (result is System.Collections.IEnumerator routine && _target is MonoBehaviour mb)
                 {
                     mb.StartCoroutine(routine);
