@@ -45,8 +45,7 @@ namespace UMA
 
         internal void FireBuilt(bool _created)
         {
-            Action<UMAData> handler = _created ? this.OnCharacterCreated : this.OnCharacterUpdated;
-            handler?.Invoke(this);
+            (_created ? this.OnCharacterCreated : this.OnCharacterUpdated)?.Invoke(this);
         }
 
         public class UMARecipe
