@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The game's windows of the second part (map to world list), each opened in the local game and used as a player would.</summary>
-public class XUiWindowPart2Tests
+/// <summary>The map, quest, powered-block and other XUi windows (popup menu, skills, trader stock, vehicle, world list...), each opened in the local game and used as a player would.</summary>
+public class XUiMapQuestAndBlockWindowTests
 {
     private static XUi Xui
     {
@@ -174,7 +174,7 @@ public class XUiWindowPart2Tests
             weather.param[(int)WeatherCondition.WeatherParam.Temperature] = 72f;
             weather.param[(int)WeatherCondition.WeatherParam.Wind] = 12.4f;
             WeatherManager.ProcessServerPackages(new[] { weather });
-            GameManager.Instance.World.worldTime = 24000 * 2 + 1000 * 7 + 500;
+            GameManager.Instance.World.worldTime = GameUtils.DayTimeToWorldTime(3, 7, 30);
             player.position.y = 60.4f;
             GamePrefs.Set(EnumGamePrefs.OptionsTempCelsius, false);
             LocalGame.Open(stats);
