@@ -29,9 +29,9 @@ public class XUiC_QuestListWindow : XUiController
 
 	private int entryPerPage;
 
-	private XUiV_Button prevPageButton;
+	private XUiV_Button trackButton;
 
-	private XUiV_Button nextPageButton;
+	private XUiV_Button mapButton;
 
 	private XUiV_Button removeButton;
 
@@ -41,7 +41,7 @@ public class XUiC_QuestListWindow : XUiController
 
 	private int trackXDelta;
 
-	private bool isTrackerVisible = true;
+	private bool isTrackButtonVisible = true;
 
 	private Action pageDownFunc;
 
@@ -72,31 +72,29 @@ public class XUiC_QuestListWindow : XUiController
 		base.Init();
 		questList = this.GetChildByType<XUiC_QuestList>();
 		questList.QuestListWindow = this;
-		// prevPageButton is bound to "trackButton" and toggles tracking. nextPageButton opens the
-		// map at the selected quest.
-		prevPageButton = (XUiV_Button)GetChildById("trackButton").ViewComponent;
-		prevPageButton.Controller.OnPress += PrevPageButton_Controller_OnPress;
-		nextPageButton = (XUiV_Button)GetChildById("nextButton").ViewComponent;
-		nextPageButton.Controller.OnPress += NextPageButton_Controller_OnPress;
+		trackButton = (XUiV_Button)GetChildById("trackButton").ViewComponent;
+		trackButton.Controller.OnPress += TrackButton_OnPress;
+		mapButton = (XUiV_Button)GetChildById("nextButton").ViewComponent;
+		mapButton.Controller.OnPress += MapButton_OnPress;
 		removeButton = (XUiV_Button)GetChildById("removeButton").ViewComponent;
 		removeButton.Controller.OnPress += RemoveButton_Controller_OnPress;
 		// This x gap is used to shift the other buttons when the track button is hidden.
-		trackXDelta = nextPageButton.Position.x - prevPageButton.Position.x;
+		trackXDelta = mapButton.Position.x - trackButton.Position.x;
 		searchInput = (XUiC_TextInput)windowGroup.Controller.GetChildById("searchInput");
 		if (searchInput != null)
 		{
 			searchInput.OnChangeHandler += SearchInput_OnChangeHandler;
 			searchInput.Text = string.Empty;
 		}
-		((XUiController)GetChildById("previousPageButton")).OnPress += HandlePrevPage;
-		((XUiController)GetChildById("nextPageButton")).OnPress += HandleNextPage;
+		GetChildById("previousPageButton").OnPress += HandlePrevPage;
+		GetChildById("nextPageButton").OnPress += HandleNextPage;
 		pageDownFunc = HandlePageDown;
 		pageUpFunc = HandlePageUp;
 		currentPageLabel = (XUiV_Label)GetChildById("pageLabel").ViewComponent;
 		entryPerPage = questList.Length;
 	}
 
-	private void NextPageButton_Controller_OnPress(XUiController _sender, OnPressEventArgs _e)
+	private void MapButton_OnPress(XUiController _sender, OnPressEventArgs _e)
 	{
 		if (questList.SelectedEntry != null && questList.SelectedEntry.Quest != null)
 		{
@@ -113,7 +111,7 @@ public class XUiC_QuestListWindow : XUiController
 		}
 	}
 
-	private void PrevPageButton_Controller_OnPress(XUiController _sender, OnPressEventArgs _e)
+	private void TrackButton_OnPress(XUiController _sender, OnPressEventArgs _e)
 	{
 		if (questList.SelectedEntry == null)
 		{
@@ -233,25 +231,25 @@ public class XUiC_QuestListWindow : XUiController
 
 	public void ShowTrackButton(bool _show)
 	{
-		prevPageButton.IsVisible = _show;
+		trackButton.IsVisible = _show;
 		// Buttons shift only when visibility actually changes, so repeated calls never move them
 		// twice.
-		if (isTrackerVisible == _show)
+		if (isTrackButtonVisible == _show)
 		{
 			return;
 		}
-		isTrackerVisible = _show;
-		prevPageButton.Enabled = _show;
-		Vector3 localPosition = nextPageButton.UiTransform.localPosition;
+		isTrackButtonVisible = _show;
+		trackButton.Enabled = _show;
+		Vector3 localPosition = mapButton.UiTransform.localPosition;
 		Vector3 localPosition2 = removeButton.UiTransform.localPosition;
 		if (_show)
 		{
-			nextPageButton.UiTransform.localPosition = new Vector3(localPosition.x + (float)trackXDelta, localPosition.y, localPosition.z);
+			mapButton.UiTransform.localPosition = new Vector3(localPosition.x + (float)trackXDelta, localPosition.y, localPosition.z);
 			removeButton.UiTransform.localPosition = new Vector3(localPosition2.x + (float)trackXDelta, localPosition2.y, localPosition2.z);
 		}
 		else
 		{
-			nextPageButton.UiTransform.localPosition = new Vector3(localPosition.x - (float)trackXDelta, localPosition.y, localPosition.z);
+			mapButton.UiTransform.localPosition = new Vector3(localPosition.x - (float)trackXDelta, localPosition.y, localPosition.z);
 			removeButton.UiTransform.localPosition = new Vector3(localPosition2.x - (float)trackXDelta, localPosition2.y, localPosition2.z);
 		}
 	}
