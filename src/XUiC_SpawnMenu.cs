@@ -17,31 +17,31 @@ public class XUiC_SpawnMenu : XUiController
         base.Init();
         ID = WindowGroup.ID;
 
-        this.btnClearClimates = base.GetChildById(A.US.ZZ(288712));
-        this.btnClearClimates.GetChildById(A.US.ZZ(272848)).OnPress += this.BtnClearClimates_OnConfirm;
+        this.btnAddSpawnPoint = base.GetChildById(A.US.ZZ(288712));
+        this.btnAddSpawnPoint.GetChildById(A.US.ZZ(272848)).OnPress += this.AddSpawnPoint_OnConfirm;
         
         this.btnClearTraders = base.GetChildById(A.US.ZZ(288749));
         this.btnClearTraders.GetChildById(A.US.ZZ(272848)).OnPress += this.BtnClearTraders_OnConfirm;
         
-        this.btnClearSleepers = base.GetChildById(A.US.ZZ(288782));
-        this.btnClearSleepers.GetChildById(A.US.ZZ(272848)).OnPress += this.BtnClearSleepers_OnConfirm;
+        this.btnAddSleeperVolume = base.GetChildById(A.US.ZZ(288782));
+        this.btnAddSleeperVolume.GetChildById(A.US.ZZ(272848)).OnPress += this.AddSleeperVolume_OnConfirm;
         
         this.btnResetLandclaims = base.GetChildById(A.US.ZZ(288815));
         this.btnResetLandclaims.GetChildById(A.US.ZZ(272848)).OnPress += this.BtnResetLandclaims_OnConfirm;
         
-        this.spawn_Facing = (base.GetChildById(A.US.ZZ(288850)).GetChildByType<XUiC_ToggleButton>() as XUiC_ToggleButton);
+        this.spawn_Facing = base.GetChildById(A.US.ZZ(288850)).GetChildByType<XUiC_ToggleButton>();
         this.spawn_Facing.OnValueChanged += this.SpawnFacing_OnValueChanged;
         
-        this.spawn_Multiple = (base.GetChildById(A.US.ZZ(288881)).GetChildByType<XUiC_ToggleButton>() as XUiC_ToggleButton);
+        this.spawn_Multiple = base.GetChildById(A.US.ZZ(288881)).GetChildByType<XUiC_ToggleButton>();
         this.spawn_Multiple.OnValueChanged += this.SpawnMultiple_OnValueChanged;
 
-        this.spawn_Dynamic = (base.GetChildById(A.US.ZZ(288908)).GetChildByType<XUiC_ToggleButton>() as XUiC_ToggleButton);
+        this.spawn_Dynamic = base.GetChildById(A.US.ZZ(288908)).GetChildByType<XUiC_ToggleButton>();
         this.spawn_Dynamic.OnValueChanged += this.SpawnDynamic_OnValueChanged;
 
-        this.spawn_StaticSpawner = (base.GetChildById(A.US.ZZ(288943)).GetChildByType<XUiC_ToggleButton>() as XUiC_ToggleButton);
+        this.spawn_StaticSpawner = base.GetChildById(A.US.ZZ(288943)).GetChildByType<XUiC_ToggleButton>();
         this.spawn_StaticSpawner.OnValueChanged += this.SpawnStaticSpawner_OnValueChanged;
 
-        this.spawn_Biome = (base.GetChildById(A.US.ZZ(288976)).GetChildByType<XUiC_ToggleButton>() as XUiC_ToggleButton);
+        this.spawn_Biome = base.GetChildById(A.US.ZZ(288976)).GetChildByType<XUiC_ToggleButton>();
         this.spawn_Biome.OnValueChanged += this.SpawnBiome_OnValueChanged;
 
         XUiController childById5 = base.GetChildById(A.US.ZZ(289007));
@@ -58,7 +58,7 @@ public class XUiC_SpawnMenu : XUiController
     /// Adds a spawn point at the block under the crosshair and marks it with a one-block selection
     /// box keyed by the position's string form.
     /// </summary>
-    private void BtnClearClimates_OnConfirm(XUiController _sender, OnPressEventArgs _e)
+    private void AddSpawnPoint_OnConfirm(XUiController _sender, OnPressEventArgs _e)
     {
         Vector3 b = calcSpawnPosition();
         // calcSpawnPosition returns zero on a miss, so nothing is added then. A real hit exactly
@@ -77,7 +77,7 @@ public class XUiC_SpawnMenu : XUiController
     {
     }
 
-    private void BtnClearSleepers_OnConfirm(XUiController _sender, OnPressEventArgs _e)
+    private void AddSleeperVolume_OnConfirm(XUiController _sender, OnPressEventArgs _e)
     {
         Vector3 b = calcSpawnPosition();
         if (b.Equals(Vector3.zero))
@@ -277,9 +277,9 @@ public class XUiC_SpawnMenu : XUiController
         if (!Steam.Network.IsServer)
         {
             this.btnClearTraders.ViewComponent.IsVisible = false;
-            this.btnClearClimates.ViewComponent.IsVisible = false;
+            this.btnAddSpawnPoint.ViewComponent.IsVisible = false;
             this.btnResetLandclaims.ViewComponent.IsVisible = false;
-            this.btnClearSleepers.ViewComponent.IsVisible = false;
+            this.btnAddSleeperVolume.ViewComponent.IsVisible = false;
         }
     }
 
@@ -296,11 +296,11 @@ public class XUiC_SpawnMenu : XUiController
 
     private XUiController[] EntityElements;
 
-    private XUiController btnClearClimates;
+    private XUiController btnAddSpawnPoint;
 
     private XUiController btnClearTraders;
 
-    private XUiController btnClearSleepers;
+    private XUiController btnAddSleeperVolume;
 
     private XUiController btnResetLandclaims;
 
