@@ -20,7 +20,7 @@ public class XUiC_PrefabList : XUiController
 
     private XUiC_SimpleButton reloadButton;
 
-    private XUiC_ToggleButton testSphereToggleButton;
+    private XUiC_ToggleButton testLayerToggleButton;
 
     private XUiC_SimpleButton layerUp;
 
@@ -32,7 +32,7 @@ public class XUiC_PrefabList : XUiController
 
     private XUiC_SimpleButton replaceBtn;
 
-    private bool isTestSphereEnabled;
+    private bool isTestLayerEnabled;
 
     private int layerTestY;
 
@@ -59,8 +59,8 @@ public class XUiC_PrefabList : XUiController
         portToMeButton.OnPressed += portButtonPressed;
         reloadButton.OnPressed += reloadButtonPressed;
         confirmButton.Enabled = false;
-        testSphereToggleButton = ((GetChildById(A.US.ZZ(282220)).GetChildByType<XUiC_ToggleButton>() as XUiC_ToggleButton) ?? null);
-        testSphereToggleButton.OnValueChanged += TestSphereToggleButton_OnValueChanged;
+        testLayerToggleButton = GetChildById(A.US.ZZ(282220)).GetChildByType<XUiC_ToggleButton>();
+        testLayerToggleButton.OnValueChanged += TestLayerToggle_OnValueChanged;
         layerUp = (GetChildById(A.US.ZZ(282253)) as XUiC_SimpleButton);
         layerDown = (GetChildById(A.US.ZZ(282292)) as XUiC_SimpleButton);
         layerUp.OnPressed += layerUpPressed;
@@ -106,7 +106,7 @@ public class XUiC_PrefabList : XUiController
             {
                 // The file name without its extension is appended to the console command. The
                 // returned output is not used.
-                List<string> list = SdtdConsole.Instance.ExecuteSync(A.US.ZZ(282406) + (fileListEntry.GetEntry() as XUiC_PrefabFileList.PrefabFileEntry).name, null);
+                SdtdConsole.Instance.ExecuteSync(A.US.ZZ(282406) + (fileListEntry.GetEntry() as XUiC_PrefabFileList.PrefabFileEntry).name, null);
             }
         }
     }
@@ -126,22 +126,22 @@ public class XUiC_PrefabList : XUiController
     {
     }
 
-    private void TestSphereToggleButton_OnValueChanged(XUiC_ToggleButton _sender, bool _newValue)
+    private void TestLayerToggle_OnValueChanged(XUiC_ToggleButton _sender, bool _newValue)
     {
         // The flag is flipped here rather than read from the new value. Update copies it back to
         // the button every frame.
-        isTestSphereEnabled = !isTestSphereEnabled;
+        isTestLayerEnabled = !isTestLayerEnabled;
         // Turned on, the layer sits one below 4 minus the loaded prefab's yOffset. For example,
         // yOffset 1 gives 2, and with no prefab loaded it is 3. Turned off, it goes from where it is.
-        if (isTestSphereEnabled)
+        if (isTestLayerEnabled)
         {
             layerTestY = ((ConsoleCmdPrefab.LoadedPrefab != null) ? (4 - ConsoleCmdPrefab.LoadedPrefab.yOffset) : 4);
             layerTestY--;
         }
-        TestCircleLayer(isTestSphereEnabled);
+        SetTestLayer(isTestLayerEnabled);
     }
 
-    private void TestCircleLayer(bool _add)
+    private void SetTestLayer(bool _add)
     {
         World world = GameManager.Instance.World;
         // This covers a 101 by 101 square around the world origin, with x and z from -50 to 50, at
@@ -157,13 +157,13 @@ public class XUiC_PrefabList : XUiController
                     // Adding fills only air, type 0, so existing blocks are left in place.
                     if (block.type == 0)
                     {
-                        BlockValue blockValue = world.SetBlock(0, position, blockReplace, false, false);
+                        world.SetBlock(0, position, blockReplace, false, false);
                         world.SetDensity(0, position, MarchingCubes.DensityTerrain, true);
                     }
                 }
                 else if (block.type == blockReplace.type)
                 {
-                    BlockValue blockValue2 = world.SetBlock(0, position, BlockValue.Air, false, false);
+                    world.SetBlock(0, position, BlockValue.Air, false, false);
                     world.SetDensity(0, position, MarchingCubes.DensityAir, true);
                 }
             }
@@ -174,24 +174,24 @@ public class XUiC_PrefabList : XUiController
     {
         // The layer moves by removing it at the old height, changing the height, then adding it at
         // the new height; there is none to move while it is off.
-        if (!isTestSphereEnabled)
+        if (!isTestLayerEnabled)
         {
             return;
         }
-        TestCircleLayer(false);
+        SetTestLayer(false);
         layerTestY++;
-        TestCircleLayer(true);
+        SetTestLayer(true);
     }
 
     private void layerDownPressed(XUiController _sender, OnPressEventArgs _e)
     {
-        if (!isTestSphereEnabled)
+        if (!isTestLayerEnabled)
         {
             return;
         }
-        TestCircleLayer(false);
+        SetTestLayer(false);
         layerTestY--;
-        TestCircleLayer(true);
+        SetTestLayer(true);
     }
 
     private void OnReplaceInputSubmitHandler(XUiController _sender, string _text)
@@ -253,7 +253,7 @@ public class XUiC_PrefabList : XUiController
     public override void Update(float _dt)
     {
         base.Update(_dt);
-        testSphereToggleButton.Value = isTestSphereEnabled;
+        testLayerToggleButton.Value = isTestLayerEnabled;
     }
 
 }
