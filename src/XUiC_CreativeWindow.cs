@@ -19,7 +19,7 @@ public class XUiC_CreativeWindow : XUiController
     private int pageLength;
 
     private bool bShowHidden;
-    private bool bActiveInputRefreshesResult;
+    private bool bSimpleClick;
 
     public enum SearchTypes
     {
@@ -48,7 +48,7 @@ public class XUiC_CreativeWindow : XUiController
     private string ItemCountLabelText;
     private string MatchingSearch;
 
-    private string SelectedQuality = string.Empty;
+    private string SelectedCreativeMode = string.Empty;
 
     // Holds the creative menu's category buttons in order [all, items, blocks].
     // Used by the PageUp/PageDown callbacks [in 'Update()'] to switch between all/items/blocks.
@@ -158,7 +158,7 @@ public class XUiC_CreativeWindow : XUiController
         CategoryButtons[2] = comp_btn_Blocks;
 
         clearFilters = GetChildById("clearFilters");
-        clearFilters.OnPress += new XUiEvent_OnPressEventHandler(this.OnClearSearchPressed);
+        clearFilters.OnPress += new XUiEvent_OnPressEventHandler(this.OnSimpleClickTogglePressed);
         clearFilters.OnHover += ClearFilters_OnHover;
 
         viewChange = GetChildById("btnView");
@@ -242,7 +242,7 @@ public class XUiC_CreativeWindow : XUiController
     /// <summary>
     /// The highlight is taken from the old flag before it flips, so it ends up equal to the new
     /// bShowHidden. When bShowHidden is set, entries whose CreativeMode differs from
-    /// SelectedQuality are listed too.
+    /// SelectedCreativeMode are listed too.
     /// </summary>
     private void OnViewChangePressed(XUiController _sender, EventArgs _e)
     {
@@ -254,13 +254,13 @@ public class XUiC_CreativeWindow : XUiController
     /// <summary>
     /// Pushes the toggled flag to every stack's SimpleClick. The list is left as it is.
     /// </summary>
-    private void OnClearSearchPressed(XUiController _sender, EventArgs _e)
+    private void OnSimpleClickTogglePressed(XUiController _sender, EventArgs _e)
     {
-        ((XUiV_Button)this.clearFilters.ViewComponent).Selected = !this.bActiveInputRefreshesResult;
-        this.bActiveInputRefreshesResult = !this.bActiveInputRefreshesResult;
+        ((XUiV_Button)this.clearFilters.ViewComponent).Selected = !this.bSimpleClick;
+        this.bSimpleClick = !this.bSimpleClick;
         foreach (XUiC_CreativeStack xuiccStack in this.stackGrid.GetChildrenByType<XUiC_CreativeStack>())
         {
-            xuiccStack.SimpleClick = this.bActiveInputRefreshesResult;
+            xuiccStack.SimpleClick = this.bSimpleClick;
         }
     }
 
@@ -311,13 +311,13 @@ public class XUiC_CreativeWindow : XUiController
     }
 
     /// <summary>
-    /// _searchType carries the search text, not the category, and null counts as empty. The order
+    /// A null _searchText counts as empty. The order
     /// matters: rebuild AllItemList from the category, read the page size, reset both pages, then
     /// name-filter and fill the slots.
     /// </summary>
-    private void FilterByType(string _searchType)
+    private void FilterByType(string _searchText)
     {
-        _searchType = _searchType ?? string.Empty;
+        _searchText = _searchText ?? string.Empty;
         AllItemList.Clear();
         switch (searchType)
         {
@@ -335,7 +335,7 @@ public class XUiC_CreativeWindow : XUiController
         pageLength = stackGrid.Length;
         this.Page = 0;
         this.stackGrid.Page = 0;
-        FilterByName(_searchType);
+        FilterByName(_searchText);
         this.stackGrid.SetSlots(DisplayItemList.ToArray());
     }
 
@@ -375,7 +375,7 @@ public class XUiC_CreativeWindow : XUiController
     /// <summary>
     /// Ids below Block.ItemsStartHere are blocks and ids from there on are items, so this loop
     /// covers both ranges. An entry is listed when it is not Dev and its CreativeMode is empty,
-    /// equals SelectedQuality, or hidden entries are shown. It also sets the counter label as a
+    /// equals SelectedCreativeMode, or hidden entries are shown. It also sets the counter label as a
     /// side effect.
     /// </summary>
     public ItemStack[] GetAllItemsAndBlocks(bool _bShowUserHidden = false)
@@ -385,9 +385,9 @@ public class XUiC_CreativeWindow : XUiController
         for (int index = 0; index < Block.ItemsStartHere + ItemClass.list.Length; ++index)
         {
             if ((index >= Block.ItemsStartHere || Block.list[index] != null && Block.list[index].CreativeMode != EnumCreativeMode.Dev &&
-               (!(Block.list[index].CreativeMode != string.Empty) || !(this.SelectedQuality != Block.list[index].CreativeMode) || _bShowUserHidden)) &&
+               (!(Block.list[index].CreativeMode != string.Empty) || !(this.SelectedCreativeMode != Block.list[index].CreativeMode) || _bShowUserHidden)) &&
                (index < Block.ItemsStartHere || ItemClass.GetForId(index) != null && ItemClass.GetForId(index).CreativeMode != EnumCreativeMode.Dev &&
-               (!(ItemClass.GetForId(index).CreativeMode != string.Empty) || !(this.SelectedQuality != ItemClass.GetForId(index).CreativeMode) || _bShowUserHidden)))
+               (!(ItemClass.GetForId(index).CreativeMode != string.Empty) || !(this.SelectedCreativeMode != ItemClass.GetForId(index).CreativeMode) || _bShowUserHidden)))
             {
                 ItemClass forId = ItemClass.GetForId(index);
                 if (forId != null)
@@ -410,7 +410,7 @@ public class XUiC_CreativeWindow : XUiController
         {
             ItemClass forId = ItemClass.GetForId(index);
             if (forId != null && forId.CreativeMode != EnumCreativeMode.Dev &&
-                (!(forId.CreativeMode != string.Empty) || !(this.SelectedQuality != forId.CreativeMode) || _bShowUserHidden))
+                (!(forId.CreativeMode != string.Empty) || !(this.SelectedCreativeMode != forId.CreativeMode) || _bShowUserHidden))
             {
                 ItemValue itemValue = new ItemValue(index, true);
                 itemValue.Meta = ItemClass.GetForId(itemValue.type).GetInitialMetadata(itemValue);
@@ -428,7 +428,7 @@ public class XUiC_CreativeWindow : XUiController
         {
             // Besides passing the filter, a block is listed only when an ItemClass exists at the
             // same id.
-            if (Block.list[index] != null && Block.list[index].CreativeMode != EnumCreativeMode.Dev && (!(Block.list[index].CreativeMode != string.Empty) || !(this.SelectedQuality != Block.list[index].CreativeMode) || _bShowUserHidden))
+            if (Block.list[index] != null && Block.list[index].CreativeMode != EnumCreativeMode.Dev && (!(Block.list[index].CreativeMode != string.Empty) || !(this.SelectedCreativeMode != Block.list[index].CreativeMode) || _bShowUserHidden))
             {
                 ItemClass forId = ItemClass.GetForId(index);
                 if (forId != null)
@@ -454,16 +454,16 @@ public class XUiC_CreativeWindow : XUiController
     public override void OnOpen()
     {
         base.OnOpen();
-        // Outside edit mode SelectedQuality is the fixed string "UserHiddenQuality". In edit mode,
+        // Outside edit mode SelectedCreativeMode is the fixed string "UserHiddenQuality". In edit mode,
         // entries marked EditCreative count as visible without the hidden toggle.
-        this.SelectedQuality = !GameManager.Instance.IsEditMode() ? "UserHiddenQuality" : EnumCreativeMode.EditCreative;
+        this.SelectedCreativeMode = !GameManager.Instance.IsEditMode() ? "UserHiddenQuality" : EnumCreativeMode.EditCreative;
         // The search box takes focus only with keyboard input.
         if (UIUtils.GetInputStyle(xui.playerUI.playerInput) == UIUtils.InputStyle.Keyboard)
         {
             searchInput.SetSelected(true);
         }
 
-        // Rebuilt on every open so the list follows the SelectedQuality just set.
+        // Rebuilt on every open so the list follows the SelectedCreativeMode just set.
         FilterByType(searchInput.Text);
         this.IsDirty = true;
         // The list is still built, but when both the game stat and the preference disable the
