@@ -172,7 +172,7 @@ public class XUiC_CharacterFrameWindow : XUiController
 			this.nameLabel.Text = entityPlayer.EntityName.ToUpper();
 			this.isDirty = false;
 			// Null shows the player's own totals rather than an item's.
-			this.ClearAll(null);
+			this.ShowDefenseValues(null);
 		}
 		// MakePreview clears this only for an EModelUMA player; otherwise it is retried every
 		// frame.
@@ -312,7 +312,7 @@ public class XUiC_CharacterFrameWindow : XUiController
 	/// A non-empty equipment stack shows that item's values; null or an empty stack shows the
 	/// player's totals.
 	/// </summary>
-	internal void ClearAll(XUiC_EquipmentStack equipmentStack)
+	internal void ShowDefenseValues(XUiC_EquipmentStack equipmentStack)
 	{
 		if (equipmentStack != null && !equipmentStack.ItemStack.IsEmpty())
 		{
@@ -352,7 +352,7 @@ public class XUiC_CharacterFrameWindow : XUiController
 		}
 		else
 		{
-			// ClearAll can run before Update has picked up the player.
+			// ShowDefenseValues can run before Update has picked up the player.
 			if (this.player == null)
 			{
 				this.player = this.xui.playerUI.entityPlayer;

@@ -57,7 +57,7 @@ public class XUiC_EquipmentStack : XUiController
 	{
 		if (this.FrameWindow != null)
 		{
-			this.FrameWindow.ClearAll(_e.IsOver ? this : null);
+			this.FrameWindow.ShowDefenseValues(_e.IsOver ? this : null);
 		}
 	}
 }

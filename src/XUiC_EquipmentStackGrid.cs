@@ -39,7 +39,7 @@ public class XUiC_EquipmentStackGrid : XUiController
 			XUiC_CharacterFrameWindow childByType = (XUiC_CharacterFrameWindow)base.xui.GetChildByType<XUiC_CharacterFrameWindow>();
 			if (childByType != null)
 			{
-				childByType.ClearAll(null);
+				childByType.ShowDefenseValues(null);
 			}
 		}
 	}
@@ -211,7 +211,7 @@ public class XUiC_EquipmentStackGrid : XUiController
 		}
 		if (this.stacksToInit[slotNumber].FrameWindow != null)
 		{
-			this.stacksToInit[slotNumber].FrameWindow.ClearAll(null);
+			this.stacksToInit[slotNumber].FrameWindow.ShowDefenseValues(null);
 		}
 	}
 
