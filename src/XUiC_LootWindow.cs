@@ -14,7 +14,7 @@ public class XUiC_LootWindow : XUiController
 	public override void Init()
 	{
 		base.Init();
-		this.lootContainer = (XUiC_LootContainer)base.GetChildByType<XUiC_LootContainer>();
+		this.lootContainer = base.GetChildByType<XUiC_LootContainer>();
 		this.labelTileEntityName = (XUiV_Label)base.GetChildById("lblTileEntityName").ViewComponent;
 		this.panelTileEntityName = (XUiV_Panel)base.GetChildById("panelTileEntityName").ViewComponent;
 		this.spriteBorder = (XUiV_Sprite)base.GetChildById("spriteBorder").ViewComponent;
@@ -41,9 +41,9 @@ public class XUiC_LootWindow : XUiController
 		{
 			if (!this.xui.playerUI.playerInput.PermanentActions.Activate.IsPressed)
 			{
-				this.ignoreActivate = true;
+				this.activateReleased = true;
 			}
-			if (this.ignoreActivate)
+			if (this.activateReleased)
 			{
 				if (this.xui.playerUI.playerInput.PermanentActions.Activate.IsPressed)
 				{
@@ -54,7 +54,7 @@ public class XUiC_LootWindow : XUiController
 				{
 					this.readyToExit = false;
 					this.CloseContainer();
-					bool flag = this.xui.playerUI.windowManager.CloseAllOpenWindows(null);
+					this.xui.playerUI.windowManager.CloseAllOpenWindows(null);
 				}
 			}
 			UIUtils.InputStyle inputStyle = UIUtils.GetInputStyle(this.xui.playerUI.playerInput);
@@ -64,10 +64,9 @@ public class XUiC_LootWindow : XUiController
 				this.labelControllerHints.UIFont = UIUtils.GetGamepadFont(this.curInputStyle);
 				// The hint label and sprite are shown only for keyboard input. The gamepad uses
 				// the callouts added in OpenContainer instead.
-				XUiV_Label xuiV_Label = this.labelControllerHints;
 				bool flag2 = this.curInputStyle == UIUtils.InputStyle.Keyboard;
 				this.spriteControllerHints.IsVisible = flag2;
-				xuiV_Label.IsVisible = flag2;
+				this.labelControllerHints.IsVisible = flag2;
 				if (this.curInputStyle == UIUtils.InputStyle.Keyboard)
 				{
 					this.labelControllerHints.Text = "Hold " + UIUtils.GetKeybindString(this.xui.playerUI.playerInput.PermanentActions.Reload, null) + " to Close";
@@ -112,7 +111,7 @@ public class XUiC_LootWindow : XUiController
 
 	public override void OnClose()
 	{
-		this.ignoreActivate = false;
+		this.activateReleased = false;
 		this.readyToExit = false;
 	}
 
@@ -122,7 +121,6 @@ public class XUiC_LootWindow : XUiController
 		// base open so they show the current items.
 		this.lootContainer.SetSlots(this.te, this.te.GetItems());
 		base.OnOpen();
-		GameManager instance = GameManager.Instance;
 		// Paired with SetUserAccessing(false) in CloseContainer.
 		this.te.SetUserAccessing(true);
 		this.xui.calloutWindow.ClearCallouts(XUiC_GamepadCalloutWindow.CalloutType.MenuLoot);
@@ -202,7 +200,7 @@ public class XUiC_LootWindow : XUiController
 
 	private bool readyToExit;
 
-	private bool ignoreActivate;
+	private bool activateReleased;
 
 	/// <summary>
 	/// Count matches no real style, so the first Update always applies the font and hint
