@@ -36,7 +36,7 @@ public class XUiC_EquipmentStackGrid : XUiController
 		if (base.xui.PlayerEquipment == _sender)
 		{
 			this.IsDirty = true;
-			XUiC_CharacterFrameWindow childByType = (XUiC_CharacterFrameWindow)base.xui.GetChildByType<XUiC_CharacterFrameWindow>();
+			XUiC_CharacterFrameWindow childByType = base.xui.GetChildByType<XUiC_CharacterFrameWindow>();
 			if (childByType != null)
 			{
 				childByType.ShowDefenseValues(null);
@@ -69,7 +69,7 @@ public class XUiC_EquipmentStackGrid : XUiController
 			xuiC_EquipmentStack.SlotIndices.Clear();
 			xuiC_EquipmentStack.SlotIndices.AddRange(XUiM_PlayerEquipment.GetSlotIndicesByEquipmentSlot(equipSlot));
 			xuiC_EquipmentStack.EquipSlot = equipSlot;
-			this.stacksToInit.Add(xuiC_EquipmentStack);
+			this.slotStacks.Add(xuiC_EquipmentStack);
 		}
 	}
 
@@ -83,7 +83,7 @@ public class XUiC_EquipmentStackGrid : XUiController
 		{
 			if (!this.actionInProgress)
 			{
-				this.stacksToInit.Clear();
+				this.slotStacks.Clear();
 				// The slot mapping is only built when the grid has exactly ten stack children.
 				if (this.itemControllers.Length == 10)
 				{
@@ -111,14 +111,14 @@ public class XUiC_EquipmentStackGrid : XUiController
 	{
 		Equipment equipment = base.xui.PlayerEquipment.Equipment;
 		List<ItemValue> list = new List<ItemValue>();
-		for (int i = 0; i < this.stacksToInit.Count; i++)
+		for (int i = 0; i < this.slotStacks.Count; i++)
 		{
 			ItemValue itemValue = ItemValue.None.Clone();
 			// If several layers of one stack hold items, the last non-empty one is shown. A stack
 			// with nothing worn shows a clone of ItemValue.None.
-			for (int j = 0; j < this.stacksToInit[i].SlotIndices.Count; j++)
+			for (int j = 0; j < this.slotStacks[i].SlotIndices.Count; j++)
 			{
-				ItemValue slotItem = equipment.GetSlotItem(this.stacksToInit[i].SlotIndices[j]);
+				ItemValue slotItem = equipment.GetSlotItem(this.slotStacks[i].SlotIndices[j]);
 				if (!slotItem.IsEmpty())
 				{
 					itemValue = slotItem;
@@ -149,8 +149,8 @@ public class XUiC_EquipmentStackGrid : XUiController
 		{
 			return;
 		}
-		XUiC_ItemInfoWindow childByType = (XUiC_ItemInfoWindow)base.xui.GetChildByType<XUiC_ItemInfoWindow>();
-		XUiC_CharacterFrameWindow childByType2 = (XUiC_CharacterFrameWindow)base.xui.GetChildByType<XUiC_CharacterFrameWindow>();
+		XUiC_ItemInfoWindow childByType = base.xui.GetChildByType<XUiC_ItemInfoWindow>();
+		XUiC_CharacterFrameWindow childByType2 = base.xui.GetChildByType<XUiC_CharacterFrameWindow>();
 		for (int i = 0; i < stackList.Length; i++)
 		{
 			// Stops at the shorter of the controller list and the item list.
@@ -171,7 +171,7 @@ public class XUiC_EquipmentStackGrid : XUiController
 	}
 
 	/// <summary>
-	/// slotNumber indexes both stacksToInit and items. SetStacks numbers the stacks in the order
+	/// slotNumber indexes both slotStacks and items. SetStacks numbers the stacks in the order
 	/// GetSlots builds, so that order must stay the same.
 	/// </summary>
 	public void HandleSlotChangedEvent(int slotNumber, ItemStack stack)
@@ -179,9 +179,9 @@ public class XUiC_EquipmentStackGrid : XUiController
 		if (stack.IsEmpty())
 		{
 			// Unequipping empties every layer this stack covers.
-			for (int i = 0; i < this.stacksToInit[slotNumber].SlotIndices.Count; i++)
+			for (int i = 0; i < this.slotStacks[slotNumber].SlotIndices.Count; i++)
 			{
-				base.xui.PlayerEquipment.Equipment.SetSlotItem(this.stacksToInit[slotNumber].SlotIndices[i], ItemValue.None.Clone(), true);
+				base.xui.PlayerEquipment.Equipment.SetSlotItem(this.slotStacks[slotNumber].SlotIndices[i], ItemValue.None.Clone(), true);
 			}
 		}
 		else
@@ -190,28 +190,28 @@ public class XUiC_EquipmentStackGrid : XUiController
 			// The item's slot and layer select the one index it is stored in. The stack's other
 			// layers are emptied first, so the stack shows a single item.
 			int slotIndex = Equipment.GetSlotIndex((int)forId.EquipSlot, (int)forId.UmaSlotData.EquipmentLayer);
-			for (int j = 0; j < this.stacksToInit[slotNumber].SlotIndices.Count; j++)
+			for (int j = 0; j < this.slotStacks[slotNumber].SlotIndices.Count; j++)
 			{
-				if (slotIndex != this.stacksToInit[slotNumber].SlotIndices[j])
+				if (slotIndex != this.slotStacks[slotNumber].SlotIndices[j])
 				{
-					bool flag = base.xui.PlayerEquipment.Equipment.SetSlotItem(this.stacksToInit[slotNumber].SlotIndices[j], ItemValue.None.Clone(), true);
+					base.xui.PlayerEquipment.Equipment.SetSlotItem(this.slotStacks[slotNumber].SlotIndices[j], ItemValue.None.Clone(), true);
 				}
 			}
 			this.items[slotNumber] = stack.itemValue.Clone();
-			EquipmentSlots equipSlot = this.stacksToInit[slotNumber].EquipSlot;
+			EquipmentSlots equipSlot = this.slotStacks[slotNumber].EquipSlot;
 			// Conflicting layers are removed before the new item is stored. A full refresh is only
 			// triggered if something else was removed.
 			bool flag2 = this.HandleChangedOutsideSlot(equipSlot, stack);
-			bool flag3 = base.xui.PlayerEquipment.Equipment.SetSlotItem(slotIndex, stack.itemValue, true);
+			base.xui.PlayerEquipment.Equipment.SetSlotItem(slotIndex, stack.itemValue, true);
 			QuestEventManager.Current.WoreItem(stack.itemValue);
 			if (flag2)
 			{
 				base.xui.PlayerEquipment.RefreshEquipment();
 			}
 		}
-		if (this.stacksToInit[slotNumber].FrameWindow != null)
+		if (this.slotStacks[slotNumber].FrameWindow != null)
 		{
-			this.stacksToInit[slotNumber].FrameWindow.ShowDefenseValues(null);
+			this.slotStacks[slotNumber].FrameWindow.ShowDefenseValues(null);
 		}
 	}
 
@@ -238,12 +238,12 @@ public class XUiC_EquipmentStackGrid : XUiController
 		}
 		// Second pass: other worn items whose own list excludes the slot being equipped are
 		// removed as well.
-		for (int j = 0; j < this.stacksToInit.Count; j++)
+		for (int j = 0; j < this.slotStacks.Count; j++)
 		{
-			if (j != (int)_equipSlot && !this.stacksToInit[j].ItemValue.IsEmpty())
+			if (j != (int)_equipSlot && !this.slotStacks[j].ItemValue.IsEmpty())
 			{
-				EquipmentSlots equipSlot = this.stacksToInit[j].EquipSlot;
-				ItemClass forId2 = ItemClass.GetForId(this.stacksToInit[j].ItemValue.type);
+				EquipmentSlots equipSlot = this.slotStacks[j].EquipSlot;
+				ItemClass forId2 = ItemClass.GetForId(this.slotStacks[j].ItemValue.type);
 				string[] array2 = forId2.Properties.Values["Inventory_Occupied"].Replace("\"", string.Empty).Split(new char[]
 				{
 					','
@@ -292,7 +292,7 @@ public class XUiC_EquipmentStackGrid : XUiController
 
 	private readonly List<int> slotInitList = new List<int>();
 
-	private readonly List<XUiC_EquipmentStack> stacksToInit = new List<XUiC_EquipmentStack>();
+	private readonly List<XUiC_EquipmentStack> slotStacks = new List<XUiC_EquipmentStack>();
 
 	public enum UIEquipmentSlots
 	{
