@@ -188,15 +188,15 @@ public class XUiV_Label : XUiView
         // parent-name check stops a second InitView from wrapping it again.
         if (this.aboveCursor && this.uiTransform != null && this.uiTransform.parent != null && this.uiTransform.parent.name != "MyCoolCursor")
         {
-            Transform uiTransform = this.controller.Parent.ViewComponent.UiTransform;
+            Transform parentTransform = this.controller.Parent.ViewComponent.UiTransform;
             GameObject gameObject = new GameObject("MyCoolCursor");
-            gameObject.layer = uiTransform.gameObject.layer;
-            gameObject.transform.SetParent(uiTransform, false);
+            gameObject.layer = parentTransform.gameObject.layer;
+            gameObject.transform.SetParent(parentTransform, false);
             UIPanel uipanel = gameObject.AddComponent<UIPanel>();
             uipanel.sortingOrder = 6;
             // The new panel copies the nearest ancestor panel's depth, or 0 if there is none, but
             // uses its own fixed sorting order.
-            UIPanel uipanel2 = uiTransform.GetComponentInParent<UIPanel>();
+            UIPanel uipanel2 = parentTransform.GetComponentInParent<UIPanel>();
             if (null != uipanel2)
             {
                 uipanel.depth = uipanel2.depth;
