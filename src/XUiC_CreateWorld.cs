@@ -31,12 +31,12 @@ public class XUiC_CreateWorld : XUiController
         XUiC_CreateWorld.ID = WindowGroup.ID;
         // The results of these lookups are used without null checks, so each named child must
         // exist or Init throws.
-        this.worldToggle = (base.GetChildById("allWorldsToggle").GetChildByType<XUiC_ToggleButton>() as XUiC_ToggleButton);
+        this.worldToggle = base.GetChildById("allWorldsToggle").GetChildByType<XUiC_ToggleButton>();
         this.worldToggle.OnValueChanged += new XUiEvent_ToggleButtonValueChanged(this.HandleAllWorldsToggleValueChanged);
         this.worldList = (base.GetChildById("worlds") as XUiC_WorldList);
         this.worldList.SelectionChanged += new XUiEvent_ListSelectionChangedEventHandler(this.HandleWorldSelectionChanged);
         this.worldList.OnEntryDoubleClicked += new XUiEvent_OnPressEventHandler(this.EntryDoubleClicked);
-        this.createToggle = (base.GetChildById("createToggle").GetChildByType<XUiC_ToggleButton>() as XUiC_ToggleButton);
+        this.createToggle = base.GetChildById("createToggle").GetChildByType<XUiC_ToggleButton>();
         this.createToggle.OnValueChanged += new XUiEvent_ToggleButtonValueChanged(this.HandleNewWorldToggleValueChanged);
         this.createName = (base.GetChildById("inputName") as XUiC_TextInput);
         this.createSize = (base.GetChildById("inputSize") as XUiC_TextInput);
@@ -71,14 +71,14 @@ public class XUiC_CreateWorld : XUiController
             // option on.
             this.worldToggle.Value = true;
         }
-        this.HandleValidationAndChangeSubscription();
+        this.UpdateOkButtonEnabled();
     }
 
     private void HandleWorldSelectionChanged(XUiC_ListEntry _oldEntry, XUiC_ListEntry _newEntry)
     {
         this.worldToggle.Value = true;
         this.createToggle.Value = false;
-        this.HandleValidationAndChangeSubscription();
+        this.UpdateOkButtonEnabled();
     }
 
     private void EntryDoubleClicked(XUiController sender, OnPressEventArgs e)
@@ -95,7 +95,7 @@ public class XUiC_CreateWorld : XUiController
         // Typing in either field switches to create mode.
         this.worldToggle.Value = false;
         this.createToggle.Value = true;
-        this.HandleValidationAndChangeSubscription();
+        this.UpdateOkButtonEnabled();
     }
 
     private void HandleNewWorldToggleValueChanged(XUiC_ToggleButton _sender, bool _newValue)
@@ -109,7 +109,7 @@ public class XUiC_CreateWorld : XUiController
             // Same rule as the world toggle: clearing this one directly is undone.
             this.createToggle.Value = true;
         }
-        this.HandleValidationAndChangeSubscription();
+        this.UpdateOkButtonEnabled();
     }
 
     private void CancelButtonDidPress(XUiController _sender, OnPressEventArgs _e)
@@ -156,7 +156,7 @@ public class XUiC_CreateWorld : XUiController
         }
     }
 
-    private void HandleValidationAndChangeSubscription()
+    private void UpdateOkButtonEnabled()
     {
         bool enabled = true;
         if (this.worldToggle.Value)
