@@ -73,7 +73,7 @@ public class XUiC_QuestList : XUiController
 	/// The first row is selected only when it holds a quest. The result, even null, is always
 	/// pushed to the window group. This needs at least one entry row.
 	/// </summary>
-	private void setSelectedEntry()
+	private void SelectFirstEntry()
 	{
 		if (questEntries[0].Quest != null)
 		{
@@ -98,7 +98,7 @@ public class XUiC_QuestList : XUiController
 			{
 				XUiC_QuestEntry obj = (XUiC_QuestEntry)children[i];
 				obj.QuestUIHandler = questUIHandler;
-				obj.OnScroll += eTypeOnMouseScroll;
+				obj.OnScroll += OnEntryScroll;
 				questEntries.Add(obj);
 			}
 		}
@@ -122,12 +122,12 @@ public class XUiC_QuestList : XUiController
 				}
 				// Unsubscribing first stops a row from collecting duplicate press handlers across
 				// page changes. Empty rows get no handler.
-				xUiC_QuestEntry.OnPress -= Current_OnPress;
+				xUiC_QuestEntry.OnPress -= OnEntryPress;
 				xUiC_QuestEntry.Selected = false;
 				if (num < list.Count)
 				{
 					xUiC_QuestEntry.Quest = list[num];
-					xUiC_QuestEntry.OnPress += Current_OnPress;
+					xUiC_QuestEntry.OnPress += OnEntryPress;
 					xUiC_QuestEntry.ViewComponent.SoundPlayOnClick = true;
 				}
 				else
@@ -139,7 +139,7 @@ public class XUiC_QuestList : XUiController
 			// Auto-selection happens only after a new list or a reopen, not on plain page turns.
 			if (setFirstEntry)
 			{
-				setSelectedEntry();
+				SelectFirstEntry();
 				setFirstEntry = false;
 			}
 			// Paging callouts are enabled only when the list does not fit on one page.
@@ -148,7 +148,7 @@ public class XUiC_QuestList : XUiController
 		}
 	}
 
-	private void Current_OnPress(XUiController _sender, EventArgs _e)
+	private void OnEntryPress(XUiController _sender, EventArgs _e)
 	{
 		XUiC_QuestEntry xUiC_QuestEntry = _sender as XUiC_QuestEntry;
 		if (xUiC_QuestEntry != null)
@@ -158,7 +158,7 @@ public class XUiC_QuestList : XUiController
 		}
 	}
 
-	private void eTypeOnMouseScroll(XUiController _sender, OnScrollEventArgs _args)
+	private void OnEntryScroll(XUiController _sender, OnScrollEventArgs _args)
 	{
 		// A positive scroll delta calls HandlePageDown, which moves towards page 0.
 		if (_args.Delta > 0f)
