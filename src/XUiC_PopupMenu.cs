@@ -49,39 +49,39 @@ public class XUiC_PopupMenu : XUiController
 	/// </summary>
 	private void adjustListLocation()
 	{
-		XUiV_Grid XUiV_Grid = this.gridMenu.GetChildById("content").ViewComponent as XUiV_Grid;
-		if (XUiV_Grid == null)
+		XUiV_Grid contentGrid = this.gridMenu.GetChildById("content").ViewComponent as XUiV_Grid;
+		if (contentGrid == null)
 		{
 			return;
 		}
-		float num = (float)XUiV_Grid.Size.x / XUi.GetPixelRatioFactor();
-		float num2 = (float)XUiV_Grid.Size.y / XUi.GetPixelRatioFactor();
+		float num = (float)contentGrid.Size.x / XUi.GetPixelRatioFactor();
+		float num2 = (float)contentGrid.Size.y / XUi.GetPixelRatioFactor();
 		Rect screenSpaceCameraRect = LocalPlayerUI.GetScreenSpaceCameraRect(this.xui.playerUI.uiCamera.cachedCamera);
 		Vector2i vector2i = this._mousePos;
 		if (this._mousePosAbsolute.x + num > screenSpaceCameraRect.xMax)
 		{
-			vector2i.x = this._mousePos.x - XUiV_Grid.Size.x;
+			vector2i.x = this._mousePos.x - contentGrid.Size.x;
 			this._offsetPosition.x = ((this._offsetPosition.x >= 0) ? (-this._offsetPosition.x) : this._offsetPosition.x);
 		}
 		else if (this._mousePosAbsolute.x - num < screenSpaceCameraRect.xMin)
 		{
-			vector2i.x = this._mousePos.x + XUiV_Grid.Size.x;
+			vector2i.x = this._mousePos.x + contentGrid.Size.x;
 			this._offsetPosition.x = ((this._offsetPosition.x >= 0) ? this._offsetPosition.x : (-this._offsetPosition.x));
 		}
 		if (this._mousePosAbsolute.y - num2 < screenSpaceCameraRect.yMin)
 		{
-			vector2i.y = this._mousePos.y + XUiV_Grid.Size.y;
+			vector2i.y = this._mousePos.y + contentGrid.Size.y;
 			this._offsetPosition.y = ((this._offsetPosition.y >= 0) ? this._offsetPosition.y : (-this._offsetPosition.y));
 		}
 		else if (this._mousePosAbsolute.y + num2 > screenSpaceCameraRect.yMax)
 		{
-			vector2i.y = this._mousePos.y - XUiV_Grid.Size.y;
+			vector2i.y = this._mousePos.y - contentGrid.Size.y;
 			this._offsetPosition.y = ((this._offsetPosition.y >= 0) ? (-this._offsetPosition.y) : this._offsetPosition.y);
 		}
 		base.ViewComponent.Position = vector2i + this._offsetPosition;
 	}
 
-	internal void UpdateMaxRow(int rowWidth)
+	internal void UpdateMenuWidth(int rowWidth)
 	{
 		if (rowWidth > this.MenuWidth)
 		{
@@ -107,9 +107,9 @@ public class XUiC_PopupMenu : XUiController
 		base.ViewComponent.IsVisible = false;
 		UIPanel component = base.ViewComponent.UiTransform.GetComponent<UIPanel>();
 		component.sortingOrder = 3;
-		XUiV_Grid XUiV_Grid = this.gridMenu.ViewComponent as XUiV_Grid;
+		XUiV_Grid contentGrid = this.gridMenu.ViewComponent as XUiV_Grid;
 		// The grid gets the same sort order as the menu panel.
-		XUiV_Grid.PanelSortOrder = component.sortingOrder;
+		contentGrid.PanelSortOrder = component.sortingOrder;
 	}
 
 	public override void Update(float _dt)
@@ -134,7 +134,7 @@ public class XUiC_PopupMenu : XUiController
 				base.ViewComponent.IsVisible = false;
 				return;
 			}
-			// Assigning ItemEntry reports each row's text width through UpdateMaxRow. MenuWidth is
+			// Assigning ItemEntry reports each row's text width through UpdateMenuWidth. MenuWidth is
 			// therefore final only after this loop. Items beyond the number of rows are not shown,
 			// and unused rows are hidden.
 			XUiController[] childrenByType = this.gridMenu.GetChildrenByType<XUiC_PopupMenuItem>(null);

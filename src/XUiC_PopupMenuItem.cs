@@ -29,7 +29,7 @@ public class XUiC_PopupMenuItem : XUiController
 			this.itemEntry = value;
 			this.RefreshBindings(false);
 			this.textLabel.Label.text = this.textLabel.Text;
-			this.xui.currentPopupMenu.UpdateMaxRow((int)this.textLabel.Label.printedSize.x);
+			this.xui.currentPopupMenu.UpdateMenuWidth((int)this.textLabel.Label.printedSize.x);
 			this.textLabel.Size = new Vector2i((int)this.textLabel.Label.printedSize.x, this.textLabel.Label.height);
 			this.textLabel.Position = new Vector2i(50, -8);
 			this.textLabel.ForcePositionUpdate = true;
