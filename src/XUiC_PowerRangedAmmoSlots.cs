@@ -153,9 +153,9 @@ public class XUiC_PowerRangedAmmoSlots : XUiC_ItemStackGrid
 			this.ViewComponent.IsVisible = false;
 		}
 		Vector3i blockPos = this.tileEntity.ToWorldPos();
-		// While XUiC_CameraWindow.hackyIsOpeningMaximizedWindow is set, the user-access flag and
+		// While XUiC_CameraWindow.isOpeningMaximizedWindow is set, the user-access flag and
 		// server lock are kept. Otherwise both are released here.
-		if (!XUiC_CameraWindow.hackyIsOpeningMaximizedWindow)
+		if (!XUiC_CameraWindow.isOpeningMaximizedWindow)
 		{
 			this.tileEntity.SetUserAccessing(false);
 			instance.TEUnlockServer(this.tileEntity.GetClrIdx(), blockPos, this.tileEntity.entityId, false);

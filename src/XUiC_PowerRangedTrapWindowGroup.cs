@@ -152,7 +152,7 @@ public class XUiC_PowerRangedTrapWindowGroup : XUiController
 		}
 		Vector3 position = this.TileEntity.ToWorldPos().ToVector3() + Vector3.one * 0.5f;
 		// The close sound is skipped while a maximized camera window is opening.
-		if (!XUiC_CameraWindow.hackyIsOpeningMaximizedWindow)
+		if (!XUiC_CameraWindow.isOpeningMaximizedWindow)
 		{
 			Audio.Manager.BroadcastPlayByLocalPlayer(position, "Entity/machine_trap_close");
 		}

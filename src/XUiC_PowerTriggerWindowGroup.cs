@@ -148,7 +148,7 @@ public class XUiC_PowerTriggerWindowGroup : XUiController
         }
         Vector3 position = TileEntity.ToWorldPos().ToVector3() + Vector3.one * 0.5f;
         // The close sound is skipped while the camera window is switching to its maximized view.
-        if (!XUiC_CameraWindow.hackyIsOpeningMaximizedWindow)
+        if (!XUiC_CameraWindow.isOpeningMaximizedWindow)
         {
             Audio.Manager.BroadcastPlayByLocalPlayer(position, A.US.ZZ(281054));
         }
