@@ -33,15 +33,15 @@ public class XUiC_PowerRangedAmmoSlots : XUiC_ItemStackGrid
 	public override void Init()
 	{
 		base.Init();
-		this.lockGo = base.windowGroup.Controller.GetChildById("lblRequestToolLock").GetChildById("lockPanel");
-		this.btnLocked = (XUiV_Button)this.lockGo.GetChildById("btnLocked").ViewComponent;
+		this.lockPanel = base.windowGroup.Controller.GetChildById("lblRequestToolLock").GetChildById("lockPanel");
+		this.btnLocked = (XUiV_Button)this.lockPanel.GetChildById("btnLocked").ViewComponent;
 		this.btnLocked.Controller.OnPress += new XUiEvent_OnPressEventHandler(this.btnLocked_OnPress);
-		XUiController childById = this.lockGo.GetChildById("lblLockState");
+		XUiController childById = this.lockPanel.GetChildById("lblLockState");
 		if (childById != null)
 		{
 			this.lblLockState = (XUiV_Label)childById.ViewComponent;
 		}
-		childById = this.lockGo.GetChildById("spriteBackground");
+		childById = this.lockPanel.GetChildById("spriteBackground");
 		if (childById != null)
 		{
 			this.spriteBackground = (XUiV_Sprite)childById.ViewComponent;
@@ -266,7 +266,7 @@ public class XUiC_PowerRangedAmmoSlots : XUiC_ItemStackGrid
 	}
 
 	public static XUiC_PowerRangedAmmoSlots Current;
-	private XUiController lockGo;
+	private XUiController lockPanel;
 
 	private XUiV_Button btnLocked;
 
