@@ -155,11 +155,11 @@ public class XUiC_CompassWindow : XUiController {
 
                         if (XUi.IsGameRunning()) {
                             ulong worldTime = GameManager.Instance.World.worldTime;
-                            int maxDays = GameUtils.WorldTimeToDays(worldTime);
+                            int day = GameUtils.WorldTimeToDays(worldTime);
                             int hours = GameUtils.WorldTimeToHours(worldTime);
                             int minutes = GameUtils.WorldTimeToMinutes(worldTime);
 
-                            value = string.Format("{0} {1}  {2} {3}:{4:d2}", new object[] { Localization.Get("lblDay", string.Empty), maxDays, Localization.Get("lblHour", string.Empty), hours, minutes });
+                            value = string.Format("{0} {1}  {2} {3}:{4:d2}", new object[] { Localization.Get("lblDay", string.Empty), day, Localization.Get("lblHour", string.Empty), hours, minutes });
                         }
 
                         return true;
@@ -167,8 +167,8 @@ public class XUiC_CompassWindow : XUiController {
                         value = string.Empty;
                         if (XUi.IsGameRunning()) {
                             ulong worldTime3 = GameManager.Instance.World.worldTime;
-                            int maxDays3 = GameUtils.WorldTimeToDays(worldTime3);
-                            value = maxDays3.ToString();
+                            int day3 = GameUtils.WorldTimeToDays(worldTime3);
+                            value = day3.ToString();
                         }
                         return true;
                     case 2:
@@ -199,7 +199,7 @@ public class XUiC_CompassWindow : XUiController {
     }
 
     private void AddToRadar(EntityPlayer player, ref int idx, System.Collections.Generic.List<Waypoint> mapObjectList) {
-        int rangeAlpha = 256;
+        int maxRange = 256;
 
         // When the player is mounted, distances are measured from the vehicle's position.
         Entity entity = !player.AttachedToEntity ? player : player.AttachedToEntity;
@@ -232,7 +232,7 @@ public class XUiC_CompassWindow : XUiController {
             float distance = dif.magnitude;
 
             // Markers beyond 256 world units are hidden.
-            if (distance > rangeAlpha) {
+            if (distance > maxRange) {
                 waypointSpriteList[i].color = Color.clear;
             } else {
                 Vector2 objectDir = dif.normalized;
@@ -244,7 +244,7 @@ public class XUiC_CompassWindow : XUiController {
                 } else {
                     // Fades with distance. Example: 0 gives alpha 1.0, 128 gives 0.625, 256 gives
                     // 0.25.
-                    float distanceAlphaColor = Mathf.Lerp(minAlpha, maxAlpha, 1 - distance / rangeAlpha);
+                    float distanceAlphaColor = Mathf.Lerp(minAlpha, maxAlpha, 1 - distance / maxRange);
 
                     waypointSpriteList[i].spriteName = mapObjectList[i].icon;
 
