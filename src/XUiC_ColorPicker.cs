@@ -52,42 +52,42 @@ public class XUiC_ColorPicker : XUiController
     public override void Init()
     {
         base.Init();
-        XUiController child = GetChildById("spectrum");
-        XUiController xuiController = GetChildById("selector");
-        XUiController child2 = GetChildById("pickerSpr");
-        if (child != null)
+        XUiController spectrumController = GetChildById("spectrum");
+        XUiController hueBarController = GetChildById("selector");
+        XUiController pickerController = GetChildById("pickerSpr");
+        if (spectrumController != null)
         {
-            if (child.ViewComponent is XUiV_Texture)
+            if (spectrumController.ViewComponent is XUiV_Texture)
             {
-                this.spectrum = (child.ViewComponent as XUiV_Texture);
-                child.OnPress += this.Spectrum_OnPress;
-                child.OnDrag += this.Child_OnDrag;
+                this.spectrum = (spectrumController.ViewComponent as XUiV_Texture);
+                spectrumController.OnPress += this.Spectrum_OnPress;
+                spectrumController.OnDrag += this.Spectrum_OnDrag;
             }
         }
-        if (xuiController != null)
+        if (hueBarController != null)
         {
-            if (xuiController.ViewComponent is XUiV_Texture)
+            if (hueBarController.ViewComponent is XUiV_Texture)
             {
-                this.hueBar = (xuiController.ViewComponent as XUiV_Texture);
-                xuiController.OnPress += this.XuiController_OnPress;
-                xuiController.OnDrag += this.XuiController_OnDrag;
-            }
-        }
-
-        XUiController child3 = GetChildById("previewSprite");
-        if (child3 != null)
-        {
-            if (child3.ViewComponent is XUiV_Sprite)
-            {
-                this.previewSprite = (child3.ViewComponent as XUiV_Sprite);
+                this.hueBar = (hueBarController.ViewComponent as XUiV_Texture);
+                hueBarController.OnPress += this.HueBar_OnPress;
+                hueBarController.OnDrag += this.HueBar_OnDrag;
             }
         }
 
-        if (child2 != null)
+        XUiController previewController = GetChildById("previewSprite");
+        if (previewController != null)
         {
-            if (child2.ViewComponent is XUiV_Sprite)
+            if (previewController.ViewComponent is XUiV_Sprite)
             {
-                this.pickerSpr = (child2.ViewComponent as XUiV_Sprite);
+                this.previewSprite = (previewController.ViewComponent as XUiV_Sprite);
+            }
+        }
+
+        if (pickerController != null)
+        {
+            if (pickerController.ViewComponent is XUiV_Sprite)
+            {
+                this.pickerSpr = (pickerController.ViewComponent as XUiV_Sprite);
             }
         }
         this.BuildHueBar();
@@ -117,7 +117,7 @@ public class XUiC_ColorPicker : XUiController
     {
         // This 1x1 texture receives the single pixel read back from the screen.
         Texture2D texture2D = new Texture2D(1, 1, TextureFormat.ARGB32, false);
-        ((Component)this.pickerSpr.UiTransform).gameObject.SetActive(false);
+        this.pickerSpr.UiTransform.gameObject.SetActive(false);
         // The marker was hidden just above, so the sample is the gradient and not the marker.
         // Waiting for the end of the frame lets ReadPixels read the finished frame.
         yield return new WaitForEndOfFrame();
@@ -129,7 +129,7 @@ public class XUiC_ColorPicker : XUiController
         this.value = (float)HSVUtil.ConvertRgbToHsv(color).V;
         float x = this.saturation * this.spectrum.Size.x;
         float y = this.value * this.spectrum.Size.y;
-        ((Component)this.pickerSpr.UiTransform).gameObject.SetActive(true);
+        this.pickerSpr.UiTransform.gameObject.SetActive(true);
         this.pickerSpr.Position = new Vector2i((int)x, -(int)y);
         this.pickerSpr.UiTransform.localPosition = new Vector3(x, -y);
         this.needsUpdate = true;
@@ -198,25 +198,25 @@ public class XUiC_ColorPicker : XUiController
         this.hueBar.Texture = texture2D;
     }
 
-    private void Child_OnDrag(XUiController _sender, OnDragEventArgs _dragEvent)
+    private void Spectrum_OnDrag(XUiController _sender, OnDragEventArgs _dragEvent)
     {
         // Every press or drag event starts its own coroutine on GameManager. The sample is taken
         // at the end of that frame.
-        UnityEngine.Coroutine routine = GameManager.Instance.StartCoroutine(GrabColorFromTexture());
+        GameManager.Instance.StartCoroutine(GrabColorFromTexture());
     }
 
     private void Spectrum_OnPress(XUiController _sender, OnPressEventArgs _dragEvent)
     {
-        UnityEngine.Coroutine routine = GameManager.Instance.StartCoroutine(GrabColorFromTexture());
+        GameManager.Instance.StartCoroutine(GrabColorFromTexture());
     }
 
-    private void XuiController_OnDrag(XUiController _sender, OnDragEventArgs _dragEvent)
+    private void HueBar_OnDrag(XUiController _sender, OnDragEventArgs _dragEvent)
     {
-        UnityEngine.Coroutine routine = GameManager.Instance.StartCoroutine(GrabHueFromTexture());
+        GameManager.Instance.StartCoroutine(GrabHueFromTexture());
     }
 
-    private void XuiController_OnPress(XUiController _sender, OnPressEventArgs _dragEvent)
+    private void HueBar_OnPress(XUiController _sender, OnPressEventArgs _dragEvent)
     {
-        UnityEngine.Coroutine routine = GameManager.Instance.StartCoroutine(GrabHueFromTexture());
+        GameManager.Instance.StartCoroutine(GrabHueFromTexture());
     }
 }
