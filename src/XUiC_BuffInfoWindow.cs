@@ -12,7 +12,7 @@ public class XUiC_BuffInfoWindow : XUiC_InfoWindow
     /// marked IsOverriden. It is passed to the duration text and is null when no such buff is
     /// found.
     /// </summary>
-    private Buff ovverideBuff;
+    private Buff overrideBuff;
 
     private XUiC_ActiveBuffEntry ActiveBuffEntry;
 
@@ -35,7 +35,7 @@ public class XUiC_BuffInfoWindow : XUiC_InfoWindow
         this.buffName = this.GetChildById("buffName");
         this.healsList = this.GetChildById("healsList");
         this.actionList = (XUiC_ItemActionList)this.GetChildById("actionList");
-        this.buffItemList = (XUiC_BuffItemList)this.GetChildByType<XUiC_BuffItemList>();
+        this.buffItemList = this.GetChildByType<XUiC_BuffItemList>();
     }
 
     public override void Deselect()
@@ -84,7 +84,7 @@ public class XUiC_BuffInfoWindow : XUiC_InfoWindow
                     value = ((!hasNotification) ? string.Empty : this.notification.Icon);
                     return true;
                 case "buffduration":
-                    value = ((!hasNotification) ? string.Empty : XUiM_PlayerBuffs.GetInfoFromBuff(base.xui.playerUI.entityPlayer, this.notification, this.ovverideBuff));
+                    value = ((!hasNotification) ? string.Empty : XUiM_PlayerBuffs.GetInfoFromBuff(base.xui.playerUI.entityPlayer, this.notification, this.overrideBuff));
                     return true;
                 case "buffname":
                     value = ((!hasNotification) ? string.Empty : this.notification.Buff.Name);
@@ -133,7 +133,7 @@ public class XUiC_BuffInfoWindow : XUiC_InfoWindow
         List<ItemStack> curesList = new List<ItemStack>();
         List<ItemStack> causesList = new List<ItemStack>();
         // Cures, causes and the override are only rebuilt for a MultiBuff. For any other buff the
-        // item list and ovverideBuff keep their values from the previous selection.
+        // item list and overrideBuff keep their values from the previous selection.
         if (buffEntry.Notification != null)
         {
             if (buffEntry.Notification.Buff != null)
@@ -180,7 +180,7 @@ public class XUiC_BuffInfoWindow : XUiC_InfoWindow
                     }
 
                     // Loop over Overrides to find an active overriding buff.
-                    this.ovverideBuff = null;
+                    this.overrideBuff = null;
                     if (ourMultiBuff.MultiBuffClass.Descriptor.Overrides != null)
                     {
                         // The first match wins. The inner break ends the buff scan, and the check
@@ -195,12 +195,12 @@ public class XUiC_BuffInfoWindow : XUiC_InfoWindow
                                 {
                                     if (thisBuff.IsOverriden == true)
                                     {
-                                        this.ovverideBuff = thisEntity.Stats.Buffs[i];
+                                        this.overrideBuff = thisEntity.Stats.Buffs[i];
                                         break;
                                     }
                                 }
                             }
-                            if (this.ovverideBuff != null)
+                            if (this.overrideBuff != null)
                             {
                                 break;
                             }
