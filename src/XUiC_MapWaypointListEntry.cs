@@ -20,7 +20,7 @@ public class XUiC_MapWaypointListEntry : XUiController
 
 	private bool isSelected;
 
-	private XUiC_MapWaypointList mapWaypointContol;
+	private XUiC_MapWaypointList waypointList;
 
 	public bool Selected
 	{
@@ -40,7 +40,7 @@ public class XUiC_MapWaypointListEntry : XUiController
 	public override void Init()
 	{
 		base.Init();
-		mapWaypointContol = (XUiC_MapWaypointList)Parent.GetChildById("waypointTabList");
+		waypointList = (XUiC_MapWaypointList)Parent.GetChildById("waypointTabList");
 		Background = (XUiV_Sprite)GetChildById("background").ViewComponent;
 		Sprite = (XUiV_Sprite)GetChildById("sprite").ViewComponent;
 		Tracking = (XUiV_Sprite)GetChildById("tracking").ViewComponent;
@@ -58,11 +58,11 @@ public class XUiC_MapWaypointListEntry : XUiController
 	{
 		if (_e.Delta > 0f)
 		{
-			mapWaypointContol.HandlePageDown();
+			waypointList.HandlePageDown();
 		}
 		else
 		{
-			mapWaypointContol.HandlePageUp();
+			waypointList.HandlePageUp();
 		}
 	}
 
@@ -98,8 +98,8 @@ public class XUiC_MapWaypointListEntry : XUiController
 				((XUiC_MapWaypointListEntry)Parent.Children[i]).Selected = false;
 			}
 		}
-		mapWaypointContol.SelectedWaypoint = Waypoint;
-		mapWaypointContol.SelectedWaypointEntry = this;
+		waypointList.SelectedWaypoint = Waypoint;
+		waypointList.SelectedWaypointEntry = this;
 		Selected = true;
 	}
 
@@ -109,7 +109,7 @@ public class XUiC_MapWaypointListEntry : XUiController
 		Tracking.IsVisible = Waypoint != null && Waypoint.bTracked;
 	}
 
-	private void RefreshBackground(bool _v)
+	private void RefreshBackground(bool _hover)
 	{
 		if (Background != null)
 		{
@@ -119,7 +119,7 @@ public class XUiC_MapWaypointListEntry : XUiController
 				Background.Color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
 				Background.SpriteName = "ui_game_symbol_map_waypoint_spirit";
 			}
-			else if (_v)
+			else if (_hover)
 			{
 				Background.Color = new Color32(96, 96, 96, byte.MaxValue);
 				Background.SpriteName = "ui_game_symbol_map_waypoint_tooltip";
