@@ -23,9 +23,9 @@ public class XUiC_SkillAttributeEntry : XUiController
 
 	private bool isDirty;
 
-	private string cLV = "ffffff";
+	private string currentLevelTextColor = "ffffff";
 
-	private string cLM = "808080";
+	private string otherLevelTextColor = "808080";
 
 	private XUiC_SkillAttributeEntry.StatusType statusType = XUiC_SkillAttributeEntry.StatusType.Attribute;
 
@@ -83,7 +83,6 @@ public class XUiC_SkillAttributeEntry : XUiController
 	public override bool GetBindingValue(ref string value, BindingItem binding)
 	{
 		bool flag = this.skillEffect != null;
-		bool flag2 = this.lockedItem.Name != string.Empty;
 		switch (binding.FieldName)
 		{
 		case "isEntryNotEmpty":
@@ -190,8 +189,9 @@ public class XUiC_SkillAttributeEntry : XUiController
 				value = string.Empty;
 			}
 			return true;
-		// Full colour cLV is used only for a selected, unlocked skill viewed at its own current
-		// level. Every other case, including empty rows, is dimmed to cLM.
+		// Full colour currentLevelTextColor is used only for a selected, unlocked skill viewed at
+		// its own current level. Every other case, including empty rows, is dimmed to
+		// otherLevelTextColor.
 		case "playerleveltextcolor":
 			if (this.statusType != XUiC_SkillAttributeEntry.StatusType.Empty)
 			{
@@ -199,25 +199,25 @@ public class XUiC_SkillAttributeEntry : XUiController
 				{
 					if (base.xui.selectedSkill.IsLocked)
 					{
-						value = this.cLM;
+						value = this.otherLevelTextColor;
 					}
 					else if (this.SkillInfoWindow != null)
 					{
-						value = ((base.xui.selectedSkill.Level == this.SkillInfoWindow.SelectedLevel) ? this.cLV : this.cLM);
+						value = ((base.xui.selectedSkill.Level == this.SkillInfoWindow.SelectedLevel) ? this.currentLevelTextColor : this.otherLevelTextColor);
 					}
 					else
 					{
-						value = this.cLM;
+						value = this.otherLevelTextColor;
 					}
 				}
 				else
 				{
-					value = this.cLM;
+					value = this.otherLevelTextColor;
 				}
 			}
 			else
 			{
-				value = this.cLM;
+				value = this.otherLevelTextColor;
 			}
 			return true;
 		}
