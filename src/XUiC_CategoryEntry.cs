@@ -17,7 +17,7 @@ public class XUiC_CategoryEntry : XUiController
 
 	private XUiC_CategoryList categoryList;
 
-	private static Dictionary<string, int> functionMap1;
+	private static Dictionary<string, int> bindingIndexByName;
 
 	public XUiV_Button icoCategory
 	{
@@ -136,15 +136,15 @@ public class XUiC_CategoryEntry : XUiController
 		{
 			Dictionary<string, int> dictionary;
 			// The lookup table is built once and shared by all entries.
-			if (XUiC_CategoryEntry.functionMap1 == null)
+			if (XUiC_CategoryEntry.bindingIndexByName == null)
 			{
 				dictionary = new Dictionary<string, int>(2);
 				dictionary.Add("sprite", 0);
 				dictionary.Add("name", 1);
-				XUiC_CategoryEntry.functionMap1 = dictionary;
+				XUiC_CategoryEntry.bindingIndexByName = dictionary;
 			}
 			int num;
-			if (XUiC_CategoryEntry.functionMap1.TryGetValue(key, out num))
+			if (XUiC_CategoryEntry.bindingIndexByName.TryGetValue(key, out num))
 			{
 				switch (num)
 				{
