@@ -103,26 +103,25 @@ public partial class XUiFromXml
             case "windows":
                 windowsFile = _xmlFile;
                 windowGroupNodes.Clear();
-                UZ(windowsFile);
+                parseWindowsFile(windowsFile);
                 break;
             case "templates":
                 templatesFile = _xmlFile;
                 // Loading templates discards all cached styles.
                 styles.Clear();
-                NZ(templatesFile);
+                parseTemplatesFile(templatesFile);
                 break;
             case "controllers":
                 controllersFile = _xmlFile;
                 viewNodes.Clear();
-                YZ(controllersFile);
+                parseControllersFile(controllersFile);
                 break;
         }
     }
 
     private static XUiView parseViewNode(XmlNode _node, XUiWindowGroup _windowGroup, XUiController _parent = null, string _viewName = "", DictionaryList<string, object> _parameters = null)
     {
-        XUiView view = XZ(_node, _parent, _windowGroup, _viewName, _parameters);
-        return view;
+        return parseViewElement(_node, _parent, _windowGroup, _viewName, _parameters);
     }
 
     /// <summary>

@@ -4,12 +4,12 @@ using System.Xml;
 /// <summary>
 /// The file parsers and the view parser of XUiFromXml: the windows file gives the window groups,
 /// the templates file (with the stored styles file) the styles, the controllers file the reusable
-/// controls; XZ turns one element into its view and controller, with its children.
+/// controls; parseViewElement turns one element into its view and controller, with its children.
 /// </summary>
 public partial class XUiFromXml
 {
 	/// <summary>Caches each window_group element of the windows file by its name.</summary>
-	private static void UZ(XmlFile _xmlFile)
+	private static void parseWindowsFile(XmlFile _xmlFile)
 	{
 		foreach (XmlNode node in _xmlFile.XmlDoc.DocumentElement.ChildNodes)
 		{
@@ -21,7 +21,7 @@ public partial class XUiFromXml
 	}
 
 	/// <summary>Builds the styles: those of the stored styles file, then those of the templates file.</summary>
-	private static void NZ(XmlFile _xmlFile)
+	private static void parseTemplatesFile(XmlFile _xmlFile)
 	{
 		if (stylesFile != null)
 		{
@@ -53,7 +53,7 @@ public partial class XUiFromXml
 	}
 
 	/// <summary>Caches each control of the controllers file by its element name.</summary>
-	private static void YZ(XmlFile _xmlFile)
+	private static void parseControllersFile(XmlFile _xmlFile)
 	{
 		foreach (XmlNode node in _xmlFile.XmlDoc.DocumentElement.ChildNodes)
 		{
@@ -71,7 +71,7 @@ public partial class XUiFromXml
 	/// first, then its attributes: a "{field}" value becomes a binding, any other goes to the view,
 	/// else the controller, else the controller's custom attributes.
 	/// </summary>
-	private static XUiView XZ(XmlNode _node, XUiController _parent, XUiWindowGroup _windowGroup, string _viewName, DictionaryList<string, object> _parameters)
+	private static XUiView parseViewElement(XmlNode _node, XUiController _parent, XUiWindowGroup _windowGroup, string _viewName, DictionaryList<string, object> _parameters)
 	{
 		XmlElement element = _node as XmlElement;
 		if (element == null)
@@ -90,7 +90,7 @@ public partial class XUiFromXml
 			{
 				if (markup is XmlElement)
 				{
-					return XZ(markup, _parent, _windowGroup, element.GetAttribute("name"), parameters);
+					return parseViewElement(markup, _parent, _windowGroup, element.GetAttribute("name"), parameters);
 				}
 			}
 			return null;
@@ -135,7 +135,7 @@ public partial class XUiFromXml
 		}
 		foreach (XmlNode child in _node.ChildNodes)
 		{
-			XZ(child, view.Controller, _windowGroup, string.Empty, _parameters);
+			parseViewElement(child, view.Controller, _windowGroup, string.Empty, _parameters);
 		}
 		return view;
 	}
