@@ -9,7 +9,7 @@ public class XUiC_CharacterSheetWindowGroup : XUiController
 	public override void Init()
 	{
 		base.Init();
-		this.activeBuffList = (XUiC_ActiveBuffList)this.GetChildByType<XUiC_ActiveBuffList>();
+		this.activeBuffList = this.GetChildByType<XUiC_ActiveBuffList>();
 	}
 
 	/// <summary>
@@ -32,7 +32,7 @@ public class XUiC_CharacterSheetWindowGroup : XUiController
 		{
 			this.xui.playerUI.windowManager.Open(XUiC_WindowSelector.ID, false, false, true);
 		}
-		XUiC_WindowSelector windowSelector = (XUiC_WindowSelector)this.xui.FindWindowGroupByName(XUiC_WindowSelector.ID).GetChildByType<XUiC_WindowSelector>();
+		XUiC_WindowSelector windowSelector = this.xui.FindWindowGroupByName(XUiC_WindowSelector.ID).GetChildByType<XUiC_WindowSelector>();
 		if (windowSelector != null)
 		{
 			// Highlights the character tab.
