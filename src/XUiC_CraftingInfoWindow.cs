@@ -19,20 +19,20 @@ public class XUiC_CraftingInfoWindow : XUiC_InfoWindow {
 		this.toolIconControl = base.GetChildById("WsToolName");
 		this.toolNameControl = base.GetChildById("ToolName");
 		this.itemActionList = (XUiC_ItemActionList)base.GetChildById("itemActions");
-		this.recipeCraftCount = (XUiC_RecipeCraftCount)base.GetChildByType<XUiC_RecipeCraftCount>();
+		this.recipeCraftCount = base.GetChildByType<XUiC_RecipeCraftCount>();
 		if (this.recipeCraftCount != null)
 		{
 			this.recipeCraftCount.OnCountChanged += this.RecipeCraftCount_OnCountChanged;
 		}
 		// The recipe and category lists are siblings in the window group, so they are looked up
 		// from the group controller rather than from this window's children.
-		this.recipeList = (XUiC_RecipeList)this.windowGroup.Controller.GetChildByType<XUiC_RecipeList>();
+		this.recipeList = this.windowGroup.Controller.GetChildByType<XUiC_RecipeList>();
 		if (this.recipeList != null)
 		{
 			this.recipeList.RecipeChanged += this.recipeList_SelectionChanged;
 		}
-		this.categoryList = (XUiC_CategoryList)this.windowGroup.Controller.GetChildByType<XUiC_CategoryList>();
-		this.ingredientList = (XUiC_IngredientList)base.GetChildByType<XUiC_IngredientList>();
+		this.categoryList = this.windowGroup.Controller.GetChildByType<XUiC_CategoryList>();
+		this.ingredientList = base.GetChildByType<XUiC_IngredientList>();
 		// Dormant until OnOpen so closed windows skip their update work.
 		base.IsDormant = true;
 	}
@@ -121,7 +121,7 @@ public class XUiC_CraftingInfoWindow : XUiC_InfoWindow {
 				this.ingredientList.Recipe = this.selectedRecipe;
 			}
 			this.itemActionList.SetCraftingActionList((!flag) ? XUiC_ItemActionList.ItemActionListTypes.NoMode : XUiC_ItemActionList.ItemActionListTypes.Crafting, this.recipeEntry);
-			XUiC_WorkstationToolGrid xuiC_WorkstationToolGrid = (XUiC_WorkstationToolGrid)this.windowGroup.Controller.GetChildByType<XUiC_WorkstationToolGrid>();
+			XUiC_WorkstationToolGrid xuiC_WorkstationToolGrid = this.windowGroup.Controller.GetChildByType<XUiC_WorkstationToolGrid>();
 			// The tool row is shown only when a tool grid exists and the recipe needs a tool type
 			// other than 0.
 			if (xuiC_WorkstationToolGrid != null && this.recipeEntry != null && this.recipeEntry.Recipe != null && this.recipeEntry.Recipe.craftingToolType != 0)
