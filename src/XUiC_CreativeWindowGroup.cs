@@ -30,7 +30,7 @@ public class XUiC_CreativeWindowGroup : XUiController
         if (!this.xui.playerUI.windowManager.IsWindowOpen("windowpaging"))
             this.xui.playerUI.windowManager.Open("windowpaging", false, false, true);
 
-        XUiC_WindowSelector childByType = (XUiC_WindowSelector)this.xui.FindWindowGroupByName("windowpaging").GetChildByType<XUiC_WindowSelector>();
+        XUiC_WindowSelector childByType = this.xui.FindWindowGroupByName("windowpaging").GetChildByType<XUiC_WindowSelector>();
         childByType.SetSelected("creativeMenu");
     }
 
