@@ -68,7 +68,7 @@ public class XUiC_DragAndDropWindow : XUiController
     public override void Init()
     {
         base.Init();
-        stackCtrl = (XUiC_ItemStack)GetChildByType<XUiC_ItemStack>();
+        stackCtrl = GetChildByType<XUiC_ItemStack>();
         dropLabel = base.GetChildById("dropLabel");
 
         this.stackCtrl.IsDragAndDrop = true;
