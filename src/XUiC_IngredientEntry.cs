@@ -94,7 +94,7 @@ public class XUiC_IngredientEntry : XUiController
 		}
 		// The window group must contain a craft-count control; otherwise the subscription below
 		// throws.
-		craftCountControl = (XUiC_RecipeCraftCount)windowGroup.Controller.GetChildByType<XUiC_RecipeCraftCount>();
+		craftCountControl = windowGroup.Controller.GetChildByType<XUiC_RecipeCraftCount>();
 		craftCountControl.OnCountChanged += HandleOnCraftCountChanged;
 		isDirty = false;
 	}
@@ -143,14 +143,14 @@ public class XUiC_IngredientEntry : XUiController
 		{
 			// Source order: workstation material weight, then workstation input grid, then the
 			// player's inventory.
-			XUiC_WorkstationMaterialInputGrid xUiC_WorkstationMaterialInputGrid = (XUiC_WorkstationMaterialInputGrid)windowGroup.Controller.GetChildByType<XUiC_WorkstationMaterialInputGrid>();
+			XUiC_WorkstationMaterialInputGrid xUiC_WorkstationMaterialInputGrid = windowGroup.Controller.GetChildByType<XUiC_WorkstationMaterialInputGrid>();
 			if (xUiC_WorkstationMaterialInputGrid != null)
 			{
 				value = ((!materialBased) ? ((!flag) ? string.Empty : xui.PlayerInventory.GetItemCount(ingredient.itemValue).ToString((!materialBased) ? string.Empty : "n0")) : ((!flag) ? string.Empty : xUiC_WorkstationMaterialInputGrid.GetWeight(materialName).ToString("n0")));
 			}
 			else
 			{
-				XUiC_WorkstationInputGrid xUiC_WorkstationInputGrid = (XUiC_WorkstationInputGrid)windowGroup.Controller.GetChildByType<XUiC_WorkstationInputGrid>();
+				XUiC_WorkstationInputGrid xUiC_WorkstationInputGrid = windowGroup.Controller.GetChildByType<XUiC_WorkstationInputGrid>();
 				value = ((xUiC_WorkstationInputGrid == null) ? ((!flag) ? string.Empty : xui.PlayerInventory.GetItemCount(ingredient.itemValue).ToString((!materialBased) ? string.Empty : "n0")) : ((!flag) ? string.Empty : xUiC_WorkstationInputGrid.GetItemCount(ingredient.itemValue).ToString()));
 			}
 			return true;
