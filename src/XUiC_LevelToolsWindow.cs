@@ -30,8 +30,8 @@ public class XUiC_LevelToolsWindow : XUiController
 		// All three arrays share the row count, so an entry index addresses the same row in each.
 		for (int i = 0; i < childById.Children.Count; i++)
 		{
-			menuButtons[i] = (childById.Children[i].GetChildById(A.US.ZZ(275151)).GetChildByType<XUiC_SimpleButton>() as XUiC_SimpleButton);
-			menuToggleButtons[i] = (childById.Children[i].GetChildById(A.US.ZZ(275164)).GetChildByType<XUiC_ToggleButton>() as XUiC_ToggleButton);
+			menuButtons[i] = childById.Children[i].GetChildById(A.US.ZZ(275151)).GetChildByType<XUiC_SimpleButton>();
+			menuToggleButtons[i] = childById.Children[i].GetChildById(A.US.ZZ(275164)).GetChildByType<XUiC_ToggleButton>();
 		}
 	}
 
