@@ -58,7 +58,7 @@ public class XUiC_MapSubPopupEntry : XUiController
 	{
 		this.SetHighlighted(true);
 		((XUiC_MapArea)this.xui.GetWindow("mapArea").Controller).OnWaypointEntryChosen(this.spriteName);
-		XUiC_MapEnterWaypoint xuiC_MapEnterWaypoint = this.xui.GetWindow("enterWaypointName").Controller.GetChildByType<XUiC_MapEnterWaypoint>() as XUiC_MapEnterWaypoint;
+		XUiC_MapEnterWaypoint xuiC_MapEnterWaypoint = this.xui.GetWindow("enterWaypointName").Controller.GetChildByType<XUiC_MapEnterWaypoint>();
 		XUiV_Window window = this.xui.GetWindow("mapSubPopupWindow");
 		Vector2i position = window.Position + new Vector2i(43, this.index * -43);
 		xuiC_MapEnterWaypoint.Show(position);
