@@ -41,7 +41,7 @@ public class XUiC_QuestRewardsWindow : XUiController
     public override void Init()
     {
         base.Init();
-        rewardsList = (XUiC_QuestRewardList)GetChildByType<XUiC_QuestRewardList>();
+        rewardsList = GetChildByType<XUiC_QuestRewardList>();
     }
 
     public override void OnOpen()
