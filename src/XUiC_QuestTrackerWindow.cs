@@ -51,7 +51,7 @@ public class XUiC_QuestTrackerWindow : XUiController
     {
         base.Init();
         ID = WindowGroup.ID;
-        objectivesList = (XUiC_QuestTrackerObjectiveList)GetChildByType<XUiC_QuestTrackerObjectiveList>();
+        objectivesList = GetChildByType<XUiC_QuestTrackerObjectiveList>();
         ShowQuestTracker(!LocalPlayerManager.isSplitScreen);
     }
 
