@@ -9,9 +9,9 @@ public class XUiC_QuestWindowGroup : XUiController
     public override void Init()
     {
         base.Init();
-        objectivesWindow = (XUiC_QuestObjectivesWindow)GetChildByType<XUiC_QuestObjectivesWindow>();
-        rewardsWindow = (XUiC_QuestRewardsWindow)GetChildByType<XUiC_QuestRewardsWindow>();
-        descriptionWindow = (XUiC_QuestDescriptionWindow)GetChildByType<XUiC_QuestDescriptionWindow>();
+        objectivesWindow = GetChildByType<XUiC_QuestObjectivesWindow>();
+        rewardsWindow = GetChildByType<XUiC_QuestRewardsWindow>();
+        descriptionWindow = GetChildByType<XUiC_QuestDescriptionWindow>();
     }
 
     public void SetQuest(XUiC_QuestEntry q)
@@ -41,7 +41,7 @@ public class XUiC_QuestWindowGroup : XUiController
         xui.calloutWindow.AddCallout(GUI_2.UIUtils.ButtonIcon.FaceButtonSouth, "xuiAbandonQuest", XUiC_GamepadCalloutWindow.CalloutType.Menu);
         xui.calloutWindow.AddCallout(GUI_2.UIUtils.ButtonIcon.FaceButtonEast, "lblBack", XUiC_GamepadCalloutWindow.CalloutType.Menu);
         xui.calloutWindow.EnableCallouts(XUiC_GamepadCalloutWindow.CalloutType.Menu, 0f);
-        XUiC_WindowSelector obj = (XUiC_WindowSelector)xui.FindWindowGroupByName("questwindow").GetChildByType<XUiC_WindowSelector>();
+        XUiC_WindowSelector obj = xui.FindWindowGroupByName("questwindow").GetChildByType<XUiC_WindowSelector>();
         // The window selector may be absent, in which case no tab is selected.
         if (obj != null)
         {
