@@ -33,7 +33,7 @@ public class XUiC_SignWindow : XUiController
 	{
 		base.Init();
 		XUiV_Button xuiV_Button = (XUiV_Button)base.GetChildById("clickable").ViewComponent;
-		this.textInput = (XUiC_TextInput)base.GetChildByType<XUiC_TextInput>();
+		this.textInput = base.GetChildByType<XUiC_TextInput>();
 		this.textInput.OnChangeHandler += this.TextInput_OnChangeHandler;
 		this.textInput.OnSubmitHandler += this.TextInput_OnSubmitHandler;
 		this.textInput.OnInputAbortedHandler += this.TextInput_OnInputAbortedHandler;
