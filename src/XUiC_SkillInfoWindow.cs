@@ -75,13 +75,13 @@ public class XUiC_SkillInfoWindow : XUiController
 	public override void Init()
 	{
 		base.Init();
-		this.itemActionList = (XUiC_ItemActionList)base.GetChildByType<XUiC_ItemActionList>();
-		this.skillRequirements = (XUiC_SkillRequirementList)base.GetChildByType<XUiC_SkillRequirementList>();
+		this.itemActionList = base.GetChildByType<XUiC_ItemActionList>();
+		this.skillRequirements = base.GetChildByType<XUiC_SkillRequirementList>();
 		if (this.skillRequirements != null)
 		{
 			this.skillRequirements.SkillInfoWindow = this;
 		}
-		this.skillAttributes = (XUiC_SkillAttributeList)base.GetChildByType<XUiC_SkillAttributeList>();
+		this.skillAttributes = base.GetChildByType<XUiC_SkillAttributeList>();
 		if (this.skillAttributes != null)
 		{
 			this.skillAttributes.SkillInfoWindow = this;
