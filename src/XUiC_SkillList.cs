@@ -75,10 +75,10 @@ public class XUiC_SkillList : XUiController
 		// The number of entry children is the page size that every start-index calculation below
 		// relies on.
 		this.skillEntries = base.GetChildrenByType<XUiC_SkillEntry>(null);
-		this.skillPager = (XUiC_Paging)this.parent.GetChildByType<XUiC_Paging>();
+		this.skillPager = this.parent.GetChildByType<XUiC_Paging>();
 		this.skillPager.LastPageNumber = 0;
 		this.skillPager.OnPageChanged += this.PageCtrl_OnPageChanged;
-		this.searchInput = (XUiC_TextInput)this.parent.GetChildByType<XUiC_TextInput>();
+		this.searchInput = this.parent.GetChildByType<XUiC_TextInput>();
 		if (this.searchInput != null)
 		{
 			this.searchInput.OnChangeHandler += this.searchInput_OnFilterChangedHandler;
@@ -180,7 +180,7 @@ public class XUiC_SkillList : XUiController
 				if (this.xui.selectedSkill == null && i == 0)
 				{
 					this.xui.selectedSkill = this.filteredSkillList[_startIndex + i];
-					((XUiC_SkillInfoWindow)base.WindowGroup.Controller.GetChildByType<XUiC_SkillInfoWindow>()).CurrentSkill = this.SelectedEntry.Skill;
+					base.WindowGroup.Controller.GetChildByType<XUiC_SkillInfoWindow>().CurrentSkill = this.SelectedEntry.Skill;
 					this.xui.selectedSkill = this.SelectedEntry.Skill;
 				}
 				if (this.xui.selectedSkill != null)
