@@ -11,7 +11,7 @@ public class XUiC_SkillListWindow : XUiController
 		base.Init();
 		// Read once at init. The format receives the filtered count as argument 0.
 		this.skillCountFormatter = Localization.Get("xuiSkillCount", string.Empty);
-		this.skillList = (XUiC_SkillList)base.GetChildByType<XUiC_SkillList>();
+		this.skillList = base.GetChildByType<XUiC_SkillList>();
 		XUiC_CategoryList childByType = base.GetChildByType<XUiC_CategoryList>();
 		if (childByType != null)
 		{
