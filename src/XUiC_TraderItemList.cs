@@ -75,7 +75,7 @@ public class XUiC_TraderItemList : XUiController {
         }
         if (ViewComponent is XUiV_Grid xuiVGrid)
             Length = xuiVGrid.Rows * xuiVGrid.Columns;
-        InfoWindow = (XUiC_ItemInfoWindow)xui.GetChildByType<XUiC_ItemInfoWindow>();
+        InfoWindow = xui.GetChildByType<XUiC_ItemInfoWindow>();
     }
 
     private void OnPressEntry(XUiController sender, EventArgs e) {
@@ -112,7 +112,7 @@ public class XUiC_TraderItemList : XUiController {
             return;
         items.Clear();
         items.AddRange(stackList);
-        var childByType = (XUiC_ItemInfoWindow)xui.GetChildByType<XUiC_ItemInfoWindow>();
+        var childByType = xui.GetChildByType<XUiC_ItemInfoWindow>();
         for (var index = 0; index < Length; ++index) {
             // Paging example: with Length 5, page 2 shows items 10 to 14.
             var itemIndex = index + Length * page;
