@@ -14,9 +14,9 @@ public class XUiC_LootWindowGroup : XUiController
 	{
 		base.Init();
 		this.openTime = 0f;
-		this.windowLoot = (XUiC_LootWindow)base.GetChildByType<XUiC_LootWindow>();
-		this.timerComponent = (XUiC_Timer)this.xui.GetChildByType<XUiC_Timer>();
-		this.headerWindow = (XUiC_WindowNonPagingHeader)base.GetChildByType<XUiC_WindowNonPagingHeader>();
+		this.windowLoot = base.GetChildByType<XUiC_LootWindow>();
+		this.timerComponent = this.xui.GetChildByType<XUiC_Timer>();
+		this.headerWindow = base.GetChildByType<XUiC_WindowNonPagingHeader>();
 	}
 
 	public void SetTileEntityChest(string _lootContainerName, TileEntityLootContainer _te)
@@ -120,7 +120,7 @@ public class XUiC_LootWindowGroup : XUiController
 		}
 		this.xui.playerUI.windowManager.Open("timer", false, false, true);
 		// Fetched again after the timer window has been opened.
-		this.timerComponent = (XUiC_Timer)this.xui.GetChildByType<XUiC_Timer>();
+		this.timerComponent = this.xui.GetChildByType<XUiC_Timer>();
 		this.isOpening = true;
 		if (LootContainer.lootList[this.te.lootListIndex] != null && LootContainer.lootList[this.te.lootListIndex].soundOpen != null)
 		{
@@ -147,7 +147,7 @@ public class XUiC_LootWindowGroup : XUiController
 		}
 		// If the player leaves before the countdown ends, a container never touched before goes
 		// back to untouched. After an attack this does not happen.
-		if (!this.weHaveClosed && (double)this.openTime > 0.0 && !this.te.bWasTouched)
+		if (!this.weHaveClosed && this.openTime > 0f && !this.te.bWasTouched)
 		{
 			this.te.bTouched = false;
 			this.te.SetModified();
