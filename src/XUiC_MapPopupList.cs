@@ -31,14 +31,13 @@ public class XUiC_MapPopupList : XUiController
 			// Sub-menu is offset (199, -46) from the main popup. If that makes y negative, it is
 			// moved by the sub-popup's height; for example, y 30 becomes -16, then -16 plus the
 			// height.
-			int num = 46;
-			window2.Position = window.Position + new Vector2i(199, -num);
+			window2.Position = window.Position + new Vector2i(199, -46);
 			if (window2.Position.y < 0)
 			{
 				window2.Position = new Vector2i(window2.Position.x, window2.Position.y + window2.Size.y);
 			}
 			window2.IsVisible = true;
-			((XUiC_MapSubPopupList)window2.Controller.GetChildByType<XUiC_MapSubPopupList>()).ResetEntries();
+			window2.Controller.GetChildByType<XUiC_MapSubPopupList>().ResetEntries();
 		}
 	}
 }
