@@ -9,8 +9,8 @@ public class XUiC_SkillWindowGroup : XUiController
 	public override void Init()
 	{
 		base.Init();
-		this.skillList = (XUiC_SkillList)base.GetChildByType<XUiC_SkillList>();
-		this.skillWindow = (XUiC_SkillInfoWindow)base.GetChildByType<XUiC_SkillInfoWindow>();
+		this.skillList = base.GetChildByType<XUiC_SkillList>();
+		this.skillWindow = base.GetChildByType<XUiC_SkillInfoWindow>();
 		XUiController[] childrenByType = base.GetChildrenByType<XUiC_SkillEntry>(null);
 		this.skillEntries = new XUiC_SkillEntry[childrenByType.Length];
 		for (int i = 0; i < childrenByType.Length; i++)
@@ -23,7 +23,7 @@ public class XUiC_SkillWindowGroup : XUiController
 		{
 			this.categoryList = (XUiC_CategoryList)childByType;
 			// Loads the category set named "Skill".
-			bool flag = this.categoryList.SetupCategoriesByWorkstation("Skill");
+			this.categoryList.SetupCategoriesByWorkstation("Skill");
 			this.categoryList.CategoryChanged += this.categoryList_CategoryChanged;
 		}
 	}
