@@ -36,7 +36,7 @@ public class XUiC_MapInvitesListEntry : XUiController
 	/// </summary>
 	private int GetMapObjectKey()
 	{
-		return 2147483647 - this.Index;
+		return int.MaxValue - this.Index;
 	}
 
 	public override void Init()
