@@ -108,7 +108,7 @@ public class XUiC_PowerRangedTrapWindowGroup : XUiController
 			string localizedBlockName = string.Empty;
 			global::World world = GameManager.Instance.World;
 			BlockValue blockValue = this.tileEntity.GetChunk().GetBlock(this.tileEntity.localChunkPos);
-			Block block = Block.list[(int)blockValue.type];
+			Block block = Block.list[blockValue.type];
 			localizedBlockName = block.GetLocalizedBlockName();
 			this.headerWindow.SetHeader(localizedBlockName);
 		}
