@@ -81,7 +81,7 @@ public class XUiC_PowerTriggerWindowGroup : XUiController
                     bClosingInputActivated = false;
                     if (!xui.playerUI.windowManager.IsInputActive())
                     {
-                        bool flag = xui.playerUI.windowManager.CloseAllOpenWindows(null);
+                        xui.playerUI.windowManager.CloseAllOpenWindows(null);
                     }
                 }
             }
