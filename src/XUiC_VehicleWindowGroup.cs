@@ -75,7 +75,7 @@ public class XUiC_VehicleWindowGroup : XUiController
 					this.activatePressed = false;
 					if (!this.xui.playerUI.windowManager.IsInputActive())
 					{
-						bool flag = this.xui.playerUI.windowManager.CloseAllOpenWindows(null);
+						this.xui.playerUI.windowManager.CloseAllOpenWindows(null);
 					}
 				}
 			}
