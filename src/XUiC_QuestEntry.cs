@@ -150,7 +150,7 @@ public class XUiC_QuestEntry : XUiController
 					}
 					// num2 keeps the raw metre distance, because num may have been rescaled to
 					// kilometres.
-					if (num2 < (float)ObjectiveTreasureChest.TreasureRadiusInitial)
+					if (num2 < ObjectiveTreasureChest.TreasureRadiusInitial)
 					{
 						float base_value = ObjectiveTreasureChest.TreasureRadiusInitial;
 						base.xui.playerUI.entityPlayer.Skills.ModifyValue(Skill.Effects.TreasureRadius, ref base_value);
