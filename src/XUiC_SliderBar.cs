@@ -25,8 +25,7 @@ public class XUiC_SliderBar : XUiController
 			position += xuiController.ViewComponent.Position;
 		}
 		position += new Vector2i((int)xuiController.ViewComponent.UiTransform.parent.localPosition.x, (int)xuiController.ViewComponent.UiTransform.parent.localPosition.y);
-		Vector2i b = position + this.ViewComponent.Size;
-		float f = (float)(b.x - position.x);
+		float f = (float)this.ViewComponent.Size.x;
 		// Fraction of the way across the bar. For example, a bar at x=100 with width 200 clicked
 		// at x=150 gives 0.25.
 		float newVal = (float)(mouseXUIPosition.x - position.x) / f;
