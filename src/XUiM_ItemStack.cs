@@ -59,7 +59,7 @@ public class XUiM_ItemStack : XUiModel
 			// arg is the remaining durability fraction: 25 uses out of 100 gives 0.75, shown as
 			// "75/100". It stays 1 for items without durability, so damage lines are then not
 			// degraded.
-			arg = ((float)maxUseTimes - (float)((double)itemStack.itemValue.UseTimes)) / (float)maxUseTimes;
+			arg = ((float)maxUseTimes - (float)itemStack.itemValue.UseTimes) / (float)maxUseTimes;
 			list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiDurability", string.Empty), string.Format("{0}/{1}", (arg * (float)maxUseTimes).ToCultureInvariantString(), maxUseTimes)));
 		}
 		bool flag = false;
@@ -125,25 +125,25 @@ public class XUiM_ItemStack : XUiModel
 								// The difficulty factor scales only the ammo term. With a weapon
 								// damage of 10, ammo damage of 20 and factor 1.5, the sum is 10 +
 								// 30 = 40 before degradation and ray count.
-								list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatAttackPower", string.Empty), (ItemActionAttack.DegradationModifier((float)(itemActionAttack.GetDamageEntity(itemStack.itemValue, entityPlayer, null) + (float)itemActionAttack.GetDamageEntity(itemValue, entityPlayer, itemStack.itemValue) * num3), arg) * num4).ToCultureInvariantString("0.##")));
-								list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatDestroyPower", string.Empty), (ItemActionAttack.DegradationModifier((float)(itemActionAttack.GetDamageBlock(itemStack.itemValue, entityPlayer, null) + (float)itemActionAttack.GetDamageBlock(itemValue, entityPlayer, itemStack.itemValue) * num3), arg) * num4).ToCultureInvariantString("0.##")));
+								list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatAttackPower", string.Empty), (ItemActionAttack.DegradationModifier((float)(itemActionAttack.GetDamageEntity(itemStack.itemValue, entityPlayer, null) + itemActionAttack.GetDamageEntity(itemValue, entityPlayer, itemStack.itemValue) * num3), arg) * num4).ToCultureInvariantString("0.##")));
+								list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatDestroyPower", string.Empty), (ItemActionAttack.DegradationModifier((float)(itemActionAttack.GetDamageBlock(itemStack.itemValue, entityPlayer, null) + itemActionAttack.GetDamageBlock(itemValue, entityPlayer, itemStack.itemValue) * num3), arg) * num4).ToCultureInvariantString("0.##")));
 							}
 							else
 							{
-								list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatAttackPower", string.Empty), (ItemActionAttack.DegradationModifier((float)itemActionAttack.GetDamageEntity(itemStack.itemValue, entityPlayer, null) * num3, arg) * num4).ToCultureInvariantString("0.##")));
-								list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatDestroyPower", string.Empty), (ItemActionAttack.DegradationModifier((float)itemActionAttack.GetDamageBlock(itemStack.itemValue, entityPlayer, null) * num3, arg) * num4).ToCultureInvariantString("0.##")));
+								list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatAttackPower", string.Empty), (ItemActionAttack.DegradationModifier(itemActionAttack.GetDamageEntity(itemStack.itemValue, entityPlayer, null) * num3, arg) * num4).ToCultureInvariantString("0.##")));
+								list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatDestroyPower", string.Empty), (ItemActionAttack.DegradationModifier(itemActionAttack.GetDamageBlock(itemStack.itemValue, entityPlayer, null) * num3, arg) * num4).ToCultureInvariantString("0.##")));
 							}
 						}
 						else
 						{
-							list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatAttackPower", string.Empty), (ItemActionAttack.DegradationModifier((float)itemActionAttack.GetDamageEntity(itemStack.itemValue, entityPlayer, null) * num3, arg) * num4).ToCultureInvariantString("0.##")));
-							list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatDestroyPower", string.Empty), (ItemActionAttack.DegradationModifier((float)itemActionAttack.GetDamageBlock(itemStack.itemValue, entityPlayer, null) * num3, arg) * num4).ToCultureInvariantString("0.##")));
+							list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatAttackPower", string.Empty), (ItemActionAttack.DegradationModifier(itemActionAttack.GetDamageEntity(itemStack.itemValue, entityPlayer, null) * num3, arg) * num4).ToCultureInvariantString("0.##")));
+							list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatDestroyPower", string.Empty), (ItemActionAttack.DegradationModifier(itemActionAttack.GetDamageBlock(itemStack.itemValue, entityPlayer, null) * num3, arg) * num4).ToCultureInvariantString("0.##")));
 						}
 					}
 					else
 					{
-						list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatAttackPower", string.Empty), ItemActionAttack.DegradationModifier((float)itemActionAttack.GetDamageEntity(itemStack.itemValue, entityPlayer, null) * num3, arg).ToCultureInvariantString("0.##")));
-						list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatDestroyPower", string.Empty), ItemActionAttack.DegradationModifier((float)itemActionAttack.GetDamageBlock(itemStack.itemValue, entityPlayer, null) * num3, arg).ToCultureInvariantString("0.##")));
+						list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatAttackPower", string.Empty), ItemActionAttack.DegradationModifier(itemActionAttack.GetDamageEntity(itemStack.itemValue, entityPlayer, null) * num3, arg).ToCultureInvariantString("0.##")));
+						list.Add(XUiM_ItemStack.FormatString(Localization.Get("xuiItemStatDestroyPower", string.Empty), ItemActionAttack.DegradationModifier(itemActionAttack.GetDamageBlock(itemStack.itemValue, entityPlayer, null) * num3, arg).ToCultureInvariantString("0.##")));
 					}
 				}
 				XUiM_ItemStack.FormatItemActionStat(itemActionAttack, list);
@@ -254,7 +254,7 @@ public class XUiM_ItemStack : XUiModel
 					list.Add(XUiM_ItemStack.AttributeString(Localization.Get("xuiItemStatWellnessGain", string.Empty), itemActionEat.GainWellness));
 				}
 				// The call appends its buff lines straight into list.
-				string item = XUiM_ItemStack.FormatItemActionStat(itemActionEat, list);
+				XUiM_ItemStack.FormatItemActionStat(itemActionEat, list);
 			}
 			ItemActionRepair itemActionRepair = forId.Actions[1] as ItemActionRepair;
 			if (itemActionRepair != null)
@@ -425,10 +425,9 @@ public class XUiM_ItemStack : XUiModel
 		{
 			return list;
 		}
-		EntityPlayer entityPlayerLocal = entityPlayer;
-		if (entityPlayerLocal != null && entityPlayerLocal.Skills != null)
+		if (entityPlayer != null && entityPlayer.Skills != null)
 		{
-			Skill skill = entityPlayerLocal.Skills.GetSkill(forId.Id, false);
+			Skill skill = entityPlayer.Skills.GetSkill(forId.Id, false);
 			if (skill != null)
 			{
 				// Level plus progress is truncated: level 3 with progress 0.6 and a maximum of 10
@@ -436,7 +435,7 @@ public class XUiM_ItemStack : XUiModel
 				list.Add(XUiM_ItemStack.FormatString(Localization.Get(skill.TitleKey, string.Empty), string.Format("{0}/{1}", (int)((float)skill.Level + skill.PercentThisLevel), skill.MaxLevel)));
 			}
 			// The second lookup uses the other flag value. Both lookups can add a line.
-			skill = entityPlayerLocal.Skills.GetSkill(forId.Id, true);
+			skill = entityPlayer.Skills.GetSkill(forId.Id, true);
 			if (skill != null)
 			{
 				list.Add(XUiM_ItemStack.FormatString(Localization.Get(skill.TitleKey, string.Empty), string.Format("{0}/{1}", (int)((float)skill.Level + skill.PercentThisLevel), skill.MaxLevel)));
