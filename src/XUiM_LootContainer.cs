@@ -10,7 +10,7 @@ public class XUiM_LootContainer : XUiModel
 		
 		// Merges into existing stacks first; count is read again afterwards, so only what is left
 		// goes into a free slot.
-		bool b = _xui.lootContainer.TryStackItem(0, _itemStack);
+		_xui.lootContainer.TryStackItem(0, _itemStack);
 		if (_itemStack.count > 0)
 		{
 			if (_xui.lootContainer.AddItem(_itemStack))
