@@ -321,8 +321,8 @@ public class XUiM_PlayerBuffs : XUiModel
 	{
 		// 24000 ticks make a day and 1000 make an hour. Output is the whole count, a point and one
 		// tenths digit. Example: 36000 ticks is 1 day with a 12000 remainder, 5 tenths, written 1.5.
-		int num = totalTimeInTicks / 24000;
-		totalTimeInTicks -= num * 24000;
+		int num = totalTimeInTicks / (int)GameUtils.TicksPerDay;
+		totalTimeInTicks -= num * (int)GameUtils.TicksPerDay;
 		if (num > 0)
 		{
 			// From a 22800 remainder the rounded tenths would reach 10, so the digit is held at 9.
