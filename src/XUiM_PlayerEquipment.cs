@@ -162,7 +162,7 @@ public class XUiM_PlayerEquipment : XUiModel
 			int slotIndex = Equipment.GetSlotIndex((int)forId.EquipSlot, (int)forId.UmaSlotData.EquipmentLayer);
 			// The old item is cleared at the index taken from its own EquipSlot and layer. That
 			// index can differ from the new item's index, and both would stay worn otherwise.
-			bool flag = this.Equipment.SetSlotItem(slotIndex, ItemValue.None.Clone(), true);
+			this.Equipment.SetSlotItem(slotIndex, ItemValue.None.Clone(), true);
 		}
 		this.EquipStackInSlot(slotFromStack, _eqStack);
 		this.OnItemStackSetOutsideSlots(slotFromStack, _eqStack);
@@ -226,7 +226,7 @@ public class XUiM_PlayerEquipment : XUiModel
 							this.xui.PlayerInventory.DropItem(itemStack);
 						}
 					}
-					bool flag = this.Equipment.SetSlotItem(array[i], ItemValue.None.Clone(), true);
+					this.Equipment.SetSlotItem(array[i], ItemValue.None.Clone(), true);
 					result = true;
 				}
 			}
@@ -260,7 +260,7 @@ public class XUiM_PlayerEquipment : XUiModel
 		ItemClass forId = ItemClass.GetForId(_itemStack.itemValue.type);
 		// The target index comes from the item's EquipSlot and layer, not from _slot.
 		int slotIndex = Equipment.GetSlotIndex((int)forId.EquipSlot, (int)forId.UmaSlotData.EquipmentLayer);
-		bool flag = this.Equipment.SetSlotItem(slotIndex, _itemStack.itemValue.Clone(), true);
+		this.Equipment.SetSlotItem(slotIndex, _itemStack.itemValue.Clone(), true);
 	}
 
 	public static EquipmentSlots GetSlotFromStack(ItemStack stack)
