@@ -33,15 +33,15 @@ public class XUiC_PowerRangedAmmoSlots : XUiC_ItemStackGrid
 	public override void Init()
 	{
 		base.Init();
-		this.lockGo = base.windowGroup.Controller.GetChildById("lblRequestToolLock").GetChildById("lockPanel");
-		this.btnLocked = (XUiV_Button)this.lockGo.GetChildById("btnLocked").ViewComponent;
+		this.lockPanel = base.windowGroup.Controller.GetChildById("lblRequestToolLock").GetChildById("lockPanel");
+		this.btnLocked = (XUiV_Button)this.lockPanel.GetChildById("btnLocked").ViewComponent;
 		this.btnLocked.Controller.OnPress += new XUiEvent_OnPressEventHandler(this.btnLocked_OnPress);
-		XUiController childById = this.lockGo.GetChildById("lblLockState");
+		XUiController childById = this.lockPanel.GetChildById("lblLockState");
 		if (childById != null)
 		{
 			this.lblLockState = (XUiV_Label)childById.ViewComponent;
 		}
-		childById = this.lockGo.GetChildById("spriteBackground");
+		childById = this.lockPanel.GetChildById("spriteBackground");
 		if (childById != null)
 		{
 			this.spriteBackground = (XUiV_Sprite)childById.ViewComponent;
@@ -153,9 +153,9 @@ public class XUiC_PowerRangedAmmoSlots : XUiC_ItemStackGrid
 			this.ViewComponent.IsVisible = false;
 		}
 		Vector3i blockPos = this.tileEntity.ToWorldPos();
-		// While XUiC_CameraWindow.hackyIsOpeningMaximizedWindow is set, the user-access flag and
+		// While XUiC_CameraWindow.isOpeningMaximizedWindow is set, the user-access flag and
 		// server lock are kept. Otherwise both are released here.
-		if (!XUiC_CameraWindow.hackyIsOpeningMaximizedWindow)
+		if (!XUiC_CameraWindow.isOpeningMaximizedWindow)
 		{
 			this.tileEntity.SetUserAccessing(false);
 			instance.TEUnlockServer(this.tileEntity.GetClrIdx(), blockPos, this.tileEntity.entityId, false);
@@ -266,7 +266,7 @@ public class XUiC_PowerRangedAmmoSlots : XUiC_ItemStackGrid
 	}
 
 	public static XUiC_PowerRangedAmmoSlots Current;
-	private XUiController lockGo;
+	private XUiController lockPanel;
 
 	private XUiV_Button btnLocked;
 

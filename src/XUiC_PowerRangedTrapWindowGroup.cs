@@ -108,7 +108,7 @@ public class XUiC_PowerRangedTrapWindowGroup : XUiController
 			string localizedBlockName = string.Empty;
 			global::World world = GameManager.Instance.World;
 			BlockValue blockValue = this.tileEntity.GetChunk().GetBlock(this.tileEntity.localChunkPos);
-			Block block = Block.list[(int)blockValue.type];
+			Block block = Block.list[blockValue.type];
 			localizedBlockName = block.GetLocalizedBlockName();
 			this.headerWindow.SetHeader(localizedBlockName);
 		}
@@ -152,7 +152,7 @@ public class XUiC_PowerRangedTrapWindowGroup : XUiController
 		}
 		Vector3 position = this.TileEntity.ToWorldPos().ToVector3() + Vector3.one * 0.5f;
 		// The close sound is skipped while a maximized camera window is opening.
-		if (!XUiC_CameraWindow.hackyIsOpeningMaximizedWindow)
+		if (!XUiC_CameraWindow.isOpeningMaximizedWindow)
 		{
 			Audio.Manager.BroadcastPlayByLocalPlayer(position, "Entity/machine_trap_close");
 		}
