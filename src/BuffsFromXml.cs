@@ -58,19 +58,19 @@ public partial class BuffsFromXml
         switch (text)
         {
             case ">":
-            case "=>":
                 multiBuffClassCondition.ConditionType = EnumMultiBuffClassConditionType.Counter_Greater;
                 break;
             case ">=":
+            case "=>":
             case "gte":
             case "ge":
                 multiBuffClassCondition.ConditionType = EnumMultiBuffClassConditionType.Counter_GreaterOrEqual;
                 break;
             case "<":
-            case "=<":
                 multiBuffClassCondition.ConditionType = EnumMultiBuffClassConditionType.Counter_Less;
                 break;
             case "<=":
+            case "=<":
             case "lte":
             case "le":
                 multiBuffClassCondition.ConditionType = EnumMultiBuffClassConditionType.Counter_LessOrEqual;

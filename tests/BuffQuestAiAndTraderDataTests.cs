@@ -41,6 +41,18 @@ public class BuffQuestAiAndTraderDataTests : WorldTestClass
         Assert.Equal(EnumMultiBuffModifierType.ValueOT, MultiBuffClass.FindClass("bleeding").Modifiers[0].TypeOfModifier);
     }
 
+    /// <summary>The reversed spellings => and =< are the or-equal conditions too.</summary>
+    [Fact]
+    public void ReversedOrEqualSymbolsParseAsOrEqualConditions()
+    {
+        string config = Path.Combine(TestWorld.UseTempDataPath(), "Config");
+        File.WriteAllText(Path.Combine(config, "buffs.xml"), "<buffs><buff id=\"reversed\" name=\"Reversed\" conditions=\"c=>5;d=&lt;3\"/></buffs>");
+        Assert.True(BuffsFromXml.CreateBuffs(new XmlFile(config, "buffs")));
+        MultiBuffClass reversed = MultiBuffClass.FindClass("reversed");
+        Assert.Equal(EnumMultiBuffClassConditionType.Counter_GreaterOrEqual, reversed.Conditions["c"].ConditionType);
+        Assert.Equal(EnumMultiBuffClassConditionType.Counter_LessOrEqual, reversed.Conditions["d"].ConditionType);
+    }
+
     [Fact]
     public void ShippedSoundsVehiclesAndWeatherSurvivalLoad()
     {
