@@ -46,9 +46,9 @@ public class EACClient : SingletonMonoBehaviour<EACClient>
     {
         if (!GameManager.IsDedicatedServer)
         {
-            // Initializes only when the runtime is active and no -anticheatclient argument is
+            // Initializes only when the runtime is active and the -anticheatclient argument is
             // present. Otherwise only a log line is written.
-            if (EasyAntiCheat.Client.Hydra.Runtime.IsActive() && !WasStartedByEAC())
+            if (EasyAntiCheat.Client.Hydra.Runtime.IsActive() && WasStartedByEAC())
             {
                 Log.Out("Initializing Easy Anti-Cheat");
                 EasyAntiCheat.Client.Hydra.Runtime.Initialize(HandleStateChanged, HandleLoadCompleted, HandleLoadProgress);
