@@ -177,9 +177,10 @@ public class SpinningBladeTrapController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only the three spin loops; the idle loop and turn-on sound are not stopped here.
+	/// The three spin loops and the idle loop; the turn-on sound is not stopped here.
 	/// </summary>
 	public void StopAllSounds() {
+		Audio.Manager.BroadcastStop(BlockPosition.ToVector3(), idleLoopSound);
 		Audio.Manager.BroadcastStop(BlockPosition.ToVector3(), spinFastLoopSound);
 		Audio.Manager.BroadcastStop(BlockPosition.ToVector3(), spinMediumLoopSound);
 		Audio.Manager.BroadcastStop(BlockPosition.ToVector3(), spinSlowLoopSound);

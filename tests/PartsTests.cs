@@ -65,6 +65,7 @@ public class PartsTests : WorldTestClass
             Assert.Equal(before * ratio, Field(trapController, "spinningCW"), 2);
         }
         Time.timeScale = 1f;
+        Assert.False(playing("dew_medic_tent_spin_loop"));
     }
 
     [Fact]
