@@ -190,8 +190,8 @@ public class XUiC_BuffInfoWindow : XUiC_InfoWindow
                             EntityPlayer thisEntity = base.xui.playerUI.entityPlayer;
                             for (int i = 0; i < thisEntity.Stats.Buffs.Count; i++)
                             {
-                                MultiBuff thisBuff = (MultiBuff)thisEntity.Stats.Buffs[i];
-                                if (thisBuff.MultiBuffClass.Id == overrideBuffClass)
+                                MultiBuff thisBuff = thisEntity.Stats.Buffs[i] as MultiBuff;
+                                if (thisBuff != null && thisBuff.MultiBuffClass.Id == overrideBuffClass)
                                 {
                                     if (thisBuff.IsOverriden == true)
                                     {

@@ -114,7 +114,10 @@ public class XUiCharacterCraftingAndItemWindowTests
             Assert.True(statsWindow.ViewComponent.IsVisible);
             Assert.True(LocalGame.Xui.PlayerEquipment.IsOpen);
 
+            // A buff that is no MultiBuff is active beside one whose class has overrides.
             MultiBuff buff = new MultiBuff(MultiBuffClass.FindClass("infection"));
+            buff.MultiBuffClass.Descriptor.Overrides = new List<string> { "bleeding" };
+            player.Stats.Buffs.Add(new Buff());
             player.Stats.Buffs.Add(buff);
             player.Stats.Notifications.Add(new EntityUINotification { Buff = buff });
             Frames(1);
