@@ -216,6 +216,7 @@ public class XUiC_CombineGrid : XUiC_ItemStackGrid
         {
             playerInventory.DropItem(this.requiredSlotB.ItemStack);
         }
+        this.outputStack = null;
         this.xui.currentCombineGrid = null;
     }
 

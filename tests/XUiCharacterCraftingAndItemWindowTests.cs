@@ -473,6 +473,17 @@ public class XUiCharacterCraftingAndItemWindowTests
             Assert.True(((XUiC_RequiredItemStack)slots[0].Controller).ItemStack.IsEmpty());
             Assert.True(((XUiC_RequiredItemStack)slots[1].Controller).ItemStack.IsEmpty());
             Assert.Equal(1, player.Skills.GetSkillByName("Toolsmithing").Experience);
+
+            // A preview given up by taking an input back grants nothing when the window opens again.
+            drag.CurrentStack = Axe(50);
+            LocalGame.Press(slots[0]);
+            drag.CurrentStack = Axe(30);
+            LocalGame.Press(slots[1]);
+            drag.CurrentStack = ItemStack.Empty.Clone();
+            LocalGame.Press(slots[0]);
+            LocalPlayerUI.primaryUI.windowManager.Close("combine");
+            LocalPlayerUI.primaryUI.windowManager.Open("combine", true);
+            Assert.Equal(1, player.Skills.GetSkillByName("Toolsmithing").Experience);
         });
     }
 
