@@ -172,6 +172,10 @@ public class XUiC_CombineGrid : XUiC_ItemStackGrid
             this.outputStack = itemStack;
             return;
         }
+        this.outputSlot.SlotChangedEvent -= this.OutputSlot_SlotChangedEvent;
+        this.outputSlot.ItemStack = ItemStack.Empty.Clone();
+        this.outputSlot.HiddenLock = true;
+        this.outputSlot.SlotChangedEvent += this.OutputSlot_SlotChangedEvent;
         GameManager.ShowTooltipWithAlert(this.xui.playerUI.entityPlayer, string.Format(Localization.Get("ttCombinedMaxQuality", string.Empty), num), "ui_denied");
     }
 

@@ -488,6 +488,25 @@ public class XUiCharacterCraftingAndItemWindowTests
     }
 
     [Fact]
+    public void AnInputSwappedForOneThatGivesNothingClearsThePreview()
+    {
+        InLocalGame(player =>
+        {
+            XUiC_DragAndDropWindow drag = DragAndDrop();
+            XUiV_Button[] slots = CombineGrid();
+            drag.CurrentStack = Axe(0);
+            LocalGame.Press(slots[0]);
+            drag.CurrentStack = Axe(30);
+            LocalGame.Press(slots[1]);
+            Assert.False(((XUiC_RequiredItemStack)slots[2].Controller).ItemStack.IsEmpty());
+            // A worn-out axe neither repairs the new one nor raises its quality.
+            drag.CurrentStack = Axe(100);
+            LocalGame.Press(slots[1]);
+            Assert.True(((XUiC_RequiredItemStack)slots[2].Controller).ItemStack.IsEmpty());
+        });
+    }
+
+    [Fact]
     public void AWornOutToolFullyRepairedGivesFiniteExperience()
     {
         InLocalGame(player =>
