@@ -114,7 +114,10 @@ public class XUiCharacterCraftingAndItemWindowTests
             Assert.True(statsWindow.ViewComponent.IsVisible);
             Assert.True(LocalGame.Xui.PlayerEquipment.IsOpen);
 
+            // A buff that is no MultiBuff is active beside one whose class has overrides.
             MultiBuff buff = new MultiBuff(MultiBuffClass.FindClass("infection"));
+            buff.MultiBuffClass.Descriptor.Overrides = new List<string> { "bleeding" };
+            player.Stats.Buffs.Add(new Buff());
             player.Stats.Buffs.Add(buff);
             player.Stats.Notifications.Add(new EntityUINotification { Buff = buff });
             Frames(1);
@@ -470,6 +473,36 @@ public class XUiCharacterCraftingAndItemWindowTests
             Assert.True(((XUiC_RequiredItemStack)slots[0].Controller).ItemStack.IsEmpty());
             Assert.True(((XUiC_RequiredItemStack)slots[1].Controller).ItemStack.IsEmpty());
             Assert.Equal(1, player.Skills.GetSkillByName("Toolsmithing").Experience);
+
+            // A preview given up by taking an input back grants nothing when the window opens again.
+            drag.CurrentStack = Axe(50);
+            LocalGame.Press(slots[0]);
+            drag.CurrentStack = Axe(30);
+            LocalGame.Press(slots[1]);
+            drag.CurrentStack = ItemStack.Empty.Clone();
+            LocalGame.Press(slots[0]);
+            LocalPlayerUI.primaryUI.windowManager.Close("combine");
+            LocalPlayerUI.primaryUI.windowManager.Open("combine", true);
+            Assert.Equal(1, player.Skills.GetSkillByName("Toolsmithing").Experience);
+        });
+    }
+
+    [Fact]
+    public void AnInputSwappedForOneThatGivesNothingClearsThePreview()
+    {
+        InLocalGame(player =>
+        {
+            XUiC_DragAndDropWindow drag = DragAndDrop();
+            XUiV_Button[] slots = CombineGrid();
+            drag.CurrentStack = Axe(0);
+            LocalGame.Press(slots[0]);
+            drag.CurrentStack = Axe(30);
+            LocalGame.Press(slots[1]);
+            Assert.False(((XUiC_RequiredItemStack)slots[2].Controller).ItemStack.IsEmpty());
+            // A worn-out axe neither repairs the new one nor raises its quality.
+            drag.CurrentStack = Axe(100);
+            LocalGame.Press(slots[1]);
+            Assert.True(((XUiC_RequiredItemStack)slots[2].Controller).ItemStack.IsEmpty());
         });
     }
 
