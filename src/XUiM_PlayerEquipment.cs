@@ -174,6 +174,10 @@ public class XUiM_PlayerEquipment : XUiModel
 	internal bool IsItemEquipped(ItemValue _item)
 	{
 		EquipmentSlots equipSlotFromSlotName = XUiM_PlayerEquipment.GetEquipSlotFromSlotName(XUiM_PlayerEquipment.GetUISlot(_item.type));
+		if (equipSlotFromSlotName == EquipmentSlots.None)
+		{
+			return false;
+		}
 		ItemStack itemStack = this.GetStackFromSlot(equipSlotFromSlotName);
 		return itemStack.itemValue.type == _item.type;
 	}
