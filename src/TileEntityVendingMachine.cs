@@ -53,6 +53,15 @@ public class TileEntityVendingMachine : TileEntityTrader
 		}
 	}
 
+	/// <summary>The running rent's time left in real seconds (a game day lasts an hour); the rent's whole length while the machine is not rented.</summary>
+	public int RentTimeLeftInSeconds
+	{
+		get
+		{
+			return this.IsRented ? (int)((this.rentalEndTime - GameManager.Instance.World.worldTime) * 3600 / GameUtils.TicksPerDay) : this.TraderData.TraderInfo.RentTimeInSeconds;
+		}
+	}
+
 	/// <summary>The owner and the current renter may stock the machine and set its prices.</summary>
 	public bool IsUserAllowed(string _playerId)
 	{

@@ -27,7 +27,7 @@ public class XUiM_InGameService : XUiModel
 			TileEntityVendingMachine tileEntityVendingMachine = _xui.Trader.TraderTileEntity as TileEntityVendingMachine;
 			stringBuilder.Append(XUiM_InGameService.FormatString(Localization.Get("xtTraderInfoRentPrice", string.Empty), tileEntityVendingMachine.TraderData.TraderInfo.RentCost));
 			stringBuilder.Append(XUiM_InGameService.FormatString(Localization.Get("xtRentTimeLong", string.Empty), tileEntityVendingMachine.TraderData.TraderInfo.RentTimeInDays, Localization.Get("vendingRentDaysLabel", string.Empty)));
-			stringBuilder.Append(XUiM_InGameService.FormatString(Localization.Get("lblRentTimeLeft", string.Empty), XUiM_PlayerBuffs.GetTimeString(tileEntityVendingMachine.TraderData.TraderInfo.RentTimeInSeconds)));
+			stringBuilder.Append(XUiM_InGameService.FormatString(Localization.Get("lblRentTimeLeft", string.Empty), XUiM_PlayerBuffs.GetTimeString(tileEntityVendingMachine.RentTimeLeftInSeconds)));
 			break;
 		}
 		}

@@ -254,6 +254,8 @@ public class ItemActionTests
             Assert.Equal(0, Count("casinoCoin"));
             Assert.True(rental.IsUserAllowed(GamePrefs.GetString(EnumGamePrefs.PlayerId)));
             Assert.Equal(TileEntityVendingMachine.RentResult.AlreadyRented, rental.CanRent());
+            GameManager.Instance.World.worldTime += GameUtils.TicksPerDay;
+            Assert.EndsWith("lblRentTimeLeft 2xuiStatModifierTimeHours  \n", XUiM_InGameService.GetServiceStats(xui, new InGameService { ServiceType = InGameService.InGameServiceTypes.VendingRent }));
         }
         finally
         {
