@@ -34,6 +34,11 @@ public class SpeedTreeLODController : MonoBehaviour
 			   allGroups.Add(this);
 			   }
 			   }
+			   else
+			   {
+			   // Re-enabled: OnDisable took the tree out of the list.
+			   allGroups.Add(this);
+			   }
             if (theTreeLOD == null)
                 return;
 			SetLODscale();

@@ -39,6 +39,8 @@ public class PartsTests : WorldTestClass
         Func<string, bool> playing = _s => Audio.Manager.Playing.Contains(new KeyValuePair<Vector3, string>(pos.ToVector3(), _s));
         Time.timeScale = 20f;
         Assert.True(TestWorld.RunUntil(() => playing("trap_fast")));
+        // Power turns it on through idle and the spin-up, which plays the turn-on sound.
+        Assert.True(playing("dew_medic_tent_up"));
         Assert.False(playing("trap_slow"));
         Assert.Equal(720f, Field(trapController, "spinningCW"));
 
@@ -157,6 +159,14 @@ public class PartsTests : WorldTestClass
         GamePrefs.Set(EnumGamePrefs.OptionsTreeQuality, 0);
         SpeedTreeLODController.SetLodScaleGlobal();
         Assert.Equal(8f * 0.26f, tree.size, 3);
+        GameObject leaves = tree.transform.GetChild(0).gameObject;
+        leaves.SetActive(false);
+        leaves.SetActive(true);
+        leaves.SetActive(false);
+        leaves.SetActive(true);
+        GamePrefs.Set(EnumGamePrefs.OptionsTreeQuality, 1);
+        SpeedTreeLODController.SetLodScaleGlobal();
+        Assert.Equal(8f * 0.54f, tree.size, 3);
         GamePrefs.Set(EnumGamePrefs.OptionsTreeQuality, 3);
     }
 
